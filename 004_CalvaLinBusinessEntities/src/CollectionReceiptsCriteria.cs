@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the CollectionReceipts fields as match values.
+    /// </summary>
+    public class CollectionReceiptsCriteria : CollectionReceipts
+    {
+        public CollectionReceiptsCriteria() { }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Filter over CustomerPO, with the mForDr flag added.
+    /// </summary>
+    public class CustomerPOCriteria : CustomerPO
+    {
+        public bool mForDr { get; set; }
+        public CustomerPOCriteria() { }
+    }
+}

@@ -1,0 +1,13 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Filter over DeliveryReceipts, with the mForSi and mForBs flags added.
+    /// </summary>
+    public class DeliveryReceiptsCriteria : DeliveryReceipts
+    {
+        public bool mForSi { get; set; }
+        public bool mForBs { get; set; }
+        
+        public DeliveryReceiptsCriteria() { }
+    }
+}

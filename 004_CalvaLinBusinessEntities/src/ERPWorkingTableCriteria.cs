@@ -1,0 +1,11 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Filter over ERPWorkingTable. mTableIndicator selects which table is meant.
+    /// </summary>
+    public class ERPWorkingTableCriteria : ERPWorkingTable
+    {
+        public string mTableIndicator { get; set; }
+        public ERPWorkingTableCriteria() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the IssuanceReservation fields as match values.
+    /// </summary>
+    public class IssuanceReservationCriteria : IssuanceReservation
+    {
+        public IssuanceReservationCriteria() { }
+    }
+}

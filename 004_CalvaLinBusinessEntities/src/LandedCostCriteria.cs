@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the LandedCost fields as match values.
+    /// </summary>
+    public class LandedCostCriteria : LandedCost
+    {
+        public LandedCostCriteria() { }
+    }
+}

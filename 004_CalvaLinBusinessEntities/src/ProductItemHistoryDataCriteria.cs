@@ -1,0 +1,13 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Filter over ProductItemHistoryData, adding approver, closed state and view type.
+    /// </summary>
+    public class ProductItemHistoryDataCriteria : ProductItemHistoryData
+    {
+        public int ApprovedById { get; set; }
+        public bool isClose { get; set; }
+        public string ViewType { get; set; }
+        public ProductItemHistoryDataCriteria() { }
+    }
+}

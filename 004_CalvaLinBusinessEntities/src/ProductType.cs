@@ -1,0 +1,34 @@
+using System;
+using Qtech.Qasa.BusinessEntities;
+using System.ComponentModel.DataAnnotations;
+using CalvaLin.Validation;
+
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// The product type code has length rules only, without the non-empty check that the name
+    /// carries.
+    /// </summary>
+    public class ProductType : BusinessBase
+    {
+        //primary key to identify the item
+        public override int mId { get; set; }
+
+        //business data
+        [Required]
+        [StringLength(50, ErrorMessage = "The {0} must be at least {2} characters long.", MinimumLength = 3)]
+        public string mCode { get; set; }
+
+        [Required]
+        [StringLength(150, ErrorMessage = "The {0} must be at least {2} characters long.", MinimumLength = 3)]
+        [Display(Name = "Name")]
+        [NotNullOrEmpty(Message = "Please enter valid product name.")]
+        public string mName { get; set; }
+
+        public int mCategoryId { get; set; }
+        public string mCategoryName { get; set; }
+        public bool mPost { get; set; }
+        public bool mDisable { get; set; }
+
+    } //end of Product Type
+}

@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the ProvisionForSuppliesAndMaterials fields as match values.
+    /// </summary>
+    public class ProvisionForSuppliesAndMaterialsCriteria : ProvisionForSuppliesAndMaterials
+    {
+        public ProvisionForSuppliesAndMaterialsCriteria() { }
+    }
+}

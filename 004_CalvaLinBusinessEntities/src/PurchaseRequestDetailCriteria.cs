@@ -1,0 +1,11 @@
+namespace CalvaLin.BusinessEntities
+{
+    public class PurchaseRequestDetailCriteria : PurchaseRequestDetail
+    {
+        /// <summary>
+        /// Hides the base mCanvassDetailId; read through a PurchaseRequestDetail reference, the
+        /// base value is returned instead.
+        /// </summary>
+        public int mCanvassDetailId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Filter over ReceiptsMaterialBarcode, with the is_assigned flag added.
+    /// </summary>
+    public class ReceiptsMaterialBarcodeCriteria : ReceiptsMaterialBarcode
+    {
+        public bool is_assigned { get; set; }
+        public ReceiptsMaterialBarcodeCriteria() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    public class ReceivingCriteria : Receiving
+    {
+        /// <summary>
+        /// Adds one flag to the Receiving fields; it is false when unset.
+        /// </summary>
+        public bool mForDm { get; set; }
+    }
+}

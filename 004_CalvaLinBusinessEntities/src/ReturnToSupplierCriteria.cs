@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the ReturnToSupplier fields as match values.
+    /// </summary>
+    public class ReturnToSupplierCriteria : ReturnToSupplier
+    {
+        public ReturnToSupplierCriteria() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalvaLin.BusinessEntities
+{
+    /// <summary>
+    /// Search filter reusing the SalesQuotation fields as match values.
+    /// </summary>
+    public class SalesQuotationCriteria : SalesQuotation 
+    {
+        public SalesQuotationCriteria() { }
+    }
+}
