@@ -50,5 +50,7 @@ namespace CalvaLin.BusinessEntities
         public string mIndiLastname { get; set; }
         public string mIndiFirstname { get; set; }
         public string mIndiMiddlename { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
     }
 }

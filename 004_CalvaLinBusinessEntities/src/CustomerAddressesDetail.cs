@@ -34,6 +34,8 @@ namespace CalvaLin.BusinessEntities
         public string mZipCode { get; set; }
         public string mCountry { get; set; }
         public bool mIsDefault { get; set; }
+        public bool mDisable { get; set; }
+        public string mRemarks { get; set; }
         /// <summary>
         /// Backing field for mName. Null or whitespace here makes the getter build the name from
         /// the address parts.

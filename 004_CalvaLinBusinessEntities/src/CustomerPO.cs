@@ -45,6 +45,16 @@ namespace CalvaLin.BusinessEntities
         /// nothing here keeps them in sync.
         /// </summary>
         public int mTerms { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mForChecking { get; set; }
+        public int mChecked { get; set; }
+        public int mCancelled { get; set; }
+        public int mOrdered { get; set; }
+        public int mTotal { get; set; }
         #endregion //Properties
     }
     #endregion //BusinessEntity

@@ -1,3 +1,5 @@
+using System;
+
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -6,6 +8,8 @@ namespace CalvaLin.BusinessEntities
     public class CustomerPOCriteria : CustomerPO
     {
         public bool mForDr { get; set; }
+        public DateTime mStartDate { get; set; }
+        public DateTime mEndDate { get; set; }
         public CustomerPOCriteria() { }
     }
 }

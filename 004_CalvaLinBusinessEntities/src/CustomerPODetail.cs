@@ -41,6 +41,8 @@ namespace CalvaLin.BusinessEntities
         public decimal mAmount { get; set; }
         public decimal mVatOnPrices { get; set; }
         public decimal mNetAmount { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
         #endregion //Properties
     }
     #endregion //BusinessEntity

@@ -31,6 +31,8 @@ namespace CalvaLin.BusinessEntities
         /// mDateTime defaults to DateTime.MinValue when it is never set.
         /// </summary>
         public decimal mAmount { get; set; }
+        public DateTime? mStartDate { get; set; }
+        public DateTime? mEndDate { get; set; }
 
         #endregion //Properties
     }

@@ -64,6 +64,18 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public DeliveryReceiptsDetailCollection mDeliveryReceiptsDetailCollection { get; set; }
         public DeliveryReceiptsDetailCollection mDeletedDeliveryReceiptsDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mForChecking { get; set; }
+        public int mForApproval { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mInvoiced { get; set; }
+        public int mOrdered { get; set; }
+        public int mTotal { get; set; }
     }
     #endregion //BusinessEntity
 }

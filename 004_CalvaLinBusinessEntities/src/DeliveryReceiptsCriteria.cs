@@ -1,3 +1,5 @@
+using System;
+
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -7,6 +9,8 @@ namespace CalvaLin.BusinessEntities
     {
         public bool mForSi { get; set; }
         public bool mForBs { get; set; }
+        public DateTime mStartDate { get; set; }
+        public DateTime mEndDate { get; set; }
         
         public DeliveryReceiptsCriteria() { }
     }

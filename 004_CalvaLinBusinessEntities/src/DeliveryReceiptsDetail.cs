@@ -58,6 +58,7 @@ namespace CalvaLin.BusinessEntities
 
         public decimal mAmount { get; set; }
         public decimal mVatOnPrices { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

@@ -31,6 +31,7 @@ namespace CalvaLin.BusinessEntities
         [NotNullOrEmpty(Message = "Please enter valid department name.")]
         public string mName { get; set; }
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

@@ -27,6 +27,8 @@ namespace CalvaLin.BusinessEntities
         public string mCode { get; set; }
         public string mName { get; set; }
         public bool mPost { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

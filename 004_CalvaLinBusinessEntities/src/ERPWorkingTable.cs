@@ -113,6 +113,9 @@ namespace CalvaLin.BusinessEntities
         public int _fromPersonali { get; set; }
         public int _noCode { get; set; }
         public int _preparedToday { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public int mTotal { get; set; }
 
         #endregion //Properties
     }

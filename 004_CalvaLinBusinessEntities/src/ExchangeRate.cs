@@ -40,6 +40,8 @@ namespace CalvaLin.BusinessEntities
         public bool mIsDaily { get; set; }
         public bool mPost { get; set; }
         public string mEditButton { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

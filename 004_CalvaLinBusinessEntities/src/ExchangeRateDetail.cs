@@ -30,6 +30,9 @@ namespace CalvaLin.BusinessEntities
         /// and mToValue.
         /// </summary>
         public decimal mConvertedValue { get; set; }
+        public string mRemarks { get; set; }
+        public string mUserFullName { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

@@ -41,6 +41,7 @@ namespace CalvaLin.BusinessEntities
         public string mName { get; set; }
 
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion //Properties
     }

@@ -32,6 +32,7 @@ namespace CalvaLin.BusinessEntities
         /// Marks whether items under this category are tracked as inventory.
         /// </summary>
         public bool mIsInventoriable { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Inventory Category
 }

@@ -26,6 +26,7 @@ namespace CalvaLin.BusinessEntities
         public string mIssuedByName { get; set; }
         public string mDepartmentByName { get; set; }
         public string mRsmNumber { get; set; }
+        public string mUserFullName { get; set; }
 
         /// <summary>
         /// Current lines are kept apart from removed lines so that both can be handled on save.
@@ -37,6 +38,7 @@ namespace CalvaLin.BusinessEntities
         /// A plain list of detail lines, kept alongside the collection above.
         /// </summary>
         public List<IssuanceDetail> Details { get; set; }
+        public string mRemarks { get; set; }
 
     } //end of Issuance
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -6,6 +8,8 @@ namespace CalvaLin.BusinessEntities
     public class IssuanceCriteria : Issuance
     {
         public bool mForIs { get; set; }
+        public DateTime mStartDate { get; set; }
+        public DateTime mEndDate { get; set; }
         public IssuanceCriteria() { }
     }
 }

@@ -26,6 +26,8 @@ namespace CalvaLin.BusinessEntities
         public bool mDisable { get; set; }
         public string mRrNumber { get; set; }
         public int mSearchBarcodeId { get; set; }
+        public string mUserFullName { get; set; }
+        public string mRemarks { get; set; }
 
     } //end of Issuance Detail
 }

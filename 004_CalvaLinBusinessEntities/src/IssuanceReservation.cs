@@ -33,6 +33,7 @@ namespace CalvaLin.BusinessEntities
         public string mCode { get; set; }
         public string mName { get; set; }
         public string mUnit { get; set; }
+        public string mRemarks { get; set; }
 
     } //end of Issuance Reservation
 }

@@ -45,6 +45,7 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public LandedCostDetailCollection mLandedCostDetailCollection { get; set; }
         public LandedCostDetailCollection mDeletedLandedCostDetailCollection { get; set; }
+        public string mRemarks { get; set; }
 
     } // end Landed Cost
 }

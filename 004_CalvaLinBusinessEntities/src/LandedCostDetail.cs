@@ -18,5 +18,6 @@ namespace CalvaLin.BusinessEntities
         //extra field for viewing and printing
         public string mProductName { get; set; }
         public string mUnitName { get; set; }
+        public string mRemarks { get; set; }
     }
 }

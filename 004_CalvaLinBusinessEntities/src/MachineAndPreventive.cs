@@ -40,6 +40,7 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public string mStatus { get; set; }
         public bool mDisable { get; set; }
+        public string mRemarks { get; set; }
 
     } //end of Machine And Preventive
 }

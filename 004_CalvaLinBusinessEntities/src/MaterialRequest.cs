@@ -24,6 +24,7 @@ namespace CalvaLin.BusinessEntities
         public int mCheckedById { get; set; }
         public int mApprovedById { get; set; }
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Material Request
 }

@@ -21,6 +21,8 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public DateTime mExpiryDate { get; set; }
         public int mReceivingId { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Material Request Detail
 }

@@ -21,6 +21,7 @@ namespace CalvaLin.BusinessEntities
         public string mSubGroup { get; set; }
 
         public string mEditButton { get; set; }
+        public bool mDisable { get; set; }
 
     }
 }

@@ -48,6 +48,18 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public NonConfirmingMaterialsDetailCollection mNonConfirmingMaterialsDetailCollection { get; set; }
         public NonConfirmingMaterialsDetailCollection mDeletedNonConfirmingMaterialsDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mForChecking { get; set; }
+        public int mForApproval { get; set; }
+        public int mApproved { get; set; }
+        public int mDisapproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mReceived { get; set; }
+        public int mTotal { get; set; }
 
     } //end of Non Confirming Materials
 }

@@ -32,6 +32,8 @@ namespace CalvaLin.BusinessEntities
         public string mInspectionStatus { get; set; }
         public bool mConfirm { get; set; }
         public string mProductNameAndCode { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Non Confirming Materials Detail
 }

@@ -41,6 +41,7 @@ namespace CalvaLin.BusinessEntities
         /// The tax rate is a double, while money amounts elsewhere in these records are decimals.
         /// </summary>
         public double mTaxRate { get; set; }
+        public bool mDisable { get; set; }
 
     }
 }

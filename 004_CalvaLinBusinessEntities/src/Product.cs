@@ -108,5 +108,7 @@ namespace CalvaLin.BusinessEntities
         public int mChartOfAccountIdSales { get; set; }
         public int mCashDisbursementId { get; set; }
         public int mCashReceiptsId { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
     }
 }

@@ -31,5 +31,6 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public int mInventoryCategoryId { get; set; }
         public string mInventoryCategoryName { get; set; }
+        public bool mDisable { get; set; }
     }
 }

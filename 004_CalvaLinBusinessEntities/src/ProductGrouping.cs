@@ -27,6 +27,7 @@ namespace CalvaLin.BusinessEntities
         public int mCategoryId { get; set; }
         public string mCategoryName { get; set; }
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Product Grouping
 }

@@ -42,5 +42,7 @@ namespace CalvaLin.BusinessEntities
         public string mRequestedByName { get; set; }
         public int mApprovedById { get; set; }
         public string mStatus { get; set; }
+        public bool mIsClose { get; set; }
+        public string mClosedRemarks { get; set; }
     } //end of Product Item History Data class
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -8,6 +10,8 @@ namespace CalvaLin.BusinessEntities
         public int ApprovedById { get; set; }
         public bool isClose { get; set; }
         public string ViewType { get; set; }
+        public DateTime mStartDate { get; set; }
+        public DateTime mEndDate { get; set; }
         public ProductItemHistoryDataCriteria() { }
     }
 }

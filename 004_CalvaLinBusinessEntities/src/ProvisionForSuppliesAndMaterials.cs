@@ -33,6 +33,19 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public ProvisionForSuppliesAndMaterialsDetailCollection mProvisionForSuppliesAndMaterialsDetailCollection { get; set; }
         public ProvisionForSuppliesAndMaterialsDetailCollection mDeletedProvisionForSuppliesAndMaterialsDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public bool mIsReprinted { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mChecked { get; set; }
+        public int mForChecking { get; set; }
+        public int mOrdered { get; set; }
+        public int mRequested { get; set; }
+        public int mTotal { get; set; }
 
     } //end of Provision for Supplies and Materials class
 }

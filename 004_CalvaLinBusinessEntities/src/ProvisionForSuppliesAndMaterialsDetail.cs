@@ -29,6 +29,8 @@ namespace CalvaLin.BusinessEntities
         public string mDepartment { get; set; }
         public string mRequestedby { get; set; }
         public string mNumber { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
 
     } //end of Provision for Supplies and Materials Detail class

@@ -24,6 +24,7 @@ namespace CalvaLin.BusinessEntities
         public string mName { get; set; }
 
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Purchase Charges
 }

@@ -42,6 +42,15 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public AttachedFilesCollection mAttachedFilesCollection { get; set; }
         public AttachedFilesCollection mDeletedAttachedFilesCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mForChecking { get; set; }
+        public int mTotal { get; set; }
 
     } //end of Purchase Debit Memo class
 }

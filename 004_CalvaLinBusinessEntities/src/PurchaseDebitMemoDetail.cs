@@ -39,6 +39,8 @@ namespace CalvaLin.BusinessEntities
         public string mUnitName { get; set; }
         public string mCurrency { get; set; }
         public string mProductCode { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
     } //end of Purchase Debit Memo Detail class
 }

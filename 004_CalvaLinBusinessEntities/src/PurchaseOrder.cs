@@ -72,5 +72,22 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public Vellaza.Qasa.BusinessEntities.AttachedFilesCollection mAttachedFilesCollection { get; set; }
         public Vellaza.Qasa.BusinessEntities.AttachedFilesCollection mDeletedAttachedFilesCollection { get; set; }
+        public bool mIsReprinted { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public byte[] mApprovedBySignature { get; set; }
+        public int mCancelled { get; set; }
+        public byte[] mCheckedBySignature { get; set; }
+        public int mDisapproved { get; set; }
+        public int mForApproval { get; set; }
+        public int mForChecking { get; set; }
+        public int mForNotation { get; set; }
+        public byte[] mNotedBySignature { get; set; }
+        public int mPartiallyReceived { get; set; }
+        public byte[] mPreparedBySignature { get; set; }
+        public int mReceived { get; set; }
+        public int mTotal { get; set; }
 }
 }

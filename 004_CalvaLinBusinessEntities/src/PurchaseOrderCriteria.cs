@@ -11,5 +11,7 @@ namespace CalvaLin.BusinessEntities
         public DateTime? mEndDeliveryDate { get; set; }
         public bool mForRr { get; set; }
         public bool mForCm { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
     }
 }

@@ -47,5 +47,10 @@ namespace CalvaLin.BusinessEntities
         public string mTinNo { get; set; }
         public string mInvoiceNo { get; set; }
         public string mPrNo { get; set; }
+        public string mRemarks { get; set; }
+        public bool mIsClose { get; set; }
+        public string mClosedBy { get; set; }
+        public DateTime? mClosedDate { get; set; }
+        public string mClosedRemarks { get; set; }
     }
 }

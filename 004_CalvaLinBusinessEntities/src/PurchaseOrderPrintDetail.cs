@@ -1,3 +1,4 @@
+using System;
 using Qtech.Qasa.BusinessEntities;
 using System.ComponentModel.DataAnnotations;
 using CalvaLin.Validation;
@@ -19,6 +20,9 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public int mPrintedCount { get; set; }
         public string mStatus { get; set; }
+        public DateTime mDatetimePrinted { get; set; }
+        public string mPrintedBy { get; set; }
+        public string mRemarks { get; set; }
 
     } //end of Purchase Order Print Detail
 }

@@ -51,5 +51,18 @@ namespace CalvaLin.BusinessEntities
 		/// </summary>
 		public PurchaseRequestDetailCollection mPurchaseRequestDetailCollection { get; set; }
 		public PurchaseRequestDetailCollection mDeletedPurchaseRequestDetailCollection { get; set; }
+		public bool mIsReprinted { get; set; }
+		public string mCancelledBy { get; set; }
+		public DateTime mCancelledDate { get; set; }
+		public string mCancelledRemarks { get; set; }
+		public int mApproved { get; set; }
+		public byte[] mApprovedBySignature { get; set; }
+		public int mCancelled { get; set; }
+		public byte[] mCheckedBySignature { get; set; }
+		public int mForApproval { get; set; }
+		public int mForChecking { get; set; }
+		public int mOrdered { get; set; }
+		public byte[] mPreparedBySignature { get; set; }
+		public int mTotal { get; set; }
 	}
 }

@@ -40,5 +40,10 @@ namespace CalvaLin.BusinessEntities
         public int mPurchaseRequestFromRSMId { get; set; }
         public int mPurchaseRequestDetailRSMId { get; set; }
         public int mCanvassDetailCurrencyId { get; set; }
+        public string mRemarks { get; set; }
+        public bool mIsClose { get; set; }
+        public string mClosedBy { get; set; }
+        public DateTime mClosedDate { get; set; }
+        public string mClosedRemarks { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     public class PurchaseRequestDetailCriteria : PurchaseRequestDetail
@@ -7,5 +8,7 @@ namespace CalvaLin.BusinessEntities
         /// base value is returned instead.
         /// </summary>
         public int mCanvassDetailId { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
     }
 }

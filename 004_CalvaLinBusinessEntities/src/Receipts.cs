@@ -93,6 +93,13 @@ namespace CalvaLin.BusinessEntities
         public decimal mFgQuantityProduced { get; set; }
         public decimal mFgUnitCost { get; set; }
         public decimal mFgTotalCost { get; set; }
+        public string mRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mForChecking { get; set; }
+        public int mInventory { get; set; }
+        public int mNonZeroInventory { get; set; }
+        public int mTotal { get; set; }
         #endregion
 
         #region Labels

@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -8,6 +9,9 @@ namespace CalvaLin.BusinessEntities
         public string mInventoryType { get; set; }
         public string mItemCode { get; set; }
         public bool mIsInsertToBeginning { get; set; }
+        public DateTime mEndDate { get; set; }
+        public string mInventoryModuleType { get; set; }
+        public DateTime mStartDate { get; set; }
         public ReceiptsCriteria() { }
     }
 }

@@ -49,5 +49,18 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public ReceivingDetailCollection mReceivingDetailCollection { get; set; }
         public ReceivingDetailCollection mDeletedReceivingDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mIsReprinted { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public byte[] mApprovedBySignature { get; set; }
+        public int mCancelled { get; set; }
+        public byte[] mCheckedBySignature { get; set; }
+        public int mForApproval { get; set; }
+        public int mForChecking { get; set; }
+        public byte[] mPreparedBySignature { get; set; }
+        public int mTotal { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     public class ReceivingCriteria : Receiving
@@ -6,5 +7,7 @@ namespace CalvaLin.BusinessEntities
         /// Adds one flag to the Receiving fields; it is false when unset.
         /// </summary>
         public bool mForDm { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     public class ReceivingDetailCriteria : ReceivingDetail
@@ -8,5 +9,7 @@ namespace CalvaLin.BusinessEntities
         /// one.
         /// </summary>
         public string mTransactionType { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
     }
 }

@@ -22,6 +22,15 @@ namespace CalvaLin.BusinessEntities
         public string mPreparedByName { get; set; }
         public string mNotedByName { get; set; }
         public string mServiceCompletionNo { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mForNotation { get; set; }
+        public int mTotal { get; set; }
         #endregion
     }
 }

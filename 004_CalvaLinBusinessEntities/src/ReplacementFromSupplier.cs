@@ -32,6 +32,7 @@ namespace CalvaLin.BusinessEntities
 
         public ReplacementFromSupplierDetailCollection mReplacementFromSupplierDetailCollection { get; set; }
         public ReplacementFromSupplierDetailCollection mDeletedReplacementFromSupplierDetailCollection { get; set; }
+        public bool mDisable { get; set; }
 
 
         #endregion

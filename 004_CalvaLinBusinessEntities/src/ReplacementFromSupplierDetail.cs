@@ -30,6 +30,7 @@ namespace CalvaLin.BusinessEntities
 
         public string mUnitName { get; set; }
         public string mCurrency { get; set; }
+        public bool mDisable { get; set; }
 
 
         #endregion

@@ -46,6 +46,17 @@ namespace CalvaLin.BusinessEntities
         public AttachedFilesCollection mDeletedAttachedFilesCollection { get; set; }
         public AttachedFilesCollection mAttachedFilesCollection1 { get; set; }
         public AttachedFilesCollection mDeletedAttachedFilesCollection1 { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mDisapproved { get; set; }
+        public int mForApproval { get; set; }
+        public int mForNotation { get; set; }
+        public int mTotal { get; set; }
         #endregion
 
     }

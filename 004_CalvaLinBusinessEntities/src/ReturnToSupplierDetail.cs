@@ -24,6 +24,8 @@ namespace CalvaLin.BusinessEntities
         public decimal mReceiptsQuantity { get; set; }        
         public string mInventoryUnit { get; set; }
         public bool mConfirm { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
         
         #endregion
     }

@@ -12,6 +12,7 @@ namespace CalvaLin.BusinessEntities
         public string mContactNumber { get; set; }
         public string mRepresentativeName { get; set; }
         public string mRepresentativeContactNumber { get; set; }
+        public bool mDisable { get; set; }
         
         #endregion
     }

@@ -34,6 +34,12 @@ namespace CalvaLin.BusinessEntities
 
         public ReturnToWarehouseDetailCollection mReturnToWarehouseDetailCollection { get; set; }
         public ReturnToWarehouseDetailCollection mDeletedReturnToWarehouseDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public string mUserFullName { get; set; }
 
         #endregion
     }

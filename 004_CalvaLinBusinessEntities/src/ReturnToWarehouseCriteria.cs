@@ -1,3 +1,5 @@
+using System;
+
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -5,6 +7,8 @@ namespace CalvaLin.BusinessEntities
     /// </summary>
     public class ReturnToWarehouseCriteria : ReturnToWarehouse
     {
+        public DateTime mStartDate { get; set; }
+        public DateTime mEndDate { get; set; }
         public ReturnToWarehouseCriteria() { }
     }
 }

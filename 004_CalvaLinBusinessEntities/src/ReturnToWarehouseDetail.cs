@@ -17,6 +17,9 @@ namespace CalvaLin.BusinessEntities
         public string mIssuanceNo { get; set; }
         public string mPoNo { get; set; }
         public string mRrNo { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
         #endregion
     }
 }

@@ -19,6 +19,7 @@ namespace CalvaLin.BusinessEntities
         #region Collection Property
 
         public RoleAccessDetailCollection mRoleAccessDetailCollection { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion
     }

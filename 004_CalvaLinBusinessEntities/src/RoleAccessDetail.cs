@@ -23,6 +23,7 @@ namespace CalvaLin.BusinessEntities
         public string mTitle { get; set; }
         public string mGroupKey { get; set; }
         public string mSubGroup { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion
 

@@ -31,6 +31,8 @@ namespace CalvaLin.BusinessEntities
         public string mQasaTransacTable { get; set; }
         public DateTime mQasaTransacLastEditDate { get; set; }
         public int mTriggerStatusAction { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion
     }

@@ -19,5 +19,6 @@ namespace CalvaLin.BusinessEntities
         public string mRsmNo { get; set; }
 
         public string mProductName { get; set; }
+        public bool mDisable { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -7,6 +8,8 @@ namespace CalvaLin.BusinessEntities
     {
         public bool mForSi { get; set; }
         public bool mForDm { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
         public SalesBillingStatementCriteria() { }
     }
 }

@@ -26,6 +26,8 @@ namespace CalvaLin.BusinessEntities
         public int mCurrencyId { get; set; }
         public string mCurrency { get; set; }
         public string mSalesChargeName { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
         #endregion
     }
 }

@@ -16,6 +16,7 @@ namespace CalvaLin.BusinessEntities
         public decimal mBilledAt { get; set; }
         public decimal mShouldBe { get; set; }
         public decimal mAmount { get; set; }
+        public bool mDisable { get; set; }
 
         #endregion
     }

@@ -38,6 +38,16 @@ namespace CalvaLin.BusinessEntities
 
         public AttachedFilesCollection mAttachedFilesCollection { get; set; }
         public AttachedFilesCollection mDeletedAttachedFilesCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mForApproval { get; set; }
+        public int mInvoiced { get; set; }
+        public int mTotal { get; set; }
 
         #endregion
     }

@@ -66,6 +66,19 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public SalesInvoiceDetailCollection mSalesInvoiceDetailCollection { get; set; }
         public SalesInvoiceDetailCollection mDeletedSalesInvoiceDetailCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public byte[] mApprovedBySignature { get; set; }
+        public int mCancelled { get; set; }
+        public int mForApproval { get; set; }
+        public int mForNotation { get; set; }
+        public byte[] mNotedBySignature { get; set; }
+        public byte[] mPreparedBySignature { get; set; }
+        public int mTotal { get; set; }
        
 
     }

@@ -27,6 +27,8 @@ namespace CalvaLin.BusinessEntities
         public decimal mDiscountAmount { get; set; }
         public decimal mNetAmountVat { get; set; }
         public decimal mWithholdingTax { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
     }
    
     

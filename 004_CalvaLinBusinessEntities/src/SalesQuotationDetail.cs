@@ -19,6 +19,8 @@ namespace CalvaLin.BusinessEntities
 
         public string mCode { get; set; }
         public string mProductName { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
         
 
     }

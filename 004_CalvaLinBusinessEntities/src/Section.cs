@@ -9,6 +9,8 @@ namespace CalvaLin.BusinessEntities
         public string mCode { get; set; }
         public string mName { get; set; }
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
+        public string mRemarks { get; set; }
         
     }
     

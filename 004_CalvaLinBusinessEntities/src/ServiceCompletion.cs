@@ -28,6 +28,17 @@ namespace CalvaLin.BusinessEntities
         public string mApprovedByName { get; set; }
         public string mPurchaseOrderNo { get; set; }
         public string mSupplierByName { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public bool mIsReprinted { get; set; }
+        public string mCancelledBy { get; set; }
+        public DateTime mCancelledDate { get; set; }
+        public string mCancelledRemarks { get; set; }
+        public int mApproved { get; set; }
+        public int mCancelled { get; set; }
+        public int mForApproval { get; set; }
+        public int mOrdered { get; set; }
+        public int mTotal { get; set; }
 
     }
 }

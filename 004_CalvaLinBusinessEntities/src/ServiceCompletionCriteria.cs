@@ -1,3 +1,4 @@
+using System;
 namespace CalvaLin.BusinessEntities
 {
     /// <summary>
@@ -6,6 +7,8 @@ namespace CalvaLin.BusinessEntities
     public class ServiceCompletionCriteria : ServiceCompletion
     {
         public bool mForRsr { get; set; }
+        public DateTime mEndDate { get; set; }
+        public DateTime mStartDate { get; set; }
         public ServiceCompletionCriteria() { }
     }
 }

@@ -24,6 +24,7 @@ namespace CalvaLin.BusinessEntities
         [NotNullOrEmpty(Message = "Please enter valid shipping method name.")]
         public string mName { get; set; }
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
    
     }
 }

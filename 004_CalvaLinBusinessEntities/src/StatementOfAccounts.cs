@@ -54,6 +54,10 @@ namespace CalvaLin.BusinessEntities
         public StatementOfAccountsDetailCollection mDeletedStatementOfAccountsDetailCollection { get; set; }
         public AttachedFilesCollection mAttachedFilesCollection { get; set; }
         public AttachedFilesCollection mDeletedAttachedFilesCollection { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
+        public string mCancelledBy { get; set; }
 
     }
 

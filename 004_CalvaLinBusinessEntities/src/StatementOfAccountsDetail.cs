@@ -30,5 +30,8 @@ public class StatementOfAccountsDetail : BusinessBase
          public string mProductCode { get; set; }
 
          public int mCustomerId { get; set; }
+         public string mRemarks { get; set; }
+         public bool mDisable { get; set; }
+         public string mUserFullName { get; set; }
     }
 }

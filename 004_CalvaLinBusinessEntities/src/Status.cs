@@ -17,6 +17,8 @@ namespace CalvaLin.BusinessEntities
         [NotNullOrEmpty(Message = "Please enter valid status name.")]
         public string mName { get; set; }
         public bool mPost { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
    
     }
 }

@@ -52,5 +52,6 @@ namespace CalvaLin.BusinessEntities
         public string mIndiLastname { get; set; }
         public string mIndiFirstname { get; set; }
         public string mIndiMiddlename { get; set; }
+        public bool mDisable { get; set; }
     }
 }

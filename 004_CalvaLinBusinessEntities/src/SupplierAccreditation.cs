@@ -23,6 +23,9 @@ namespace CalvaLin.BusinessEntities
         public string mPreparedByName { get; set; }
         public string mCheckedByName { get; set; }
         public string mApprovedByName { get; set; }
+        public string mRemarks { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
 
     }
     

@@ -18,6 +18,9 @@ namespace CalvaLin.BusinessEntities
         public string mCriteriaName { get; set; }
         public int mCriteriaPercent { get; set; }
         public int mMyId { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
+        public string mRemarks { get; set; }
         
     }
 }

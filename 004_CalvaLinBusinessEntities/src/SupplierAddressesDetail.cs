@@ -23,6 +23,8 @@ namespace CalvaLin.BusinessEntities
         public string mProvince { get; set; }
         public string mZipCode { get; set; }
         public string mCountry { get; set; }
+        public bool mDisable { get; set; }
+        public string mRemarks { get; set; }
         
     }
 }

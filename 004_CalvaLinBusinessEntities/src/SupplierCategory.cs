@@ -31,5 +31,7 @@ namespace CalvaLin.BusinessEntities
         /// Not initialised here, so null until a caller assigns it.
         /// </summary>
         public SupplierCategoryDetailCollection mDeletedSupplierCategoryDetailCollection { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
     }
 }

@@ -10,5 +10,7 @@ namespace CalvaLin.BusinessEntities
         /// Separate from mId; both are plain ints that read 0 when unset.
         /// </summary>
         public int mSupplierCategoryDetailId { get; set; }
+        public bool mDisable { get; set; }
+        public string mUserFullName { get; set; }
     }
 }

@@ -11,5 +11,6 @@ namespace CalvaLin.BusinessEntities
         /// </summary>
         public String mMetaValue { get; set; }
         public bool mIsUsed { get; set; }
+        public bool mDisable { get; set; }
     }
 }

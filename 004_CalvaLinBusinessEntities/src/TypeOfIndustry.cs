@@ -25,5 +25,6 @@ namespace CalvaLin.BusinessEntities
         public string mName { get; set; }
 
         public bool mPost { get; set; }
+        public bool mDisable { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+#!/bin/bash
+# Installs what is missing, builds CalvaLin.sln and runs the tests under Xvfb.
+set -e
+cd "$(dirname "$0")/.."
+bash scripts/install.sh
+dotnet build CalvaLin.sln
+xvfb-run -a dotnet test tests/CalvaLin.Tests --no-build
