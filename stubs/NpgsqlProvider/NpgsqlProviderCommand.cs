@@ -1,0 +1,140 @@
+// Stand-in for System.Data.SqlClient.SqlCommand against SQL Server: every call goes on to an
+// NpgsqlCommand. SQL Server answers ExecuteNonQuery of a procedure with the rows it changed, while
+// Npgsql answers -1 for a function call; so for a stored procedure this command reads the
+// function's first row and returns its "rows_affected" column.
+using System;
+using System.Data;
+using System.Data.Common;
+using Npgsql;
+
+namespace CalvaLin.NpgsqlProvider
+{
+    /// <summary>
+    /// DbCommand over an NpgsqlCommand; only ExecuteNonQuery of a stored procedure differs
+    /// </summary>
+    public sealed class NpgsqlProviderCommand : DbCommand
+    {
+        #region Fields
+
+        /// <summary>
+        /// The column a function returns its count of changed rows in
+        /// </summary>
+        private const string myRowsAffectedColumn = "rows_affected";
+
+        private readonly NpgsqlCommand myCommand = new NpgsqlCommand();
+
+        #endregion
+
+        #region Properties
+
+        public override string CommandText
+        {
+            get { return myCommand.CommandText; }
+            set { myCommand.CommandText = value; }
+        }
+
+        public override int CommandTimeout
+        {
+            get { return myCommand.CommandTimeout; }
+            set { myCommand.CommandTimeout = value; }
+        }
+
+        public override CommandType CommandType
+        {
+            get { return myCommand.CommandType; }
+            set { myCommand.CommandType = value; }
+        }
+
+        public override bool DesignTimeVisible
+        {
+            get { return myCommand.DesignTimeVisible; }
+            set { myCommand.DesignTimeVisible = value; }
+        }
+
+        public override UpdateRowSource UpdatedRowSource
+        {
+            get { return myCommand.UpdatedRowSource; }
+            set { myCommand.UpdatedRowSource = value; }
+        }
+
+        protected override DbConnection DbConnection
+        {
+            get { return myCommand.Connection; }
+            set { myCommand.Connection = (NpgsqlConnection)value; }
+        }
+
+        protected override DbParameterCollection DbParameterCollection
+        {
+            get { return myCommand.Parameters; }
+        }
+
+        protected override DbTransaction DbTransaction
+        {
+            get { return myCommand.Transaction; }
+            set { myCommand.Transaction = (NpgsqlTransaction)value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// For a stored procedure: the first row's "rows_affected" value, or -1 when there is none.
+        /// Npgsql fills the Output and InputOutput parameters from that first row as it reads it.
+        /// Any other command is Npgsql's own ExecuteNonQuery.
+        /// </summary>
+        public override int ExecuteNonQuery()
+        {
+            if (myCommand.CommandType != CommandType.StoredProcedure)
+                return myCommand.ExecuteNonQuery();
+
+            int myRowsAffected = -1;
+            using (NpgsqlDataReader myReader = myCommand.ExecuteReader())
+            {
+                if (myReader.Read())
+                {
+                    for (int i = 0; i < myReader.FieldCount; i++)
+                    {
+                        if (myReader.GetName(i) == myRowsAffectedColumn && !myReader.IsDBNull(i))
+                            myRowsAffected = Convert.ToInt32(myReader.GetValue(i));
+                    }
+                }
+            }
+            return myRowsAffected;
+        }
+
+        public override object ExecuteScalar()
+        {
+            return myCommand.ExecuteScalar();
+        }
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            return myCommand.ExecuteReader(behavior);
+        }
+
+        protected override DbParameter CreateDbParameter()
+        {
+            return myCommand.CreateParameter();
+        }
+
+        public override void Prepare()
+        {
+            myCommand.Prepare();
+        }
+
+        public override void Cancel()
+        {
+            myCommand.Cancel();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                myCommand.Dispose();
+            base.Dispose(disposing);
+        }
+
+        #endregion
+    }
+}
