@@ -64,14 +64,14 @@ namespace CalvaLin.Dal
 
 				// Code and name are sent only when non-empty, so an empty string means "no filter"
 				// and not "match empty".
-				if (!string.IsNullOrEmpty(currencyCriteria.Code))
-					Helpers.CreateParameter(command, DbType.String, "@code", currencyCriteria.Code); 
-				if (!string.IsNullOrEmpty(currencyCriteria.Name))
-					Helpers.CreateParameter(command, DbType.String, "@name", currencyCriteria.Name); 
+				if (!string.IsNullOrEmpty(currencyCriteria.mCode))
+					Helpers.CreateParameter(command, DbType.String, "@code", currencyCriteria.mCode); 
+				if (!string.IsNullOrEmpty(currencyCriteria.mName))
+					Helpers.CreateParameter(command, DbType.String, "@name", currencyCriteria.mName); 
 					
 				// Id is always sent, even when it is zero. The procedure decides what zero means
 				// for the search.
-				Helpers.CreateParameter(command, DbType.Int32, "@id", currencyCriteria.Id); 
+				Helpers.CreateParameter(command, DbType.Int32, "@id", currencyCriteria.mId); 
 
                 command.Connection.Open();
 
@@ -115,12 +115,12 @@ namespace CalvaLin.Dal
                 command.Parameters.Add(parameter);
 
 
-                if (!string.IsNullOrEmpty(currencyCriteria.Code))
-                    Helpers.CreateParameter(command, DbType.String, "@code", currencyCriteria.Code);
-                if (!string.IsNullOrEmpty(currencyCriteria.Name))
-                    Helpers.CreateParameter(command, DbType.String, "@name", currencyCriteria.Name);
+                if (!string.IsNullOrEmpty(currencyCriteria.mCode))
+                    Helpers.CreateParameter(command, DbType.String, "@code", currencyCriteria.mCode);
+                if (!string.IsNullOrEmpty(currencyCriteria.mName))
+                    Helpers.CreateParameter(command, DbType.String, "@name", currencyCriteria.mName);
 
-                Helpers.CreateParameter(command, DbType.Int32, "@id", currencyCriteria.Id); 
+                Helpers.CreateParameter(command, DbType.Int32, "@id", currencyCriteria.mId); 
 
                 command.Connection.Open();
 
@@ -154,12 +154,12 @@ namespace CalvaLin.Dal
                 command.CommandType = CommandType.StoredProcedure;
 				command.CommandText = "syBa_spCurrencyInsertUpdateSingleItem";
 				
-                Helpers.CreateParameter(command, DbType.String, "@code", myCurrency.Code); 
-                Helpers.CreateParameter(command, DbType.String, "@name", myCurrency.Name); 
+                Helpers.CreateParameter(command, DbType.String, "@code", myCurrency.mCode); 
+                Helpers.CreateParameter(command, DbType.String, "@name", myCurrency.mName); 
                 // The parameter order here does not matter to the procedure call. Parameters are
                 // matched by name.
-                Helpers.CreateParameter(command, DbType.Boolean, "@post", myCurrency.Post); 
-				Helpers.CreateParameter(command, DbType.String, "@remarks", myCurrency.Remarks);      
+                Helpers.CreateParameter(command, DbType.Boolean, "@post", myCurrency.mPost); 
+				Helpers.CreateParameter(command, DbType.String, "@remarks", myCurrency.mRemarks);      
                    
                 // SetSaveParameters adds the remaining save parameters the procedure expects, so
                 // it must run before execute.
@@ -217,11 +217,11 @@ namespace CalvaLin.Dal
 		{
 			Currency myCurrency = new Currency();
 
-            myCurrency.Id = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
-            myCurrency.Code = myDataRecord.GetString(myDataRecord.GetOrdinal("code")); 
-            myCurrency.Name = myDataRecord.GetString(myDataRecord.GetOrdinal("name")); 
-            myCurrency.Post = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("post")); 
-			myCurrency.Remarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));            
+            myCurrency.mId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
+            myCurrency.mCode = myDataRecord.GetString(myDataRecord.GetOrdinal("code")); 
+            myCurrency.mName = myDataRecord.GetString(myDataRecord.GetOrdinal("name")); 
+            myCurrency.mPost = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("post")); 
+			myCurrency.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));            
 
 			return myCurrency;
 		}

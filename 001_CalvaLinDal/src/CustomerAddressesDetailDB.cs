@@ -64,7 +64,7 @@ namespace CalvaLin.Dal
 
 				// Customer id is always sent, including zero, so the procedure's handling of zero
 				// decides the result.
-				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", customeraddressesdetailCriteria.CustomerId); 
+				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", customeraddressesdetailCriteria.mCustomerId); 
 
                 command.Connection.Open();
 
@@ -105,7 +105,7 @@ namespace CalvaLin.Dal
                 parameter.ParameterName = "@record_count";
                 parameter.Value = 0;
                 command.Parameters.Add(parameter);
-                Helpers.CreateParameter(command, DbType.Int32, "@customer_id", customeraddressesdetailCriteria.CustomerId); 
+                Helpers.CreateParameter(command, DbType.Int32, "@customer_id", customeraddressesdetailCriteria.mCustomerId); 
 
                 command.Connection.Open();
 
@@ -135,23 +135,23 @@ namespace CalvaLin.Dal
                 command.CommandType = CommandType.StoredProcedure;
 				command.CommandText = "syBa_spCustomerAddressesDetailInsertUpdateSingleItem";
 				
-				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", myCustomerAddressesDetail.CustomerId);
+				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", myCustomerAddressesDetail.mCustomerId);
 				// Null text fields are sent as empty strings, not NULL. This keeps the stored
 				// columns non-null, which FillDataRecord needs because GetString throws on NULL.
-				Helpers.CreateParameter(command, DbType.String, "@name", myCustomerAddressesDetail.Name ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@contact_address", myCustomerAddressesDetail.ContactAddress ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@email_address", myCustomerAddressesDetail.EmailAddress ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@lot_no", myCustomerAddressesDetail.LotNo ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@street", myCustomerAddressesDetail.Street ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@subdivision", myCustomerAddressesDetail.Subdivision ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@barangay", myCustomerAddressesDetail.Barangay ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@city", myCustomerAddressesDetail.City ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@province", myCustomerAddressesDetail.Province ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@zip_code", myCustomerAddressesDetail.ZipCode ?? System.String.Empty);      
-				Helpers.CreateParameter(command, DbType.String, "@country", myCustomerAddressesDetail.Country ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@name", myCustomerAddressesDetail.mName ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@contact_address", myCustomerAddressesDetail.mContactAddress ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@email_address", myCustomerAddressesDetail.mEmailAddress ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@lot_no", myCustomerAddressesDetail.mLotNo ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@street", myCustomerAddressesDetail.mStreet ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@subdivision", myCustomerAddressesDetail.mSubdivision ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@barangay", myCustomerAddressesDetail.mBarangay ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@city", myCustomerAddressesDetail.mCity ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@province", myCustomerAddressesDetail.mProvince ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@zip_code", myCustomerAddressesDetail.mZipCode ?? System.String.Empty);      
+				Helpers.CreateParameter(command, DbType.String, "@country", myCustomerAddressesDetail.mCountry ?? System.String.Empty);      
 				// IsDefault is sent as given. This code does not clear the default flag on the
 				// customer's other addresses.
-				Helpers.CreateParameter(command, DbType.Boolean, "@is_default", myCustomerAddressesDetail.IsDefault);      
+				Helpers.CreateParameter(command, DbType.Boolean, "@is_default", myCustomerAddressesDetail.mIsDefault);      
                 
                 
                 // Must come before execution so the procedure gets all the save parameters it
@@ -208,23 +208,23 @@ namespace CalvaLin.Dal
 		{
 			CustomerAddressesDetail myCustomerAddressesDetail = new CustomerAddressesDetail();
 
-            myCustomerAddressesDetail.Id = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
-            myCustomerAddressesDetail.CustomerId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("customer_id")); 
-            myCustomerAddressesDetail.Name = myDataRecord.GetString(myDataRecord.GetOrdinal("name")); 
-            myCustomerAddressesDetail.ContactAddress = myDataRecord.GetString(myDataRecord.GetOrdinal("contact_address")); 
+            myCustomerAddressesDetail.mId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
+            myCustomerAddressesDetail.mCustomerId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("customer_id")); 
+            myCustomerAddressesDetail.mName = myDataRecord.GetString(myDataRecord.GetOrdinal("name")); 
+            myCustomerAddressesDetail.mContactAddress = myDataRecord.GetString(myDataRecord.GetOrdinal("contact_address")); 
             // Disable is read back here but never sent by Save, so it is not changed through this
             // class.
-            myCustomerAddressesDetail.Disable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
-            myCustomerAddressesDetail.EmailAddress = myDataRecord.GetString(myDataRecord.GetOrdinal("email_address")); 
-            myCustomerAddressesDetail.LotNo = myDataRecord.GetString(myDataRecord.GetOrdinal("lot_no")); 
-            myCustomerAddressesDetail.Street = myDataRecord.GetString(myDataRecord.GetOrdinal("street")); 
-            myCustomerAddressesDetail.Subdivision = myDataRecord.GetString(myDataRecord.GetOrdinal("subdivision")); 
-            myCustomerAddressesDetail.Barangay = myDataRecord.GetString(myDataRecord.GetOrdinal("barangay")); 
-            myCustomerAddressesDetail.City = myDataRecord.GetString(myDataRecord.GetOrdinal("city")); 
-            myCustomerAddressesDetail.Province = myDataRecord.GetString(myDataRecord.GetOrdinal("province")); 
-            myCustomerAddressesDetail.ZipCode = myDataRecord.GetString(myDataRecord.GetOrdinal("zip_code")); 
-            myCustomerAddressesDetail.Country = myDataRecord.GetString(myDataRecord.GetOrdinal("country")); 
-            myCustomerAddressesDetail.IsDefault = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("is_default")); 
+            myCustomerAddressesDetail.mDisable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
+            myCustomerAddressesDetail.mEmailAddress = myDataRecord.GetString(myDataRecord.GetOrdinal("email_address")); 
+            myCustomerAddressesDetail.mLotNo = myDataRecord.GetString(myDataRecord.GetOrdinal("lot_no")); 
+            myCustomerAddressesDetail.mStreet = myDataRecord.GetString(myDataRecord.GetOrdinal("street")); 
+            myCustomerAddressesDetail.mSubdivision = myDataRecord.GetString(myDataRecord.GetOrdinal("subdivision")); 
+            myCustomerAddressesDetail.mBarangay = myDataRecord.GetString(myDataRecord.GetOrdinal("barangay")); 
+            myCustomerAddressesDetail.mCity = myDataRecord.GetString(myDataRecord.GetOrdinal("city")); 
+            myCustomerAddressesDetail.mProvince = myDataRecord.GetString(myDataRecord.GetOrdinal("province")); 
+            myCustomerAddressesDetail.mZipCode = myDataRecord.GetString(myDataRecord.GetOrdinal("zip_code")); 
+            myCustomerAddressesDetail.mCountry = myDataRecord.GetString(myDataRecord.GetOrdinal("country")); 
+            myCustomerAddressesDetail.mIsDefault = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("is_default")); 
 
 			return myCustomerAddressesDetail;
 		}

@@ -61,13 +61,13 @@ namespace CalvaLin.Dal
 				command.CommandText = "syBa_spCustomerPOSearchList";
 
 				// ForDr is always sent. The date bounds are sent only when set.
-				Helpers.CreateParameter(command, DbType.Boolean, "@for_dr", customerpoCriteria.ForDr);
+				Helpers.CreateParameter(command, DbType.Boolean, "@for_dr", customerpoCriteria.mForDr);
                 // DateTime.MinValue means "unset", so that bound is left out and the procedure's
                 // default applies.
-                if (customerpoCriteria.StartDate != DateTime.MinValue)
-                    Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.StartDate); 
-				if (customerpoCriteria.EndDate != DateTime.MinValue)
-					Helpers.CreateParameter(command, DbType.DateTime, "@end_date", customerpoCriteria.EndDate); 
+                if (customerpoCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.mStartDate); 
+				if (customerpoCriteria.mEndDate != DateTime.MinValue)
+					Helpers.CreateParameter(command, DbType.DateTime, "@end_date", customerpoCriteria.mEndDate); 
 
                 command.Connection.Open();
 
@@ -106,10 +106,10 @@ namespace CalvaLin.Dal
                 parameter.Value = 0;
                 command.Parameters.Add(parameter);
                 // The same MinValue-as-unset rule as in GetList applies to the date bounds.
-                if (customerpoCriteria.StartDate != DateTime.MinValue)
-                    Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.StartDate); 
-				if (customerpoCriteria.EndDate != DateTime.MinValue)
-					Helpers.CreateParameter(command, DbType.DateTime, "@end_date", customerpoCriteria.EndDate); 
+                if (customerpoCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.mStartDate); 
+				if (customerpoCriteria.mEndDate != DateTime.MinValue)
+					Helpers.CreateParameter(command, DbType.DateTime, "@end_date", customerpoCriteria.mEndDate); 
 
                 command.Connection.Open();
 
@@ -168,8 +168,8 @@ namespace CalvaLin.Dal
                 command.CommandText = "SELECT * FROM syBa_fnGetListCustomerPOTransactionCount(@start_date, @end_date)";
                 // An unset (MinValue) date is sent as DBNull. The function must handle a NULL
                 // bound.
-                Helpers.CreateParameter(command, DbType.DateTime, "@start_date", purchaseRequestCriteria.StartDate != DateTime.MinValue ? (object)purchaseRequestCriteria.StartDate : DBNull.Value);
-                Helpers.CreateParameter(command, DbType.DateTime, "@end_date", purchaseRequestCriteria.EndDate != DateTime.MinValue ? (object)purchaseRequestCriteria.EndDate : DBNull.Value);
+                Helpers.CreateParameter(command, DbType.DateTime, "@start_date", purchaseRequestCriteria.mStartDate != DateTime.MinValue ? (object)purchaseRequestCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(command, DbType.DateTime, "@end_date", purchaseRequestCriteria.mEndDate != DateTime.MinValue ? (object)purchaseRequestCriteria.mEndDate : DBNull.Value);
 
                 command.Connection.Open();
 
@@ -209,27 +209,27 @@ namespace CalvaLin.Dal
 				
 				// CustomerPO.Date is sent as is. A DateTime.MinValue here falls outside the range
 				// of SQL datetime and would fail at execution.
-				Helpers.CreateParameter(command, DbType.DateTime, "@date", myCustomerPO.Date);        
-				Helpers.CreateParameter(command, DbType.String, "@number", myCustomerPO.Number);        
-				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", myCustomerPO.CustomerId);        
-				Helpers.CreateParameter(command, DbType.Int32, "@received_by_id", myCustomerPO.ReceivedById);        
-				Helpers.CreateParameter(command, DbType.Int32, "@checked_by_id", myCustomerPO.CheckedById);
-                Helpers.CreateParameter(command, DbType.Boolean, "@vat_prices", myCustomerPO.VAT);
-				Helpers.CreateParameter(command, DbType.String, "@remarks", myCustomerPO.Remarks);      
-				Helpers.CreateParameter(command, DbType.Boolean, "@post", myCustomerPO.Post); 
-				Helpers.CreateParameter(command, DbType.String, "@category_type", myCustomerPO.CategoryType);   
-                Helpers.CreateParameter(command, DbType.Int32, "@prepared_by_id", myCustomerPO.PreparedById);
+				Helpers.CreateParameter(command, DbType.DateTime, "@date", myCustomerPO.mDate);        
+				Helpers.CreateParameter(command, DbType.String, "@number", myCustomerPO.mNumber);        
+				Helpers.CreateParameter(command, DbType.Int32, "@customer_id", myCustomerPO.mCustomerId);        
+				Helpers.CreateParameter(command, DbType.Int32, "@received_by_id", myCustomerPO.mReceivedById);        
+				Helpers.CreateParameter(command, DbType.Int32, "@checked_by_id", myCustomerPO.mCheckedById);
+                Helpers.CreateParameter(command, DbType.Boolean, "@vat_prices", myCustomerPO.mVAT);
+				Helpers.CreateParameter(command, DbType.String, "@remarks", myCustomerPO.mRemarks);      
+				Helpers.CreateParameter(command, DbType.Boolean, "@post", myCustomerPO.mPost); 
+				Helpers.CreateParameter(command, DbType.String, "@category_type", myCustomerPO.mCategoryType);   
+                Helpers.CreateParameter(command, DbType.Int32, "@prepared_by_id", myCustomerPO.mPreparedById);
                 // DBNull.Value.ToString() is an empty string, so a null CancelledBy is stored as
                 // empty text, not as NULL.
-                Helpers.CreateParameter(command, DbType.String, "@cancelled_by", myCustomerPO.CancelledBy ?? DBNull.Value.ToString());
+                Helpers.CreateParameter(command, DbType.String, "@cancelled_by", myCustomerPO.mCancelledBy ?? DBNull.Value.ToString());
                 // An unset cancel date is stored as NULL. FillDataRecord leaves CancelledDate
                 // unset in that case, so the value survives a save-and-load round trip.
-                if (myCustomerPO.CancelledDate != DateTime.MinValue)
-                    Helpers.CreateParameter(command, DbType.DateTime, "@cancelled_date", myCustomerPO.CancelledDate);
+                if (myCustomerPO.mCancelledDate != DateTime.MinValue)
+                    Helpers.CreateParameter(command, DbType.DateTime, "@cancelled_date", myCustomerPO.mCancelledDate);
                 else
                     Helpers.CreateParameter(command, DbType.DateTime, "@cancelled_date", DBNull.Value);
                 // As with CancelledBy, a null value becomes an empty string.
-                Helpers.CreateParameter(command, DbType.String, "@cancelled_remarks", myCustomerPO.CancelledRemarks ?? DBNull.Value.ToString());
+                Helpers.CreateParameter(command, DbType.String, "@cancelled_remarks", myCustomerPO.mCancelledRemarks ?? DBNull.Value.ToString());
                 
                 // Adds the remaining save parameters and must run before ExecuteNonQuery.
                 Helpers.SetSaveParameters(command, myCustomerPO);            
@@ -284,32 +284,32 @@ namespace CalvaLin.Dal
 		{
 			CustomerPO myCustomerPO = new CustomerPO();
 
-            myCustomerPO.Id = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
-            myCustomerPO.Number = myDataRecord.GetString(myDataRecord.GetOrdinal("number")); 
-			myCustomerPO.Date = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("date")); 
-            myCustomerPO.CustomerId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("customer_id")); 
-            myCustomerPO.CustomerName = myDataRecord.GetString(myDataRecord.GetOrdinal("customer_name")); 
-            myCustomerPO.ReceivedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("received_by_id")); 
-            myCustomerPO.ReceivedByName = myDataRecord.GetString(myDataRecord.GetOrdinal("received_by_name")); 
-            myCustomerPO.CheckedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("checked_by_id")); 
-            myCustomerPO.CheckedByName = myDataRecord.GetString(myDataRecord.GetOrdinal("checked_by_name")); 
-            myCustomerPO.VAT = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("vat_prices")); 
-			myCustomerPO.Remarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks")); 
+            myCustomerPO.mId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id")); 
+            myCustomerPO.mNumber = myDataRecord.GetString(myDataRecord.GetOrdinal("number")); 
+			myCustomerPO.mDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("date")); 
+            myCustomerPO.mCustomerId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("customer_id")); 
+            myCustomerPO.mCustomerName = myDataRecord.GetString(myDataRecord.GetOrdinal("customer_name")); 
+            myCustomerPO.mReceivedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("received_by_id")); 
+            myCustomerPO.mReceivedByName = myDataRecord.GetString(myDataRecord.GetOrdinal("received_by_name")); 
+            myCustomerPO.mCheckedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("checked_by_id")); 
+            myCustomerPO.mCheckedByName = myDataRecord.GetString(myDataRecord.GetOrdinal("checked_by_name")); 
+            myCustomerPO.mVAT = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("vat_prices")); 
+			myCustomerPO.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks")); 
             // Terms is loaded here but not sent by Save.
-            myCustomerPO.Terms = myDataRecord.GetInt32(myDataRecord.GetOrdinal("terms")); 
-            myCustomerPO.Post = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("post")); 
-            myCustomerPO.CategoryType = myDataRecord.GetString(myDataRecord.GetOrdinal("category_type"));
-            myCustomerPO.Disable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
+            myCustomerPO.mTerms = myDataRecord.GetInt32(myDataRecord.GetOrdinal("terms")); 
+            myCustomerPO.mPost = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("post")); 
+            myCustomerPO.mCategoryType = myDataRecord.GetString(myDataRecord.GetOrdinal("category_type"));
+            myCustomerPO.mDisable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
             // A NULL address leaves Address at its default value.
             if (myDataRecord["address"] != DBNull.Value)
-                myCustomerPO.Address = myDataRecord.GetString(myDataRecord.GetOrdinal("address"));
-            myCustomerPO.PreparedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("prepared_by_id"));
+                myCustomerPO.mAddress = myDataRecord.GetString(myDataRecord.GetOrdinal("address"));
+            myCustomerPO.mPreparedById = myDataRecord.GetInt32(myDataRecord.GetOrdinal("prepared_by_id"));
             if (myDataRecord["cancelled_by"] != DBNull.Value)
-                myCustomerPO.CancelledBy = myDataRecord.GetString(myDataRecord.GetOrdinal("cancelled_by"));
+                myCustomerPO.mCancelledBy = myDataRecord.GetString(myDataRecord.GetOrdinal("cancelled_by"));
             if (myDataRecord["cancelled_date"] != DBNull.Value)
-                myCustomerPO.CancelledDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("cancelled_date"));
+                myCustomerPO.mCancelledDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("cancelled_date"));
             if (myDataRecord["cancelled_remarks"] != DBNull.Value)
-                myCustomerPO.CancelledRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("cancelled_remarks"));
+                myCustomerPO.mCancelledRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("cancelled_remarks"));
 
 			return myCustomerPO;
 		}
@@ -321,11 +321,11 @@ namespace CalvaLin.Dal
         {
             CustomerPO myTransactionCount = new CustomerPO();
 
-            myTransactionCount.ForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForChecking"));
-            myTransactionCount.Checked = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Checked")); 
-            myTransactionCount.Cancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Cancelled"));
-            myTransactionCount.Ordered = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Ordered")); 
-            myTransactionCount.Total = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
+            myTransactionCount.mForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForChecking"));
+            myTransactionCount.mChecked = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Checked")); 
+            myTransactionCount.mCancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Cancelled"));
+            myTransactionCount.mOrdered = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Ordered")); 
+            myTransactionCount.mTotal = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
 
             return myTransactionCount;
         }

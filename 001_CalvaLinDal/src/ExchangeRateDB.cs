@@ -93,7 +93,7 @@ namespace CalvaLin.Dal
         /// Runs the same search procedure as GetList but reads only the count, so the two filters
         /// here must stay in step with GetList.
         /// </summary>
-        public static int SelectCountForGetList(ExchangeRate exchangerateCriteria)
+        public static int SelectCountForGetList(ExchangeRateCriteria exchangerateCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {

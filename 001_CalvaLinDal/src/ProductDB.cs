@@ -131,12 +131,12 @@ namespace CalvaLin.Dal
 
                 // DateTime.MinValue stands for "no start date", so the parameter is left out and
                 // the procedure's default applies.
-                if (productCriteria.mStartDate != DateTime.MinValue)
-                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", productCriteria.mStartDate);
+                if (productCriteria.mStartDatePrepared != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", productCriteria.mStartDatePrepared);
 
                 // Same rule as the start date: MinValue means no end date is passed.
-                if (productCriteria.mEndDate != DateTime.MinValue)
-                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", productCriteria.mEndDate);
+                if (productCriteria.mEndDatePrepared != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", productCriteria.mEndDatePrepared);
 
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productCriteria.mId);
 				

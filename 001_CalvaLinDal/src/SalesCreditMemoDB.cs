@@ -88,7 +88,7 @@ namespace CalvaLin.Dal
             return salescreditmemos;
         }
 
-        public static int SelectCountForGetList(SalesCreditMemo salescreditmemoCriteria)
+        public static int SelectCountForGetList(SalesCreditMemoCriteria salescreditmemoCriteria)
         {
             using (var myCommand = AppConfiguration.CreateCommand())
             {

@@ -75,7 +75,7 @@ namespace CalvaLin.Dal
         /// Runs the same search procedure as GetList with the same optional date bounds, so the
         /// count matches that list only while both send identical filters.
         /// </summary>
-        public static int SelectCountForGetList(BusinessEntities.SalesDebitMemo salesdebitmemoCriteria)
+        public static int SelectCountForGetList(BusinessEntities.SalesDebitMemoCriteria salesdebitmemoCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {

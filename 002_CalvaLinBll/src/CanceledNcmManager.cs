@@ -184,9 +184,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanceledNcm.mUserId;
-            myAudit.mTableId = (byte)TableEnum.DOCUMENT_CANCELLED_NCM;
+            myAudit.mTableId = (byte)enumAuditableTable.CanceledNcm;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEnum.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -194,9 +194,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanceledNcm.mUserId;
-            myAudit.mTableId = (byte)TableEnum.DOCUMENT_CANCELLED_NCM;
+            myAudit.mTableId = (byte)enumAuditableTable.CanceledNcm;
             myAudit.mRowId = myCanceledNcm.mId;
-            myAudit.mActionId = (byte)ActionEnum.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

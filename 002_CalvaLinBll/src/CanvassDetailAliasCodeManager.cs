@@ -194,9 +194,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetailAliasCode.mUserId;
-            myAudit.mTableId = (byte)TableEnum.REF_CANVASS_DETAIL_ALIAS_CODE;
+            myAudit.mTableId = (byte)enumAuditableTable.CanvassDetailAliasCode;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEnum.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -204,9 +204,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetailAliasCode.mUserId;
-            myAudit.mTableId = (byte)TableEnum.REF_CANVASS_DETAIL_ALIAS_CODE;
+            myAudit.mTableId = (byte)enumAuditableTable.CanvassDetailAliasCode;
             myAudit.mRowId = myCanvassDetailAliasCode.mId;
-            myAudit.mActionId = (byte)ActionEnum.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

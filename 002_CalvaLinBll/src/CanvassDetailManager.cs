@@ -109,9 +109,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetail.mUserId;
-            myAudit.mTableId = (byte)TableEnum.CANVASS_DETAIL;
+            myAudit.mTableId = (byte)enumAuditableTable.CanvassDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEnum.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -119,9 +119,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetail.mUserId;
-            myAudit.mTableId = (byte)TableEnum.CANVASS_DETAIL;
+            myAudit.mTableId = (byte)enumAuditableTable.CanvassDetail;
             myAudit.mRowId = myCanvassDetail.mId;
-            myAudit.mActionId = (byte)ActionEnum.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -123,9 +123,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetailSupplier.mUserId;
-            myAudit.mTableId = (short)CanvassDetailSupplier.enumTableEntities.canvassdetailsupplier;
+            myAudit.mTableId = (short)enumAuditableTable.CanvassDetailSupplier;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -140,9 +140,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCanvassDetailSupplier.mUserId;
-            myAudit.mTableId = (short)CanvassDetailSupplier.enumTableEntities.canvassdetailsupplier;
+            myAudit.mTableId = (short)enumAuditableTable.CanvassDetailSupplier;
             myAudit.mRowId = myCanvassDetailSupplier.mId;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

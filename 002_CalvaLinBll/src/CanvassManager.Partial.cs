@@ -129,7 +129,7 @@ namespace CalvaLin.Bll
                 // not only on the save that first cancels the canvass.
                 if (!string.IsNullOrEmpty(myCanvass.mCancelledBy))
                 {
-                    NotificationLogsDB.SaveNotif(myCanvass.mUserId, id, string.Format("{0} {1}", myCanvass.mNumber, NotificationLogsMessages.transaction_cancelled), (short)NotificationLogs.enumEmployee.procurement,
+                    NotificationLogsDB.SaveNotif(myCanvass.mUserId, id, string.Format("{0} {1}", myCanvass.mNumber, NotificationLogsMessages.transaction_cancelled), (short)enumAuditableTable.Canvass,
                         NotificationLogsMessages.transaction);
                 }
 
@@ -168,7 +168,7 @@ namespace CalvaLin.Bll
                         Canvass returns = GetItem(id);
 
                         MessageUtil.TransactSaved(returns.mNumber);
-                        NotificationLogsDB.SaveNotif(myCanvass.mUserId, id, string.Format("{0} {1}", returns.mNumber, NotificationLogsMessages.transaction_posted), (short)NotificationLogs.enumEmployee.procurement,
+                        NotificationLogsDB.SaveNotif(myCanvass.mUserId, id, string.Format("{0} {1}", returns.mNumber, NotificationLogsMessages.transaction_posted), (short)enumAuditableTable.Canvass,
                         NotificationLogsMessages.transaction);
                     }
                 }
@@ -202,9 +202,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCanvass.mUserId;
-            myAudit.mTableId = (short)Canvass.enumTableEntities.canvass;
+            myAudit.mTableId = (short)enumAuditableTable.Canvass;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -216,9 +216,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCanvass.mUserId;
-            myAudit.mTableId = (short)Canvass.enumTableEntities.canvass;
+            myAudit.mTableId = (short)enumAuditableTable.Canvass;
             myAudit.mRowId = myCanvass.mId;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

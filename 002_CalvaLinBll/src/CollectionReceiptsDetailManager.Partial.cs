@@ -165,9 +165,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCollectionReceiptsDetail.mUserId;
-            myAudit.mTableId = (short)CollectionReceiptsDetail.enumTableEntities.collectionreceiptsdetail;
+            myAudit.mTableId = (short)enumAuditableTable.CollectionReceiptsDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -180,9 +180,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCollectionReceiptsDetail.mUserId;
             myAudit.mTableId = 
-                (short)CollectionReceiptsDetail.enumTableEntities.collectionreceiptsdetail;
+                (short)enumAuditableTable.CollectionReceiptsDetail;
             myAudit.mRowId = myCollectionReceiptsDetail.mId;
-            myAudit.mActionId = (byte)BusinessEntityHelper.enumTransactionTypes.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

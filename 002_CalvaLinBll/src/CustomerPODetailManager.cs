@@ -145,9 +145,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCustomerPODetail.mUserId;
-            myAudit.mTableId = (short)TableEntities.CustomerPODetail;
+            myAudit.mTableId = (short)enumAuditableTable.CustomerPODetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEntities.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -156,9 +156,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCustomerPODetail.mUserId;
-            myAudit.mTableId = (short)TableEntities.CustomerPODetail;
+            myAudit.mTableId = (short)enumAuditableTable.CustomerPODetail;
             myAudit.mRowId = myCustomerPODetail.mId;
-            myAudit.mActionId = (byte)ActionEntities.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -178,9 +178,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCustomerPO.mUserId;
-            myAudit.mTableId = (short)TableEntities.CustomerPO;
+            myAudit.mTableId = (short)enumAuditableTable.CustomerPO;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEntities.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -189,9 +189,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myCustomerPO.mUserId;
-            myAudit.mTableId = (short)TableEntities.CustomerPO;
+            myAudit.mTableId = (short)enumAuditableTable.CustomerPO;
             myAudit.mRowId = myCustomerPO.mId;
-            myAudit.mActionId = (byte)ActionEntities.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

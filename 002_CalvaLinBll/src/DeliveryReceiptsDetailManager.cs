@@ -137,9 +137,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myDeliveryReceiptsDetail.mUserId;
-            myAudit.mTableId = (short)TableEntities.DeliveryReceiptsDetail;
+            myAudit.mTableId = (short)enumAuditableTable.DeliveryReceiptsDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEntities.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -148,9 +148,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myDeliveryReceiptsDetail.mUserId;
-            myAudit.mTableId = (short)TableEntities.DeliveryReceiptsDetail;
+            myAudit.mTableId = (short)enumAuditableTable.DeliveryReceiptsDetail;
             myAudit.mRowId = myDeliveryReceiptsDetail.mId;
-            myAudit.mActionId = (byte)ActionEntities.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -155,7 +155,7 @@ namespace CalvaLin.Bll
                         myDeliveryReceipts.mUserId
                         , newObjectId
                         , String.Format("{0} {1}", myDeliveryReceipts.mNumber, NotificationLogsMessages.transaction_cancelled)
-                        , Convert.ToInt16(BuiltInDocumentType.DeliveryReceipts)
+                        , Convert.ToInt16(enumAuditableTable.DeliveryReceipts)
                         , NotificationLogsMessages.transaction
                         );
                 }
@@ -173,7 +173,7 @@ namespace CalvaLin.Bll
                         myDeliveryReceipts.mUserId
                         , newObjectId
                         , String.Format("{0} {1}", newDeliveryReceipts.mNumber, NotificationLogsMessages.transaction_posted)
-                        , Convert.ToInt16(BuiltInDocumentType.DeliveryReceipts)
+                        , Convert.ToInt16(enumAuditableTable.DeliveryReceipts)
                         , NotificationLogsMessages.transaction
                         );
                 }

@@ -181,13 +181,13 @@ namespace CalvaLin.Bll
         {
 			// The insert audit is keyed by the detail table id and the new row id, under the
 			// record's mUserFullName.
-			AuditManager.AuditInsert(false, myExchangeRateDetail.mUserFullName, (short)CalvaLin.BusinessEntities.SelvinixTable.ExchangeratedetailID, id, "Insert");
+			AuditManager.AuditInsert(false, myExchangeRateDetail.mUserFullName, (short)enumAuditableTable.ExchangeRateDetail, id, "Insert");
         }
 
         private static void AuditDelete(ExchangeRateDetail myExchangeRateDetail)
         {
 			// mId is still set after the delete, so the audit can name the removed row.
-			AuditManager.AuditDelete(false, myExchangeRateDetail.mUserFullName, (short)CalvaLin.BusinessEntities.SelvinixTable.ExchangeratedetailID, myExchangeRateDetail.mId, "Delete");
+			AuditManager.AuditDelete(false, myExchangeRateDetail.mUserFullName, (short)enumAuditableTable.ExchangeRateDetail, myExchangeRateDetail.mId, "Delete");
         }
 
         private static void AuditUpdate(ExchangeRateDetail myExchangeRateDetail)

@@ -179,9 +179,9 @@ namespace CalvaLin.Bll
 			// new row id and the Insert action.
 			CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
 			myAudit.mUserId = myExchangeRate.mUserId;
-			myAudit.mTableId = (short)CalvaLin.BusinessEntities.SelvinixTable.ExchangerateID;
+			myAudit.mTableId = (short)enumAuditableTable.ExchangeRate;
 			myAudit.mRowId = id;
-			myAudit.mActionId = (byte)CalvaLin.BusinessEntities.AuditActionType.Insert;
+			myAudit.mActionId = (byte)enumAuditAction.Insert;
 			AuditDB.Save(myAudit);
         }
 
@@ -190,9 +190,9 @@ namespace CalvaLin.Bll
 			// The delete audit records the row id still held in mId after removal.
 			CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
 			myAudit.mUserId = myExchangeRate.mUserId;
-			myAudit.mTableId = (short)CalvaLin.BusinessEntities.SelvinixTable.ExchangerateID;
+			myAudit.mTableId = (short)enumAuditableTable.ExchangeRate;
 			myAudit.mRowId = myExchangeRate.mId;
-			myAudit.mActionId = (byte)CalvaLin.BusinessEntities.AuditActionType.Delete;
+			myAudit.mActionId = (byte)enumAuditAction.Delete;
 			AuditDB.Save(myAudit);
         }
 

@@ -149,7 +149,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myLandedCostDetail.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.LandedCostDetail;
+       myAudit.mTableId = (short)enumAuditableTable.LandedCostDetail;
        myAudit.mRowId = id; 
        myAudit.mActionId = 1;//add operation
        AuditDB.Save(myAudit);
@@ -158,7 +158,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myLandedCostDetail.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.LandedCostDetail;
+       myAudit.mTableId = (short)enumAuditableTable.LandedCostDetail;
        myAudit.mRowId = myLandedCostDetail.mId; 
        myAudit.mActionId = 3;//delete operation
        AuditDB.Save(myAudit);

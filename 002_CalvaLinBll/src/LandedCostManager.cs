@@ -133,7 +133,7 @@
         MessageUtil.TransactSaved(transaction.mNumber);
         NotificationLogsDB.SaveNotif(myLandedCost.mUserId, myLandedCost.mId,
                                  string.Format("{0} {1}", transaction.mNumber, NotificationLogsMessages.transaction_posted),
-                                 (int)LookupItem.RenladorIdTable.NotificationLogs, NotificationLogsMessages.transaction);
+                                 (int)enumAuditableTable.NotificationLogs, NotificationLogsMessages.transaction);
         }
     // The id is assigned only after the insert branch, so the checks above see the original value.
     myLandedCost.mId = id;
@@ -167,7 +167,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myLandedCost.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.LandedCost;
+       myAudit.mTableId = (short)enumAuditableTable.LandedCost;
        myAudit.mRowId = id; 
        myAudit.mActionId = 1;//add operation
        AuditDB.Save(myAudit);
@@ -176,7 +176,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myLandedCost.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.LandedCost;
+       myAudit.mTableId = (short)enumAuditableTable.LandedCost;
        myAudit.mRowId = myLandedCost.mId; 
        myAudit.mActionId = 3;//delete operation
        AuditDB.Save(myAudit);

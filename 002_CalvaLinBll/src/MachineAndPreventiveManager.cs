@@ -126,7 +126,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myMachineAndPreventive.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.MachineAndPreventive;
+       myAudit.mTableId = (short)enumAuditableTable.MachineAndPreventive;
        myAudit.mRowId = id; 
        myAudit.mActionId = 1;//add operation
        AuditDB.Save(myAudit);
@@ -135,7 +135,7 @@
     {
        Audit myAudit = new Audit();
        myAudit.mUserId = myMachineAndPreventive.mUserId;
-       myAudit.mTableId = (short)LookupItem.RenladorIdTable.MachineAndPreventive;
+       myAudit.mTableId = (short)enumAuditableTable.MachineAndPreventive;
        myAudit.mRowId = myMachineAndPreventive.mId; 
        myAudit.mActionId = 3;//delete operation
        AuditDB.Save(myAudit);

@@ -182,9 +182,9 @@ namespace CalvaLin.Bll
 			var audit = new BusinessEntities.Audit
 			{
 				mUserId = myMaterialRequestDetail.mUserId,
-				mTableId = (short)TableList.MaterialRequestDetail,
+				mTableId = (short)enumAuditableTable.MaterialRequestDetail,
 				mRowId = id,
-				mActionId = (byte)ActionList.Insert
+				mActionId = (byte)enumAuditAction.Insert
 			};
 			AuditDB.Save(audit);
 		}
@@ -194,9 +194,9 @@ namespace CalvaLin.Bll
 			var myAudit = new BusinessEntities.Audit
 			{
 				mUserId = myMaterialRequestDetail.mUserId,
-				mTableId = (short)TableList.MaterialRequestDetail,
+				mTableId = (short)enumAuditableTable.MaterialRequestDetail,
 				mRowId = myMaterialRequestDetail.mId,
-				mActionId = (byte)ActionList.Delete
+				mActionId = (byte)enumAuditAction.Delete
 			};
 			AuditDB.Save(myAudit);
 		}

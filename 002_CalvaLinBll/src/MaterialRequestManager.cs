@@ -170,9 +170,9 @@ namespace CalvaLin.Bll
 			var audit = new BusinessEntities.Audit
 			{
 				mUserId = myMaterialRequest.mUserId,
-				mTableId = (short)TableList.MaterialRequest,
+				mTableId = (short)enumAuditableTable.MaterialRequest,
 				mRowId = id,
-				mActionId = (byte)ActionList.Insert
+				mActionId = (byte)enumAuditAction.Insert
 			};
 			AuditDB.Save(audit);
 		}
@@ -182,9 +182,9 @@ namespace CalvaLin.Bll
 			var myAudit = new BusinessEntities.Audit
 			{
 				mUserId = myMaterialRequest.mUserId,
-				mTableId = (short)TableList.MaterialRequest,
+				mTableId = (short)enumAuditableTable.MaterialRequest,
 				mRowId = myMaterialRequest.mId,
-				mActionId = (byte)ActionList.Delete
+				mActionId = (byte)enumAuditAction.Delete
 			};
 			AuditDB.Save(myAudit);
 		}

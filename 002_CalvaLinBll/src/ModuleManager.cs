@@ -162,9 +162,9 @@ namespace CalvaLin.Bll
 			var audit = new BusinessEntities.Audit
 			{
 				mUserId = myModule.mUserId,
-				mTableId = (short)TableList.Module,
+				mTableId = (short)enumAuditableTable.Module,
 				mRowId = id,
-				mActionId = (byte)ActionList.Insert
+				mActionId = (byte)enumAuditAction.Insert
 			};
 			AuditDB.Save(audit);
 		}
@@ -174,9 +174,9 @@ namespace CalvaLin.Bll
 			var myAudit = new BusinessEntities.Audit
 			{
 				mUserId = myModule.mUserId,
-				mTableId = (short)TableList.Module,
+				mTableId = (short)enumAuditableTable.Module,
 				mRowId = myModule.mId,
-				mActionId = (byte)ActionList.Delete
+				mActionId = (byte)enumAuditAction.Delete
 			};
 			AuditDB.Save(myAudit);
 		}

@@ -169,7 +169,7 @@ namespace CalvaLin.Bll
                 mUserId = myNonConfirmingMaterialsDetail.mUserId,
                 mTableId = 109,
                 mRowId = id,
-                mActionId = (byte) AuditAction.INSERT
+                mActionId = (byte) enumAuditAction.Insert
             };
             AuditDB.Save(audit);
         }
@@ -178,7 +178,7 @@ namespace CalvaLin.Bll
         {
             // Uses the same table id as the insert audit, so all audit rows for this table share
             // one id.
-            Audit audit = new Audit {mUserId = myNonConfirmingMaterialsDetail.mUserId, mTableId = 109, mRowId = myNonConfirmingMaterialsDetail.mId, mActionId = (byte) AuditAction.DELETE};
+            Audit audit = new Audit {mUserId = myNonConfirmingMaterialsDetail.mUserId, mTableId = 109, mRowId = myNonConfirmingMaterialsDetail.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

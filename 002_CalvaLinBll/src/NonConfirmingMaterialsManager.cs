@@ -214,7 +214,7 @@ namespace CalvaLin.Bll
                 mUserId = myNonConfirmingMaterials.mUserId,
                 mTableId = 108,
                 mRowId = id,
-                mActionId = (byte) AuditAction.INSERT
+                mActionId = (byte) enumAuditAction.Insert
             };
             AuditDB.Save(audit);
         }
@@ -222,7 +222,7 @@ namespace CalvaLin.Bll
         private static void AuditDelete(NonConfirmingMaterials myNonConfirmingMaterials)
         {
             // Uses the same table id as the insert audit for this table.
-            Audit audit = new Audit {mUserId = myNonConfirmingMaterials.mUserId, mTableId = 108, mRowId = myNonConfirmingMaterials.mId, mActionId = (byte) AuditAction.DELETE};
+            Audit audit = new Audit {mUserId = myNonConfirmingMaterials.mUserId, mTableId = 108, mRowId = myNonConfirmingMaterials.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

@@ -155,14 +155,14 @@ namespace CalvaLin.Bll
                 mUserId = myNotificationLogs.mUserId,
                 mTableId = 101,
                 mRowId = id,
-                mActionId = (byte) AuditAction.INSERT
+                mActionId = (byte) enumAuditAction.Insert
             };
             AuditDB.Save(audit);
         }
 
         private static void AuditDelete(NotificationLogs myNotificationLogs)
         {
-            Audit audit = new Audit {mUserId = myNotificationLogs.mUserId, mTableId = 101, mRowId = myNotificationLogs.mId, mActionId = (byte) AuditAction.DELETE};
+            Audit audit = new Audit {mUserId = myNotificationLogs.mUserId, mTableId = 101, mRowId = myNotificationLogs.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

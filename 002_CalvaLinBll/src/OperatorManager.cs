@@ -189,9 +189,9 @@ namespace CalvaLin.Bll
 		{
 			BusinessEntities.Audit myLocalAudit = new BusinessEntities.Audit();
 			myLocalAudit.mUserId = myOperator.mUserId;
-			myLocalAudit.mTableId = (int)TableId.Operator;
+			myLocalAudit.mTableId = (int)enumAuditableTable.Operator;
 			myLocalAudit.mRowId = id;
-			myLocalAudit.mActionId = (int)ActionId.Insert;
+			myLocalAudit.mActionId = (int)enumAuditAction.Insert;
 
 			AuditDB.Save(myLocalAudit);
 		}
@@ -200,9 +200,9 @@ namespace CalvaLin.Bll
 		{
 			BusinessEntities.Audit myLocalAudit = new BusinessEntities.Audit();
 			myLocalAudit.mUserId = myOperator.mUserId;
-			myLocalAudit.mTableId = (int)TableId.Operator;
+			myLocalAudit.mTableId = (int)enumAuditableTable.Operator;
 			myLocalAudit.mRowId = myOperator.mId;
-			myLocalAudit.mActionId = (int)ActionId.Delete;
+			myLocalAudit.mActionId = (int)enumAuditAction.Delete;
 
 			AuditDB.Save(myLocalAudit);
 		}

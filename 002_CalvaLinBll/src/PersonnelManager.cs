@@ -170,18 +170,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPersonnel.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PERSONNEL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.Personnel;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.INSERT;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(Personnel myPersonnel)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPersonnel.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PERSONNEL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.Personnel;
             myAudit.mRowId = myPersonnel.mId;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.DELETE;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

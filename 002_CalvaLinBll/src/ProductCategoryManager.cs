@@ -193,9 +193,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductCategory.mUserId;
-            audit.mTableId = (short)TableType.ProductCategory;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductCategory;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -206,9 +206,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductCategory.mUserId;
-            audit.mTableId = (short)TableType.ProductCategory;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductCategory;
             audit.mRowId = myProductCategory.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

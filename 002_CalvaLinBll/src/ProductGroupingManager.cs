@@ -171,18 +171,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myProductGrouping.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PRODUCTGROUPING;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.ProductGrouping;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.INSERT;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(ProductGrouping myProductGrouping)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myProductGrouping.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PRODUCTGROUPING;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.ProductGrouping;
             myAudit.mRowId = myProductGrouping.mId;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.DELETE;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -201,9 +201,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductLocation.mUserId;
-            audit.mTableId = (short)TableType.ProductLocation;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductLocation;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -214,9 +214,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductLocation.mUserId;
-            audit.mTableId = (short)TableType.ProductLocation;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductLocation;
             audit.mRowId = myProductLocation.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

@@ -194,9 +194,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductTracking.mUserId;
-            audit.mTableId = (short)TableType.ProductTracking;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductTracking;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -207,9 +207,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductTracking.mUserId;
-            audit.mTableId = (short)TableType.ProductTracking;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductTracking;
             audit.mRowId = myProductTracking.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

@@ -193,9 +193,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductType.mUserId;
-            audit.mTableId = (short)TableType.ProductType;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductType;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -206,9 +206,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myProductType.mUserId;
-            audit.mTableId = (short)TableType.ProductType;
+            audit.mTableId = (short)Audit.enumAuditableTable.ProductType;
             audit.mRowId = myProductType.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

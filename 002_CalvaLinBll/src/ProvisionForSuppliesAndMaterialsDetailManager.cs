@@ -193,9 +193,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myLocalAudit = new BusinessEntities.Audit();
             myLocalAudit.mUserId = myProvisionForSuppliesAndMaterialsDetail.mUserId;
-            myLocalAudit.mTableId = (int)TableId.ProvisionForSuppliesAndMaterialsDetail;
+            myLocalAudit.mTableId = (short)Audit.enumAuditableTable.ProvisionForSuppliesAndMaterialsDetail;
             myLocalAudit.mRowId = id;
-            myLocalAudit.mActionId = (int)ActionId.Insert;
+            myLocalAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
 
             AuditDB.Save(myLocalAudit);
         }
@@ -204,9 +204,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myLocalAudit = new BusinessEntities.Audit();
             myLocalAudit.mUserId = myProvisionForSuppliesAndMaterialsDetail.mUserId;
-            myLocalAudit.mTableId = (int)TableId.ProvisionForSuppliesAndMaterialsDetail;
+            myLocalAudit.mTableId = (short)Audit.enumAuditableTable.ProvisionForSuppliesAndMaterialsDetail;
             myLocalAudit.mRowId = myProvisionForSuppliesAndMaterialsDetail.mId;
-            myLocalAudit.mActionId = (int)ActionId.Delete;
+            myLocalAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
 
             AuditDB.Save(myLocalAudit);
         }

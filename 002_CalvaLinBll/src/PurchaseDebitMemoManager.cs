@@ -219,18 +219,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPurchaseDebitMemo.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PURCHASEDEBITMEMO;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.PurchaseDebitMemo;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.INSERT;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(PurchaseDebitMemo myPurchaseDebitMemo)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPurchaseDebitMemo.mUserId;
-            myAudit.mTableId = (short)BusinessEntities.MyEnums.MyTables.PURCHASEDEBITMEMO;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.PurchaseDebitMemo;
             myAudit.mRowId = myPurchaseDebitMemo.mId;
-            myAudit.mActionId = (byte)BusinessEntities.MyEnums.Action.DELETE;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -216,9 +216,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPurchaseOrderDetail.mUserId;
-            myAudit.mTableId = (short)Enums.Tables.PURCHASE_ORDER_DETAIL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.PurchaseOrderDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)Enums.Actions.INSERT;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -229,9 +229,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPurchaseOrderDetail.mUserId;
-            myAudit.mTableId = (short)Enums.Tables.PURCHASE_ORDER_DETAIL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.PurchaseOrderDetail;
             myAudit.mRowId = myPurchaseOrderDetail.mId;
-            myAudit.mActionId = (byte)Enums.Actions.DELETE;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -278,18 +278,18 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myPurchaseOrder.mUserId;
-            myAudit.mTableId = (short)TableEnum.PurchaseOrder;
+            myAudit.mTableId = (short)enumAuditableTable.PurchaseOrder;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEnum.ADD;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(PurchaseOrder myPurchaseOrder)
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myPurchaseOrder.mUserId;
-            myAudit.mTableId = (short)TableEnum.PurchaseOrder;
+            myAudit.mTableId = (short)enumAuditableTable.PurchaseOrder;
             myAudit.mRowId = myPurchaseOrder.mId;
-            myAudit.mActionId = (byte)ActionEnum.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         /// <summary>

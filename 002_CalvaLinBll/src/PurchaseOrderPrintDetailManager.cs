@@ -211,10 +211,10 @@ namespace CalvaLin.Bll
             audit.mUserId = myPurchaseOrderPrintDetail.mUserId;
             // The table id is stored as Int16 and the action id as Byte, so the enum values must
             // fit those ranges.
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.PurchaseOrderPrintDetail);
+            audit.mTableId = (System.Int16)(enumAuditableTable.PurchaseOrderPrintDetail);
             // Uses the id returned by the save, because the entity's mId is still 0 at this point.
             audit.mRowId = id;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Insert);
+            audit.mActionId = (System.Byte)(enumAuditAction.Insert);
             AuditDB.Save(audit);
         }
 
@@ -222,9 +222,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit audit = new CalvaLin.BusinessEntities.Audit();
             audit.mUserId = myPurchaseOrderPrintDetail.mUserId;
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.PurchaseOrderPrintDetail);
+            audit.mTableId = (System.Int16)(enumAuditableTable.PurchaseOrderPrintDetail);
             audit.mRowId = myPurchaseOrderPrintDetail.mId;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Delete);
+            audit.mActionId = (System.Byte)(enumAuditAction.Delete);
             AuditDB.Save(audit);
         }
 

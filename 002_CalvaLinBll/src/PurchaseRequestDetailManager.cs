@@ -226,9 +226,9 @@ namespace CalvaLin.Bll
             myAudit.mUserId = myPurchaseRequestDetail.mUserId;
             // Logged under CANVASS_DETAIL, not a purchase-request table id; audit queries by table
             // must use that id.
-            myAudit.mTableId = (short)Enums.Tables.CANVASS_DETAIL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.CanvassDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)Enums.Actions.INSERT;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -239,9 +239,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myPurchaseRequestDetail.mUserId;
-            myAudit.mTableId = (short)Enums.Tables.CANVASS_DETAIL;
+            myAudit.mTableId = (short)Audit.enumAuditableTable.CanvassDetail;
             myAudit.mRowId = myPurchaseRequestDetail.mId;
-            myAudit.mActionId = (byte)Enums.Actions.DELETE;
+            myAudit.mActionId = (byte)Audit.enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

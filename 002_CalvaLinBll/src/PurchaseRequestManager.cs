@@ -155,7 +155,7 @@ namespace CalvaLin.Bll
                 // sets it.
                 if (!string.IsNullOrEmpty(myPurchaseRequest.mCancelledBy))
                 {
-                    NotificationLogsDB.SaveNotif(myPurchaseRequest.mUserId, myPurchaseRequest.mId, myPurchaseRequest.mNumber + " " + NotificationLogsMessages.transaction_cancelled, (int)NotificationLogsMessages.module_id.transaction, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(myPurchaseRequest.mUserId, myPurchaseRequest.mId, myPurchaseRequest.mNumber + " " + NotificationLogsMessages.transaction_cancelled, (int)enumAuditableTable.PurchaseRequest, NotificationLogsMessages.transaction);
                 }
 
                 // Still tests the incoming id. mId is overwritten only at the end, so this check
@@ -172,7 +172,7 @@ namespace CalvaLin.Bll
                         // posted.
                         PurchaseRequest myResult = GetItem(result);
                         Vellaza.Qasa.Utilities.MessageUtil.TransactSaved(myResult.mNumber);
-                        NotificationLogsDB.SaveNotif(myPurchaseRequest.mUserId, result, myResult.mNumber + " " + NotificationLogsMessages.transaction_posted, (int)NotificationLogsMessages.module_id.transaction, NotificationLogsMessages.transaction);
+                        NotificationLogsDB.SaveNotif(myPurchaseRequest.mUserId, result, myResult.mNumber + " " + NotificationLogsMessages.transaction_posted, (int)enumAuditableTable.PurchaseRequest, NotificationLogsMessages.transaction);
                     }
                 }
 
@@ -241,18 +241,18 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myPurchaseRequest.mUserId;
-            myAudit.mTableId = (short)qTable.purchase_request;
+            myAudit.mTableId = (short)enumAuditableTable.PurchaseRequest;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)qAction.add;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(PurchaseRequest myPurchaseRequest)
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myPurchaseRequest.mUserId;
-            myAudit.mTableId = (short)qTable.purchase_request;
+            myAudit.mTableId = (short)enumAuditableTable.PurchaseRequest;
             myAudit.mRowId = myPurchaseRequest.mId;
-            myAudit.mActionId = (byte)qAction.delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         private static void AuditUpdate(PurchaseRequest myPurchaseRequest)

@@ -199,10 +199,10 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit audit = new CalvaLin.BusinessEntities.Audit();
             audit.mUserId = myPurchasing.mUserId;
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.Purchasing);
+            audit.mTableId = (System.Int16)(enumAuditableTable.Purchasing);
             // Uses the id from the save, since the entity's mId has not been assigned yet.
             audit.mRowId = id;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Insert);
+            audit.mActionId = (System.Byte)(enumAuditAction.Insert);
             AuditDB.Save(audit);
         }
 
@@ -210,9 +210,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit audit = new CalvaLin.BusinessEntities.Audit();
             audit.mUserId = myPurchasing.mUserId;
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.Purchasing);
+            audit.mTableId = (System.Int16)(enumAuditableTable.Purchasing);
             audit.mRowId = myPurchasing.mId;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Delete);
+            audit.mActionId = (System.Byte)(enumAuditAction.Delete);
             AuditDB.Save(audit);
         }
 

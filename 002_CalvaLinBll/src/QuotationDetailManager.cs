@@ -147,18 +147,18 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myQuotationDetail.mUserId;
-            myAudit.mTableId = (short)TableEnum.QuotationDetail;
+            myAudit.mTableId = (short)enumAuditableTable.QuotationDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionEnum.ADD;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(QuotationDetail myQuotationDetail)
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myQuotationDetail.mUserId;
-            myAudit.mTableId = (short)TableEnum.QuotationDetail;
+            myAudit.mTableId = (short)enumAuditableTable.QuotationDetail;
             myAudit.mRowId = myQuotationDetail.mId;
-            myAudit.mActionId = (byte)ActionEnum.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         /// <summary>

@@ -196,18 +196,18 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myQuotation.mUserId;
-            myAudit.mTableId = (short)qTable.quotation;
+            myAudit.mTableId = (short)enumAuditableTable.Quotation;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)qAction.add;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(Quotation myQuotation)
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myQuotation.mUserId;
-            myAudit.mTableId = (short)qTable.quotation;
+            myAudit.mTableId = (short)enumAuditableTable.Quotation;
             myAudit.mRowId = myQuotation.mId;
-            myAudit.mActionId = (byte)qAction.delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         private static void AuditUpdate(Quotation myQuotation)

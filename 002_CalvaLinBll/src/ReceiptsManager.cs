@@ -127,9 +127,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit audit = new CalvaLin.BusinessEntities.Audit();
             audit.mUserId = myReceipts.mUserId;
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.Receipts);
+            audit.mTableId = (System.Int16)(enumAuditableTable.Receipts);
             audit.mRowId = id;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Insert);
+            audit.mActionId = (System.Byte)(enumAuditAction.Insert);
             AuditDB.Save(audit);
         }
 
@@ -137,10 +137,10 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit audit = new CalvaLin.BusinessEntities.Audit();
             audit.mUserId = myReceipts.mUserId;
-            audit.mTableId = (System.Int16)(CalvaLin.BusinessEntities.Audit.Tables.Receipts);
+            audit.mTableId = (System.Int16)(enumAuditableTable.Receipts);
             // The audit row id is mId, while the delete above used mReceivingDetailId.
             audit.mRowId = myReceipts.mId;
-            audit.mActionId = (System.Byte)(CalvaLin.BusinessEntities.Audit.Actions.Delete);
+            audit.mActionId = (System.Byte)(enumAuditAction.Delete);
             AuditDB.Save(audit);
         }
 

@@ -167,9 +167,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReceiptsMaterialBarcode.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLRECEIPTSMATERIALBARCODE,
+                mTableId = (Int16)enumAuditableTable.ReceiptsMaterialBarcode,
                 mRowId = id,
-                mActionId = (byte)Enums.ActionType.INSERT
+                mActionId = (byte)enumAuditAction.Insert
             };
             AuditDB.Save(myAudit);
         }
@@ -183,9 +183,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReceiptsMaterialBarcode.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLRECEIPTSMATERIALBARCODE,
+                mTableId = (Int16)enumAuditableTable.ReceiptsMaterialBarcode,
                 mRowId = myReceiptsMaterialBarcode.mId,
-                mActionId = (byte)Enums.ActionType.DELETE
+                mActionId = (byte)enumAuditAction.Delete
             };
             AuditDB.Save(myAudit);
         }
@@ -259,7 +259,7 @@ namespace CalvaLin.Bll
                 {
 
                     case "FIELD":
-                        result = string.Compare(x.mRemarks, y.mRemarks, StringComparison.OrdinalIgnoreCase);
+                        result = string.Compare(x.mGeneratedRemarks, y.mGeneratedRemarks, StringComparison.OrdinalIgnoreCase);
                         break;
                     default:
                         break;

@@ -229,7 +229,7 @@ namespace CalvaLin.Bll
                             ReceivingDetailManager.Delete(rdetail);
                         }
 
-                        NotificationLogsDB.SaveNotif(myReceiving.mUserId, myReceiving.mId, string.Format("{0} {1}", myReceiving.mNumber, NotificationLogsMessages.transaction_cancelled), Convert.ToInt32(Enums.Task.CFT), NotificationLogsMessages.transaction);
+                        NotificationLogsDB.SaveNotif(myReceiving.mUserId, myReceiving.mId, string.Format("{0} {1}", myReceiving.mNumber, NotificationLogsMessages.transaction_cancelled), Convert.ToInt32(enumAuditableTable.Receiving), NotificationLogsMessages.transaction);
                     }
                 }
 
@@ -248,7 +248,7 @@ namespace CalvaLin.Bll
 
                         MessageUtil.TransactSaved(myNumber.mNumber);
 
-                        NotificationLogsDB.SaveNotif(myReceiving.mUserId, id, string.Format("{0} {1}", myNumber.mNumber, NotificationLogsMessages.transaction_posted), Convert.ToInt32(Enums.Task.CFT), NotificationLogsMessages.transaction);
+                        NotificationLogsDB.SaveNotif(myReceiving.mUserId, id, string.Format("{0} {1}", myNumber.mNumber, NotificationLogsMessages.transaction_posted), Convert.ToInt32(enumAuditableTable.Receiving), NotificationLogsMessages.transaction);
                     }
                 }
 
@@ -295,9 +295,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReceiving.mUserId;
-            myAudit.mTableId = (short)Enums.Tables.RECEIVING;
+            myAudit.mTableId = (short)enumAuditableTable.Receiving;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)Enums.Actions.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -308,9 +308,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReceiving.mUserId;
-            myAudit.mTableId = (short)Enums.Tables.RECEIVING;
+            myAudit.mTableId = (short)enumAuditableTable.Receiving;
             myAudit.mRowId = myReceiving.mId;
-            myAudit.mActionId = (byte)Enums.Actions.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -113,7 +113,7 @@ namespace CalvaLin.Bll
                 // update alike, so re-saving a cancelled request sends it again.
                 if (!string.IsNullOrEmpty(myReopenedServiceRequest.mCancelledBy))
                     NotificationLogsDB.SaveNotif(myReopenedServiceRequest.mUserId, id, string.Format("{0} {1}", myReopenedServiceRequest.mNumber, NotificationLogsMessages.transaction_cancelled),
-                        (int)NotificationLogsEnums.NotificationType.INDIVIDUAL, NotificationLogsMessages.transaction);
+                        (int)enumAuditableTable.ReopenedServiceRequest, NotificationLogsMessages.transaction);
                 #endregion
 
                 // mId has not been overwritten yet, so zero still marks a new request.
@@ -132,7 +132,7 @@ namespace CalvaLin.Bll
 
                         #region Notifications
                         NotificationLogsDB.SaveNotif(myReopenedServiceRequest.mUserId, id, string.Format("{0} {1}", item.mNumber, NotificationLogsMessages.transaction_posted),
-                        (int)NotificationLogsEnums.NotificationType.INDIVIDUAL, NotificationLogsMessages.transaction);
+                        (int)enumAuditableTable.ReopenedServiceRequest, NotificationLogsMessages.transaction);
                         #endregion
                     }
                 }
@@ -172,9 +172,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReopenedServiceRequest.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLREOPENEDSERVICEREQUEST,
+                mTableId = (Int16)enumAuditableTable.ReopenedServiceRequest,
                 mRowId = id,
-                mActionId = (byte)Enums.ActionType.INSERT
+                mActionId = (byte)enumAuditAction.Insert
             };
             AuditDB.Save(myAudit);
         }
@@ -188,9 +188,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReopenedServiceRequest.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLREOPENEDSERVICEREQUEST,
+                mTableId = (Int16)enumAuditableTable.ReopenedServiceRequest,
                 mRowId = myReopenedServiceRequest.mId,
-                mActionId = (byte)Enums.ActionType.DELETE
+                mActionId = (byte)enumAuditAction.Delete
             };
             AuditDB.Save(myAudit);
         }

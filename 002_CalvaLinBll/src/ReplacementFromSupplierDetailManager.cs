@@ -139,9 +139,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReplacementFromSupplierDetail.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLREPLACEMENTFROMSUPPLIERDETAIL,
+                mTableId = (Int16)enumAuditableTable.ReplacementFromSupplierDetail,
                 mRowId = id,
-                mActionId = (byte)Enums.ActionType.INSERT
+                mActionId = (byte)enumAuditAction.Insert
             };
             AuditDB.Save(myAudit);
         }
@@ -155,9 +155,9 @@ namespace CalvaLin.Bll
             var myAudit = new BusinessEntities.Audit()
             {
                 mUserId = myReplacementFromSupplierDetail.mUserId,
-                mTableId = (Int16)Enums.AuditFiles.TBLREPLACEMENTFROMSUPPLIERDETAIL,
+                mTableId = (Int16)enumAuditableTable.ReplacementFromSupplierDetail,
                 mRowId = myReplacementFromSupplierDetail.mId,
-                mActionId = (byte)Enums.ActionType.DELETE
+                mActionId = (byte)enumAuditAction.Delete
             };
             AuditDB.Save(myAudit);
         }

@@ -184,9 +184,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myReplacementFromSupplier.mUserId;
-            audit.mTableId = (short)BusinessEntities.Tables.REPLACEMENTFROMSUPPLIER;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReplacementFromSupplier;
             audit.mRowId = id;
-            audit.mActionId = (byte)BusinessEntities.AuditActions.INSERT;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -194,9 +194,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myReplacementFromSupplier.mUserId;
-            audit.mTableId = (short)BusinessEntities.Tables.REPLACEMENTFROMSUPPLIER;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReplacementFromSupplier;
             audit.mRowId = myReplacementFromSupplier.mId;
-            audit.mActionId = (byte)BusinessEntities.AuditActions.DELETE;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

@@ -151,9 +151,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myReturnToSupplierDetail.mUserId;
-            audit.mTableId = (short)BusinessEntities.Tables.RETURNTOSUPPLIERDETAIL;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReturnToSupplierDetail;
             audit.mRowId = id;
-            audit.mActionId = (byte)BusinessEntities.AuditActions.INSERT;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
 
@@ -161,9 +161,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
             audit.mUserId = myReturnToSupplierDetail.mUserId;
-            audit.mTableId = (short)BusinessEntities.Tables.RETURNTOSUPPLIERDETAIL;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReturnToSupplierDetail;
             audit.mRowId = myReturnToSupplierDetail.mId;
-            audit.mActionId = (byte)BusinessEntities.AuditActions.DELETE;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

@@ -201,7 +201,7 @@ public static int SelectCountForGetList(ReturnToWarehouseDetailCriteria returnto
 		audit.mUserId		= myReturnToWarehouseDetail.mUserId;
 		audit.mTableId		= 68;
 		audit.mRowId		= id;  
-		audit.mActionId		= (byte)AuditAction.Insert;		
+		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
 	}
 
@@ -211,7 +211,7 @@ public static int SelectCountForGetList(ReturnToWarehouseDetailCriteria returnto
 		audit.mUserId		= myReturnToWarehouseDetail.mUserId;
 		audit.mTableId		= 68;
 		audit.mRowId		= myReturnToWarehouseDetail.mId;
-		audit.mActionId		= (byte)AuditAction.Delete;
+		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);
 	}
 

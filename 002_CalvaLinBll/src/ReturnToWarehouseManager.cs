@@ -227,7 +227,7 @@ public static int SelectCountForGetList(ReturnToWarehouseCriteria returntowareho
 		audit.mUserId		= myReturnToWarehouse.mUserId;
 		audit.mTableId		= 67;
 		audit.mRowId		= id;  
-		audit.mActionId		= (byte)AuditAction.Insert;		
+		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
 	}
 
@@ -237,7 +237,7 @@ public static int SelectCountForGetList(ReturnToWarehouseCriteria returntowareho
 		audit.mUserId		= myReturnToWarehouse.mUserId;
 		audit.mTableId		= 67;
 		audit.mRowId		= myReturnToWarehouse.mId;
-		audit.mActionId		= (byte)AuditAction.Delete;
+		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);
 	}
 

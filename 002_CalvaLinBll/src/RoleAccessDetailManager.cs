@@ -193,7 +193,7 @@ public static int SelectCountForGetList(RoleAccessDetailCriteria roleaccessdetai
 		audit.mUserId		= myRoleAccessDetail.mUserId;
 		audit.mTableId		= 113;
 		audit.mRowId		= id;  
-		audit.mActionId		= (byte)AuditAction.Insert;		
+		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
 	}
 
@@ -203,7 +203,7 @@ public static int SelectCountForGetList(RoleAccessDetailCriteria roleaccessdetai
 		audit.mUserId		= myRoleAccessDetail.mUserId;
 		audit.mTableId		= 113;
 		audit.mRowId		= myRoleAccessDetail.mId;
-		audit.mActionId		= (byte)AuditAction.Delete;
+		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);
 	}
 

@@ -274,9 +274,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRoleAccess.mUserId;
-            myAudit.mTableId = (short)Tables.RoleAccess;
+            myAudit.mTableId = (short)enumAuditableTable.RoleAccess;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)AuditAction.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -285,9 +285,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRoleAccess.mUserId;
-            myAudit.mTableId = (short)Tables.RoleAccess;
+            myAudit.mTableId = (short)enumAuditableTable.RoleAccess;
             myAudit.mRowId = myRoleAccess.mId;
-            myAudit.mActionId = (byte)AuditAction.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

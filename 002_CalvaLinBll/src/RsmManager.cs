@@ -252,9 +252,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRsm.mUserId;
-            myAudit.mTableId = (short)Tables.Rsm;
+            myAudit.mTableId = (short)enumAuditableTable.Rsm;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)AuditAction.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -263,9 +263,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRsm.mUserId;
-            myAudit.mTableId = (short)Tables.Rsm;
+            myAudit.mTableId = (short)enumAuditableTable.Rsm;
             myAudit.mRowId = myRsm.mId;
-            myAudit.mActionId = (byte)AuditAction.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -167,7 +167,7 @@ namespace CalvaLin.Bll
                 if (myRsmMonitoringChecking.mStatus == "CONFIRMED" && myRsmMonitoringChecking.mProceed == "NO") {
 
                     // A "NO" decision names the confirmer and the confirmation remarks.
-                    NotificationLogsDB.SaveNotif(myRsmMonitoringChecking.mUserId, id, string.Format("{0} - {1} has been confirmed as out of stock by {2}\nRemarks: {3}", getRow.mRsmNo, getRow.mProductName, getRow.mConfirmedBy, getRow.mConfirmedRemarks), (int)Transactions.RSM, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(myRsmMonitoringChecking.mUserId, id, string.Format("{0} - {1} has been confirmed as out of stock by {2}\nRemarks: {3}", getRow.mRsmNo, getRow.mProductName, getRow.mConfirmedBy, getRow.mConfirmedRemarks), (int)enumAuditableTable.Rsm, NotificationLogsMessages.transaction);
                 
                 }
 
@@ -176,7 +176,7 @@ namespace CalvaLin.Bll
                 if (myRsmMonitoringChecking.mStatus == "CONFIRMED" && myRsmMonitoringChecking.mProceed == "YES")
                 {
 
-                    NotificationLogsDB.SaveNotif(myRsmMonitoringChecking.mUserId, id, string.Format("{0}- - {1} has been confirmed as out of stock by {2}\nRemarks: {3}", getRow.mRsmNo, getRow.mProductName, getRow.mYesBy, getRow.mYesRemarks), (int)Transactions.RSM, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(myRsmMonitoringChecking.mUserId, id, string.Format("{0}- - {1} has been confirmed as out of stock by {2}\nRemarks: {3}", getRow.mRsmNo, getRow.mProductName, getRow.mYesBy, getRow.mYesRemarks), (int)enumAuditableTable.Rsm, NotificationLogsMessages.transaction);
 
                 }
 
@@ -277,9 +277,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRsmMonitoringChecking.mUserId;
-            myAudit.mTableId = (short)Tables.RsmMonitoringChecking;
+            myAudit.mTableId = (short)enumAuditableTable.RsmMonitoringChecking;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)AuditAction.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -288,9 +288,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myRsmMonitoringChecking.mUserId;
-            myAudit.mTableId = (short)Tables.RsmMonitoringChecking;
+            myAudit.mTableId = (short)enumAuditableTable.RsmMonitoringChecking;
             myAudit.mRowId = myRsmMonitoringChecking.mId;
-            myAudit.mActionId = (byte)AuditAction.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

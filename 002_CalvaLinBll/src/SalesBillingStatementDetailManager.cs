@@ -166,9 +166,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesBillingStatementDetail.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesBillingStatementDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesBillingStatementDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Add;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -179,9 +179,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesBillingStatementDetail.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesBillingStatementDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesBillingStatementDetail;
             myAudit.mRowId = mySalesBillingStatementDetail.mId;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

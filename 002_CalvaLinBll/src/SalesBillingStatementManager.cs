@@ -156,7 +156,7 @@ namespace CalvaLin.Bll
                 {
                     NotificationLogsDB.SaveNotif(mySalesBillingStatement.mUserId, id,
                         string.Format("{0} {1}", mySalesBillingStatement.mNumber, NotificationLogsMessages.transaction_cancelled),
-                        (int)BusinessEnums.mNotificationActionEnum.CancelTransaction, NotificationLogsMessages.transaction);
+                        (int)enumAuditableTable.SalesBillingStatement, NotificationLogsMessages.transaction);
                 }
                 
                 // A check of 0 means the statement was new before this save. This must run before
@@ -172,7 +172,7 @@ namespace CalvaLin.Bll
 
                     NotificationLogsDB.SaveNotif(mySalesBillingStatement.mUserId, id,
                         string.Format("{0} {1}", obj.mNumber, NotificationLogsMessages.transaction_posted),
-                         (int)BusinessEnums.mNotificationActionEnum.PostTransaction, NotificationLogsMessages.transaction);
+                         (int)enumAuditableTable.SalesBillingStatement, NotificationLogsMessages.transaction);
                 }
                         
                 // Setting the id last keeps both mId == 0 checks above seeing the pre-save value.
@@ -209,9 +209,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesBillingStatement.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesBillingStatement;
+            myAudit.mTableId = (short)enumAuditableTable.SalesBillingStatement;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Add;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -222,9 +222,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesBillingStatement.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesBillingStatement;
+            myAudit.mTableId = (short)enumAuditableTable.SalesBillingStatement;
             myAudit.mRowId = mySalesBillingStatement.mId;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

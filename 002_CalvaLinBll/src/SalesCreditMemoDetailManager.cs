@@ -152,9 +152,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesCreditMemoDetail.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesCreditMemoDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesCreditMemoDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Add;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
         }
@@ -162,9 +162,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesCreditMemoDetail.mUserId;
-            myAudit.mTableId = (short)BusinessEnums.TableEnum.SalesCreditMemoDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesCreditMemoDetail;
             myAudit.mRowId = mySalesCreditMemoDetail.mId;
-            myAudit.mActionId = (byte)BusinessEnums.mActionEnum.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -148,18 +148,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesInvoiceDetail.mUserId;
-            myAudit.mTableId = (short)TableList.SalesInvoiceDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesInvoiceDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionList.Create;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(SalesInvoiceDetail mySalesInvoiceDetail)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesInvoiceDetail.mUserId;
-            myAudit.mTableId = (short)TableList.SalesInvoiceDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesInvoiceDetail;
             myAudit.mRowId = mySalesInvoiceDetail.mId;
-            myAudit.mActionId = (byte)ActionList.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         private static void AuditUpdate(SalesInvoiceDetail mySalesInvoiceDetail)

@@ -134,7 +134,7 @@ namespace CalvaLin.Bll
                 // A non-empty cancelled-by value logs a cancel notice on every save, not only the
                 // save that cancelled the invoice.
                 if (!string.IsNullOrEmpty(mySalesInvoice.mCancelledBy))
-                    NotificationLogsDB.SaveNotif(mySalesInvoice.mUserId, id, mySalesInvoice.mNumber + " " + NotificationLogsMessages.transaction_cancelled, (int)SystemItemTypes.SalesInvoice, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(mySalesInvoice.mUserId, id, mySalesInvoice.mNumber + " " + NotificationLogsMessages.transaction_cancelled, (int)enumAuditableTable.SalesInvoice, NotificationLogsMessages.transaction);
 
                 // mId still holds the caller's value, so zero marks a new invoice.
                 if (mySalesInvoice.mId == 0)
@@ -144,7 +144,7 @@ namespace CalvaLin.Bll
                     // stored in the database rather than the caller's copy.
                     SalesInvoice salesInvoice = GetItem(id);
                     MessageUtil.TransactSaved(salesInvoice.mNumber);
-                    NotificationLogsDB.SaveNotif(mySalesInvoice.mUserId, id, salesInvoice.mNumber + " " + NotificationLogsMessages.transaction_posted, (int)SystemItemTypes.SalesInvoice, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(mySalesInvoice.mUserId, id, salesInvoice.mNumber + " " + NotificationLogsMessages.transaction_posted, (int)enumAuditableTable.SalesInvoice, NotificationLogsMessages.transaction);
                 }
 
                 // The id is written back last so both new-invoice checks above still saw zero.
@@ -172,18 +172,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesInvoice.mUserId;
-            myAudit.mTableId = (short)TableList.SalesInvoice;
+            myAudit.mTableId = (short)enumAuditableTable.SalesInvoice;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionList.Create;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(SalesInvoice mySalesInvoice)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesInvoice.mUserId;
-            myAudit.mTableId = (short)TableList.SalesInvoice;
+            myAudit.mTableId = (short)enumAuditableTable.SalesInvoice;
             myAudit.mRowId = mySalesInvoice.mId;
-            myAudit.mActionId = (byte)ActionList.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         private static void AuditUpdate(SalesInvoice mySalesInvoice)

@@ -134,18 +134,18 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesQuotationDetail.mUserId;
-            myAudit.mTableId = (short)TableList.SalesQuotationDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesQuotationDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)ActionList.Create;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
         private static void AuditDelete(SalesQuotationDetail mySalesQuotationDetail)
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = mySalesQuotationDetail.mUserId;
-            myAudit.mTableId = (short)TableList.SalesQuotationDetail;
+            myAudit.mTableId = (short)enumAuditableTable.SalesQuotationDetail;
             myAudit.mRowId = mySalesQuotationDetail.mId;
-            myAudit.mActionId = (byte)ActionList.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
         private static void AuditUpdate(SalesQuotationDetail mySalesQuotationDetail)

@@ -219,9 +219,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
 
             audit.mUserId = myShippingMethod.mUserId;
-            audit.mTableId = (short)TableItem.ShippingMethod;
+            audit.mTableId = (short)enumAuditableTable.ShippingMethod;
             audit.mRowId = id;
-            audit.mActionId = (byte)AuditAction.Add;
+            audit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(audit);
         }
@@ -231,9 +231,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit audit = new BusinessEntities.Audit();
 
             audit.mUserId = myShippingMethod.mUserId;
-            audit.mTableId = (short)TableItem.ShippingMethod;
+            audit.mTableId = (short)enumAuditableTable.ShippingMethod;
             audit.mRowId = myShippingMethod.mId;
-            audit.mActionId = (byte)AuditAction.Delete;
+            audit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(audit);
         }

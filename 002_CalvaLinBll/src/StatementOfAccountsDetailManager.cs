@@ -224,12 +224,12 @@ namespace CalvaLin.Bll
         {
             // The audit records mUserFullName, not mUserId, even though the parent sets mUserId on
             // each line.
-            AuditManager.AuditInsert(false, myStatementOfAccountsDetail.mUserFullName, (byte)TableItem.StatementOfAccountsDetail, id, "Insert");
+            AuditManager.AuditInsert(false, myStatementOfAccountsDetail.mUserFullName, (byte)enumAuditableTable.StatementOfAccountsDetail, id, "Insert");
         }
 
         private static void AuditDelete(StatementOfAccountsDetail myStatementOfAccountsDetail)
         {
-            AuditManager.AuditDelete(false, myStatementOfAccountsDetail.mUserFullName, (byte)TableItem.StatementOfAccountsDetail, myStatementOfAccountsDetail.mId, AuditAction.Delete.ToString());
+            AuditManager.AuditDelete(false, myStatementOfAccountsDetail.mUserFullName, (byte)enumAuditableTable.StatementOfAccountsDetail, myStatementOfAccountsDetail.mId, enumAuditAction.Delete.ToString());
         }
 
         private static void AuditUpdate(StatementOfAccountsDetail myStatementOfAccountsDetail)

@@ -268,12 +268,12 @@ namespace CalvaLin.Bll
         #region Audit Trail
         private static void AuditInsert(StatementOfAccounts myStatementOfAccounts, int id)
         {
-            AuditManager.AuditInsert(false, myStatementOfAccounts.mUserFullName, (byte)TableItem.StatementOfAccounts, id, "Insert");
+            AuditManager.AuditInsert(false, myStatementOfAccounts.mUserFullName, (byte)enumAuditableTable.StatementOfAccounts, id, "Insert");
         }
 
         private static void AuditDelete(StatementOfAccounts myStatementOfAccounts)
         {
-            AuditManager.AuditDelete(false, myStatementOfAccounts.mUserFullName, (byte)TableItem.StatementOfAccounts, myStatementOfAccounts.mId, AuditAction.Delete.ToString());
+            AuditManager.AuditDelete(false, myStatementOfAccounts.mUserFullName, (byte)enumAuditableTable.StatementOfAccounts, myStatementOfAccounts.mId, enumAuditAction.Delete.ToString());
         }
 
         private static void AuditUpdate(StatementOfAccounts myStatementOfAccounts)

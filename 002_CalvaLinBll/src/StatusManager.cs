@@ -146,9 +146,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myStatus.mUserId;
-            myAudit.mTableId = (short)DataTable.Status;
+            myAudit.mTableId = (short)enumAuditableTable.Status;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)AuditAction.Insert;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -156,9 +156,9 @@ namespace CalvaLin.Bll
         {
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myStatus.mUserId;
-            myAudit.mTableId = (short)DataTable.Status;
+            myAudit.mTableId = (short)enumAuditableTable.Status;
             myAudit.mRowId = myStatus.mId;
-            myAudit.mActionId = (byte)AuditAction.Delete;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -147,12 +147,12 @@ namespace CalvaLin.Bll
         /// </summary>
         private static void AuditInsert(SupplierAccreditationDetail mySupplierAccreditationDetail, int id)
         {
-            AuditManager.AuditInsert(false, mySupplierAccreditationDetail.mUserFullName, (int)DataTable.SupplierAccreditationDetail, id, "Insert");
+            AuditManager.AuditInsert(false, mySupplierAccreditationDetail.mUserFullName, (int)enumAuditableTable.SupplierAccreditationDetail, id, "Insert");
         }
 
         private static void AuditDelete(SupplierAccreditationDetail mySupplierAccreditationDetail)
         {
-            AuditManager.AuditDelete(false, mySupplierAccreditationDetail.mUserFullName, (int)DataTable.SupplierAccreditationDetail, mySupplierAccreditationDetail.mId, "Delete");
+            AuditManager.AuditDelete(false, mySupplierAccreditationDetail.mUserFullName, (int)enumAuditableTable.SupplierAccreditationDetail, mySupplierAccreditationDetail.mId, "Delete");
         }
 
         /// <summary>

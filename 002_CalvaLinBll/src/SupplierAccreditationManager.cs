@@ -144,12 +144,12 @@ namespace CalvaLin.Bll
         /// </summary>
         private static void AuditInsert(SupplierAccreditation mySupplierAccreditation, int id)
         {                       
-            AuditManager.AuditInsert(false, mySupplierAccreditation.mUserFullName, (int)DataTable.SupplierAccreditationHeader, id, "Insert");
+            AuditManager.AuditInsert(false, mySupplierAccreditation.mUserFullName, (int)enumAuditableTable.SupplierAccreditation, id, "Insert");
         }
 
         private static void AuditDelete(SupplierAccreditation mySupplierAccreditation)
         {    
-            AuditManager.AuditDelete(false, mySupplierAccreditation.mUserFullName, (int)DataTable.SupplierAccreditationHeader, mySupplierAccreditation.mId, "Delete");
+            AuditManager.AuditDelete(false, mySupplierAccreditation.mUserFullName, (int)enumAuditableTable.SupplierAccreditation, mySupplierAccreditation.mId, "Delete");
         }
 
         /// <summary>

@@ -190,9 +190,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierAddressesDetail.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_ADDRESS_DETAILS;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierAddressesDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)SystemActions.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
 
@@ -204,9 +204,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierAddressesDetail.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_ADDRESS_DETAILS;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierAddressesDetail;
             myAudit.mRowId = mySupplierAddressesDetail.mId;
-            myAudit.mActionId = (byte)SystemActions.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
         

@@ -185,9 +185,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierCategoryDetail.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_CATEGORY_DETAIL;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierCategoryDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)SystemActions.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
 
@@ -199,9 +199,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierCategoryDetail.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_CATEGORY_DETAIL;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierCategoryDetail;
             myAudit.mRowId = mySupplierCategoryDetail.mId;
-            myAudit.mActionId = (byte)SystemActions.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
         

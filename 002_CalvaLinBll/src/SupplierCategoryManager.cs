@@ -216,9 +216,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierCategory.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_CATEGORY;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierCategory;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)SystemActions.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
 
@@ -230,9 +230,9 @@ namespace CalvaLin.Bll
         {
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
             myAudit.mUserId = mySupplierCategory.mUserId;
-            myAudit.mTableId = (short)SystemTables.SUPPLIER_CATEGORY;
+            myAudit.mTableId = (short)enumAuditableTable.SupplierCategory;
             myAudit.mRowId = mySupplierCategory.mId;
-            myAudit.mActionId = (byte)SystemActions.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             CalvaLin.Dal.AuditDB.Save(myAudit);
         }
         

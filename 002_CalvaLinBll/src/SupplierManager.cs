@@ -226,9 +226,9 @@ namespace CalvaLin.Bll
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
 
             myAudit.mUserId = mySupplier.mUserId;
-            myAudit.mTableId = (short)tables.Supplier;
+            myAudit.mTableId = (short)enumAuditableTable.Supplier;
             myAudit.mRowId = id;
-            myAudit.mActionId = (byte)actions.INSERT;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
 
             AuditDB.Save(myAudit);
 
@@ -239,9 +239,9 @@ namespace CalvaLin.Bll
             CalvaLin.BusinessEntities.Audit myAudit = new CalvaLin.BusinessEntities.Audit();
 
             myAudit.mUserId = mySupplier.mUserId;
-            myAudit.mTableId = (short)tables.Supplier;
+            myAudit.mTableId = (short)enumAuditableTable.Supplier;
             myAudit.mRowId = mySupplier.mId;
-            myAudit.mActionId = (byte)actions.DELETE;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
 
             AuditDB.Save(myAudit);
         }

@@ -172,9 +172,9 @@ namespace CalvaLin.Bll
             // row id, and the insert action.
             Audit audit = new Audit();
             audit.mUserId = mySystemConfiguration.mUserId;
-            audit.mTableId = (short)TableName.SystemConfiguration;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.SystemConfiguration;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Insert;
 
             AuditDB.Save(audit);
         }
@@ -187,9 +187,9 @@ namespace CalvaLin.Bll
         {
             Audit audit = new Audit();
             audit.mUserId = mySystemConfiguration.mUserId;
-            audit.mTableId = (short)TableName.SystemConfiguration;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.SystemConfiguration;
             audit.mRowId = mySystemConfiguration.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Delete;
 
             AuditDB.Save(audit);
         }

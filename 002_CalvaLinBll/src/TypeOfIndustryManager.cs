@@ -169,9 +169,9 @@ namespace CalvaLin.Bll
         {
             Audit audit = new Audit();
             audit.mUserId = myTypeOfIndustry.mUserId;
-            audit.mTableId = (short)TableName.TypeOfIndustry;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.TypeOfIndustry;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Insert;
 
             AuditDB.Save(audit);
         }
@@ -184,9 +184,9 @@ namespace CalvaLin.Bll
         {
             Audit audit = new Audit();
             audit.mUserId = myTypeOfIndustry.mUserId;
-            audit.mTableId = (short)TableName.TypeOfIndustry;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.TypeOfIndustry;
             audit.mRowId = myTypeOfIndustry.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Delete;
 
             AuditDB.Save(audit);
         }

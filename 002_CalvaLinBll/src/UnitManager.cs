@@ -170,9 +170,9 @@ namespace CalvaLin.Bll
         {
             Audit audit = new Audit();
             audit.mUserId = myUnit.mUserId;
-            audit.mTableId = (short)TableName.Unit;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.Unit;
             audit.mRowId = id;
-            audit.mActionId = (byte)ActionType.Insert;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Insert;
 
             AuditDB.Save(audit);
         }
@@ -185,9 +185,9 @@ namespace CalvaLin.Bll
         {
             Audit audit = new Audit();
             audit.mUserId = myUnit.mUserId;
-            audit.mTableId = (short)TableName.Unit;
+            audit.mTableId = (short)CalvaLin.Audit.enumAuditableTable.Unit;
             audit.mRowId = myUnit.mId;
-            audit.mActionId = (byte)ActionType.Delete;
+            audit.mActionId = (byte)CalvaLin.Audit.enumAuditAction.Delete;
 
             AuditDB.Save(audit);
         }
