@@ -14,9 +14,9 @@ namespace Vellaza.Academy.Web.Security
         /// </summary>
         public enum Tables : short
         {
-            Incoterm = 24,
-            Inventory = 25,
-            InventoryCategory = 26
+            Incoterm = 23,
+            Inventory = 24,
+            InventoryCategory = 25
         }
 
         /// <summary>

@@ -46,8 +46,8 @@ namespace Vellaza.Qasa.Utilities
     /// </summary>
     public enum Tables : short
     {
-        ProvisionForSuppliesAndMaterials = 47,
-        PurchaseCharges = 50
+        ProvisionForSuppliesAndMaterials = 49,
+        PurchaseCharges = 55
     }
     #endregion
 
