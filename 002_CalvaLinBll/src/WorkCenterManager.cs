@@ -151,7 +151,7 @@ namespace CalvaLin.Bll
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myWorkCenter.mUserId;
-            audit.mTableId = 22;
+            audit.mTableId = 34;
             audit.mRowId = myWorkCenter.mId;
             audit.mActionId = 3;
             AuditDB.Save(audit);
