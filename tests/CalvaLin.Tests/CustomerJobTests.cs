@@ -1,0 +1,78 @@
+using System.Windows.Forms;
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The Customer screen's jobs, through CustomerManager, against the PostgreSQL database.
+    /// </summary>
+    public class CustomerJobTests
+    {
+        private static Customer NewCustomer()
+        {
+            string myCode = Database.NewCode();
+            return new Customer { mCode = myCode, mName = "Customer " + myCode, mTinNo = "123-456", mUserId = 3 };
+        }
+
+        private static CustomerAddressesDetailCollection AddressesOf(int customerId)
+        {
+            return CustomerAddressesDetailManager.GetList(new CustomerAddressesDetailCriteria { mCustomerId = customerId });
+        }
+
+        [Fact]
+        public void CustomerKeepsItsAddressesAndLosesTheRemovedOne()
+        {
+            Customer myCustomer = NewCustomer();
+            myCustomer.mCustomerAddressesDetailCollection = new CustomerAddressesDetailCollection
+            {
+                new CustomerAddressesDetail { mName = "Main office", mCity = "Makati", mIsDefault = true },
+                new CustomerAddressesDetail { mName = "Warehouse", mCity = "Pasig" }
+            };
+            int myId = CustomerManager.Save(myCustomer);
+            Assert.Equal("Customer " + myCustomer.mCode, CustomerManager.GetItem(myId).mName);
+            Assert.Equal(1, CustomerManager.SelectCountForGetList(new CustomerCriteria { mCode = myCustomer.mCode }));
+
+            CustomerAddressesDetailCollection myAddresses = AddressesOf(myId);
+            Assert.Equal(2, myAddresses.Count);
+            CustomerAddressesDetail myWarehouse = myAddresses.Find(a => a.mName == "Warehouse");
+            myAddresses.Remove(myWarehouse);
+            myCustomer.mCustomerAddressesDetailCollection = myAddresses;
+            myCustomer.mDeletedCustomerAddressesDetailCollection = new CustomerAddressesDetailCollection { myWarehouse };
+            CustomerManager.Save(myCustomer);
+
+            Assert.Equal("Makati", Assert.Single(AddressesOf(myId)).mCity);
+            Assert.Equal(myId, CustomerManager.Delete(myCustomer));
+            Assert.Null(CustomerManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void CustomerWithASalesDocumentIsNotDeleted()
+        {
+            Customer myCustomer = NewCustomer();
+            int myId = CustomerManager.Save(myCustomer);
+            Database.Scalar("INSERT INTO sales_invoice (number, customer_id) VALUES (@p0, @p1)", "SI-" + myCustomer.mCode, myId);
+
+            // CustomerManager.Delete tells the user why in a message box; close it as the user would.
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            int myResult = CustomerManager.Delete(myCustomer);
+            myCloser.Stop();
+
+            Assert.Equal(0, myResult);
+            Assert.Equal(1, myShown);
+            Assert.NotNull(CustomerManager.GetItem(myId));
+        }
+    }
+}
