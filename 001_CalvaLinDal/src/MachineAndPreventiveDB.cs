@@ -68,9 +68,13 @@ namespace CalvaLin.Dal
 
         #region Set Params
 
+        if (!string.IsNullOrEmpty(meterCriteria.mCode))
+          Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
+        if (!string.IsNullOrEmpty(meterCriteria.mName))
+          Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
+        Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
+
         #endregion
-        // The criteria argument is not passed to the procedure here, so the list comes back
-        // unfiltered.
         cmd.Connection.Open();
         using (DbDataReader dr = cmd.ExecuteReader())
         {

@@ -70,6 +70,8 @@ namespace CalvaLin.Tests
                 mSerialNo = "SN-1", mStatus = "Running"
             };
 
+            MachineAndPreventive myOther = new MachineAndPreventive { mCode = Database.NewCode(), mName = "Lathe" };
+            MachineAndPreventiveManager.Save(myOther);
             int myId = MachineAndPreventiveManager.Save(myMachine);
             Assert.Equal(new DateTime(2024, 3, 1), MachineAndPreventiveManager.GetItem(myId).mAcquisitionDate);
 
@@ -85,6 +87,7 @@ namespace CalvaLin.Tests
 
             Assert.Equal(myId, MachineAndPreventiveManager.Delete(myMachine));
             Assert.Null(MachineAndPreventiveManager.GetItem(myId));
+            MachineAndPreventiveManager.Delete(myOther);
         }
 
         [Fact]
