@@ -5,6 +5,8 @@ using Xunit;
 
 namespace CalvaLin.Tests
 {
+    using Customer = CalvaLin.BusinessEntities.Customer;
+
     /// <summary>
     /// The Customer screen's jobs, through CustomerManager, against the PostgreSQL database.
     /// </summary>
