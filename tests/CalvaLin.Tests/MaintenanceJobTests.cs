@@ -130,6 +130,16 @@ namespace CalvaLin.Tests
         }
 
         [Fact]
+        public void SavingADepartmentDeletedMeanwhileIsAConcurrencyConflict()
+        {
+            Department myDepartment = new Department { mCode = Database.NewCode(), mName = "Gone" };
+            DepartmentManager.Save(myDepartment);
+            DepartmentManager.Delete(myDepartment);
+
+            Assert.Throws<System.Data.DBConcurrencyException>(() => DepartmentManager.Save(myDepartment));
+        }
+
+        [Fact]
         public void InvalidSaveThrowsBeforeAnythingIsWritten()
         {
             string myCode = Database.NewCode();
