@@ -5,6 +5,9 @@ using Qtech.Qasa.PluginInterface;
 using QasaHost;
 using Xunit;
 
+// Mono's Windows Forms is not safe to drive from several test threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalvaLin.Tests
 {
     /// <summary>
