@@ -47,7 +47,7 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// The criteria argument is never read, so the procedure always runs unfiltered.
+        /// Code and name are sent only when non-empty; the id is always sent.
         /// </summary>
         public static ShippingMethodCollection GetList( ShippingMethodCriteria producttrackingCriteria )
         {
@@ -58,6 +58,14 @@ namespace CalvaLin.Dal
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
                 dbCommand.CommandText = "syBa_spShippingMethodSearchList";
+
+                if( !string.IsNullOrEmpty( producttrackingCriteria.mCode ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@code", producttrackingCriteria.mCode );
+
+                if( !string.IsNullOrEmpty( producttrackingCriteria.mName ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@name", producttrackingCriteria.mName );
+
+                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId );
 
                 dbCommand.Connection.Open();
 
@@ -83,8 +91,7 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// Unlike GetList, this sends the code, name and id filters, so the count can describe a
-        /// different set of rows than GetList returns for the same criteria.
+        /// Sends the same code, name and id filters as GetList.
         /// </summary>
         public static int SelectCountForGetList( ShippingMethodCriteria producttrackingCriteria )
         {

@@ -42,7 +42,7 @@ namespace CalvaLin.Dal
         }
     
         /// <summary>
-        /// The criteria are not sent, so this always lists every category the procedure returns.
+        /// Lists the categories matching the criteria's code, name and id.
         /// </summary>
         public static SupplierCategoryCollection GetList(SupplierCategoryCriteria meterCriteria)
         {
@@ -51,7 +51,9 @@ namespace CalvaLin.Dal
             {
               cmd.CommandType = CommandType.StoredProcedure;
               cmd.CommandText = "syBa_spSupplierCategorySearchList";
-        
+              if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
+              if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
+              Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
               cmd.Connection.Open();
               using (DbDataReader dr = cmd.ExecuteReader())
               {

@@ -143,6 +143,7 @@ namespace CalvaLin.Dal
                 {
                     throw new DBConcurrencyException("Can't update system configuration as it has been updated by someone else.");
                 }
+                systemconfigurationId = Helpers.GetBusinessBaseId(myCommand);
                 myCommand.Connection.Close();
             }
             return systemconfigurationId;

@@ -60,6 +60,10 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spTypeOfIndustrySearchList";
 
+                if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
+                if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+
                 myCommand.Connection.Open();
 
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())

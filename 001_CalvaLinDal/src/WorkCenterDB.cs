@@ -51,7 +51,7 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// The criteria argument is not read here, so the procedure runs without filter parameters.
+        /// Code and name are sent only when non-empty; the id is always sent.
         /// Returns an empty collection, never null, when there are no rows.
         /// </summary>
         public static WorkCenterCollection GetList(WorkCenterCriteria workcenterCriteria)
@@ -61,6 +61,12 @@ namespace CalvaLin.Dal
             {
                 cmdWorkCenter.CommandType = CommandType.StoredProcedure;
                 cmdWorkCenter.CommandText = "syBa_spWorkCenterSearchList";
+
+                if (!string.IsNullOrEmpty(workcenterCriteria.mCode))
+                Helpers.CreateParameter(cmdWorkCenter, DbType.String, "@code", workcenterCriteria.mCode);
+                if (!string.IsNullOrEmpty(workcenterCriteria.mName))
+                Helpers.CreateParameter(cmdWorkCenter, DbType.String, "@name", workcenterCriteria.mName);
+                Helpers.CreateParameter(cmdWorkCenter, DbType.Int32, "@id", workcenterCriteria.mId);
 
                 cmdWorkCenter.Connection.Open();
 
