@@ -189,5 +189,71 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, SupplierCategoryManager.Delete(myCategory));
             Assert.Null(SupplierCategoryManager.GetItem(myId));
         }
+
+        [Fact]
+        public void SupplierKeepsItsAddressesAndAccreditationAndLosesTheRemovedOnes()
+        {
+            string myCode = Database.NewCode();
+            SupplierCategory myCategory = new SupplierCategory
+            {
+                mCode = myCode, mName = "Category " + myCode,
+                mSupplierCategoryDetailCollection = new SupplierCategoryDetailCollection { new SupplierCategoryDetail { mCriteriaName = "Quality", mCriteriaPercent = 60m } }
+            };
+            SupplierCategoryManager.Save(myCategory);
+            int myCriterionId = myCategory.mSupplierCategoryDetailCollection[0].mId;
+            Supplier mySupplier = new Supplier
+            {
+                mCode = myCode, mName = "Supplier " + myCode, mTin = "TIN-" + myCode, mVatRate = 12m,
+                mSupplierAddressesDetailCollection = new SupplierAddressesDetailCollection
+                {
+                    new SupplierAddressesDetail { mCity = "Cebu", mIsDefault = true },
+                    new SupplierAddressesDetail { mCity = "Davao" }
+                },
+                mSupplierAccreditationCollection = new SupplierAccreditationCollection
+                {
+                    new SupplierAccreditation { mDate = new System.DateTime(2024, 5, 2), mSupplierCategoryId = myCategory.mId, mStatus = "Passed" }
+                },
+                mSupplierAccreditationDetailCollection = new SupplierAccreditationDetailCollection
+                {
+                    new SupplierAccreditationDetail { mSupplierCategoryDetailId = myCriterionId, mRate = 55 }
+                }
+            };
+            int myId = SupplierManager.Save(mySupplier);
+            Supplier mySaved = SupplierManager.GetItem(myId);
+            Assert.Equal(12m, mySaved.mVatRate);
+            Assert.Equal(mySupplier.mSupplierAccreditationCollection[0].mId, mySaved.mSupplierAccreditationId);
+            SupplierCriteria myByTin = new SupplierCriteria { mTin = "TIN-" + myCode };
+            Assert.Equal(myId, Assert.Single(SupplierManager.GetList(myByTin)).mId);
+            Assert.Equal(1, SupplierManager.SelectCountForGetList(myByTin));
+
+            SupplierAccreditationCriteria myAccreditationsOf = new SupplierAccreditationCriteria { mSupplierId = myId };
+            Assert.Equal("Passed", Assert.Single(SupplierAccreditationManager.GetList(myAccreditationsOf)).mStatus);
+            Assert.Equal(1, SupplierAccreditationManager.SelectCountForGetList(myAccreditationsOf));
+            SupplierAccreditationDetailCriteria myRatingsOf = new SupplierAccreditationDetailCriteria { mSupplierId = myId };
+            SupplierAccreditationDetail myRating = Assert.Single(SupplierAccreditationDetailManager.GetList(myRatingsOf));
+            Assert.Equal("Quality", myRating.mCriteriaName);
+            Assert.Equal(60, myRating.mCriteriaPercent);
+            Assert.Equal(1, SupplierAccreditationDetailManager.SelectCountForGetList(myRatingsOf));
+
+            SupplierAddressesDetailCriteria myAddressesOf = new SupplierAddressesDetailCriteria { mSupplierId = myId };
+            SupplierAddressesDetailCollection myAddresses = SupplierAddressesDetailManager.GetList(myAddressesOf);
+            SupplierAddressesDetail myDavao = myAddresses.Find(a => a.mCity == "Davao");
+            myAddresses.Remove(myDavao);
+            mySupplier.mSupplierAddressesDetailCollection = myAddresses;
+            mySupplier.mDeletedSupplierAddressesDetailCollection = new SupplierAddressesDetailCollection { myDavao };
+            mySupplier.mSupplierAccreditationCollection = null;
+            mySupplier.mSupplierAccreditationDetailCollection = null;
+            mySupplier.mDeletedSupplierAccreditationDetailCollection = new SupplierAccreditationDetailCollection { myRating };
+            SupplierManager.Save(mySupplier);
+
+            Assert.Equal("Cebu", Assert.Single(SupplierAddressesDetailManager.GetList(myAddressesOf)).mCity);
+            Assert.Equal(1, SupplierAddressesDetailManager.SelectCountForGetList(myAddressesOf));
+            Assert.Empty(SupplierAccreditationDetailManager.GetList(myRatingsOf));
+            SupplierAccreditation myAccreditation = SupplierAccreditationManager.GetItem(mySaved.mSupplierAccreditationId);
+            Assert.Equal(myAccreditation.mId, SupplierAccreditationManager.Delete(myAccreditation));
+            Assert.Equal(myId, SupplierManager.Delete(mySupplier));
+            Assert.Null(SupplierManager.GetItem(myId));
+            SupplierCategoryManager.Delete(myCategory);
+        }
     }
 }
