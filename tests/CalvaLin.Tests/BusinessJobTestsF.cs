@@ -4,6 +4,8 @@ using Xunit;
 
 namespace CalvaLin.Tests
 {
+    using Customer = CalvaLin.BusinessEntities.Customer;
+
     /// <summary>
     /// The business layer's calls of sections, shipping methods, statuses, units, warehouses, work
     /// centers, types of industry, system configuration, suppliers and their categories,
@@ -254,6 +256,50 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, SupplierManager.Delete(mySupplier));
             Assert.Null(SupplierManager.GetItem(myId));
             SupplierCategoryManager.Delete(myCategory);
+        }
+
+        [Fact]
+        public void StatementOfAccountsKeepsItsLinesAndLosesTheRemovedOne()
+        {
+            string myCode = Database.NewCode();
+            Customer myCustomer = new Customer { mCode = myCode, mName = "Customer " + myCode, mTinNo = "123" };
+            int myCustomerId = CustomerManager.Save(myCustomer);
+            StatementOfAccounts myStatement = new StatementOfAccounts
+            {
+                mCustomerId = myCustomerId, mRemarks = "first",
+                mStatementOfAccountsDetailCollection = new StatementOfAccountsDetailCollection
+                {
+                    new StatementOfAccountsDetail { mQuantity = 2m, mUnitPrice = 50m, mAmount = 100m },
+                    new StatementOfAccountsDetail { mQuantity = 1m, mUnitPrice = 30m, mAmount = 30m }
+                }
+            };
+            int myId = StatementOfAccountsManager.Save(myStatement);
+            StatementOfAccounts mySaved = StatementOfAccountsManager.GetItem(myId);
+            Assert.Equal("Customer " + myCode, mySaved.mCustomerName);
+            Assert.Equal(System.DateTime.Today, mySaved.mDate.Date);
+
+            myStatement.mRemarks = "second";
+            StatementOfAccountsDetailCriteria myLinesOf = new StatementOfAccountsDetailCriteria { mSoaId = myId };
+            StatementOfAccountsDetailCollection myLines = StatementOfAccountsDetailManager.GetList(myLinesOf);
+            Assert.Equal(2, StatementOfAccountsDetailManager.SelectCountForGetList(myLinesOf));
+            StatementOfAccountsDetail mySmall = myLines.Find(l => l.mAmount == 30m);
+            myLines.Remove(mySmall);
+            myStatement.mStatementOfAccountsDetailCollection = myLines;
+            myStatement.mDeletedStatementOfAccountsDetailCollection = new StatementOfAccountsDetailCollection { mySmall };
+            StatementOfAccountsManager.Save(myStatement);
+
+            Assert.Equal(100m, Assert.Single(StatementOfAccountsDetailManager.GetList(myLinesOf)).mAmount);
+            StatementOfAccountsCriteria myToday = new StatementOfAccountsCriteria { mStartDate = System.DateTime.Today, mEndDate = System.DateTime.Today };
+            Assert.Equal("second", Assert.Single(StatementOfAccountsManager.GetList(myToday), s => s.mId == myId).mRemarks);
+            Assert.Equal(StatementOfAccountsManager.GetList(myToday).Count, StatementOfAccountsManager.SelectCountForGetList(myToday));
+
+            SalesReportsCollection myNumbers = SalesReportsManager.GetListControlNoFrom(new SalesReportsCriteria { control_no_from_table = "statement_of_accounts" });
+            Assert.Equal(mySaved.mNumber, Assert.Single(myNumbers, n => n.mId == myId).mNumber);
+
+            StatementOfAccountsDetailManager.Delete(myLines[0]);
+            Assert.Equal(myId, StatementOfAccountsManager.Delete(myStatement));
+            Assert.Null(StatementOfAccountsManager.GetItem(myId));
+            CustomerManager.Delete(myCustomer);
         }
     }
 }
