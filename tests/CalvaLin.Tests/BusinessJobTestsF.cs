@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -14,6 +15,29 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsF
     {
+        /// <summary>
+        /// Runs myCall and closes, as the user would, each message box it shows; returns how many
+        /// there were.
+        /// </summary>
+        private static int ClosingMessages(System.Action myCall)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            myCall();
+            myCloser.Stop();
+            return myShown;
+        }
+
         [Fact]
         public void SectionIsAddedFoundChangedAndDeleted()
         {
@@ -300,6 +324,35 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, StatementOfAccountsManager.Delete(myStatement));
             Assert.Null(StatementOfAccountsManager.GetItem(myId));
             CustomerManager.Delete(myCustomer);
+        }
+
+        [Fact]
+        public void ServiceCompletionIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            Supplier mySupplier = new Supplier { mCode = myCode, mName = "Supplier " + myCode, mTin = "" };
+            SupplierManager.Save(mySupplier);
+            ServiceCompletion myCompletion = new ServiceCompletion
+            {
+                mDate = System.DateTime.Today, mSupplierId = mySupplier.mId, mDateStarted = new System.DateTime(2024, 6, 1),
+                mDateFinished = new System.DateTime(2024, 6, 3), mRemarks = "first"
+            };
+            int myId = ServiceCompletionManager.Save(myCompletion);
+            ServiceCompletion mySaved = ServiceCompletionManager.GetItem(myId);
+            Assert.Equal("Supplier " + myCode, mySaved.mSupplierByName);
+            Assert.Equal(new System.DateTime(2024, 6, 3), mySaved.mDateFinished);
+
+            // Saving a change tells the user so in a message box.
+            myCompletion.mNumber = mySaved.mNumber;
+            myCompletion.mRemarks = "second";
+            Assert.Equal(1, ClosingMessages(() => ServiceCompletionManager.Save(myCompletion)));
+            ServiceCompletionCriteria myToday = new ServiceCompletionCriteria { mStartDate = System.DateTime.Today, mEndDate = System.DateTime.Today };
+            Assert.Equal("second", Assert.Single(ServiceCompletionManager.GetList(myToday), c => c.mId == myId).mRemarks);
+            Assert.True(ServiceCompletionManager.SelectCountForGetList(myToday) >= 1);
+
+            Assert.Equal(myId, ServiceCompletionManager.Delete(myCompletion));
+            Assert.Null(ServiceCompletionManager.GetItem(myId));
+            SupplierManager.Delete(mySupplier);
         }
     }
 }
