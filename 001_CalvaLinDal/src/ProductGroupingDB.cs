@@ -58,8 +58,10 @@ namespace CalvaLin.Dal
 				dbCommand.CommandType = CommandType.StoredProcedure;
 				dbCommand.CommandText = "syBa_spProductGroupingSearchList";
 
-  				// No criteria are bound, so every grouping the procedure returns is listed
-  				// whatever the criteria say.
+				// The same filters as SelectCountForGetList.
+				if (!string.IsNullOrEmpty(productgroupingCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", productgroupingCriteria.mCode);
+				if (!string.IsNullOrEmpty(productgroupingCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", productgroupingCriteria.mName);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", productgroupingCriteria.mId);
   				dbCommand.Connection.Open();
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
 				{

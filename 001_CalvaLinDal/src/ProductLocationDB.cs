@@ -45,8 +45,8 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// Sends no parameters, so the criteria are not applied here. The result is never null and
-        /// is empty when no rows come back.
+        /// Sends the same filters as SelectCountForGetList. The result is never null and is empty
+        /// when no rows come back.
         /// </summary>
         public static ProductLocationCollection GetList(ProductLocationCriteria productlocationCriteria)
         {
@@ -56,6 +56,10 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spProductLocationSearchList";
+
+                if (!string.IsNullOrEmpty(productlocationCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", productlocationCriteria.mCode);
+                if (!string.IsNullOrEmpty(productlocationCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", productlocationCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productlocationCriteria.mId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())

@@ -48,7 +48,7 @@ namespace CalvaLin.Dal
 
         /// <summary>
         /// Returns an empty collection, never null, when the procedure yields no rows; the criteria
-        /// argument is not passed to the procedure here.
+        /// are sent as in SelectCountForGetList.
         /// </summary>
         public static ProductTrackingCollection GetList(ProductTrackingCriteria producttrackingCriteria)
         {
@@ -58,6 +58,10 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spProductTrackingSearchList";
+
+                if (!String.IsNullOrEmpty(producttrackingCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", producttrackingCriteria.mCode);
+                if (!String.IsNullOrEmpty(producttrackingCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", producttrackingCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", producttrackingCriteria.mId);
 
                 // Execute the command and get an dataReader
                 myCommand.Connection.Open();

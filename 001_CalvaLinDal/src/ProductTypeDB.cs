@@ -45,8 +45,8 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// Returns an empty collection, never null, when nothing matches; the criteria argument is
-        /// not sent to the procedure.
+        /// Returns an empty collection, never null, when nothing matches; the criteria are sent as
+        /// in SelectCountForGetList.
         /// </summary>
         public static ProductTypeCollection GetList(ProductTypeCriteria productTypeCriteria)
         {
@@ -56,6 +56,10 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spProductTypeSearchList";
+
+                if (!String.IsNullOrEmpty(productTypeCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", productTypeCriteria.mCode);
+                if (!String.IsNullOrEmpty(productTypeCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", productTypeCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productTypeCriteria.mId);
 
                 // Execute the command and get an dataReader
                 myCommand.Connection.Open();

@@ -56,8 +56,7 @@ namespace CalvaLin.Dal
         #region GetList()
 
         /// <summary>
-        /// No criteria values are sent as parameters here, so the procedure runs with its own
-        /// parameter defaults and the argument does not narrow the result.
+        /// Sends the same filters as SelectCountForGetList.
         /// </summary>
         public static PurchaseChargesCollection GetList(PurchaseChargesCriteria meterCriteria)
         {
@@ -68,6 +67,9 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spPurchaseChargesSearchList";
               
+                if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
+                if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
                 myCommand.Connection.Open();
 
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())

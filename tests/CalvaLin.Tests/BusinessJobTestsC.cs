@@ -1,0 +1,114 @@
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The business layer's calls of the product masters and purchasing documents, through the
+    /// managers as a screen calls them, against the PostgreSQL database.
+    /// </summary>
+    public class BusinessJobTestsC
+    {
+        [Fact]
+        public void ProductGroupingIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            int myCategoryId = (int)Database.Scalar("INSERT INTO product_category (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Category " + myCode);
+            ProductGrouping myGrouping = new ProductGrouping { mCode = myCode, mName = "Group " + myCode, mCategoryId = myCategoryId };
+
+            int myId = ProductGroupingManager.Save(myGrouping);
+            Assert.Equal("Category " + myCode, ProductGroupingManager.GetItem(myId).mCategoryName);
+
+            myGrouping.mName = "Renamed " + myCode;
+            ProductGroupingManager.Save(myGrouping);
+
+            ProductGroupingCriteria myByName = new ProductGroupingCriteria { mName = "Renamed " + myCode };
+            Assert.Equal(myId, Assert.Single(ProductGroupingManager.GetList(myByName)).mId);
+            Assert.Equal(1, ProductGroupingManager.SelectCountForGetList(myByName));
+
+            Assert.Equal(myId, ProductGroupingManager.Delete(myGrouping));
+            Assert.Null(ProductGroupingManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ProductTypeIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            ProductType myType = new ProductType { mCode = myCode, mName = "Type " + myCode };
+
+            int myId = ProductTypeManager.Save(myType);
+            Assert.Equal("Type " + myCode, ProductTypeManager.GetItem(myId).mName);
+
+            myType.mPost = true;
+            ProductTypeManager.Save(myType);
+
+            ProductTypeCriteria myByCode = new ProductTypeCriteria { mCode = myCode };
+            Assert.True(Assert.Single(ProductTypeManager.GetList(myByCode)).mPost);
+            Assert.Equal(1, ProductTypeManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, ProductTypeManager.Delete(myType));
+            Assert.Null(ProductTypeManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ProductLocationIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            ProductLocation myLocation = new ProductLocation { mCode = myCode, mName = "Shelf " + myCode };
+
+            int myId = ProductLocationManager.Save(myLocation);
+            Assert.Equal("Shelf " + myCode, ProductLocationManager.GetItem(myId).mName);
+
+            myLocation.mName = "Rack " + myCode;
+            ProductLocationManager.Save(myLocation);
+
+            ProductLocationCriteria myByCode = new ProductLocationCriteria { mCode = myCode };
+            Assert.Equal("Rack " + myCode, Assert.Single(ProductLocationManager.GetList(myByCode)).mName);
+            Assert.Equal(1, ProductLocationManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, ProductLocationManager.Delete(myLocation));
+            Assert.Null(ProductLocationManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ProductTrackingIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            ProductTracking myTracking = new ProductTracking { mCode = myCode, mName = "Lot " + myCode };
+
+            int myId = ProductTrackingManager.Save(myTracking);
+            Assert.Equal("Lot " + myCode, ProductTrackingManager.GetItem(myId).mName);
+
+            myTracking.mName = "Serial " + myCode;
+            ProductTrackingManager.Save(myTracking);
+
+            ProductTrackingCriteria myByCode = new ProductTrackingCriteria { mCode = myCode };
+            Assert.Equal("Serial " + myCode, Assert.Single(ProductTrackingManager.GetList(myByCode)).mName);
+            Assert.Equal(1, ProductTrackingManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, ProductTrackingManager.Delete(myTracking));
+            Assert.Null(ProductTrackingManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void PurchaseChargesIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            PurchaseCharges myCharges = new PurchaseCharges { mCode = myCode, mName = "Freight " + myCode };
+
+            int myId = PurchaseChargesManager.Save(myCharges);
+            Assert.Equal("Freight " + myCode, PurchaseChargesManager.GetItem(myId).mName);
+
+            myCharges.mName = "Insurance " + myCode;
+            PurchaseChargesManager.Save(myCharges);
+
+            PurchaseChargesCriteria myByCode = new PurchaseChargesCriteria { mCode = myCode };
+            Assert.Equal("Insurance " + myCode, Assert.Single(PurchaseChargesManager.GetList(myByCode)).mName);
+            Assert.Equal(1, PurchaseChargesManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, PurchaseChargesManager.Delete(myCharges));
+            Assert.Null(PurchaseChargesManager.GetItem(myId));
+        }
+    }
+}
