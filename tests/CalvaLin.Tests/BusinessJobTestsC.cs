@@ -110,5 +110,29 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, PurchaseChargesManager.Delete(myCharges));
             Assert.Null(PurchaseChargesManager.GetItem(myId));
         }
+
+        [Fact]
+        public void PurchaseOrderPrintoutsAreNumberedListedAndDeleted()
+        {
+            int myOrderId = new System.Random().Next(1000000, int.MaxValue);
+            PurchaseOrderPrintDetail myFirst = new PurchaseOrderPrintDetail { mPurchaseOrderId = myOrderId, mDatetimePrinted = new System.DateTime(2024, 5, 2, 9, 30, 0), mPrintedBy = "Ana", mStatus = "Original" };
+            PurchaseOrderPrintDetail mySecond = new PurchaseOrderPrintDetail { mPurchaseOrderId = myOrderId, mDatetimePrinted = new System.DateTime(2024, 5, 3), mPrintedBy = "Ben", mStatus = "Copy" };
+
+            int myId = PurchaseOrderPrintDetailManager.Save(myFirst);
+            PurchaseOrderPrintDetailManager.Save(mySecond);
+            Assert.Equal(2, PurchaseOrderPrintDetailManager.GetItem(mySecond.mId).mPrintedCount);
+
+            myFirst.mStatus = "Reprinted";
+            PurchaseOrderPrintDetailManager.Save(myFirst);
+            Assert.Equal("Reprinted", PurchaseOrderPrintDetailManager.GetItem(myId).mStatus);
+
+            PurchaseOrderPrintDetailCollection myPrintouts = PurchaseOrderPrintDetailManager.GetList(new PurchaseOrderPrintDetailCriteria());
+            Assert.Equal(2, myPrintouts.FindAll(p => p.mPurchaseOrderId == myOrderId).Count);
+            Assert.Equal(myPrintouts.Count, PurchaseOrderPrintDetailManager.SelectCountForGetList(new PurchaseOrderPrintDetailCriteria()));
+
+            Assert.Equal(myId, PurchaseOrderPrintDetailManager.Delete(myFirst));
+            PurchaseOrderPrintDetailManager.Delete(mySecond);
+            Assert.Null(PurchaseOrderPrintDetailManager.GetItem(myId));
+        }
     }
 }
