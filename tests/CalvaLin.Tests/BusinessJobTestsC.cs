@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -133,6 +134,75 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, PurchaseOrderPrintDetailManager.Delete(myFirst));
             PurchaseOrderPrintDetailManager.Delete(mySecond);
             Assert.Null(PurchaseOrderPrintDetailManager.GetItem(myId));
+        }
+
+        /// <summary>
+        /// Runs a manager call that shows a message box, closing the box as the user would.
+        /// </summary>
+        private static void ClosingMessages(System.Action myCall)
+        {
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            myCall();
+            myCloser.Stop();
+        }
+
+        [Fact]
+        public void PurchaseOrderIsSavedWithItsLinesFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            int myProductId = (int)Database.Scalar("INSERT INTO syba_product (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Bolt " + myCode);
+            System.DateTime myDate = new System.DateTime(2031, 1, 2);
+            PurchaseOrder myOrder = new PurchaseOrder
+            {
+                mDate = myDate, mDeliveryDate = myDate.AddDays(7), mShipmentDate = myDate, mGoodThruDate = myDate,
+                mPurpose = "Stock", mPurchaseOrderDetailCollection = new PurchaseOrderDetailCollection
+                {
+                    new PurchaseOrderDetail { mProductId = myProductId, mQuantity = 4, mPrice = 2.5m }
+                }
+            };
+
+            int myId = PurchaseOrderManager.Save(myOrder);
+            Assert.Equal("PO-" + myId.ToString("000000"), PurchaseOrderManager.GetItem(myId).mNumber);
+            PurchaseOrderDetail myLine = Assert.Single(PurchaseOrderDetailManager.GetList(new PurchaseOrderDetailCriteria { mPurchaseOrderId = myId }));
+            Assert.Equal("Bolt " + myCode, myLine.mProductName);
+            Assert.Equal(10m, myLine.mAmount);
+
+            myOrder.mPurpose = "Repair";
+            myOrder.mPurchaseOrderDetailCollection = null;
+            ClosingMessages(() => PurchaseOrderManager.Save(myOrder));
+
+            PurchaseOrderCriteria myByDate = new PurchaseOrderCriteria { mStartDate = myDate, mEndDate = myDate };
+            Assert.Equal("Repair", Assert.Single(PurchaseOrderManager.GetList(myByDate), o => o.mId == myId).mPurpose);
+            Assert.Equal(PurchaseOrderManager.GetList(myByDate).Count, PurchaseOrderManager.SelectCountForGetList(myByDate));
+
+            Assert.Equal(myId, PurchaseOrderManager.Delete(myOrder));
+            Assert.Null(PurchaseOrderManager.GetItem(myId));
+            Assert.Null(PurchaseOrderDetailManager.GetItem(myLine.mId));
+        }
+
+        [Fact]
+        public void PurchaseOrderLineIsChangedCountedAndDeleted()
+        {
+            int myOrderId = new System.Random().Next(1000000, int.MaxValue);
+            PurchaseOrderDetail myLine = new PurchaseOrderDetail { mPurchaseOrderId = myOrderId, mQuantity = 1, mPrice = 3m, mRemarks = "first" };
+
+            int myId = PurchaseOrderDetailManager.Save(myLine);
+            myLine.mRemarks = "second";
+            PurchaseOrderDetailManager.Save(myLine);
+            Assert.Equal("second", PurchaseOrderDetailManager.GetItem(myId).mRemarks);
+            Assert.Equal(1, PurchaseOrderDetailManager.SelectCountForGetList(new PurchaseOrderDetailCriteria { mPurchaseOrderId = myOrderId }));
+
+            Assert.Equal(myId, PurchaseOrderDetailManager.Delete(myLine));
+            Assert.Null(PurchaseOrderDetailManager.GetItem(myId));
         }
     }
 }
