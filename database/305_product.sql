@@ -51,8 +51,7 @@ CREATE TABLE IF NOT EXISTS syba_product (
 -- purchasing_lookup_text: a text expression over the row with the given id in a table another
 -- part of the schema makes (suppliers, personnel, units, purchase requests), or '' when the id
 -- matches no row or the table is not loaded.
-DROP FUNCTION IF EXISTS purchasing_lookup_text;
-CREATE FUNCTION purchasing_lookup_text(
+CREATE OR REPLACE FUNCTION purchasing_lookup_text(
     p_table       text,
     p_expression  text,
     p_id          integer)
