@@ -57,10 +57,15 @@ namespace CalvaLin.Dal
 			using(DbCommand dbCommand = AppConfiguration.CreateCommand())
 			{
 				dbCommand.CommandType = CommandType.StoredProcedure;
-				// The criteria are not passed to the procedure here, unlike SelectCountForGetList,
-				// so the list and the count can disagree for the same criteria.
 				dbCommand.CommandText = "syBa_spPurchasingSearchList";
                 
+				if(!string.IsNullOrEmpty(purchasingCriteria.mCode))
+				    Helpers.CreateParameter(dbCommand, DbType.String, "@code", purchasingCriteria.mCode);
+				if(!string.IsNullOrEmpty(purchasingCriteria.mName))
+				    Helpers.CreateParameter(dbCommand, DbType.String, "@name", purchasingCriteria.mName);
+
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", purchasingCriteria.mId);
+
 				dbCommand.Connection.Open();
 
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())

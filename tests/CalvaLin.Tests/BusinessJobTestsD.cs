@@ -1,0 +1,130 @@
+using System;
+using System.Windows.Forms;
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The purchasing and receiving managers' jobs, called as their screens call them, against the
+    /// PostgreSQL database.
+    /// </summary>
+    public class BusinessJobTestsD
+    {
+        /// <summary>
+        /// Runs a manager call that tells the user something in a message box, closing each box as
+        /// the user would; returns how many were shown.
+        /// </summary>
+        private static int ClosingMessages(Action myCall)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            myCall();
+            myCloser.Stop();
+            return myShown;
+        }
+
+        [Fact]
+        public void PurchasingIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            Purchasing myPurchasing = new Purchasing { mCode = myCode, mName = "Local " + myCode };
+
+            int myId = PurchasingManager.Save(myPurchasing);
+            Assert.Equal("Local " + myCode, PurchasingManager.GetItem(myId).mName);
+
+            myPurchasing.mName = "Import " + myCode;
+            PurchasingManager.Save(myPurchasing);
+
+            PurchasingCriteria myByCode = new PurchasingCriteria { mCode = myCode };
+            Assert.Equal("Import " + myCode, Assert.Single(PurchasingManager.GetList(myByCode)).mName);
+            Assert.Equal(1, PurchasingManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, PurchasingManager.Delete(myPurchasing));
+            Assert.Null(PurchasingManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void QuotationKeepsItsSupplierLines()
+        {
+            Quotation myQuotation = new Quotation
+            {
+                mProductId = 5, mPreparedById = 1, mCheckedById = 2, mApprovedById = 3,
+                mQuotationDetailCollection = new QuotationDetailCollection
+                {
+                    new QuotationDetail { mSupplierId = 7, mPrice = 12.50m, mPercentage = 10m },
+                    new QuotationDetail { mSupplierId = 8, mPrice = 11.75m, mAward = true }
+                }
+            };
+            int myId = QuotationManager.Save(myQuotation);
+            Assert.Equal(5, QuotationManager.GetItem(myId).mProductId);
+
+            QuotationDetailCriteria myLinesOf = new QuotationDetailCriteria { mQuotationId = myId };
+            QuotationDetailCollection myLines = QuotationDetailManager.GetList(myLinesOf);
+            Assert.Equal(11.75m, Assert.Single(myLines, l => l.mAward).mPrice);
+            Assert.Equal(2, QuotationDetailManager.SelectCountForGetList(myLinesOf));
+
+            myQuotation.mPost = true;
+            myQuotation.mQuotationDetailCollection = null;
+            myQuotation.mDeletedQuotationDetailCollection = new QuotationDetailCollection { myLines.Find(l => !l.mAward) };
+            QuotationManager.Save(myQuotation);
+            Assert.Equal(8, Assert.Single(QuotationDetailManager.GetList(myLinesOf)).mSupplierId);
+
+            QuotationCriteria myForPr = new QuotationCriteria { mForPr = true };
+            Assert.Contains(QuotationManager.GetList(myForPr), q => q.mId == myId);
+            Assert.Equal(QuotationManager.GetList(myForPr).Count, QuotationManager.SelectCountForGetList(myForPr));
+
+            Assert.Equal(myId, QuotationManager.Delete(myQuotation));
+            Assert.Null(QuotationManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ReceivingKeepsItsLinesIsReprintedAndDeleted()
+        {
+            string myInvoice = Database.NewCode();
+            Receiving myReceiving = new Receiving
+            {
+                mPurchaseOrderId = 4, mSupplierId = 6, mInvoiceNo = myInvoice, mDrNo = "DR-1", mIedNo = "",
+                mPreparedById = 1, mRemarks = "first", mUserId = 2,
+                mReceivingDetailCollection = new ReceivingDetailCollection
+                {
+                    new ReceivingDetail { mProductId = 9, mProductName = "Bolt", mQuantity = 4m, mPrice = 2.5m, mUnitName = "pc" }
+                }
+            };
+            int myId = ReceivingManager.Save(myReceiving);
+            Receiving myStored = ReceivingManager.GetItem(myId);
+            Assert.Equal(myInvoice, myStored.mInvoiceNo);
+            ReceivingDetail myLine = Assert.Single(ReceivingDetailManager.GetList(new ReceivingDetailCriteria { mReceivingId = myId }));
+            Assert.Equal(10m, myLine.mAmount);
+            Assert.Equal(myStored.mNumber, ReceivingDetailManager.GetItemReceivingDetail(myLine.mId).mReceivingNo);
+
+            // Saving a stored report tells the user it changed.
+            myStored.mRemarks = "second";
+            myStored.mUserId = 2;
+            Assert.Equal(1, ClosingMessages(() => ReceivingManager.Save(myStored)));
+            Assert.Equal(myId, ReceivingManager.PrintUpdate(myStored));
+            Receiving myReprinted = ReceivingManager.GetItem(myId);
+            Assert.Equal("second", myReprinted.mRemarks);
+            Assert.True(myReprinted.mIsReprinted);
+
+            ReceivingCriteria myAll = new ReceivingCriteria();
+            Assert.Contains(ReceivingManager.GetList(myAll), r => r.mId == myId);
+            Assert.Equal(ReceivingManager.GetList(myAll).Count, ReceivingManager.SelectCountForGetList(myAll));
+
+            Assert.Equal(myId, ReceivingManager.Delete(myStored));
+            Assert.Null(ReceivingManager.GetItem(myId));
+            Assert.Null(ReceivingDetailManager.GetItem(myLine.mId));
+        }
+    }
+}
