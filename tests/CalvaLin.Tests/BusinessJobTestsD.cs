@@ -126,5 +126,88 @@ namespace CalvaLin.Tests
             Assert.Null(ReceivingManager.GetItem(myId));
             Assert.Null(ReceivingDetailManager.GetItem(myLine.mId));
         }
+
+        [Fact]
+        public void ReceivedMaterialGetsABarcodeChangedListedAndDeleted()
+        {
+            Receiving myReceiving = new Receiving
+            {
+                mInvoiceNo = Database.NewCode(), mDrNo = "", mIedNo = "IED-7", mRemarks = "",
+                mReceivingDetailCollection = new ReceivingDetailCollection
+                {
+                    new ReceivingDetail { mProductId = 3, mProductName = "Resin", mQuantity = 20m, mUnitName = "kg" }
+                }
+            };
+            int myReceivingId = ReceivingManager.Save(myReceiving);
+            ReceivingDetail myLine = Assert.Single(ReceivingDetailManager.GetList(new ReceivingDetailCriteria { mReceivingId = myReceivingId }));
+
+            ReceiptsMaterialBarcode myBarcode = new ReceiptsMaterialBarcode
+            {
+                mReceivingDetailId = myLine.mId, mNumber = Database.NewCode(), mPackNo = 1, mQuantity = 20,
+                mPackaging = 2, mGenerateCode = "", mSerialNo = "S-1", mExpiryDate = new DateTime(2030, 1, 31)
+            };
+            int myId = ReceiptsMaterialBarcodeManager.Save(myBarcode);
+            ReceiptsMaterialBarcode myStored = ReceiptsMaterialBarcodeManager.GetItem(myId);
+            Assert.Equal("Resin", myStored.mName);
+            Assert.Equal(ReceivingManager.GetItem(myReceivingId).mNumber, myStored.mRrNumber);
+            Assert.Equal(new DateTime(2030, 1, 31), myStored.mExpiryDate);
+
+            myBarcode.mGenerateCode = "GC-" + myBarcode.mNumber;
+            ReceiptsMaterialBarcodeManager.Save(myBarcode);
+            ReceiptsMaterialBarcodeCriteria myAssigned = new ReceiptsMaterialBarcodeCriteria
+            {
+                mStartDate = DateTime.Today.AddDays(-1), mEndDate = DateTime.Today.AddDays(1), mIsBarcoded = true
+            };
+            Assert.Equal("GC-" + myBarcode.mNumber, Assert.Single(ReceiptsMaterialBarcodeManager.GetList(myAssigned), b => b.mId == myId).mGenerateCode);
+            ReceiptsMaterialBarcodeCriteria myAll = new ReceiptsMaterialBarcodeCriteria { mStartDate = new DateTime(1900, 1, 1), mEndDate = new DateTime(2100, 1, 1) };
+            Assert.Equal(ReceiptsMaterialBarcodeManager.GetList(myAll).Count, ReceiptsMaterialBarcodeManager.SelectCountForGetList(myAll));
+
+            Assert.Equal(myId, ReceiptsMaterialBarcodeManager.Delete(myBarcode));
+            Assert.Null(ReceiptsMaterialBarcodeManager.GetItem(myId));
+            ReceivingManager.Delete(myReceiving);
+        }
+
+        [Fact]
+        public void PurchaseRequestKeepsItsLinesIsReprintedAndDeleted()
+        {
+            Department myDepartment = new Department { mCode = Database.NewCode(), mName = "Production" };
+            DepartmentManager.Save(myDepartment);
+            PurchaseRequest myRequest = new PurchaseRequest
+            {
+                mDate = new DateTime(2025, 2, 3), mDateRequired = new DateTime(2025, 2, 20), mCanvassId = "",
+                mDepartmentById = myDepartment.mId, mPurpose = "Stock", mPaymentTerms = "30 days",
+                mBrowseBtnFrom = "", mRsmNumber = "", mUserId = 4,
+                mPurchaseRequestDetailCollection = new PurchaseRequestDetailCollection
+                {
+                    new PurchaseRequestDetail { mProductId = 11, mProductName = "Gloves", mQuantity = 50m },
+                    new PurchaseRequestDetail { mProductId = 12, mProductName = "Masks", mQuantity = 80m }
+                }
+            };
+            int myId = PurchaseRequestManager.Save(myRequest);
+            PurchaseRequest myStored = PurchaseRequestManager.GetItem(myId);
+            Assert.Equal("Production", myStored.mDepartmentByName);
+            Assert.Equal(new DateTime(2025, 2, 20), myStored.mDateRequired);
+
+            PurchaseRequestDetailCriteria myLinesOf = new PurchaseRequestDetailCriteria { mPurchaseRequestId = myId };
+            PurchaseRequestDetailCollection myLines = PurchaseRequestDetailManager.GetList(myLinesOf);
+            Assert.Equal(2, PurchaseRequestDetailManager.SelectCountForGetList(myLinesOf));
+
+            // Saving a stored request tells the user it changed.
+            myStored.mPurpose = "Restock";
+            myStored.mUserId = 4;
+            myStored.mDeletedPurchaseRequestDetailCollection = new PurchaseRequestDetailCollection { myLines.Find(l => l.mProductId == 12) };
+            Assert.Equal(1, ClosingMessages(() => PurchaseRequestManager.Save(myStored)));
+            Assert.Equal("Gloves", Assert.Single(PurchaseRequestDetailManager.GetList(myLinesOf)).mProductName);
+            Assert.Equal(myId, PurchaseRequestManager.PrintUpdate(myStored));
+            Assert.True(PurchaseRequestManager.GetItem(myId).mIsReprinted);
+
+            PurchaseRequestCriteria myNeeded = new PurchaseRequestCriteria { mStartDateNeeded = new DateTime(2025, 2, 20), mEndDateNeeded = new DateTime(2025, 2, 20) };
+            Assert.Equal("Restock", Assert.Single(PurchaseRequestManager.GetList(myNeeded), r => r.mId == myId).mPurpose);
+            Assert.Equal(PurchaseRequestManager.GetList(myNeeded).Count, PurchaseRequestManager.SelectCountForGetList(myNeeded));
+
+            Assert.Equal(myId, PurchaseRequestManager.Delete(myStored));
+            Assert.Null(PurchaseRequestManager.GetItem(myId));
+            DepartmentManager.Delete(myDepartment);
+        }
     }
 }

@@ -1,0 +1,468 @@
+-- Purchase requests (PurchaseRequestDB) and their lines (PurchaseRequestDetailDB). The header
+-- table keeps the name the DAL's own SQL text uses (UPDATE syBa_PurchaseRequest SET
+-- is_reprinted = 1 ...), so is_reprinted is a smallint. The department name comes from
+-- 050_department.sql; canvasses, purchase orders, products, units and employees are not in this
+-- schema: their numbers, names, prices and signatures come back empty.
+
+CREATE TABLE IF NOT EXISTS syba_purchaserequest (
+    id                 serial PRIMARY KEY,
+    date               date,
+    date_required      date,
+    number             text,
+    canvass_id         text,
+    requested_by_id    integer NOT NULL DEFAULT 0,
+    prepared_by_id     integer NOT NULL DEFAULT 0,
+    checked_by_id      integer NOT NULL DEFAULT 0,
+    approved_by_id     integer NOT NULL DEFAULT 0,
+    received_by_id     integer NOT NULL DEFAULT 0,
+    department_by_id   integer NOT NULL DEFAULT 0,
+    division_by_id     integer NOT NULL DEFAULT 0,
+    section_by_id      integer NOT NULL DEFAULT 0,
+    purpose            text,
+    post               boolean NOT NULL DEFAULT false,
+    rsm_ref_id         integer NOT NULL DEFAULT 0,
+    cancelled_by       text,
+    cancelled_date     timestamp,
+    cancelled_remarks  text,
+    supplier_id        integer NOT NULL DEFAULT 0,
+    payment_terms      text,
+    browse_btn_from    text,
+    rsm_psm_no         text,
+    is_reprinted       smallint NOT NULL DEFAULT 0,
+    disable            boolean NOT NULL DEFAULT false,
+    user_id            integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS syba_purchaserequestdetail (
+    id                          serial PRIMARY KEY,
+    purchase_request_id         integer NOT NULL DEFAULT 0,
+    canvass_detail_id           integer NOT NULL DEFAULT 0,
+    canvass_detail_supplier_id  integer NOT NULL DEFAULT 0,
+    product_id                  integer NOT NULL DEFAULT 0,
+    product_name                text,
+    quantity                    numeric NOT NULL DEFAULT 0,
+    unit_id                     integer NOT NULL DEFAULT 0,
+    remarks                     text,
+    is_close                    boolean NOT NULL DEFAULT false,
+    closed_by                   text,
+    closed_date                 timestamp,
+    closed_remarks              text,
+    rsm_detail_ref_id           integer NOT NULL DEFAULT 0,
+    disable                     boolean NOT NULL DEFAULT false,
+    user_id                     integer NOT NULL DEFAULT 0
+);
+
+-- The columns PurchaseRequestDB.FillDataRecord reads, text it reads unchecked never NULL.
+DROP VIEW IF EXISTS purchase_request_list;
+CREATE VIEW purchase_request_list AS
+SELECT p.id, coalesce(p.canvass_id, '') AS canvass_id, p.date_required::timestamp AS date_required,
+       ''::text AS canvass_no, p.date::timestamp AS date, coalesce(p.number, '') AS number,
+       p.prepared_by_id, p.requested_by_id, p.department_by_id, p.division_by_id,
+       p.section_by_id, p.checked_by_id, p.approved_by_id, p.received_by_id,
+       coalesce(p.purpose, '') AS purpose, p.post, p.rsm_ref_id, p.cancelled_by,
+       p.cancelled_date, p.cancelled_remarks, p.is_reprinted <> 0 AS is_reprinted,
+       coalesce(d.name, '') AS department_by_name, p.supplier_id,
+       coalesce(p.payment_terms, '') AS payment_terms, ''::text AS purchase_order_no,
+       coalesce(p.rsm_psm_no, '') AS rsm_psm_no, coalesce(p.browse_btn_from, '') AS browse_btn_from,
+       ''::text AS requested_by_name, ''::text AS prepared_by_name, ''::text AS checked_by_name,
+       ''::text AS approved_by_name, ''::text AS prepared_by_designation,
+       ''::text AS checked_by_designation, ''::text AS approved_by_designation
+FROM syba_purchaserequest p
+LEFT JOIN department d ON d.id = p.department_by_id;
+
+-- syBa_spPurchaseRequestSelectSingleItem: the purchase request with the given id.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestselectsingleitem;
+CREATE FUNCTION syba_sppurchaserequestselectsingleitem(
+    INOUT id                     integer,
+    OUT canvass_id               text,
+    OUT date_required            timestamp,
+    OUT canvass_no               text,
+    OUT date                     timestamp,
+    OUT number                   text,
+    OUT prepared_by_id           integer,
+    OUT requested_by_id          integer,
+    OUT department_by_id         integer,
+    OUT division_by_id           integer,
+    OUT section_by_id            integer,
+    OUT checked_by_id            integer,
+    OUT approved_by_id           integer,
+    OUT received_by_id           integer,
+    OUT purpose                  text,
+    OUT post                     boolean,
+    OUT rsm_ref_id               integer,
+    OUT cancelled_by             text,
+    OUT cancelled_date           timestamp,
+    OUT cancelled_remarks        text,
+    OUT is_reprinted             boolean,
+    OUT department_by_name       text,
+    OUT supplier_id              integer,
+    OUT payment_terms            text,
+    OUT purchase_order_no        text,
+    OUT rsm_psm_no               text,
+    OUT browse_btn_from          text,
+    OUT requested_by_name        text,
+    OUT prepared_by_name         text,
+    OUT checked_by_name          text,
+    OUT approved_by_name         text,
+    OUT prepared_by_designation  text,
+    OUT checked_by_designation   text,
+    OUT approved_by_designation  text)
+RETURNS SETOF record
+LANGUAGE plpgsql AS $$
+DECLARE
+    p_id integer := id;
+BEGIN
+    RETURN QUERY
+    SELECT v.* FROM purchase_request_list v WHERE v.id = p_id;
+END
+$$;
+
+-- syBa_spPurchaseRequestSearchList: purchase requests dated within start_date..end_date and
+-- needed within start_date_needed..end_date_needed (any bound left out or NULL = open); for_po
+-- and for_canvass keep only the posted ones, those an order or a canvass may take.
+-- current_user is taken and filters nothing (the count does not send it, so list and count
+-- agree). With record_count given, one row whose record_count is the number of matches.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlist;
+CREATE FUNCTION syba_sppurchaserequestsearchlist(
+    INOUT record_count           integer DEFAULT NULL,
+    start_date                   timestamp DEFAULT NULL,
+    end_date                     timestamp DEFAULT NULL,
+    start_date_needed            timestamp DEFAULT NULL,
+    end_date_needed              timestamp DEFAULT NULL,
+    for_po                       boolean DEFAULT false,
+    for_canvass                  boolean DEFAULT false,
+    "current_user"               integer DEFAULT 0,
+    OUT id                       integer,
+    OUT canvass_id               text,
+    OUT date_required            timestamp,
+    OUT canvass_no               text,
+    OUT date                     timestamp,
+    OUT number                   text,
+    OUT prepared_by_id           integer,
+    OUT requested_by_id          integer,
+    OUT department_by_id         integer,
+    OUT division_by_id           integer,
+    OUT section_by_id            integer,
+    OUT checked_by_id            integer,
+    OUT approved_by_id           integer,
+    OUT received_by_id           integer,
+    OUT purpose                  text,
+    OUT post                     boolean,
+    OUT rsm_ref_id               integer,
+    OUT cancelled_by             text,
+    OUT cancelled_date           timestamp,
+    OUT cancelled_remarks        text,
+    OUT is_reprinted             boolean,
+    OUT department_by_name       text,
+    OUT supplier_id              integer,
+    OUT payment_terms            text,
+    OUT purchase_order_no        text,
+    OUT rsm_psm_no               text,
+    OUT browse_btn_from          text,
+    OUT requested_by_name        text,
+    OUT prepared_by_name         text,
+    OUT checked_by_name          text,
+    OUT approved_by_name         text,
+    OUT prepared_by_designation  text,
+    OUT checked_by_designation   text,
+    OUT approved_by_designation  text)
+RETURNS SETOF record
+LANGUAGE plpgsql AS $$
+DECLARE
+    p_count_only boolean := record_count IS NOT NULL;
+    p_start timestamp := start_date;
+    p_end timestamp := end_date;
+    p_start_needed timestamp := start_date_needed;
+    p_end_needed timestamp := end_date_needed;
+    p_posted_only boolean := coalesce(for_po, false) OR coalesce(for_canvass, false);
+BEGIN
+    IF p_count_only THEN
+        RETURN QUERY
+        SELECT count(*)::integer, NULL::integer, NULL::text, NULL::timestamp, NULL::text,
+               NULL::timestamp, NULL::text, NULL::integer, NULL::integer, NULL::integer,
+               NULL::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer,
+               NULL::text, NULL::boolean, NULL::integer, NULL::text, NULL::timestamp, NULL::text,
+               NULL::boolean, NULL::text, NULL::integer, NULL::text, NULL::text, NULL::text,
+               NULL::text, NULL::text, NULL::text, NULL::text, NULL::text, NULL::text,
+               NULL::text, NULL::text
+        FROM purchase_request_list v
+        WHERE (p_start IS NULL OR v.date >= p_start)
+          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_start_needed IS NULL OR v.date_required >= p_start_needed)
+          AND (p_end_needed IS NULL OR v.date_required <= p_end_needed)
+          AND (NOT p_posted_only OR v.post);
+    ELSE
+        RETURN QUERY
+        SELECT NULL::integer, v.*
+        FROM purchase_request_list v
+        WHERE (p_start IS NULL OR v.date >= p_start)
+          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_start_needed IS NULL OR v.date_required >= p_start_needed)
+          AND (p_end_needed IS NULL OR v.date_required <= p_end_needed)
+          AND (NOT p_posted_only OR v.post)
+        ORDER BY v.date, v.id;
+    END IF;
+END
+$$;
+
+-- syBa_spPurchaseRequestSearchListSignatories: every purchase request with its signatories'
+-- signatures (no employee signatures in this schema: NULL).
+DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlistsignatories;
+CREATE FUNCTION syba_sppurchaserequestsearchlistsignatories(
+    OUT id                     integer,
+    OUT prepared_by_signature  bytea,
+    OUT approved_by_signature  bytea,
+    OUT checked_by_signature   bytea)
+RETURNS SETOF record
+LANGUAGE sql AS $$
+    SELECT p.id, NULL::bytea, NULL::bytea, NULL::bytea
+    FROM syba_purchaserequest p
+    ORDER BY p.id;
+$$;
+
+-- syBa_spPurchaseRequestInsertUpdateSingleItem: id 0 inserts and numbers the request
+-- (PR-000001 ...); any other id updates that request. rows_affected is 0 when no request has the
+-- id.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestinsertupdatesingleitem;
+CREATE FUNCTION syba_sppurchaserequestinsertupdatesingleitem(
+    canvass_id         text,
+    date               date,
+    date_required      date,
+    requested_by_id    integer,
+    prepared_by_id     integer,
+    checked_by_id      integer,
+    approved_by_id     integer,
+    received_by_id     integer,
+    department_by_id   integer,
+    division_by_id     integer,
+    section_by_id      integer,
+    purpose            text,
+    post               boolean,
+    rsm_ref_id         integer,
+    cancelled_by       text,
+    cancelled_date     timestamp,
+    cancelled_remarks  text,
+    supplier_id        integer,
+    payment_terms      text,
+    browse_btn_from    text,
+    rsm_psm_no         text,
+    INOUT id           integer,
+    user_id            integer,
+    OUT rows_affected  integer)
+LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    IF id = 0 THEN
+        INSERT INTO syba_purchaserequest AS p (canvass_id, date, date_required, requested_by_id,
+                                               prepared_by_id, checked_by_id, approved_by_id,
+                                               received_by_id, department_by_id, division_by_id,
+                                               section_by_id, purpose, post, rsm_ref_id,
+                                               cancelled_by, cancelled_date, cancelled_remarks,
+                                               supplier_id, payment_terms, browse_btn_from,
+                                               rsm_psm_no, user_id)
+        VALUES (canvass_id, date, date_required, requested_by_id, prepared_by_id, checked_by_id,
+                approved_by_id, received_by_id, department_by_id, division_by_id, section_by_id,
+                purpose, post, rsm_ref_id, cancelled_by, cancelled_date, cancelled_remarks,
+                supplier_id, payment_terms, browse_btn_from, rsm_psm_no, user_id)
+        RETURNING p.id INTO id;
+        GET DIAGNOSTICS rows_affected = ROW_COUNT;
+        UPDATE syba_purchaserequest AS p SET number = 'PR-' || lpad(id::text, 6, '0')
+        WHERE p.id = id;
+    ELSE
+        UPDATE syba_purchaserequest AS p
+        SET canvass_id = canvass_id, date = date, date_required = date_required,
+            requested_by_id = requested_by_id, prepared_by_id = prepared_by_id,
+            checked_by_id = checked_by_id, approved_by_id = approved_by_id,
+            received_by_id = received_by_id, department_by_id = department_by_id,
+            division_by_id = division_by_id, section_by_id = section_by_id, purpose = purpose,
+            post = post, rsm_ref_id = rsm_ref_id, cancelled_by = cancelled_by,
+            cancelled_date = cancelled_date, cancelled_remarks = cancelled_remarks,
+            supplier_id = supplier_id, payment_terms = payment_terms,
+            browse_btn_from = browse_btn_from, rsm_psm_no = rsm_psm_no, user_id = user_id
+        WHERE p.id = id;
+        GET DIAGNOSTICS rows_affected = ROW_COUNT;
+    END IF;
+END
+$$;
+
+-- syBa_spPurchaseRequestDeleteSingleItem: deletes the request and its lines; rows_affected
+-- counts the request (0 for an unknown id).
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdeletesingleitem;
+CREATE FUNCTION syba_sppurchaserequestdeletesingleitem(
+    id                 integer,
+    OUT rows_affected  integer)
+LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    DELETE FROM syba_purchaserequest AS p WHERE p.id = id;
+    GET DIAGNOSTICS rows_affected = ROW_COUNT;
+    DELETE FROM syba_purchaserequestdetail AS d WHERE d.purchase_request_id = id;
+END
+$$;
+
+-- The columns PurchaseRequestDetailDB.FillDataRecord reads; product_name_update is the name the
+-- line was saved with.
+DROP VIEW IF EXISTS purchase_request_detail_list;
+CREATE VIEW purchase_request_detail_list AS
+SELECT d.id, d.purchase_request_id, d.canvass_detail_supplier_id,
+       0 AS canvass_detail_currency_id, coalesce(d.product_name, '') AS product_name,
+       ''::text AS product_code, d.product_id, d.quantity, d.unit_id,
+       coalesce(d.remarks, '') AS remarks, d.is_close, d.closed_by, d.closed_date,
+       d.closed_remarks, 0::numeric AS po_quantity, d.rsm_detail_ref_id,
+       coalesce(d.product_name, '') AS product_name_update, ''::text AS unit_name,
+       d.canvass_detail_id, 0::numeric AS canvass_detail_supplier_price
+FROM syba_purchaserequestdetail d;
+
+-- syBa_spPurchaseRequestDetailSelectSingleItem: the line with the given id.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailselectsingleitem;
+CREATE FUNCTION syba_sppurchaserequestdetailselectsingleitem(
+    INOUT id                           integer,
+    OUT purchase_request_id            integer,
+    OUT canvass_detail_supplier_id     integer,
+    OUT canvass_detail_currency_id     integer,
+    OUT product_name                   text,
+    OUT product_code                   text,
+    OUT product_id                     integer,
+    OUT quantity                       numeric,
+    OUT unit_id                        integer,
+    OUT remarks                        text,
+    OUT is_close                       boolean,
+    OUT closed_by                      text,
+    OUT closed_date                    timestamp,
+    OUT closed_remarks                 text,
+    OUT po_quantity                    numeric,
+    OUT rsm_detail_ref_id              integer,
+    OUT product_name_update            text,
+    OUT unit_name                      text,
+    OUT canvass_detail_id              integer,
+    OUT canvass_detail_supplier_price  numeric)
+RETURNS SETOF record
+LANGUAGE plpgsql AS $$
+DECLARE
+    p_id integer := id;
+BEGIN
+    RETURN QUERY
+    SELECT v.* FROM purchase_request_detail_list v WHERE v.id = p_id;
+END
+$$;
+
+-- syBa_spPurchaseRequestDetailSearchList: the lines of purchase_request_id, canvass_detail_id
+-- and id (0 = any). With record_count given, one row whose record_count is the number of
+-- matches.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailsearchlist;
+CREATE FUNCTION syba_sppurchaserequestdetailsearchlist(
+    INOUT record_count                 integer DEFAULT NULL,
+    INOUT purchase_request_id          integer DEFAULT 0,
+    INOUT canvass_detail_id            integer DEFAULT 0,
+    INOUT id                           integer DEFAULT 0,
+    OUT canvass_detail_supplier_id     integer,
+    OUT canvass_detail_currency_id     integer,
+    OUT product_name                   text,
+    OUT product_code                   text,
+    OUT product_id                     integer,
+    OUT quantity                       numeric,
+    OUT unit_id                        integer,
+    OUT remarks                        text,
+    OUT is_close                       boolean,
+    OUT closed_by                      text,
+    OUT closed_date                    timestamp,
+    OUT closed_remarks                 text,
+    OUT po_quantity                    numeric,
+    OUT rsm_detail_ref_id              integer,
+    OUT product_name_update            text,
+    OUT unit_name                      text,
+    OUT canvass_detail_supplier_price  numeric)
+RETURNS SETOF record
+LANGUAGE plpgsql AS $$
+DECLARE
+    p_count_only boolean := record_count IS NOT NULL;
+    p_request_id integer := coalesce(purchase_request_id, 0);
+    p_canvass_detail_id integer := coalesce(canvass_detail_id, 0);
+    p_id integer := coalesce(id, 0);
+BEGIN
+    IF p_count_only THEN
+        RETURN QUERY
+        SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer,
+               NULL::integer, NULL::text, NULL::text, NULL::integer, NULL::numeric,
+               NULL::integer, NULL::text, NULL::boolean, NULL::text, NULL::timestamp,
+               NULL::text, NULL::numeric, NULL::integer, NULL::text, NULL::text, NULL::numeric
+        FROM purchase_request_detail_list v
+        WHERE (p_request_id = 0 OR v.purchase_request_id = p_request_id)
+          AND (p_canvass_detail_id = 0 OR v.canvass_detail_id = p_canvass_detail_id)
+          AND (p_id = 0 OR v.id = p_id);
+    ELSE
+        RETURN QUERY
+        SELECT NULL::integer, v.purchase_request_id, v.canvass_detail_id, v.id,
+               v.canvass_detail_supplier_id, v.canvass_detail_currency_id, v.product_name,
+               v.product_code, v.product_id, v.quantity, v.unit_id, v.remarks, v.is_close,
+               v.closed_by, v.closed_date, v.closed_remarks, v.po_quantity, v.rsm_detail_ref_id,
+               v.product_name_update, v.unit_name, v.canvass_detail_supplier_price
+        FROM purchase_request_detail_list v
+        WHERE (p_request_id = 0 OR v.purchase_request_id = p_request_id)
+          AND (p_canvass_detail_id = 0 OR v.canvass_detail_id = p_canvass_detail_id)
+          AND (p_id = 0 OR v.id = p_id)
+        ORDER BY v.id;
+    END IF;
+END
+$$;
+
+-- syBa_spPurchaseRequestDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
+-- other id updates that line. rows_affected is 0 when no line has the id.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailinsertupdatesingleitem;
+CREATE FUNCTION syba_sppurchaserequestdetailinsertupdatesingleitem(
+    purchase_request_id         integer,
+    canvass_detail_supplier_id  integer,
+    product_id                  integer,
+    quantity                    numeric,
+    remarks                     text,
+    is_close                    boolean,
+    closed_by                   text,
+    closed_date                 timestamp,
+    closed_remarks              text,
+    rsm_detail_ref_id           integer,
+    unit_id                     integer,
+    product_name                text,
+    INOUT id                    integer,
+    user_id                     integer,
+    OUT rows_affected           integer)
+LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    IF id = 0 THEN
+        INSERT INTO syba_purchaserequestdetail AS d (purchase_request_id,
+                                                     canvass_detail_supplier_id, product_id,
+                                                     quantity, remarks, is_close, closed_by,
+                                                     closed_date, closed_remarks,
+                                                     rsm_detail_ref_id, unit_id, product_name,
+                                                     user_id)
+        VALUES (purchase_request_id, canvass_detail_supplier_id, product_id, quantity, remarks,
+                is_close, closed_by, closed_date, closed_remarks, rsm_detail_ref_id, unit_id,
+                product_name, user_id)
+        RETURNING d.id INTO id;
+    ELSE
+        UPDATE syba_purchaserequestdetail AS d
+        SET purchase_request_id = purchase_request_id,
+            canvass_detail_supplier_id = canvass_detail_supplier_id, product_id = product_id,
+            quantity = quantity, remarks = remarks, is_close = is_close, closed_by = closed_by,
+            closed_date = closed_date, closed_remarks = closed_remarks,
+            rsm_detail_ref_id = rsm_detail_ref_id, unit_id = unit_id,
+            product_name = product_name, user_id = user_id
+        WHERE d.id = id;
+    END IF;
+    GET DIAGNOSTICS rows_affected = ROW_COUNT;
+END
+$$;
+
+-- syBa_spPurchaseRequestDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
+-- unknown id.
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetaildeletesingleitem;
+CREATE FUNCTION syba_sppurchaserequestdetaildeletesingleitem(
+    id                 integer,
+    OUT rows_affected  integer)
+LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    DELETE FROM syba_purchaserequestdetail AS d WHERE d.id = id;
+    GET DIAGNOSTICS rows_affected = ROW_COUNT;
+END
+$$;
