@@ -209,5 +209,45 @@ namespace CalvaLin.Tests
             Assert.Null(PurchaseRequestManager.GetItem(myId));
             DepartmentManager.Delete(myDepartment);
         }
+
+        [Fact]
+        public void ReceivedLineIsInspectedChangedAndDisabled()
+        {
+            Receiving myReceiving = new Receiving
+            {
+                mInvoiceNo = Database.NewCode(), mDrNo = "", mIedNo = "", mRemarks = "",
+                mReceivingDetailCollection = new ReceivingDetailCollection { new ReceivingDetail { mProductName = "Cable", mQuantity = 3m } }
+            };
+            int myReceivingId = ReceivingManager.Save(myReceiving);
+            int myLineId = Assert.Single(ReceivingDetailManager.GetList(new ReceivingDetailCriteria { mReceivingId = myReceivingId })).mId;
+
+            Receipts myInspection = new Receipts { mReceivingId = myReceivingId, mReceivingDetailId = myLineId, mStatus = "Passed", mRemarks = "", mRecommendation = "Accept", mUserId = 5 };
+            Assert.Equal(myLineId, ReceiptsManager.SaveMaterialInspection(myInspection));
+            Receipts myStored = ReceiptsManager.GetItem(myLineId);
+            Assert.Equal("Cable", myStored.mName);
+            Assert.Equal(ReceivingManager.GetItem(myReceivingId).mNumber, myStored.mRrNumber);
+
+            myStored.mStatus = "Rejected";
+            ReceiptsManager.SaveMaterialInspection(myStored);
+            Assert.Equal("Rejected", ReceiptsManager.GetItem(myLineId).mStatus);
+
+            Assert.Equal(myLineId, ReceiptsManager.Delete(myStored));
+            Assert.Null(ReceiptsManager.GetItem(myLineId));
+            ReceivingManager.Delete(myReceiving);
+        }
+
+        [Fact]
+        public void InventoryTrackingRowIsSavedAndChanged()
+        {
+            string myCode = Database.NewCode();
+            Receipts myRow = new Receipts { mProductId = 21, mSelectedYear = 2025, mSelectedMonth = "March", mCode = myCode, mBeginningQty = 5m };
+            int myId = ReceiptsManager.SaveInventoryTrackingLogs(myRow);
+            Assert.Equal(myCode, Database.Scalar("SELECT item_codeanddescription FROM syba_productbeginningentry WHERE id = @p0", myId));
+
+            myRow.mRemarks = "counted";
+            Assert.Equal(myId, ReceiptsManager.SaveInventoryTrackingLogs(myRow));
+            Assert.Equal("counted", Database.Scalar("SELECT remarks FROM syba_productbeginningentry WHERE id = @p0", myId));
+            Database.Scalar("DELETE FROM syba_productbeginningentry WHERE id = @p0", myId);
+        }
     }
 }
