@@ -249,5 +249,16 @@ namespace CalvaLin.Tests
             Assert.Equal("counted", Database.Scalar("SELECT remarks FROM syba_productbeginningentry WHERE id = @p0", myId));
             Database.Scalar("DELETE FROM syba_productbeginningentry WHERE id = @p0", myId);
         }
+
+        [Fact]
+        public void ReportControlNumbersListTheReceivingReports()
+        {
+            Receiving myReceiving = new Receiving { mInvoiceNo = Database.NewCode(), mDrNo = "", mIedNo = "", mRemarks = "" };
+            int myId = ReceivingManager.Save(myReceiving);
+
+            PurchasingReportsCriteria myCriteria = new PurchasingReportsCriteria { control_no_from_table = "syBa_Receiving" };
+            Assert.Equal(ReceivingManager.GetItem(myId).mNumber, Assert.Single(PurchasingReportsManager.GetListControlNoFrom(myCriteria), r => r.mId == myId).mNumber);
+            ReceivingManager.Delete(myReceiving);
+        }
     }
 }
