@@ -90,6 +90,7 @@ namespace CalvaLin.Dal
                 recordcount.ParameterName = "@record_count";
                 recordcount.Value = 0;
                 cmd.Parameters.Add(recordcount);
+                Helpers.CreateParameter(cmd, DbType.Int32, "@rts_id", returntosupplierdetailCriteria.mReturnToSupplierId);
 
                 cmd.Connection.Open();
                 cmd.ExecuteNonQuery();

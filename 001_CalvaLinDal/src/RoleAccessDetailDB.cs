@@ -141,8 +141,8 @@ namespace CalvaLin.Dal
                 countParam.Value = 0;
                 cmd.Parameters.Add(countParam);
 
-                // No @roleaccess_id is sent here, so this count is not limited the way GetList is
-                // limited.
+                Helpers.CreateParameter(cmd, DbType.Int32, "@roleaccess_id", roleaccessdetailCriteria.mRoleAccessId);
+
                 cmd.Connection.Open();
                 cmd.ExecuteNonQuery();
                 cmd.Connection.Close();

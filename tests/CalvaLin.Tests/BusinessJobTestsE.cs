@@ -1,0 +1,138 @@
+using System;
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The business layer's calls for role access, returns to supplier and warehouse, replacements
+    /// and the sales documents, through their managers, against the PostgreSQL database.
+    /// </summary>
+    public class BusinessJobTestsE
+    {
+        [Fact]
+        public void RoleAccessIsSavedWithItsRightsChangedListedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            RoleAccess myRole = new RoleAccess
+            {
+                mCode = myCode, mRole = "Clerk",
+                mRoleAccessDetailCollection = new RoleAccessDetailCollection
+                {
+                    new RoleAccessDetail { mModulesId = 4, mSelect = true, mPrint = true }
+                }
+            };
+
+            int myId = RoleAccessManager.Save(myRole);
+            Assert.Equal("Clerk", RoleAccessManager.GetItem(myId).mRole);
+            RoleAccessDetailCriteria myRights = new RoleAccessDetailCriteria { mRoleAccessId = myId };
+            RoleAccessDetail myRight = Assert.Single(RoleAccessDetailManager.GetList(myRights));
+            Assert.True(myRight.mSelect && myRight.mPrint && !myRight.mDelete);
+            Assert.Equal(1, RoleAccessDetailManager.SelectCountForGetList(myRights));
+
+            myRole.mRole = "Supervisor";
+            RoleAccessManager.Save(myRole);
+            RoleAccessCollection myRoles = RoleAccessManager.GetList(new RoleAccessCriteria());
+            Assert.Equal("Supervisor", Assert.Single(myRoles, r => r.mId == myId).mRole);
+            Assert.Equal(myRoles.Count, RoleAccessManager.SelectCountForGetList(new RoleAccessCriteria()));
+
+            Assert.Equal(myRight.mId, RoleAccessDetailManager.Delete(myRight));
+            Assert.Equal(myId, RoleAccessManager.Delete(myRole));
+            Assert.Null(RoleAccessManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ReturnToWarehouseIsSavedWithItsItemsChangedListedAndDeleted()
+        {
+            ReturnToWarehouse myReturn = new ReturnToWarehouse
+            {
+                mIssuanceId = 5, mRemarks = "Unused",
+                mReturnToWarehouseDetailCollection = new ReturnToWarehouseDetailCollection
+                {
+                    new ReturnToWarehouseDetail { mProductId = 9, mQuantity = 2.5m }
+                }
+            };
+
+            int myId = ReturnToWarehouseManager.Save(myReturn);
+            Assert.Equal("Unused", ReturnToWarehouseManager.GetItem(myId).mRemarks);
+            ReturnToWarehouseDetailCriteria myItems = new ReturnToWarehouseDetailCriteria { mReturnToWarehouseId = myId };
+            ReturnToWarehouseDetail myItem = Assert.Single(ReturnToWarehouseDetailManager.GetList(myItems));
+            Assert.Equal(2.5m, myItem.mQuantity);
+            Assert.Equal(1, ReturnToWarehouseDetailManager.SelectCountForGetList(myItems));
+
+            myReturn.mRemarks = "Damaged";
+            myReturn.mReturnToWarehouseDetailCollection = null;
+            myReturn.mDeletedReturnToWarehouseDetailCollection = new ReturnToWarehouseDetailCollection { myItem };
+            ReturnToWarehouseManager.Save(myReturn);
+            Assert.Equal(0, ReturnToWarehouseDetailManager.SelectCountForGetList(myItems));
+            ReturnToWarehouseCriteria myToday = new ReturnToWarehouseCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
+            ReturnToWarehouseCollection myReturns = ReturnToWarehouseManager.GetList(myToday);
+            Assert.Equal("Damaged", Assert.Single(myReturns, r => r.mId == myId).mRemarks);
+            Assert.Equal(myReturns.Count, ReturnToWarehouseManager.SelectCountForGetList(myToday));
+
+            Assert.Equal(myId, ReturnToWarehouseManager.Delete(myReturn));
+            Assert.Null(ReturnToWarehouseManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ReturnToSupplierItemsLabelsAndReplacementAreSavedListedAndDeleted()
+        {
+            // ReturnToSupplierManager.Save writes a notification through SQL Server-only text, so
+            // the return itself is put in directly.
+            string myPo = Database.NewCode();
+            int myRtsId = (int)Database.Scalar("INSERT INTO return_to_supplier (date, number, purchase_order_no, supplier_id, pull_out_date) VALUES (localtimestamp, @p0, @p0, 3, localtimestamp) RETURNING id", myPo);
+            Assert.Equal(myPo, ReturnToSupplierManager.GetItem(myRtsId).mPurchaseOrderNo);
+            ReturnToSupplierCollection myReturns = ReturnToSupplierManager.GetList(new ReturnToSupplierCriteria());
+            Assert.Contains(myReturns, r => r.mId == myRtsId);
+            Assert.Equal(myReturns.Count, ReturnToSupplierManager.SelectCountForGetList(new ReturnToSupplierCriteria()));
+
+            ReturnToSupplierDetail myItem = new ReturnToSupplierDetail { mReturnToSupplierId = myRtsId, mProductId = 8, mUsedQuantity = 1, mUnusedQuantity = 3, mPurchaseUnit = "box", mRemarks = "torn" };
+            ReturnToSupplierDetailManager.Save(myItem);
+            ReturnToSupplierShippingLabel myLabel = new ReturnToSupplierShippingLabel { mReturnToSupplierId = myRtsId, mAddress = "Pasig", mContactPerson = "Ana" };
+            ReturnToSupplierShippingLabelManager.Save(myLabel);
+            myLabel.mContactPerson = "Ben";
+            ReturnToSupplierShippingLabelManager.Save(myLabel);
+            ReturnToSupplierShippingLabelCriteria myLabels = new ReturnToSupplierShippingLabelCriteria { mReturnToSupplierId = myRtsId };
+            Assert.Equal("Ben", Assert.Single(ReturnToSupplierShippingLabelManager.GetList(myLabels)).mContactPerson);
+            Assert.Equal(1, ReturnToSupplierShippingLabelManager.SelectCountForGetList(myLabels));
+            ReturnToSupplierDetailCriteria myItems = new ReturnToSupplierDetailCriteria { mReturnToSupplierId = myRtsId };
+            Assert.Equal("torn", Assert.Single(ReturnToSupplierDetailManager.GetList(myItems)).mRemarks);
+            Assert.Equal(1, ReturnToSupplierDetailManager.SelectCountForGetList(myItems));
+
+            ReplacementFromSupplier myReplacement = new ReplacementFromSupplier
+            {
+                mDate = DateTime.Today, mReturnToSupplierId = myRtsId, mRemarks = "Sent back",
+                mReplacementFromSupplierDetailCollection = new ReplacementFromSupplierDetailCollection
+                {
+                    new ReplacementFromSupplierDetail { mReturnToSupplierDetailId = myItem.mId, mReason = "Defect" }
+                }
+            };
+            int myId = ReplacementFromSupplierManager.Save(myReplacement);
+            ReplacementFromSupplier mySaved = ReplacementFromSupplierManager.GetItem(myId);
+            Assert.Equal(myPo, mySaved.mReturnToSupplierNo);
+            Assert.Equal(3, mySaved.mSupplierId);
+            ReplacementFromSupplierDetailCriteria myReplaced = new ReplacementFromSupplierDetailCriteria { mReplacementFromSupplierId = myId };
+            ReplacementFromSupplierDetail myReplacedItem = Assert.Single(ReplacementFromSupplierDetailManager.GetList(myReplaced));
+            Assert.Equal(4, myReplacedItem.mQuantity);
+            Assert.Equal("box", myReplacedItem.mUnitName);
+            Assert.Equal(1, ReplacementFromSupplierDetailManager.SelectCountForGetList(myReplaced));
+
+            myReplacement.mRemarks = "Received";
+            myReplacement.mReplacementFromSupplierDetailCollection = null;
+            myReplacement.mDeletedReplacementFromSupplierDetailCollection = new ReplacementFromSupplierDetailCollection { myReplacedItem };
+            ReplacementFromSupplierManager.Save(myReplacement);
+            ReplacementFromSupplierCriteria myToday = new ReplacementFromSupplierCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
+            ReplacementFromSupplierCollection myReplacements = ReplacementFromSupplierManager.GetList(myToday);
+            Assert.Equal("Received", Assert.Single(myReplacements, r => r.mId == myId).mRemarks);
+            Assert.Equal(myReplacements.Count, ReplacementFromSupplierManager.SelectCountForGetList(myToday));
+            Assert.Equal(0, ReplacementFromSupplierDetailManager.SelectCountForGetList(myReplaced));
+
+            Assert.Equal(myId, ReplacementFromSupplierManager.Delete(myReplacement));
+            Assert.Equal(myLabel.mId, ReturnToSupplierShippingLabelManager.Delete(myLabel));
+            Assert.Equal(myItem.mId, ReturnToSupplierDetailManager.Delete(myItem));
+            Assert.Equal(myRtsId, ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myRtsId }));
+            Assert.Null(ReturnToSupplierManager.GetItem(myRtsId));
+        }
+    }
+}
