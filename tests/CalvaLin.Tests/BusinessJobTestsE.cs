@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -11,6 +12,28 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsE
     {
+        /// <summary>
+        /// Runs a save that tells the user in a message box, closing each box as the user would;
+        /// returns how many were shown.
+        /// </summary>
+        private static int ClosingMessages(Action mySave)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            mySave();
+            myCloser.Stop();
+            return myShown;
+        }
         [Fact]
         public void RoleAccessIsSavedWithItsRightsChangedListedAndDeleted()
         {
@@ -133,6 +156,68 @@ namespace CalvaLin.Tests
             Assert.Equal(myItem.mId, ReturnToSupplierDetailManager.Delete(myItem));
             Assert.Equal(myRtsId, ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myRtsId }));
             Assert.Null(ReturnToSupplierManager.GetItem(myRtsId));
+        }
+
+        [Fact]
+        public void SalesInvoiceIsChangedWithItsItemsListedAndDeleted()
+        {
+            // SalesInvoiceManager.Save of a new invoice writes a notification through SQL
+            // Server-only text, so the invoice is put in directly.
+            string myPo = Database.NewCode();
+            int myId = (int)Database.Scalar("INSERT INTO sales_invoice (date, date_received, number, po_no, remarks) VALUES (localtimestamp, localtimestamp, @p0, @p0, 'new') RETURNING id", myPo);
+            SalesInvoice myInvoice = SalesInvoiceManager.GetItem(myId);
+            Assert.Equal(myPo, myInvoice.mPONo);
+
+            myInvoice.mRemarks = "with items";
+            myInvoice.mSalesInvoiceDetailCollection = new SalesInvoiceDetailCollection
+            {
+                new SalesInvoiceDetail { mProductId = 4, mQuantity = 3, mUnitPrice = 2.5m, mRemarks = "first" }
+            };
+            Assert.Equal(1, ClosingMessages(() => SalesInvoiceManager.Save(myInvoice)));
+            SalesInvoiceCriteria myToday = new SalesInvoiceCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
+            SalesInvoiceCollection myInvoices = SalesInvoiceManager.GetList(myToday);
+            SalesInvoice myListed = Assert.Single(myInvoices, i => i.mId == myId);
+            Assert.Equal("with items", myListed.mRemarks);
+            Assert.Equal(7.5m, myListed.mTotalAmount);
+            Assert.Equal(myInvoices.Count, SalesInvoiceManager.SelectCountForGetList(myToday));
+
+            SalesInvoiceDetailCriteria myItems = new SalesInvoiceDetailCriteria { mSalesinvoiceId = myId };
+            SalesInvoiceDetail myItem = Assert.Single(SalesInvoiceDetailManager.GetList(myItems));
+            Assert.Equal(7.5m, myItem.mAmount);
+            Assert.Equal(1, SalesInvoiceDetailManager.SelectCountForGetList(myItems));
+            Assert.Equal(myItem.mId, SalesInvoiceDetailManager.Delete(myItem));
+            Assert.Equal(myId, SalesInvoiceManager.Delete(myInvoice));
+            Assert.Null(SalesInvoiceManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void SalesQuotationIsChangedWithItsItemsListedAndDeleted()
+        {
+            // SalesQuotationManager.Save of a new quotation writes a notification through SQL
+            // Server-only text, so the quotation is put in directly.
+            string myNumber = Database.NewCode();
+            int myId = (int)Database.Scalar("INSERT INTO sales_quotation (date, expiry_date, number, customer_id, currency_by_id, scope) VALUES (localtimestamp, localtimestamp, @p0, 1, 1, 'Pumps') RETURNING id", myNumber);
+            SalesQuotation myQuotation = SalesQuotationManager.GetItem(myId);
+            Assert.Equal("Pumps", myQuotation.mScope);
+
+            myQuotation.mScope = "Pumps and valves";
+            myQuotation.mSalesQuotationDetailCollection = new SalesQuotationDetailCollection
+            {
+                new SalesQuotationDetail { mProductId = 6, mQuantity = 2, mPrice = 100, mDiscount = 5 }
+            };
+            Assert.Equal(1, ClosingMessages(() => SalesQuotationManager.Save(myQuotation)));
+            SalesQuotationCriteria myToday = new SalesQuotationCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
+            SalesQuotationCollection myQuotations = SalesQuotationManager.GetList(myToday);
+            Assert.Equal("Pumps and valves", Assert.Single(myQuotations, q => q.mId == myId).mScope);
+            Assert.Equal(myQuotations.Count, SalesQuotationManager.SelectCountForGetList(myToday));
+
+            SalesQuotationDetailCriteria myItems = new SalesQuotationDetailCriteria { mSalesQuotationId = myId };
+            SalesQuotationDetail myItem = Assert.Single(SalesQuotationDetailManager.GetList(myItems));
+            Assert.Equal(5m, myItem.mDiscount);
+            Assert.Equal(1, SalesQuotationDetailManager.SelectCountForGetList(myItems));
+            Assert.Equal(myItem.mId, SalesQuotationDetailManager.Delete(myItem));
+            Assert.Equal(myId, SalesQuotationManager.Delete(myQuotation));
+            Assert.Null(SalesQuotationManager.GetItem(myId));
         }
     }
 }
