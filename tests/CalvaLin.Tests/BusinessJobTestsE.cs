@@ -219,5 +219,63 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, SalesQuotationManager.Delete(myQuotation));
             Assert.Null(SalesQuotationManager.GetItem(myId));
         }
+
+        [Fact]
+        public void SalesCreditMemoIsChangedListedAndDeletedAndItsItemsKept()
+        {
+            // SalesCreditMemoManager.Save of a new memo writes a notification through SQL Server-only
+            // text, so the memo is put in directly.
+            string myNumber = Database.NewCode();
+            int myId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number, amount, particulars) VALUES (localtimestamp, @p0, 150, 'Short delivery') RETURNING id", myNumber);
+            SalesCreditMemo myMemo = SalesCreditMemoManager.GetItem(myId);
+            Assert.Equal(myNumber, myMemo.mNumber);
+
+            myMemo.mAmount = 120;
+            Assert.Equal(1, ClosingMessages(() => SalesCreditMemoManager.Save(myMemo)));
+            SalesCreditMemoCriteria myToday = new SalesCreditMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
+            SalesCreditMemoCollection myMemos = SalesCreditMemoManager.GetList(myToday);
+            Assert.Equal(120m, Assert.Single(myMemos, m => m.mId == myId).mAmount);
+            Assert.Equal(myMemos.Count, SalesCreditMemoManager.SelectCountForGetList(myToday));
+
+            SalesCreditMemoDetail myItem = new SalesCreditMemoDetail { mSalesCreditMemoId = myId, mQuantity = 2, mAmount = 60 };
+            SalesCreditMemoDetailManager.Save(myItem);
+            myItem.mAmount = 40;
+            SalesCreditMemoDetailManager.Save(myItem);
+            SalesCreditMemoDetailCollection myItems = SalesCreditMemoDetailManager.GetList(new SalesCreditMemoDetailCriteria());
+            Assert.Equal(40m, Assert.Single(myItems, d => d.mSalesCreditMemoId == myId).mAmount);
+            Assert.Equal(myItems.Count, SalesCreditMemoDetailManager.SelectCountForGetList(new SalesCreditMemoDetailCriteria()));
+            Assert.Equal(myItem.mId, SalesCreditMemoDetailManager.Delete(myItem));
+            Assert.Equal(myId, SalesCreditMemoManager.Delete(myMemo));
+            Assert.Null(SalesCreditMemoManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void SalesDebitMemoIsChangedListedAndDeletedAndItsItemsKept()
+        {
+            // SalesDebitMemoManager.Save of a new memo writes a notification through SQL Server-only
+            // text, so the memo is put in directly.
+            string myNumber = Database.NewCode();
+            int myId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number, amount, particulars) VALUES (localtimestamp, @p0, 150, 'Short delivery') RETURNING id", myNumber);
+            SalesDebitMemo myMemo = SalesDebitMemoManager.GetItem(myId);
+            Assert.Equal(myNumber, myMemo.mNumber);
+
+            myMemo.mAmount = 120;
+            Assert.Equal(1, ClosingMessages(() => SalesDebitMemoManager.Save(myMemo)));
+            SalesDebitMemoCriteria myToday = new SalesDebitMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
+            SalesDebitMemoCollection myMemos = SalesDebitMemoManager.GetList(myToday);
+            Assert.Equal(120m, Assert.Single(myMemos, m => m.mId == myId).mAmount);
+            Assert.Equal(myMemos.Count, SalesDebitMemoManager.SelectCountForGetList(myToday));
+
+            SalesDebitMemoDetail myItem = new SalesDebitMemoDetail { mSalesDebitMemoId = myId, mQuantity = 2, mAmount = 60 };
+            SalesDebitMemoDetailManager.Save(myItem);
+            myItem.mAmount = 40;
+            SalesDebitMemoDetailManager.Save(myItem);
+            SalesDebitMemoDetailCollection myItems = SalesDebitMemoDetailManager.GetList(new SalesDebitMemoDetailCriteria());
+            Assert.Equal(40m, Assert.Single(myItems, d => d.mSalesDebitMemoId == myId).mAmount);
+            Assert.Equal(myItems.Count, SalesDebitMemoDetailManager.SelectCountForGetList(new SalesDebitMemoDetailCriteria()));
+            Assert.Equal(myItem.mId, SalesDebitMemoDetailManager.Delete(myItem));
+            Assert.Equal(myId, SalesDebitMemoManager.Delete(myMemo));
+            Assert.Null(SalesDebitMemoManager.GetItem(myId));
+        }
     }
 }
