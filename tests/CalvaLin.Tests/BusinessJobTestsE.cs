@@ -277,5 +277,27 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, SalesDebitMemoManager.Delete(myMemo));
             Assert.Null(SalesDebitMemoManager.GetItem(myId));
         }
+
+        [Fact]
+        public void ReopenedServiceRequestIsAddedChangedListedAndDeleted()
+        {
+            ReopenedServiceRequest myRequest = new ReopenedServiceRequest
+            {
+                mDate = DateTime.Today, mDateStarted = DateTime.Today, mDateFinished = DateTime.Today,
+                mProblemDescription = "Leaking seal", mRemarks = "", mJobCompletionDetails = ""
+            };
+            int myId = ReopenedServiceRequestManager.Save(myRequest);
+            Assert.Equal("Leaking seal", ReopenedServiceRequestManager.GetItem(myId).mProblemDescription);
+
+            myRequest.mJobCompletionDetails = "Seal replaced";
+            Assert.Equal(1, ClosingMessages(() => ReopenedServiceRequestManager.Save(myRequest)));
+            ReopenedServiceRequestCriteria myToday = new ReopenedServiceRequestCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
+            ReopenedServiceRequestCollection myRequests = ReopenedServiceRequestManager.GetList(myToday);
+            Assert.Equal("Seal replaced", Assert.Single(myRequests, r => r.mId == myId).mJobCompletionDetails);
+            Assert.Equal(myRequests.Count, ReopenedServiceRequestManager.SelectCountForGetList(myToday));
+
+            Assert.Equal(myId, ReopenedServiceRequestManager.Delete(myRequest));
+            Assert.Null(ReopenedServiceRequestManager.GetItem(myId));
+        }
     }
 }
