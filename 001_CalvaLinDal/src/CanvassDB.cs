@@ -165,9 +165,7 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spCanvassInsertUpdateSingleItem";
-                // The id is sent as DbType.String even though FillDataRecord reads rsm_ref_id as
-                // an int.
-                Helpers.CreateParameter(myCommand, DbType.String, "@rsm_ref_id", myCanvass.mCanvassFromRSMId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@rsm_ref_id", myCanvass.mCanvassFromRSMId);
                 Helpers.CreateParameter(myCommand, DbType.String, "@rsm_number", myCanvass.mRSMNumber);
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@date_prepared", myCanvass.mDatePrepared);
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@date_needed", myCanvass.mDateNeeded);

@@ -45,9 +45,10 @@ namespace CalvaLin.Dal
 			using (DbCommand dbCommand = AppConfiguration.CreateCommand())
 			{
 				dbCommand.CommandType = CommandType.StoredProcedure;
-				// No criteria parameters are sent here, so the procedure runs with its own
-				// defaults whatever criteria the caller passes.
 				dbCommand.CommandText = "syBa_spCanvassDetailAliasCodeSearchList";
+                if (!string.IsNullOrEmpty(canvassdetailaliascodeCriteria.mAliascode)) Helpers.CreateParameter(dbCommand, DbType.String, "@aliasCode", canvassdetailaliascodeCriteria.mAliascode);
+				if (!string.IsNullOrEmpty(canvassdetailaliascodeCriteria.mAliasdescription)) Helpers.CreateParameter(dbCommand, DbType.String, "@aliasDescription", canvassdetailaliascodeCriteria.mAliasdescription);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", canvassdetailaliascodeCriteria.mId);
 				dbCommand.Connection.Open();
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
 				{

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -17,6 +18,29 @@ namespace CalvaLin.Tests
         private static DateTime NewDate()
         {
             return new DateTime(2090, 1, 1).AddMinutes(new Random(Guid.NewGuid().GetHashCode()).Next(5000000));
+        }
+
+        /// <summary>
+        /// Runs a manager call that tells the user something in a message box, and closes each
+        /// box as the user would. Returns how many boxes were shown.
+        /// </summary>
+        private static int ClosingMessages(Action myCall)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            myCall();
+            myCloser.Stop();
+            return myShown;
         }
 
         [Fact]
@@ -71,6 +95,92 @@ namespace CalvaLin.Tests
 
             Assert.Equal(myId, ExchangeRateManager.Delete(myRate));
             Assert.Null(ExchangeRateManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void CanceledNcmIsAddedListedChangedAndDeleted()
+        {
+            CanceledNcm myRequest = new CanceledNcm { mNcmId = 9, mDate = NewDate(), mRemarks = "wrong lot", mStatus = "For Approval" };
+
+            int myId = CanceledNcmManager.Save(myRequest);
+            Assert.Equal("wrong lot", CanceledNcmManager.GetItem(myId).mRemarks);
+
+            myRequest.mStatus = "Approved";
+            myRequest.mIsApproved = true;
+            myRequest.mApprovedDisapprovedDate = myRequest.mDate;
+            CanceledNcmManager.Save(myRequest);
+
+            CanceledNcmCollection myRequests = CanceledNcmManager.GetList(new CanceledNcmCriteria());
+            Assert.Equal("Approved", Assert.Single(myRequests, r => r.mId == myId).mStatus);
+            Assert.Equal(myRequests.Count, CanceledNcmManager.SelectCountForGetList(new CanceledNcmCriteria()));
+
+            Assert.Equal(myId, CanceledNcmManager.Delete(myRequest));
+            Assert.Null(CanceledNcmManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void CanvassWithALineAndAQuoteIsAddedFoundChangedPrintedAndDeleted()
+        {
+            DateTime myDate = NewDate();
+            Canvass myCanvass = new Canvass
+            {
+                mDatePrepared = myDate, mDateNeeded = myDate.AddDays(7), mStatus = "For Canvassing", mRemarks = "first",
+                mUserId = 4, mCanvassDetailCollection = new CanvassDetailCollection
+                {
+                    new CanvassDetail { mProductId = 3, mProductName = "Bolt M8", mQuantity = 100m }
+                }
+            };
+
+            int myId = CanvassManager.Save(myCanvass);
+            Canvass myStored = CanvassManager.GetItem(myId);
+            Assert.Equal("Bolt M8", myStored.mListOfItem);
+            CanvassDetail myLine = Assert.Single(CanvassDetailManager.GetList(new CanvassDetailCriteria { mCanvassId = myId }));
+            Assert.Equal(myStored.mNumber, myLine.mNumber);
+
+            myCanvass.mRemarks = "second";
+            myCanvass.mCanvassDetailCollection = null;
+            myCanvass.mCanvassDetailSupplierCollection = new CanvassDetailSupplierCollection
+            {
+                new CanvassDetailSupplier { mCanvassDetailId = myLine.mId, mSupplierId = 8, mPrice = 2.5m, mSupplierQuantity = 100m }
+            };
+            Assert.Equal(1, ClosingMessages(() => CanvassManager.Save(myCanvass)));
+
+            CanvassCriteria myByDate = new CanvassCriteria { mStartDatePrepared = myDate, mEndDatePrepared = myDate };
+            Assert.Equal("second", Assert.Single(CanvassManager.GetList(myByDate)).mRemarks);
+            Assert.Equal(1, CanvassManager.SelectCountForGetList(myByDate));
+            CanvassDetailSupplierCriteria myQuotesOf = new CanvassDetailSupplierCriteria { mCanvassId = myId };
+            CanvassDetailSupplier myQuote = Assert.Single(CanvassDetailSupplierManager.GetList(myQuotesOf));
+            Assert.Equal(250m, myQuote.mAmount);
+            Assert.Equal(1, CanvassDetailSupplierManager.SelectCountForGetList(myQuotesOf));
+
+            Assert.Equal(myId, CanvassManager.PrintUpdate(myCanvass));
+            Assert.True(CanvassManager.GetItem(myId).mIsReprinted);
+
+            Assert.Equal(myQuote.mId, CanvassDetailSupplierManager.Delete(myQuote));
+            Assert.Equal(myLine.mId, CanvassDetailManager.Delete(myLine));
+            Assert.Equal(0, CanvassDetailManager.SelectCountForGetList(new CanvassDetailCriteria { mCanvassId = myId }));
+            Assert.Equal(myId, CanvassManager.Delete(myCanvass));
+            Assert.Null(CanvassManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void CanvassAliasCodeIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            CanvassDetailAliasCode myAlias = new CanvassDetailAliasCode { mAliascode = myCode, mAliasdescription = "first", mCanvassId = 1 };
+
+            int myId = CanvassDetailAliasCodeManager.Save(myAlias);
+            Assert.Equal(myCode, CanvassDetailAliasCodeManager.GetItem(myId).mAliascode);
+
+            myAlias.mAliasdescription = "second";
+            CanvassDetailAliasCodeManager.Save(myAlias);
+
+            CanvassDetailAliasCodeCriteria myByCode = new CanvassDetailAliasCodeCriteria { mAliascode = myCode };
+            Assert.Equal("second", Assert.Single(CanvassDetailAliasCodeManager.GetList(myByCode)).mAliasdescription);
+            Assert.Equal(1, CanvassDetailAliasCodeManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, CanvassDetailAliasCodeManager.Delete(myAlias));
+            Assert.Null(CanvassDetailAliasCodeManager.GetItem(myId));
         }
     }
 }
