@@ -182,5 +182,69 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, CanvassDetailAliasCodeManager.Delete(myAlias));
             Assert.Null(CanvassDetailAliasCodeManager.GetItem(myId));
         }
+
+        [Fact]
+        public void CustomerPOWithALineIsFoundChangedAndDeleted()
+        {
+            // Saving a new order ends in NotificationLogsDB, whose procedure is in another SQL
+            // Server database; the order is put in directly and the screen's later calls follow.
+            DateTime myDate = NewDate();
+            int myId = (int)Database.Scalar("INSERT INTO customer_po (number) VALUES (@p0) RETURNING id", "PO-" + Database.NewCode());
+            CustomerPO myOrder = CustomerPOManager.GetItem(myId);
+            myOrder.mDate = myDate;
+            myOrder.mRemarks = "rush";
+            myOrder.mCustomerPODetailCollection = new CustomerPODetailCollection
+            {
+                new CustomerPODetail { mProductId = 5, mQuantity = 4, mUnitPrice = 2.5m }
+            };
+            Assert.Equal(1, ClosingMessages(() => CustomerPOManager.Save(myOrder)));
+
+            CustomerPOCriteria myByDate = new CustomerPOCriteria { mStartDate = myDate, mEndDate = myDate };
+            Assert.Equal("rush", Assert.Single(CustomerPOManager.GetList(myByDate)).mRemarks);
+            Assert.Equal(1, CustomerPOManager.SelectCountForGetList(myByDate));
+            CustomerPODetailCriteria myLinesOf = new CustomerPODetailCriteria { mCustomerPOId = myId };
+            CustomerPODetail myLine = Assert.Single(CustomerPODetailManager.GetList(myLinesOf));
+            Assert.Equal(10m, myLine.mAmount);
+            Assert.Equal(1, CustomerPODetailManager.SelectCountForGetList(myLinesOf));
+
+            myLine.mQuantity = 6;
+            CustomerPODetailManager.Save(myLine);
+            Assert.Equal(15m, CustomerPODetailManager.GetItem(myLine.mId).mAmount);
+            Assert.Equal(myLine.mId, CustomerPODetailManager.Delete(myLine));
+            Assert.Equal(myId, CustomerPOManager.Delete(myOrder));
+            Assert.Null(CustomerPOManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void DeliveryReceiptWithALineIsFoundChangedAndDeleted()
+        {
+            // As for a customer order, saving a new receipt ends in NotificationLogsDB; the receipt
+            // is put in directly.
+            DateTime myDate = NewDate();
+            int myId = (int)Database.Scalar("INSERT INTO delivery_receipts (number) VALUES (@p0) RETURNING id", "DR-" + Database.NewCode());
+            DeliveryReceipts myReceipt = DeliveryReceiptsManager.GetItem(myId);
+            myReceipt.mDate = myDate;
+            myReceipt.mRemarks = "gate 2";
+            myReceipt.mDeliveryReceiptsDetailCollection = new DeliveryReceiptsDetailCollection
+            {
+                new DeliveryReceiptsDetail { mProductId = 5, mQuantity = 3, mUnitPrice = 4m }
+            };
+            Assert.Equal(1, ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt)));
+
+            DeliveryReceiptsCriteria myByDate = new DeliveryReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
+            Assert.Equal("gate 2", Assert.Single(DeliveryReceiptsManager.GetList(myByDate)).mRemarks);
+            Assert.Equal(1, DeliveryReceiptsManager.SelectCountForGetList(myByDate));
+            DeliveryReceiptsDetailCriteria myLinesOf = new DeliveryReceiptsDetailCriteria { mDeliveryreceiptsId = myId };
+            DeliveryReceiptsDetail myLine = Assert.Single(DeliveryReceiptsDetailManager.GetList(myLinesOf));
+            Assert.Equal(12m, myLine.mAmount);
+            Assert.Equal(1, DeliveryReceiptsDetailManager.SelectCountForGetList(myLinesOf));
+
+            myLine.mRemarks = "short by one";
+            DeliveryReceiptsDetailManager.Save(myLine);
+            Assert.Equal("short by one", DeliveryReceiptsDetailManager.GetItem(myLine.mId).mRemarks);
+            Assert.Equal(myLine.mId, DeliveryReceiptsDetailManager.Delete(myLine));
+            Assert.Equal(myId, DeliveryReceiptsManager.Delete(myReceipt));
+            Assert.Null(DeliveryReceiptsManager.GetItem(myId));
+        }
     }
 }
