@@ -90,9 +90,9 @@ namespace CalvaLin.Dal
 			using (DbCommand myCommand = AppConfiguration.CreateCommand())
 			{
 				myCommand.CommandType = CommandType.StoredProcedure;
-				// This is the same search procedure GetList uses, but here it gets only
-				// @record_count and none of the criteria fields.
 				myCommand.CommandText = @"syBa_spCollectionReceiptsDetailSearchList";
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@collection_receipts_id", collectionreceiptsdetailCriteria.mCollectionReceiptsId);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", collectionreceiptsdetailCriteria.mId);
 
 				DbParameter returnValue = myCommand.CreateParameter();
 				returnValue.DbType = DbType.Int32;

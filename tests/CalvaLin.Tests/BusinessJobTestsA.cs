@@ -246,5 +246,37 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, DeliveryReceiptsManager.Delete(myReceipt));
             Assert.Null(DeliveryReceiptsManager.GetItem(myId));
         }
+
+        [Fact]
+        public void CollectionReceiptWithALineIsFoundChangedAndDeleted()
+        {
+            // As for a customer order, saving a new receipt ends in NotificationLogsDB; the receipt
+            // is put in directly.
+            DateTime myDate = NewDate();
+            int myId = (int)Database.Scalar("INSERT INTO collection_receipts (number) VALUES (@p0) RETURNING id", "CR-" + Database.NewCode());
+            CollectionReceipts myReceipt = CollectionReceiptsManager.GetItem(myId);
+            myReceipt.mDate = myDate;
+            myReceipt.mCheckNo = "CHK-77";
+            myReceipt.mCollectionReceiptsDetailCollection = new CollectionReceiptsDetailCollection
+            {
+                new CollectionReceiptsDetail { mAccountsReceivableId = 6, mAmount = 100m, mAmountPaid = 60m, mBalance = 40m }
+            };
+            Assert.Equal(1, ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt)));
+
+            CollectionReceiptsCriteria myByDate = new CollectionReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
+            Assert.Equal("CHK-77", Assert.Single(CollectionReceiptsManager.GetList(myByDate)).mCheckNo);
+            Assert.Equal(1, CollectionReceiptsManager.SelectCountForGetList(myByDate));
+            CollectionReceiptsDetailCriteria myLinesOf = new CollectionReceiptsDetailCriteria { mCollectionReceiptsId = myId };
+            CollectionReceiptsDetail myLine = Assert.Single(CollectionReceiptsDetailManager.GetList(myLinesOf));
+            Assert.Equal(1, CollectionReceiptsDetailManager.SelectCountForGetList(myLinesOf));
+
+            myLine.mAmountPaid = 100m;
+            myLine.mBalance = 0m;
+            CollectionReceiptsDetailManager.Save(myLine);
+            Assert.Equal(0m, CollectionReceiptsDetailManager.GetItem(myLine.mId).mBalance);
+            Assert.Equal(myLine.mId, CollectionReceiptsDetailManager.Delete(myLine));
+            Assert.Equal(myId, CollectionReceiptsManager.Delete(myReceipt));
+            Assert.Null(CollectionReceiptsManager.GetItem(myId));
+        }
     }
 }
