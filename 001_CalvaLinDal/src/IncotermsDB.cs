@@ -43,10 +43,6 @@ namespace CalvaLin.Dal
             return myIncoterms;
         }
 
-        /// <summary>
-        /// The criteria are not passed on, so this returns whatever the procedure gives with no
-        /// filters, while the count below does apply filters.
-        /// </summary>
         public static IncotermsCollection GetList(IncotermsCriteria meterCriteria)
         {
             // Returned as-is when the procedure yields no rows, so the result is empty rather than
@@ -57,6 +53,12 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spIncotermsSearchList";
+
+                if (!string.IsNullOrEmpty(meterCriteria.mCode))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
+                if (!string.IsNullOrEmpty(meterCriteria.mName))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myReader = myCommand.ExecuteReader())

@@ -57,9 +57,10 @@ namespace CalvaLin.Dal
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
-                // No search parameters are passed here, so the criteria argument has no effect on
-                // which categories come back.
                 cmd.CommandText = "syBa_spInventoryCategorySearchList";
+                if (!string.IsNullOrEmpty(inventoryCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", inventoryCriteria.mCode);
+                if (!string.IsNullOrEmpty(inventoryCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", inventoryCriteria.mName);
+                Helpers.CreateParameter(cmd, DbType.Int32, "@id", inventoryCriteria.mId);
                 cmd.Connection.Open();
                 using (DbDataReader rdr = cmd.ExecuteReader())
                 {

@@ -44,10 +44,6 @@ namespace CalvaLin.Dal
             return myInventory;
         }
 
-        /// <summary>
-        /// No criteria reach the procedure here, so the list and the filtered count below can
-        /// differ.
-        /// </summary>
         public static InventoryCollection GetList(InventoryCriteria inventoryCriteria)
         {
             // An empty result leaves this first collection in place, so callers never get null.
@@ -57,6 +53,12 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spInventorySearchList";
+
+                if (!string.IsNullOrEmpty(inventoryCriteria.mCode))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@code", inventoryCriteria.mCode);
+                if (!string.IsNullOrEmpty(inventoryCriteria.mName))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@name", inventoryCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", inventoryCriteria.mId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myReader = myCommand.ExecuteReader())

@@ -60,8 +60,10 @@ namespace CalvaLin.Dal
 				dbCommand.CommandType = CommandType.StoredProcedure;
 				dbCommand.CommandText = "syBa_spOperatorSearchList";
 
-  				// No criteria parameters are sent, so the procedure's own defaults decide which
-  				// operators are listed.
+				if (!string.IsNullOrEmpty(producttrackingCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", producttrackingCriteria.mCode);
+				if (!string.IsNullOrEmpty(producttrackingCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", producttrackingCriteria.mName);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId);
+
   				dbCommand.Connection.Open();
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
 				{

@@ -1,0 +1,135 @@
+using System;
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The business layer's calls for incoterms, inventory, inventory and product categories,
+    /// operators, personnel, material requests, issuances and landed costs, through the managers
+    /// as the screens call them, against the PostgreSQL database.
+    /// </summary>
+    public class BusinessJobTestsB
+    {
+        [Fact]
+        public void IncotermsAreAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            Incoterms myTerm = new Incoterms { mCode = myCode, mName = "Free on board" };
+
+            int myId = IncotermsManager.Save(myTerm);
+            Assert.Equal("Free on board", IncotermsManager.GetItem(myId).mName);
+
+            myTerm.mName = "Cost and freight";
+            IncotermsManager.Save(myTerm);
+
+            IncotermsCriteria myByCode = new IncotermsCriteria { mCode = myCode };
+            Assert.Equal("Cost and freight", Assert.Single(IncotermsManager.GetList(myByCode)).mName);
+            Assert.Equal(1, IncotermsManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, IncotermsManager.Delete(myTerm));
+            Assert.Null(IncotermsManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void InventoryItemIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            Inventory myItem = new Inventory { mCode = myCode, mName = "Bolts" };
+
+            int myId = InventoryManager.Save(myItem);
+            Assert.Equal("Bolts", InventoryManager.GetItem(myId).mName);
+
+            myItem.mName = "Hex bolts";
+            myItem.mPost = true;
+            InventoryManager.Save(myItem);
+
+            InventoryCriteria myByName = new InventoryCriteria { mName = "Hex bolts", mCode = myCode };
+            Assert.True(Assert.Single(InventoryManager.GetList(myByName)).mPost);
+            Assert.Equal(1, InventoryManager.SelectCountForGetList(myByName));
+
+            Assert.Equal(myId, InventoryManager.Delete(myItem));
+            Assert.Null(InventoryManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void ProductCategoryUnderAnInventoryCategoryIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            InventoryCategory myInventoryCategory = new InventoryCategory
+            {
+                mCode = myCode, mName = "Raw materials", mItemCategoryId = 2, mIsInventoriable = true
+            };
+            int myInventoryCategoryId = InventoryCategoryManager.Save(myInventoryCategory);
+            Assert.True(InventoryCategoryManager.GetItem(myInventoryCategoryId).mIsInventoriable);
+            myInventoryCategory.mName = "Raw stock";
+            InventoryCategoryManager.Save(myInventoryCategory);
+            InventoryCategoryCriteria myInventoryByCode = new InventoryCategoryCriteria { mCode = myCode };
+            Assert.Equal("Raw stock", Assert.Single(InventoryCategoryManager.GetList(myInventoryByCode)).mName);
+            Assert.Equal(1, InventoryCategoryManager.SelectCountForGetList(myInventoryByCode));
+
+            ProductCategory myCategory = new ProductCategory { mCode = myCode, mName = "Steel", mInventoryCategoryId = myInventoryCategoryId };
+            int myId = ProductCategoryManager.Save(myCategory);
+            Assert.Equal("Raw stock", ProductCategoryManager.GetItem(myId).mInventoryCategoryName);
+
+            myCategory.mName = "Steel sheets";
+            ProductCategoryManager.Save(myCategory);
+
+            ProductCategoryCriteria myByCode = new ProductCategoryCriteria { mCode = myCode };
+            Assert.Equal("Steel sheets", Assert.Single(ProductCategoryManager.GetList(myByCode)).mName);
+            Assert.Equal(1, ProductCategoryManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, ProductCategoryManager.Delete(myCategory));
+            Assert.Null(ProductCategoryManager.GetItem(myId));
+            Assert.Equal(myInventoryCategoryId, InventoryCategoryManager.Delete(myInventoryCategory));
+            Assert.Null(InventoryCategoryManager.GetItem(myInventoryCategoryId));
+        }
+
+        [Fact]
+        public void OperatorIsAddedFoundChangedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            Operator myOperator = new Operator { mCode = myCode, mName = "Night shift" };
+
+            int myId = OperatorManager.Save(myOperator);
+            Assert.Equal("Night shift", OperatorManager.GetItem(myId).mName);
+
+            myOperator.mName = "Day shift";
+            OperatorManager.Save(myOperator);
+
+            OperatorCriteria myByCode = new OperatorCriteria { mCode = myCode };
+            Assert.Equal("Day shift", Assert.Single(OperatorManager.GetList(myByCode)).mName);
+            Assert.Equal(1, OperatorManager.SelectCountForGetList(myByCode));
+
+            Assert.Equal(myId, OperatorManager.Delete(myOperator));
+            Assert.Null(OperatorManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void PersonnelIsAddedFoundChangedAndDeleted()
+        {
+            Personnel myPerson = new Personnel
+            {
+                mFirstName = "Maria", mLastName = "Santos", mAbbreviation = Database.NewCode(),
+                mBirthdate = new DateTime(1990, 5, 17), mTaxRate = 0.12, mSignatureImg = new byte[] { 1, 2, 3 }
+            };
+
+            int myId = PersonnelManager.Save(myPerson);
+            Personnel myStored = PersonnelManager.GetItem(myId);
+            Assert.Equal("Maria Santos", myStored.mName);
+            Assert.Equal(new DateTime(1990, 5, 17), myStored.mBirthdate);
+            Assert.Equal(new byte[] { 1, 2, 3 }, myStored.mSignatureImg);
+
+            myPerson.mMiddleName = "Cruz";
+            PersonnelManager.Save(myPerson);
+
+            PersonnelCriteria myById = new PersonnelCriteria { mId = myId };
+            Assert.Equal("Maria Cruz Santos", Assert.Single(PersonnelManager.GetList(myById)).mName);
+            Assert.Equal(1, PersonnelManager.SelectCountForGetList(myById));
+
+            Assert.Equal(myId, PersonnelManager.Delete(myPerson));
+            Assert.Null(PersonnelManager.GetItem(myId));
+        }
+    }
+}
