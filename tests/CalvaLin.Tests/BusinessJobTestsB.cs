@@ -131,5 +131,73 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, PersonnelManager.Delete(myPerson));
             Assert.Null(PersonnelManager.GetItem(myId));
         }
+        [Fact]
+        public void MaterialRequestWithALineIsAddedListedChangedAndDeleted()
+        {
+            string myNumber = Database.NewCode();
+            MaterialRequest myRequest = new MaterialRequest { mNumber = myNumber, mDate = new DateTime(2025, 2, 3), mPriorityLevel = "High" };
+            int myId = MaterialRequestManager.Save(myRequest);
+            MaterialRequestDetail myLine = new MaterialRequestDetail { mMaterialRequestId = myId, mProductId = 5, mQuantity = 2.5m, mRemarks = "urgent" };
+            int myLineId = MaterialRequestDetailManager.Save(myLine);
+            Assert.Equal(myNumber, MaterialRequestManager.GetItem(myId).mNumber);
+            Assert.Equal(2.5m, MaterialRequestDetailManager.GetItem(myLineId).mQuantity);
+
+            myRequest.mPriorityLevel = "Low";
+            MaterialRequestManager.Save(myRequest);
+            myLine.mQuantity = 4m;
+            MaterialRequestDetailManager.Save(myLine);
+
+            MaterialRequestCollection myRequests = MaterialRequestManager.GetList(new MaterialRequestCriteria());
+            Assert.Equal("Low", Assert.Single(myRequests, r => r.mId == myId).mPriorityLevel);
+            Assert.Equal(myRequests.Count, MaterialRequestManager.SelectCountForGetList(new MaterialRequestCriteria()));
+            MaterialRequestDetailCollection myLines = MaterialRequestDetailManager.GetList(new MaterialRequestDetailCriteria());
+            Assert.Equal(4m, Assert.Single(myLines, l => l.mMaterialRequestId == myId).mQuantity);
+            Assert.Equal(myLines.Count, MaterialRequestDetailManager.SelectCountForGetList(new MaterialRequestDetailCriteria()));
+
+            Assert.Equal(myLineId, MaterialRequestDetailManager.Delete(myLine));
+            Assert.Equal(myId, MaterialRequestManager.Delete(myRequest));
+            Assert.Null(MaterialRequestManager.GetItem(myId));
+            Assert.Null(MaterialRequestDetailManager.GetItem(myLineId));
+        }
+
+        [Fact]
+        public void IssuanceKeepsItsLinesAndLosesTheRemovedOne()
+        {
+            Personnel myIssuer = new Personnel { mFirstName = "Jose", mLastName = "Reyes" };
+            PersonnelManager.Save(myIssuer);
+            Issuance myIssuance = new Issuance
+            {
+                mIssuedById = myIssuer.mId, mIssuanceType = "Production", mRemarks = "first",
+                mIssuanceDetailCollection = new IssuanceDetailCollection
+                {
+                    new IssuanceDetail { mProductId = 1, mQuantity = 3m, mJoMachine = "Press" },
+                    new IssuanceDetail { mProductId = 2, mQuantity = 1.5m }
+                }
+            };
+            int myId = IssuanceManager.Save(myIssuance);
+            Issuance myStored = IssuanceManager.GetItem(myId);
+            Assert.Equal("IS-" + myId.ToString("000000"), myStored.mNumber);
+            Assert.Equal("Jose Reyes", myStored.mIssuedByName);
+
+            IssuanceDetailCriteria myLinesOf = new IssuanceDetailCriteria { mIssuanceId = myId };
+            IssuanceDetailCollection myLines = IssuanceDetailManager.GetList(myLinesOf);
+            Assert.Equal(2, myLines.Count);
+            Assert.Equal(2, IssuanceDetailManager.SelectCountForGetList(myLinesOf));
+            IssuanceDetail mySecond = myLines.Find(l => l.mProductId == 2);
+            myLines.Remove(mySecond);
+            myIssuance.mRemarks = "second";
+            myIssuance.mIssuanceDetailCollection = myLines;
+            myIssuance.mDeletedIssuanceDetailCollection = new IssuanceDetailCollection { mySecond };
+            IssuanceManager.Save(myIssuance);
+            Assert.Equal("Press", Assert.Single(IssuanceDetailManager.GetList(myLinesOf)).mJoMachine);
+
+            IssuanceCriteria myToday = new IssuanceCriteria { mStartDate = myStored.mDate.Date, mEndDate = myStored.mDate.Date };
+            Assert.Equal("second", Assert.Single(IssuanceManager.GetList(myToday), i => i.mId == myId).mRemarks);
+            Assert.Equal(1, IssuanceManager.SelectCountForGetList(new IssuanceCriteria { mId = myId, mStartDate = myStored.mDate.Date }));
+
+            Assert.Equal(myId, IssuanceManager.Delete(myIssuance));
+            Assert.Null(IssuanceManager.GetItem(myId));
+            PersonnelManager.Delete(myIssuer);
+        }
     }
 }
