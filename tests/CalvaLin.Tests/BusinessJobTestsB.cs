@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -131,6 +132,7 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, PersonnelManager.Delete(myPerson));
             Assert.Null(PersonnelManager.GetItem(myId));
         }
+
         [Fact]
         public void MaterialRequestWithALineIsAddedListedChangedAndDeleted()
         {
@@ -198,6 +200,60 @@ namespace CalvaLin.Tests
             Assert.Equal(myId, IssuanceManager.Delete(myIssuance));
             Assert.Null(IssuanceManager.GetItem(myId));
             PersonnelManager.Delete(myIssuer);
+        }
+
+        [Fact]
+        public void LandedCostIsFoundChangedWithItsLinesAndDeleted()
+        {
+            // A new landed cost's save ends in NotificationLogsDB.SaveNotif, whose procedure is in
+            // another SQL Server database; the landed cost is made here as that save makes it.
+            string myNumber = Database.NewCode();
+            int myId = (int)Database.Scalar("INSERT INTO landed_cost (number, freight) VALUES (@p0, 10) RETURNING id", myNumber);
+            LandedCost myLandedCost = LandedCostManager.GetItem(myId);
+            Assert.Equal(myNumber, myLandedCost.mNumber);
+
+            myLandedCost.mInsurance = 2.75m;
+            myLandedCost.mPost = true;
+            myLandedCost.mLandedCostDetailCollection = new LandedCostDetailCollection
+            {
+                new LandedCostDetail { mProductId = 7, mQuantity = 12m, mDescription = "Crates" }
+            };
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            LandedCostManager.Save(myLandedCost);
+            myCloser.Stop();
+            Assert.Equal(1, myShown);
+
+            LandedCost myStored = LandedCostManager.GetItem(myId);
+            Assert.Equal(2.75m, myStored.mInsurance);
+            Assert.NotEqual(DateTime.MinValue, myStored.mDatePosted);
+            LandedCostCriteria myToday = new LandedCostCriteria { mStartDate = myStored.mDate.Date, mEndDate = myStored.mDate.Date };
+            Assert.Single(LandedCostManager.GetList(myToday), l => l.mId == myId);
+            Assert.Equal(LandedCostManager.GetList(myToday).Count, LandedCostManager.SelectCountForGetList(myToday));
+
+            LandedCostDetailCriteria myLinesOf = new LandedCostDetailCriteria { mLandedCostId = myId };
+            LandedCostDetail myLine = Assert.Single(LandedCostDetailManager.GetList(myLinesOf));
+            Assert.Equal("Crates", myLine.mDescription);
+            myLine.mQuantity = 15m;
+            LandedCostDetailManager.Save(myLine);
+            Assert.Equal(15m, LandedCostDetailManager.GetItem(myLine.mId).mQuantity);
+            Assert.Equal(1, LandedCostDetailManager.SelectCountForGetList(myLinesOf));
+
+            Assert.Equal(myId, LandedCostDetailManager.DeleteFromLandedCost(myId));
+            Assert.Empty(LandedCostDetailManager.GetList(myLinesOf));
+            Assert.Equal(myLine.mId, LandedCostDetailManager.Delete(myLine));
+            Assert.Equal(myId, LandedCostManager.Delete(myLandedCost));
+            Assert.Null(LandedCostManager.GetItem(myId));
         }
     }
 }
