@@ -1,9 +1,9 @@
 -- The code, name and unit name of a product, for the detail lines of this group's documents.
 -- Products (syBa_Product, the name ReceiptsDB's SQL text uses: code, name, unit_id) and units
--- (unit) are made by other files; until those tables exist the lookup gives empty text.
+-- (unit) are made by other files; until those tables exist the lookup gives empty text. Views
+-- use it, so it is replaced in place rather than dropped.
 
-DROP FUNCTION IF EXISTS product_lookup;
-CREATE FUNCTION product_lookup(
+CREATE OR REPLACE FUNCTION product_lookup(
     p_product_id   integer,
     OUT code       text,
     OUT name       text,

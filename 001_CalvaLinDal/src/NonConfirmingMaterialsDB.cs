@@ -220,8 +220,7 @@ namespace CalvaLin.Dal
                     Helpers.CreateParameter(myCommand, DbType.DateTime, "@cancelled_date", DBNull.Value);            
                 Helpers.CreateParameter(myCommand, DbType.String, "@cancelled_remarks", myNonConfirmingMaterials.mCancelledRemarks??DBNull.Value.ToString());
 				Helpers.CreateParameter(myCommand, DbType.Boolean, "@post", myNonConfirmingMaterials.mPost);
-				// Sent as String although FillDataRecord reads disposed_by_id back with GetInt32.
-				Helpers.CreateParameter(myCommand, DbType.String, "@disposed_by_id", myNonConfirmingMaterials.mDisposedById);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@disposed_by_id", myNonConfirmingMaterials.mDisposedById);
                 if (myNonConfirmingMaterials.mDisposedDate != DateTime.MinValue)
                     Helpers.CreateParameter(myCommand, DbType.DateTime, "@disposed_date", myNonConfirmingMaterials.mDisposedDate);
                 else

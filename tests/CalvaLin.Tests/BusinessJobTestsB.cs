@@ -13,6 +13,29 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsB
     {
+        /// <summary>
+        /// Runs a save that tells the user about it in message boxes, closing each box as the user
+        /// would; returns how many were shown.
+        /// </summary>
+        private static int MessagesClosedDuring(Action mySave)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            mySave();
+            myCloser.Stop();
+            return myShown;
+        }
+
         [Fact]
         public void IncotermsAreAddedFoundChangedAndDeleted()
         {
@@ -218,21 +241,7 @@ namespace CalvaLin.Tests
             {
                 new LandedCostDetail { mProductId = 7, mQuantity = 12m, mDescription = "Crates" }
             };
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            LandedCostManager.Save(myLandedCost);
-            myCloser.Stop();
-            Assert.Equal(1, myShown);
+            Assert.Equal(1, MessagesClosedDuring(() => LandedCostManager.Save(myLandedCost)));
 
             LandedCost myStored = LandedCostManager.GetItem(myId);
             Assert.Equal(2.75m, myStored.mInsurance);
@@ -254,6 +263,52 @@ namespace CalvaLin.Tests
             Assert.Equal(myLine.mId, LandedCostDetailManager.Delete(myLine));
             Assert.Equal(myId, LandedCostManager.Delete(myLandedCost));
             Assert.Null(LandedCostManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void NonConformingMaterialsReportIsFoundChangedWithItsLinesAndDeleted()
+        {
+            // A new report's save ends in NotificationLogsDB.SaveNotif, whose procedure is in
+            // another SQL Server database; the report is made here as that save makes it.
+            int myId = (int)Database.Scalar("INSERT INTO non_confirming_materials (number, date, receiving_no) VALUES (@p0, now(), 'RR-9') RETURNING id", Database.NewCode());
+            Personnel myChecker = new Personnel { mFirstName = "Ana", mLastName = "Lim" };
+            PersonnelManager.Save(myChecker);
+            NonConfirmingMaterials myReport = NonConfirmingMaterialsManager.GetItem(myId);
+
+            myReport.mCheckedById = myChecker.mId;
+            myReport.mRemarks = "rusted";
+            myReport.mNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection
+            {
+                new NonConfirmingMaterialsDetail { mProductId = 3, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pcs" },
+                new NonConfirmingMaterialsDetail { mProductId = 4, mBatchQuantity = 2m, mInventoryUnit = "box" }
+            };
+            Assert.Equal(1, MessagesClosedDuring(() => NonConfirmingMaterialsManager.Save(myReport)));
+
+            NonConfirmingMaterials myStored = NonConfirmingMaterialsManager.GetItem(myId);
+            Assert.Equal("Ana Lim", myStored.mCheckedByName);
+            NonConfirmingMaterialsCriteria myToday = new NonConfirmingMaterialsCriteria { mStartDate = myStored.mDate.Date, mEndDate = myStored.mDate.Date };
+            Assert.Equal("rusted", Assert.Single(NonConfirmingMaterialsManager.GetList(myToday), r => r.mId == myId).mRemarks);
+            NonConfirmingMaterialsCollection myAll = NonConfirmingMaterialsManager.GetList(new NonConfirmingMaterialsCriteria());
+            Assert.Equal(myAll.Count, NonConfirmingMaterialsManager.SelectCountForGetList(new NonConfirmingMaterialsCriteria()));
+
+            NonConfirmingMaterialsDetailCriteria myLinesOf = new NonConfirmingMaterialsDetailCriteria { mNcmId = myId };
+            NonConfirmingMaterialsDetailCollection myLines = NonConfirmingMaterialsDetailManager.GetList(myLinesOf);
+            Assert.Equal(2, myLines.Count);
+            Assert.All(myLines, l => Assert.Equal("RR-9", l.mReceivingNo));
+            NonConfirmingMaterialsDetail myBox = myLines.Find(l => l.mInventoryUnit == "box");
+            myLines.Remove(myBox);
+            myLines[0].mUsedQuantity = 6m;
+            myReport.mNonConfirmingMaterialsDetailCollection = myLines;
+            myReport.mDeletedNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection { myBox };
+            MessagesClosedDuring(() => NonConfirmingMaterialsManager.Save(myReport));
+            Assert.Equal(6m, Assert.Single(NonConfirmingMaterialsDetailManager.GetList(myLinesOf)).mUsedQuantity);
+            NonConfirmingMaterialsDetailCollection myAllLines = NonConfirmingMaterialsDetailManager.GetList(new NonConfirmingMaterialsDetailCriteria());
+            Assert.Equal(myAllLines.Count, NonConfirmingMaterialsDetailManager.SelectCountForGetList(new NonConfirmingMaterialsDetailCriteria()));
+
+            Assert.Equal(myLines[0].mId, NonConfirmingMaterialsDetailManager.Delete(myLines[0]));
+            Assert.Equal(myId, NonConfirmingMaterialsManager.Delete(myReport));
+            Assert.Null(NonConfirmingMaterialsManager.GetItem(myId));
+            PersonnelManager.Delete(myChecker);
         }
     }
 }
