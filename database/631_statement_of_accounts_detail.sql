@@ -48,8 +48,8 @@ BEGIN
     SELECT d.id, d.soa_id, d.ar_outstanding_bal_id, d.product_id, d.quantity,
            coalesce(d.remarks, ''), d.unit_price, d.amount, d.vat, d.net_of_vat, d.disable,
            d.date_created, ''::text, ''::text, ''::text,
-           optional_lookup_text('product', 'name', d.product_id),
-           optional_lookup_text('product', 'code', d.product_id)
+           optional_lookup_text('syba_product', 'name', d.product_id),
+           optional_lookup_text('syba_product', 'code', d.product_id)
     FROM statement_of_accounts_detail d
     WHERE d.id = p_id;
 END
@@ -101,8 +101,8 @@ BEGIN
         SELECT NULL::integer, d.soa_id, d.product_id, d.id, d.ar_outstanding_bal_id,
                d.quantity, coalesce(d.remarks, ''), d.unit_price, d.amount, d.vat,
                d.net_of_vat, d.disable, d.date_created, ''::text, ''::text, ''::text,
-               optional_lookup_text('product', 'name', d.product_id),
-               optional_lookup_text('product', 'code', d.product_id)
+               optional_lookup_text('syba_product', 'name', d.product_id),
+               optional_lookup_text('syba_product', 'code', d.product_id)
         FROM statement_of_accounts_detail d
         WHERE d.soa_id = p_soa_id
           AND (p_product_id = 0 OR d.product_id = p_product_id)

@@ -1,6 +1,6 @@
 -- Service completions (ServiceCompletionDB). The DAL sends no number: a new one is numbered
 -- SC-<id, six digits>. The names of the people come from PersonnelDB's personnel_list, the
--- purchase order's number from the purchase_order table, each when loaded.
+-- purchase order's number from the syba_purchaseorder table, each when loaded.
 
 CREATE TABLE IF NOT EXISTS service_completion (
     id                     serial PRIMARY KEY,
@@ -81,7 +81,7 @@ BEGIN
     SELECT v.*,
            optional_lookup_text('personnel_list', 'name', v.prepared_by_id),
            optional_lookup_text('personnel_list', 'name', v.approved_by_id),
-           optional_lookup_text('purchase_order', 'number', v.purchase_order_id)
+           optional_lookup_text('syba_purchaseorder', 'number', v.purchase_order_id)
     FROM service_completion_list v
     WHERE v.id = p_id;
 END
@@ -139,7 +139,7 @@ BEGIN
         SELECT NULL::integer, v.*,
                optional_lookup_text('personnel_list', 'name', v.prepared_by_id),
                optional_lookup_text('personnel_list', 'name', v.approved_by_id),
-               optional_lookup_text('purchase_order', 'number', v.purchase_order_id)
+               optional_lookup_text('syba_purchaseorder', 'number', v.purchase_order_id)
         FROM service_completion_list v
         WHERE (start_date IS NULL OR v.date::date >= start_date::date)
           AND (end_date IS NULL OR v.date::date <= end_date::date)
