@@ -20,29 +20,6 @@ namespace CalvaLin.Tests
             return new DateTime(2090, 1, 1).AddMinutes(new Random(Guid.NewGuid().GetHashCode()).Next(5000000));
         }
 
-        /// <summary>
-        /// Runs a manager call that tells the user something in a message box, and closes each
-        /// box as the user would. Returns how many boxes were shown.
-        /// </summary>
-        private static int ClosingMessages(Action myCall)
-        {
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            myCall();
-            myCloser.Stop();
-            return myShown;
-        }
-
         [Fact]
         public void DivisionIsAddedFoundChangedAndDeleted()
         {
@@ -143,7 +120,7 @@ namespace CalvaLin.Tests
             {
                 new CanvassDetailSupplier { mCanvassDetailId = myLine.mId, mSupplierId = 8, mPrice = 2.5m, mSupplierQuantity = 100m }
             };
-            Assert.Equal(1, ClosingMessages(() => CanvassManager.Save(myCanvass)));
+            Assert.Equal(1, Database.ClosingMessages(() => CanvassManager.Save(myCanvass)));
 
             CanvassCriteria myByDate = new CanvassCriteria { mStartDatePrepared = myDate, mEndDatePrepared = myDate };
             Assert.Equal("second", Assert.Single(CanvassManager.GetList(myByDate)).mRemarks);
@@ -197,7 +174,7 @@ namespace CalvaLin.Tests
             {
                 new CustomerPODetail { mProductId = 5, mQuantity = 4, mUnitPrice = 2.5m }
             };
-            Assert.Equal(1, ClosingMessages(() => CustomerPOManager.Save(myOrder)));
+            Assert.Equal(1, Database.ClosingMessages(() => CustomerPOManager.Save(myOrder)));
 
             CustomerPOCriteria myByDate = new CustomerPOCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("rush", Assert.Single(CustomerPOManager.GetList(myByDate)).mRemarks);
@@ -229,7 +206,7 @@ namespace CalvaLin.Tests
             {
                 new DeliveryReceiptsDetail { mProductId = 5, mQuantity = 3, mUnitPrice = 4m }
             };
-            Assert.Equal(1, ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt)));
+            Assert.Equal(1, Database.ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt)));
 
             DeliveryReceiptsCriteria myByDate = new DeliveryReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("gate 2", Assert.Single(DeliveryReceiptsManager.GetList(myByDate)).mRemarks);
@@ -261,7 +238,7 @@ namespace CalvaLin.Tests
             {
                 new CollectionReceiptsDetail { mAccountsReceivableId = 6, mAmount = 100m, mAmountPaid = 60m, mBalance = 40m }
             };
-            Assert.Equal(1, ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt)));
+            Assert.Equal(1, Database.ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt)));
 
             CollectionReceiptsCriteria myByDate = new CollectionReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("CHK-77", Assert.Single(CollectionReceiptsManager.GetList(myByDate)).mCheckNo);

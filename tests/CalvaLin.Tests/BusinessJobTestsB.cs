@@ -13,29 +13,6 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsB
     {
-        /// <summary>
-        /// Runs a save that tells the user about it in message boxes, closing each box as the user
-        /// would; returns how many were shown.
-        /// </summary>
-        private static int MessagesClosedDuring(Action mySave)
-        {
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            mySave();
-            myCloser.Stop();
-            return myShown;
-        }
-
         [Fact]
         public void IncotermsAreAddedFoundChangedAndDeleted()
         {
@@ -241,7 +218,7 @@ namespace CalvaLin.Tests
             {
                 new LandedCostDetail { mProductId = 7, mQuantity = 12m, mDescription = "Crates" }
             };
-            Assert.Equal(1, MessagesClosedDuring(() => LandedCostManager.Save(myLandedCost)));
+            Assert.Equal(1, Database.ClosingMessages(() => LandedCostManager.Save(myLandedCost)));
 
             LandedCost myStored = LandedCostManager.GetItem(myId);
             Assert.Equal(2.75m, myStored.mInsurance);
@@ -282,7 +259,7 @@ namespace CalvaLin.Tests
                 new NonConfirmingMaterialsDetail { mProductId = 3, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pcs" },
                 new NonConfirmingMaterialsDetail { mProductId = 4, mBatchQuantity = 2m, mInventoryUnit = "box" }
             };
-            Assert.Equal(1, MessagesClosedDuring(() => NonConfirmingMaterialsManager.Save(myReport)));
+            Assert.Equal(1, Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myReport)));
 
             NonConfirmingMaterials myStored = NonConfirmingMaterialsManager.GetItem(myId);
             Assert.Equal("Ana Lim", myStored.mCheckedByName);
@@ -300,7 +277,7 @@ namespace CalvaLin.Tests
             myLines[0].mUsedQuantity = 6m;
             myReport.mNonConfirmingMaterialsDetailCollection = myLines;
             myReport.mDeletedNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection { myBox };
-            MessagesClosedDuring(() => NonConfirmingMaterialsManager.Save(myReport));
+            Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myReport));
             Assert.Equal(6m, Assert.Single(NonConfirmingMaterialsDetailManager.GetList(myLinesOf)).mUsedQuantity);
             NonConfirmingMaterialsDetailCollection myAllLines = NonConfirmingMaterialsDetailManager.GetList(new NonConfirmingMaterialsDetailCriteria());
             Assert.Equal(myAllLines.Count, NonConfirmingMaterialsDetailManager.SelectCountForGetList(new NonConfirmingMaterialsDetailCriteria()));

@@ -136,25 +136,6 @@ namespace CalvaLin.Tests
             Assert.Null(PurchaseOrderPrintDetailManager.GetItem(myId));
         }
 
-        /// <summary>
-        /// Runs a manager call that shows a message box, closing the box as the user would.
-        /// </summary>
-        private static void ClosingMessages(System.Action myCall)
-        {
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            myCall();
-            myCloser.Stop();
-        }
-
         [Fact]
         public void PurchaseOrderIsSavedWithItsLinesFoundChangedAndDeleted()
         {
@@ -178,7 +159,7 @@ namespace CalvaLin.Tests
 
             myOrder.mPurpose = "Repair";
             myOrder.mPurchaseOrderDetailCollection = null;
-            ClosingMessages(() => PurchaseOrderManager.Save(myOrder));
+            Database.ClosingMessages(() => PurchaseOrderManager.Save(myOrder));
 
             PurchaseOrderCriteria myByDate = new PurchaseOrderCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("Repair", Assert.Single(PurchaseOrderManager.GetList(myByDate), o => o.mId == myId).mPurpose);

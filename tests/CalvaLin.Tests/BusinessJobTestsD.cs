@@ -12,29 +12,6 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsD
     {
-        /// <summary>
-        /// Runs a manager call that tells the user something in a message box, closing each box as
-        /// the user would; returns how many were shown.
-        /// </summary>
-        private static int ClosingMessages(Action myCall)
-        {
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            myCall();
-            myCloser.Stop();
-            return myShown;
-        }
-
         [Fact]
         public void PurchasingIsAddedFoundChangedAndDeleted()
         {
@@ -112,7 +89,7 @@ namespace CalvaLin.Tests
             // Saving a stored report tells the user it changed.
             myStored.mRemarks = "second";
             myStored.mUserId = 2;
-            Assert.Equal(1, ClosingMessages(() => ReceivingManager.Save(myStored)));
+            Assert.Equal(1, Database.ClosingMessages(() => ReceivingManager.Save(myStored)));
             Assert.Equal(myId, ReceivingManager.PrintUpdate(myStored));
             Receiving myReprinted = ReceivingManager.GetItem(myId);
             Assert.Equal("second", myReprinted.mRemarks);
@@ -196,7 +173,7 @@ namespace CalvaLin.Tests
             myStored.mPurpose = "Restock";
             myStored.mUserId = 4;
             myStored.mDeletedPurchaseRequestDetailCollection = new PurchaseRequestDetailCollection { myLines.Find(l => l.mProductId == 12) };
-            Assert.Equal(1, ClosingMessages(() => PurchaseRequestManager.Save(myStored)));
+            Assert.Equal(1, Database.ClosingMessages(() => PurchaseRequestManager.Save(myStored)));
             Assert.Equal("Gloves", Assert.Single(PurchaseRequestDetailManager.GetList(myLinesOf)).mProductName);
             Assert.Equal(myId, PurchaseRequestManager.PrintUpdate(myStored));
             Assert.True(PurchaseRequestManager.GetItem(myId).mIsReprinted);

@@ -12,28 +12,6 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsE
     {
-        /// <summary>
-        /// Runs a save that tells the user in a message box, closing each box as the user would;
-        /// returns how many were shown.
-        /// </summary>
-        private static int ClosingMessages(Action mySave)
-        {
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            mySave();
-            myCloser.Stop();
-            return myShown;
-        }
         [Fact]
         public void RoleAccessIsSavedWithItsRightsChangedListedAndDeleted()
         {
@@ -173,7 +151,7 @@ namespace CalvaLin.Tests
             {
                 new SalesInvoiceDetail { mProductId = 4, mQuantity = 3, mUnitPrice = 2.5m, mRemarks = "first" }
             };
-            Assert.Equal(1, ClosingMessages(() => SalesInvoiceManager.Save(myInvoice)));
+            Assert.Equal(1, Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice)));
             SalesInvoiceCriteria myToday = new SalesInvoiceCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
             SalesInvoiceCollection myInvoices = SalesInvoiceManager.GetList(myToday);
             SalesInvoice myListed = Assert.Single(myInvoices, i => i.mId == myId);
@@ -205,7 +183,7 @@ namespace CalvaLin.Tests
             {
                 new SalesQuotationDetail { mProductId = 6, mQuantity = 2, mPrice = 100, mDiscount = 5 }
             };
-            Assert.Equal(1, ClosingMessages(() => SalesQuotationManager.Save(myQuotation)));
+            Assert.Equal(1, Database.ClosingMessages(() => SalesQuotationManager.Save(myQuotation)));
             SalesQuotationCriteria myToday = new SalesQuotationCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
             SalesQuotationCollection myQuotations = SalesQuotationManager.GetList(myToday);
             Assert.Equal("Pumps and valves", Assert.Single(myQuotations, q => q.mId == myId).mScope);
@@ -231,7 +209,7 @@ namespace CalvaLin.Tests
             Assert.Equal(myNumber, myMemo.mNumber);
 
             myMemo.mAmount = 120;
-            Assert.Equal(1, ClosingMessages(() => SalesCreditMemoManager.Save(myMemo)));
+            Assert.Equal(1, Database.ClosingMessages(() => SalesCreditMemoManager.Save(myMemo)));
             SalesCreditMemoCriteria myToday = new SalesCreditMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
             SalesCreditMemoCollection myMemos = SalesCreditMemoManager.GetList(myToday);
             Assert.Equal(120m, Assert.Single(myMemos, m => m.mId == myId).mAmount);
@@ -260,7 +238,7 @@ namespace CalvaLin.Tests
             Assert.Equal(myNumber, myMemo.mNumber);
 
             myMemo.mAmount = 120;
-            Assert.Equal(1, ClosingMessages(() => SalesDebitMemoManager.Save(myMemo)));
+            Assert.Equal(1, Database.ClosingMessages(() => SalesDebitMemoManager.Save(myMemo)));
             SalesDebitMemoCriteria myToday = new SalesDebitMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today.AddDays(1) };
             SalesDebitMemoCollection myMemos = SalesDebitMemoManager.GetList(myToday);
             Assert.Equal(120m, Assert.Single(myMemos, m => m.mId == myId).mAmount);
@@ -290,7 +268,7 @@ namespace CalvaLin.Tests
             Assert.Equal("Leaking seal", ReopenedServiceRequestManager.GetItem(myId).mProblemDescription);
 
             myRequest.mJobCompletionDetails = "Seal replaced";
-            Assert.Equal(1, ClosingMessages(() => ReopenedServiceRequestManager.Save(myRequest)));
+            Assert.Equal(1, Database.ClosingMessages(() => ReopenedServiceRequestManager.Save(myRequest)));
             ReopenedServiceRequestCriteria myToday = new ReopenedServiceRequestCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             ReopenedServiceRequestCollection myRequests = ReopenedServiceRequestManager.GetList(myToday);
             Assert.Equal("Seal replaced", Assert.Single(myRequests, r => r.mId == myId).mJobCompletionDetails);

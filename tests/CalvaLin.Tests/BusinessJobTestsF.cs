@@ -15,29 +15,6 @@ namespace CalvaLin.Tests
     /// </summary>
     public class BusinessJobTestsF
     {
-        /// <summary>
-        /// Runs myCall and closes, as the user would, each message box it shows; returns how many
-        /// there were.
-        /// </summary>
-        private static int ClosingMessages(System.Action myCall)
-        {
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            myCall();
-            myCloser.Stop();
-            return myShown;
-        }
-
         [Fact]
         public void SectionIsAddedFoundChangedAndDeleted()
         {
@@ -345,7 +322,7 @@ namespace CalvaLin.Tests
             // Saving a change tells the user so in a message box.
             myCompletion.mNumber = mySaved.mNumber;
             myCompletion.mRemarks = "second";
-            Assert.Equal(1, ClosingMessages(() => ServiceCompletionManager.Save(myCompletion)));
+            Assert.Equal(1, Database.ClosingMessages(() => ServiceCompletionManager.Save(myCompletion)));
             ServiceCompletionCriteria myToday = new ServiceCompletionCriteria { mStartDate = System.DateTime.Today, mEndDate = System.DateTime.Today };
             Assert.Equal("second", Assert.Single(ServiceCompletionManager.GetList(myToday), c => c.mId == myId).mRemarks);
             Assert.True(ServiceCompletionManager.SelectCountForGetList(myToday) >= 1);

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -57,23 +56,10 @@ namespace CalvaLin.Tests
             Database.Scalar("INSERT INTO sales_invoice (number, customer_id) VALUES (@p0, @p1)", "SI-" + myCustomer.mCode, myId);
 
             // CustomerManager.Delete tells the user why in a message box; close it as the user would.
-            int myShown = 0;
-            Timer myCloser = new Timer { Interval = 100 };
-            myCloser.Tick += (sender, e) =>
-            {
-                foreach (Form myForm in Application.OpenForms)
-                {
-                    myShown++;
-                    myForm.Close();
-                    break;
-                }
-            };
-            myCloser.Start();
-            int myResult = CustomerManager.Delete(myCustomer);
-            myCloser.Stop();
+            int myResult = -1;
+            Assert.Equal(1, Database.ClosingMessages(() => myResult = CustomerManager.Delete(myCustomer)));
 
             Assert.Equal(0, myResult);
-            Assert.Equal(1, myShown);
             Assert.NotNull(CustomerManager.GetItem(myId));
         }
     }

@@ -1,13 +1,14 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Windows.Forms;
 using CalvaLin.Dal;
 
 namespace CalvaLin.Tests
 {
     /// <summary>
-    /// Test helper: unique codes, and plain SQL against the test database through the DAL's own
-    /// connection.
+    /// Test helper: unique codes, plain SQL against the test database through the DAL's own
+    /// connection, and closing the message boxes a manager shows.
     /// </summary>
     internal static class Database
     {
@@ -30,6 +31,29 @@ namespace CalvaLin.Tests
                 myCommand.Connection.Close();
                 return myResult;
             }
+        }
+    
+        /// <summary>
+        /// Runs myCall and closes, as the user would, each message box it shows; returns how many
+        /// there were.
+        /// </summary>
+        public static int ClosingMessages(Action myCall)
+        {
+            int myShown = 0;
+            Timer myCloser = new Timer { Interval = 100 };
+            myCloser.Tick += (sender, e) =>
+            {
+                foreach (Form myForm in Application.OpenForms)
+                {
+                    myShown++;
+                    myForm.Close();
+                    break;
+                }
+            };
+            myCloser.Start();
+            myCall();
+            myCloser.Stop();
+            return myShown;
         }
     }
 }
