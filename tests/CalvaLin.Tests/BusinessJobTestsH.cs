@@ -1,0 +1,94 @@
+using System;
+using CalvaLin.Bll;
+using CalvaLin.BusinessEntities;
+using Xunit;
+
+namespace CalvaLin.Tests
+{
+    /// <summary>
+    /// The business layer's calls of sales billing statements and their lines and of issuance
+    /// reservations, through the managers as a screen calls them, against the PostgreSQL database.
+    /// </summary>
+    public class BusinessJobTestsH
+    {
+        [Fact]
+        public void SalesBillingStatementIsChangedWithItsLinesListedAndDeleted()
+        {
+            // SalesBillingStatementManager.Save of a new statement writes a notification through
+            // SQL Server-only text, so the statement (and its delivery receipt) is put in directly.
+            string myCode = Database.NewCode();
+            int myCustomerId = (int)Database.Scalar("INSERT INTO customer (code, name) VALUES (@p0, @p0) RETURNING id", myCode);
+            int myDrId = (int)Database.Scalar("INSERT INTO delivery_receipts (number, customer_id) VALUES (@p0, @p1) RETURNING id", myCode, myCustomerId);
+            int myId = (int)Database.Scalar("INSERT INTO sales_billing_statement (date, number, delivery_receipts_id, remarks) VALUES (localtimestamp, @p0, @p1, 'new') RETURNING id", myCode, myDrId);
+            SalesBillingStatement myStatement = SalesBillingStatementManager.GetItem(myId);
+            Assert.Equal(myCode, myStatement.mDRNo);
+            Assert.Equal(myCode, myStatement.mCustomerName);
+
+            myStatement.mRemarks = "with lines";
+            myStatement.mSalesBillingStatementDetailCollection = new SalesBillingStatementDetailCollection
+            {
+                new SalesBillingStatementDetail { mProductId = 4, mQuantity = 3, mPrice = 2.5m, mNetOfDiscount = 7.5m, mSalesChargeAmount = 1, mRemarks = "first" }
+            };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesBillingStatementManager.Save(myStatement)));
+            SalesBillingStatementCriteria myToday = new SalesBillingStatementCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
+            SalesBillingStatementCollection myStatements = SalesBillingStatementManager.GetList(myToday);
+            Assert.Equal("with lines", Assert.Single(myStatements, s => s.mId == myId).mRemarks);
+            Assert.Equal(myStatements.Count, SalesBillingStatementManager.SelectCountForGetList(myToday));
+
+            SalesBillingStatementDetailCriteria myLines = new SalesBillingStatementDetailCriteria { mSalesbillingStatementId = myId };
+            SalesBillingStatementDetail myLine = Assert.Single(SalesBillingStatementDetailManager.GetList(myLines));
+            Assert.Equal(8.5m, myLine.mTotalAmount);
+            myStatement.mSalesBillingStatementDetailCollection = null;
+            myStatement.mDeletedSalesBillingStatementDetailCollection = new SalesBillingStatementDetailCollection { myLine };
+            Database.ClosingMessages(() => SalesBillingStatementManager.Save(myStatement));
+            Assert.Equal(0, SalesBillingStatementDetailManager.SelectCountForGetList(myLines));
+
+            Assert.Equal(myId, SalesBillingStatementManager.Delete(myStatement));
+            Assert.Null(SalesBillingStatementManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void SalesBillingStatementLineIsSavedChangedListedAndDeleted()
+        {
+            int myStatementId = (int)Database.Scalar("INSERT INTO sales_billing_statement (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
+            SalesBillingStatementDetail myLine = new SalesBillingStatementDetail { mSalesbillingStatementId = myStatementId, mProductId = 2, mQuantity = 2, mPrice = 10, mRemarks = "line" };
+            int myId = SalesBillingStatementDetailManager.Save(myLine);
+            Assert.Equal(20m, SalesBillingStatementDetailManager.GetItem(myId).mAmount);
+
+            myLine.mQuantity = 5;
+            SalesBillingStatementDetailManager.Save(myLine);
+            SalesBillingStatementDetailCriteria myLines = new SalesBillingStatementDetailCriteria { mSalesbillingStatementId = myStatementId };
+            Assert.Equal(50m, Assert.Single(SalesBillingStatementDetailManager.GetList(myLines)).mAmount);
+            Assert.Equal(1, SalesBillingStatementDetailManager.SelectCountForGetList(myLines));
+
+            Assert.Equal(myId, SalesBillingStatementDetailManager.Delete(myLine));
+            Assert.Null(SalesBillingStatementDetailManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void IssuanceReservationIsSavedWithItsReceivedItemChangedListedAndDeleted()
+        {
+            string myCode = Database.NewCode();
+            int mySupplierId = (int)Database.Scalar("INSERT INTO supplier (code, name) VALUES (@p0, @p0) RETURNING id", myCode);
+            int myReceivingId = (int)Database.Scalar("INSERT INTO syba_receiving (number, supplier_id) VALUES (@p0, @p1) RETURNING id", myCode, mySupplierId);
+            int myLineId = (int)Database.Scalar("INSERT INTO syba_receivingdetail (receiving_id, product_name, unit_name, quantity) VALUES (@p0, 'Bearing', 'pc', 10) RETURNING id", myReceivingId);
+            IssuanceReservation myReservation = new IssuanceReservation { mReceivingDetailId = myLineId, mJobOrderId = 3, mQuantity = 4, mRemarks = "for JO" };
+            int myId = IssuanceReservationManager.Save(myReservation);
+            IssuanceReservation myFound = IssuanceReservationManager.GetItem(myId);
+            Assert.Equal(new[] { myCode, myCode, "Bearing", "pc" }, new[] { myFound.mRrNumber, myFound.mSupplier, myFound.mName, myFound.mUnit });
+            Assert.Equal(6, myFound.mAvailableQtyReserve);
+
+            myReservation.mQuantity = 7;
+            myReservation.mReservedBy = "clerk";
+            IssuanceReservationManager.Save(myReservation);
+            Assert.Equal(3, IssuanceReservationManager.GetItemDetail(myId).mAvailableQtyReserve);
+            IssuanceReservationCriteria myReserved = new IssuanceReservationCriteria { mIsReserved = true, mStartDate = DateTime.Today, mEndDate = DateTime.Today };
+            IssuanceReservationCollection myReservations = IssuanceReservationManager.GetList(myReserved);
+            Assert.Equal(7, Assert.Single(myReservations, r => r.mId == myId).mReservedQty);
+            Assert.Equal(myReservations.Count, IssuanceReservationManager.SelectCountForGetList(myReserved));
+
+            Assert.Equal(myId, IssuanceReservationManager.Delete(myReservation));
+            Assert.Null(IssuanceReservationManager.GetItem(myId));
+        }
+    }
+}
