@@ -98,13 +98,17 @@ namespace CalvaLin.Dal
             return (result > 0);
         }
 
-        public static int SelectCountForGetList(ProvisionForSuppliesAndMaterials provisionforsuppliesandmaterialsCriteria)
+        public static int SelectCountForGetList(ProvisionForSuppliesAndMaterialsCriteria provisionforsuppliesandmaterialsCriteria)
         {
             int count = 0;
             using (DbCommand dbCommand = AppConfiguration.CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
                 dbCommand.CommandText = "syBa_spProvisionForSuppliesAndMaterialsSearchList";
+                if (provisionforsuppliesandmaterialsCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", provisionforsuppliesandmaterialsCriteria.mStartDate);
+                if (provisionforsuppliesandmaterialsCriteria.mEndDate != DateTime.MinValue)
+                    Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", provisionforsuppliesandmaterialsCriteria.mEndDate);
                 DbParameter dbRecordCount = dbCommand.CreateParameter();
                 dbRecordCount.DbType = DbType.Int32;
                 dbRecordCount.Direction = ParameterDirection.InputOutput;

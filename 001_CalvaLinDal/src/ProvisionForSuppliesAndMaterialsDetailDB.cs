@@ -77,6 +77,7 @@ namespace CalvaLin.Dal
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
                 dbCommand.CommandText = "syBa_spProvisionForSuppliesAndMaterialsDetailSearchList";
+                Helpers.CreateParameter(dbCommand, DbType.Int32, "@psm_id", provisionforsuppliesandmaterialsdetailCriteria.mPsmId);
                 DbParameter dbRecordCount = dbCommand.CreateParameter();
                 dbRecordCount.DbType = DbType.Int32;
                 dbRecordCount.Direction = ParameterDirection.InputOutput;
