@@ -105,10 +105,9 @@ namespace CalvaLin.Dal
         #region SelectCountForGetList()
 
         /// <summary>
-        /// Takes a PurchaseCreditMemo rather than the criteria type and sends no filter values, so
-        /// the count reflects the procedure's defaults only.
+        /// Sends the same date range as GetList, so the count matches the list.
         /// </summary>
-        public static int SelectCountForGetList(PurchaseCreditMemo purchasedebitmemoCriteria)
+        public static int SelectCountForGetList(PurchaseCreditMemoCriteria purchasedebitmemoCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -123,6 +122,11 @@ namespace CalvaLin.Dal
                 outParam.ParameterName = "@record_count";
                 outParam.Value = 0;
                 myCommand.Parameters.Add(outParam);
+
+                if (purchasedebitmemoCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasedebitmemoCriteria.mStartDate);
+                if (purchasedebitmemoCriteria.mEndDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasedebitmemoCriteria.mEndDate);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

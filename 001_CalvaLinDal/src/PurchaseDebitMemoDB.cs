@@ -112,7 +112,7 @@ namespace CalvaLin.Dal
             return myPurchaseDebitMemoCollection;
         }
 
-        public static int SelectCountForGetList(CalvaLin.BusinessEntities.PurchaseDebitMemo purchasedebitmemoCriteria)
+        public static int SelectCountForGetList(CalvaLin.BusinessEntities.PurchaseDebitMemoCriteria purchasedebitmemoCriteria)
         {
             using (System.Data.Common.DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -129,6 +129,11 @@ namespace CalvaLin.Dal
                 myCountParam.ParameterName = "@record_count";
                 myCountParam.Value = 0;
                 myCommand.Parameters.Add(myCountParam);
+
+                if (purchasedebitmemoCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasedebitmemoCriteria.mStartDate);
+                if (purchasedebitmemoCriteria.mEndDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasedebitmemoCriteria.mEndDate);
 
                 // open the connection
                 myCommand.Connection.Open();

@@ -45,7 +45,7 @@ namespace CalvaLin.Tests
             Assert.Equal(1, Database.ClosingMessages(() => PurchaseCreditMemoManager.Save(myMemo)));
             PurchaseCreditMemoCriteria myToday = new PurchaseCreditMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             Assert.Equal(120m, Assert.Single(PurchaseCreditMemoManager.GetList(myToday), m => m.mId == myId).mAmount);
-            Assert.Equal(PurchaseCreditMemoManager.GetList().Count, PurchaseCreditMemoManager.SelectCountForGetList(myToday));
+            Assert.Equal(PurchaseCreditMemoManager.GetList(myToday).Count, PurchaseCreditMemoManager.SelectCountForGetList(myToday));
 
             Assert.Equal(myId, PurchaseCreditMemoManager.Delete(myMemo));
             Assert.Null(PurchaseCreditMemoManager.GetItem(myId));
@@ -68,7 +68,7 @@ namespace CalvaLin.Tests
             Assert.Equal(1, Database.ClosingMessages(() => PurchaseDebitMemoManager.Save(myMemo)));
             PurchaseDebitMemoCriteria myToday = new PurchaseDebitMemoCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             Assert.Equal("Damaged", Assert.Single(PurchaseDebitMemoManager.GetList(myToday), m => m.mId == myId).mParticulars);
-            Assert.Equal(PurchaseDebitMemoManager.GetList().Count, PurchaseDebitMemoManager.SelectCountForGetList(myToday));
+            Assert.Equal(PurchaseDebitMemoManager.GetList(myToday).Count, PurchaseDebitMemoManager.SelectCountForGetList(myToday));
 
             Assert.Equal(myId, PurchaseDebitMemoManager.Delete(myMemo));
             Assert.Null(PurchaseDebitMemoManager.GetItem(myId));
