@@ -15,7 +15,7 @@ CREATE TABLE IF NOT EXISTS audit (
 );
 
 -- syBa_spAuditInsertSingleItem: always inserts; returns the new id through id.
-DROP FUNCTION IF EXISTS syba_spauditinsertsingleitem;
+DROP FUNCTION IF EXISTS syba_spauditinsertsingleitem CASCADE;
 CREATE FUNCTION syba_spauditinsertsingleitem(
     table_id        smallint,
     row_id          integer,

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS type_of_industry (
 );
 
 -- syBa_spTypeOfIndustrySelectSingleItem: the row with the given id.
-DROP FUNCTION IF EXISTS syba_sptypeofindustryselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sptypeofindustryselectsingleitem CASCADE;
 CREATE FUNCTION syba_sptypeofindustryselectsingleitem(
     INOUT id      integer,
     OUT code      text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spTypeOfIndustrySearchList: rows matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sptypeofindustrysearchlist;
+DROP FUNCTION IF EXISTS syba_sptypeofindustrysearchlist CASCADE;
 CREATE FUNCTION syba_sptypeofindustrysearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,

@@ -31,7 +31,7 @@ CREATE TABLE IF NOT EXISTS customer (
 
 -- The columns CustomerDB.FillDataRecord reads, text never NULL, with the names of the type of
 -- industry and the ATC code.
-DROP VIEW IF EXISTS customer_list;
+DROP VIEW IF EXISTS customer_list CASCADE;
 CREATE VIEW customer_list AS
 SELECT c.id,
        coalesce(c.code, '') AS code,
@@ -64,7 +64,7 @@ LEFT JOIN type_of_industry t ON t.id = c.type_of_industry_id
 LEFT JOIN atc_code a ON a.id = c.atc_code_id;
 
 -- syBa_spCustomerSelectSingleItem: the customer with the given id.
-DROP FUNCTION IF EXISTS syba_spcustomerselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerselectsingleitem(
     INOUT id                   integer,
     OUT code                   text,
@@ -110,7 +110,7 @@ $$;
 
 -- syBa_spCustomerSearchList: customers matching code and tax number (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcustomersearchlist;
+DROP FUNCTION IF EXISTS syba_spcustomersearchlist CASCADE;
 CREATE FUNCTION syba_spcustomersearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT code                 text DEFAULT NULL,
@@ -179,7 +179,7 @@ $$;
 
 -- syBa_spCustomerInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that customer. rows_affected is 0 when no customer has the id.
-DROP FUNCTION IF EXISTS syba_spcustomerinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerinsertupdatesingleitem(
     name                 text,
     address              text,
@@ -238,7 +238,7 @@ END
 $$;
 
 -- syBa_spCustomerDeleteSingleItem: deletes the customer; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcustomerdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -252,7 +252,7 @@ $$;
 
 -- usp_GetCustomerCountChecker: how many sales documents name the customer (0 = none, so the
 -- customer may be deleted).
-DROP FUNCTION IF EXISTS usp_getcustomercountchecker;
+DROP FUNCTION IF EXISTS usp_getcustomercountchecker CASCADE;
 CREATE FUNCTION usp_getcustomercountchecker(
     customer_id            integer,
     OUT transaction_count  integer)

@@ -20,7 +20,7 @@ CREATE TABLE IF NOT EXISTS customer_addresses_detail (
 );
 
 -- syBa_spCustomerAddressesDetailSelectSingleItem: the address with the given id.
-DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcustomeraddressesdetailselectsingleitem(
     INOUT id             integer,
     OUT customer_id      integer,
@@ -56,7 +56,7 @@ $$;
 -- syBa_spCustomerAddressesDetailSearchList: the addresses of the given customer (a customer id
 -- of 0, a customer not yet saved, has none). With record_count given, one row whose
 -- record_count is their number.
-DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spcustomeraddressesdetailsearchlist(
     INOUT record_count   integer DEFAULT NULL,
     INOUT customer_id    integer DEFAULT 0,
@@ -103,7 +103,7 @@ $$;
 
 -- syBa_spCustomerAddressesDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that address. rows_affected is 0 when no address has the id.
-DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomeraddressesdetailinsertupdatesingleitem(
     customer_id        integer,
     name               text,
@@ -146,7 +146,7 @@ $$;
 
 -- syBa_spCustomerAddressesDetailDeleteSingleItem: deletes the address; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomeraddressesdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomeraddressesdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -11,7 +11,7 @@ CREATE TABLE IF NOT EXISTS currency (
 );
 
 -- syBa_spCurrencySelectSingleItem: the currency with the given id.
-DROP FUNCTION IF EXISTS syba_spcurrencyselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcurrencyselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcurrencyselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -32,7 +32,7 @@ $$;
 
 -- syBa_spCurrencySearchList: currencies matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcurrencysearchlist;
+DROP FUNCTION IF EXISTS syba_spcurrencysearchlist CASCADE;
 CREATE FUNCTION syba_spcurrencysearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -70,7 +70,7 @@ $$;
 
 -- syBa_spCurrencyInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that currency. rows_affected is 0 when no currency has the id.
-DROP FUNCTION IF EXISTS syba_spcurrencyinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcurrencyinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcurrencyinsertupdatesingleitem(
     code               text,
     name               text,
@@ -96,7 +96,7 @@ END
 $$;
 
 -- syBa_spCurrencyDeleteSingleItem: deletes the currency; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcurrencydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcurrencydeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcurrencydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS department (
 );
 
 -- syBa_spDepartmentSelectSingleItem: the department with the given id.
-DROP FUNCTION IF EXISTS syba_spdepartmentselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spdepartmentselectsingleitem CASCADE;
 CREATE FUNCTION syba_spdepartmentselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spDepartmentSearchList: departments matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spdepartmentsearchlist;
+DROP FUNCTION IF EXISTS syba_spdepartmentsearchlist CASCADE;
 CREATE FUNCTION syba_spdepartmentsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spDepartmentInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that department. rows_affected is 0 when no department has the id.
-DROP FUNCTION IF EXISTS syba_spdepartmentinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spdepartmentinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spdepartmentinsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spDepartmentDeleteSingleItem: deletes the department; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spdepartmentdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spdepartmentdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spdepartmentdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -17,7 +17,7 @@ CREATE TABLE IF NOT EXISTS machine_and_preventive (
 );
 
 -- syBa_spMachineAndPreventiveSelectSingleItem: the machine with the given id.
-DROP FUNCTION IF EXISTS syba_spmachineandpreventiveselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spmachineandpreventiveselectsingleitem CASCADE;
 CREATE FUNCTION syba_spmachineandpreventiveselectsingleitem(
     INOUT id                   integer,
     OUT code                   text,
@@ -49,7 +49,7 @@ $$;
 -- syBa_spMachineAndPreventiveSearchList: machines matching code and name (partial, any case)
 -- and id (0 = any). With record_count given, one row whose record_count is the number of
 -- matches.
-DROP FUNCTION IF EXISTS syba_spmachineandpreventivesearchlist;
+DROP FUNCTION IF EXISTS syba_spmachineandpreventivesearchlist CASCADE;
 CREATE FUNCTION syba_spmachineandpreventivesearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT code                 text DEFAULT NULL,
@@ -98,7 +98,7 @@ $$;
 
 -- syBa_spMachineAndPreventiveInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that machine. rows_affected is 0 when no machine has the id.
-DROP FUNCTION IF EXISTS syba_spmachineandpreventiveinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spmachineandpreventiveinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spmachineandpreventiveinsertupdatesingleitem(
     code                   text,
     name                   text,
@@ -138,7 +138,7 @@ $$;
 
 -- syBa_spMachineAndPreventiveDeleteSingleItem: deletes the machine; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spmachineandpreventivedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spmachineandpreventivedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spmachineandpreventivedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -12,7 +12,7 @@ CREATE TABLE IF NOT EXISTS module (
 );
 
 -- syBa_spModuleSelectSingleItem: the module with the given id.
-DROP FUNCTION IF EXISTS syba_spmoduleselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spmoduleselectsingleitem CASCADE;
 CREATE FUNCTION syba_spmoduleselectsingleitem(
     INOUT id       integer,
     OUT module_id  integer,
@@ -36,7 +36,7 @@ $$;
 
 -- syBa_spModuleSearchList: all modules (ModuleDB sends no filter). With record_count given, one
 -- row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spmodulesearchlist;
+DROP FUNCTION IF EXISTS syba_spmodulesearchlist CASCADE;
 CREATE FUNCTION syba_spmodulesearchlist(
     INOUT record_count  integer DEFAULT NULL,
     OUT id              integer,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spModuleInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that module. rows_affected is 0 when no module has the id.
-DROP FUNCTION IF EXISTS syba_spmoduleinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spmoduleinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spmoduleinsertupdatesingleitem(
     module_id          integer,
     title              text,
@@ -96,7 +96,7 @@ END
 $$;
 
 -- syBa_spModuleDeleteSingleItem: deletes the module; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spmoduledeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spmoduledeletesingleitem CASCADE;
 CREATE FUNCTION syba_spmoduledeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

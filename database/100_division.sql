@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS division (
 );
 
 -- syBa_spDivisionSelectSingleItem: the division with the given id.
-DROP FUNCTION IF EXISTS syba_spdivisionselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spdivisionselectsingleitem CASCADE;
 CREATE FUNCTION syba_spdivisionselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spDivisionSearchList: divisions matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spdivisionsearchlist;
+DROP FUNCTION IF EXISTS syba_spdivisionsearchlist CASCADE;
 CREATE FUNCTION syba_spdivisionsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spDivisionInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that division. rows_affected is 0 when no division has the id.
-DROP FUNCTION IF EXISTS syba_spdivisioninsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spdivisioninsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spdivisioninsertupdatesingleitem(
     code               text,
     name               text,
@@ -93,7 +93,7 @@ END
 $$;
 
 -- syBa_spDivisionDeleteSingleItem: deletes the division; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spdivisiondeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spdivisiondeletesingleitem CASCADE;
 CREATE FUNCTION syba_spdivisiondeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -30,7 +30,7 @@ CREATE TABLE IF NOT EXISTS exchange_rate_detail (
 );
 
 -- syBa_spExchangeRateSelectSingleItem: the exchange rate with the given id.
-DROP FUNCTION IF EXISTS syba_spexchangerateselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangerateselectsingleitem CASCADE;
 CREATE FUNCTION syba_spexchangerateselectsingleitem(
     INOUT id              integer,
     OUT date              timestamp,
@@ -59,7 +59,7 @@ $$;
 
 -- syBa_spExchangeRateSearchList: exchange rates dated from start_date to end_date (either left
 -- out = no bound). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spexchangeratesearchlist;
+DROP FUNCTION IF EXISTS syba_spexchangeratesearchlist CASCADE;
 CREATE FUNCTION syba_spexchangeratesearchlist(
     INOUT record_count    integer DEFAULT NULL,
     start_date            timestamp DEFAULT NULL,
@@ -106,7 +106,7 @@ $$;
 
 -- syBa_spExchangeRateInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that exchange rate. rows_affected is 0 when no exchange rate has the id.
-DROP FUNCTION IF EXISTS syba_spexchangerateinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangerateinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spexchangerateinsertupdatesingleitem(
     date               timestamp,
     currency_from_id   integer,
@@ -144,7 +144,7 @@ $$;
 
 -- syBa_spExchangeRateDeleteSingleItem: deletes the exchange rate; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spexchangeratedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangeratedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spexchangeratedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -157,7 +157,7 @@ END
 $$;
 
 -- syBa_spExchangeRateDetailSelectSingleItem: the exchange rate detail with the given id.
-DROP FUNCTION IF EXISTS syba_spexchangeratedetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangeratedetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spexchangeratedetailselectsingleitem(
     INOUT id              integer,
     OUT exchange_rate_id  integer,
@@ -180,7 +180,7 @@ $$;
 
 -- syBa_spExchangeRateDetailSearchList: the details of one exchange rate. With record_count
 -- given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spexchangeratedetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spexchangeratedetailsearchlist CASCADE;
 CREATE FUNCTION syba_spexchangeratedetailsearchlist(
     INOUT record_count      integer DEFAULT NULL,
     INOUT exchange_rate_id  integer DEFAULT 0,
@@ -215,7 +215,7 @@ $$;
 
 -- syBa_spExchangeRateDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that detail. rows_affected is 0 when no detail has the id.
-DROP FUNCTION IF EXISTS syba_spexchangeratedetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangeratedetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spexchangeratedetailinsertupdatesingleitem(
     exchange_rate_id   integer,
     from_value         numeric,
@@ -242,7 +242,7 @@ $$;
 
 -- syBa_spExchangeRateDetailDeleteSingleItem: deletes the detail; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spexchangeratedetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spexchangeratedetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spexchangeratedetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -17,7 +17,7 @@ CREATE TABLE IF NOT EXISTS canceled_ncm (
 );
 
 -- The columns CanceledNcmDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS canceled_ncm_list;
+DROP VIEW IF EXISTS canceled_ncm_list CASCADE;
 CREATE VIEW canceled_ncm_list AS
 SELECT c.id,
        c.ncm_id,
@@ -34,7 +34,7 @@ SELECT c.id,
 FROM canceled_ncm c;
 
 -- syBa_spCanceledNcmSelectSingleItem: the cancel request with the given id.
-DROP FUNCTION IF EXISTS syba_spcanceledncmselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcanceledncmselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcanceledncmselectsingleitem(
     INOUT id                          integer,
     OUT ncm_id                        integer,
@@ -64,7 +64,7 @@ $$;
 
 -- syBa_spCanceledNcmSearchList: every cancel request (the DAL sends no filters). With
 -- record_count given, one row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spcanceledncmsearchlist;
+DROP FUNCTION IF EXISTS syba_spcanceledncmsearchlist CASCADE;
 CREATE FUNCTION syba_spcanceledncmsearchlist(
     INOUT record_count                integer DEFAULT NULL,
     OUT id                            integer,
@@ -101,7 +101,7 @@ $$;
 
 -- syBa_spCanceledNcmInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that request. rows_affected is 0 when no request has the id.
-DROP FUNCTION IF EXISTS syba_spcanceledncminsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanceledncminsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcanceledncminsertupdatesingleitem(
     ncm_id                        integer,
     is_approved                   boolean,
@@ -138,7 +138,7 @@ END
 $$;
 
 -- syBa_spCanceledNcmDeleteSingleItem: deletes the request; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcanceledncmdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanceledncmdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcanceledncmdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -97,7 +97,7 @@ FROM syba_canvass c
 LEFT JOIN department d ON d.id = c.department_id;
 
 -- syBa_spCanvassSelectSingleItem: the canvass with the given id.
-DROP FUNCTION IF EXISTS syba_spcanvassselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassselectsingleitem(id integer)
 RETURNS SETOF canvass_list
 LANGUAGE sql AS $$
@@ -109,7 +109,7 @@ $$;
 -- keep the approved canvasses that are not cancelled, the ones a purchase request or order is
 -- made from. current_user is accepted and narrows nothing. With record_count given, one row whose
 -- record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcanvasssearchlist;
+DROP FUNCTION IF EXISTS syba_spcanvasssearchlist CASCADE;
 CREATE FUNCTION syba_spcanvasssearchlist(
     INOUT record_count             integer DEFAULT NULL,
     start_date_prepared            timestamp DEFAULT NULL,
@@ -189,7 +189,7 @@ $$;
 
 -- syBa_spCanvassSearchListSignatories: the signatures of each canvass's preparer, approver and
 -- checker. Signatures are kept by QASA's user table, not here, so they come back NULL.
-DROP FUNCTION IF EXISTS syba_spcanvasssearchlistsignatories;
+DROP FUNCTION IF EXISTS syba_spcanvasssearchlistsignatories CASCADE;
 CREATE FUNCTION syba_spcanvasssearchlistsignatories(
     OUT id                     integer,
     OUT prepared_by_signature  bytea,
@@ -202,7 +202,7 @@ $$;
 
 -- syBa_spCanvassInsertUpdateSingleItem: id 0 inserts, numbers the canvass and returns the new
 -- id; any other id updates that canvass. rows_affected is 0 when no canvass has the id.
-DROP FUNCTION IF EXISTS syba_spcanvassinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassinsertupdatesingleitem(
     rsm_ref_id           integer,
     rsm_number           text,
@@ -268,7 +268,7 @@ END
 $$;
 
 -- syBa_spCanvassDeleteSingleItem: deletes the canvass; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcanvassdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -296,7 +296,7 @@ LEFT JOIN syba_canvass c ON c.id = x.canvass_id
 LEFT JOIN currency cu ON cu.id = x.currency_id;
 
 -- syBa_spCanvassDetailSelectSingleItem: the canvass line with the given id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailselectsingleitem(id integer)
 RETURNS SETOF canvass_detail_list
 LANGUAGE sql AS $$
@@ -305,7 +305,7 @@ $$;
 
 -- syBa_spCanvassDetailSearchList: the lines of one canvass (0 = every canvass). With
 -- record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spcanvassdetailsearchlist(
     INOUT record_count       integer DEFAULT NULL,
     INOUT canvass_id         integer DEFAULT 0,
@@ -351,7 +351,7 @@ $$;
 
 -- syBa_spCanvassDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailinsertupdatesingleitem(
     canvass_id         integer,
     rsm_detail_ref_id  integer,
@@ -385,7 +385,7 @@ END
 $$;
 
 -- syBa_spCanvassDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -412,7 +412,7 @@ LEFT JOIN canvass_detail x ON x.id = s.canvass_detail_id
 LEFT JOIN currency cu ON cu.id = s.currency_id;
 
 -- syBa_spCanvassDetailSupplierSelectSingleItem: the quote with the given id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailsupplierselectsingleitem(id integer)
 RETURNS SETOF canvass_detail_supplier_list
 LANGUAGE sql AS $$
@@ -421,7 +421,7 @@ $$;
 
 -- syBa_spCanvassDetailSupplierSearchList: the quotes of one canvass and of one of its lines
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailsuppliersearchlist;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailsuppliersearchlist CASCADE;
 CREATE FUNCTION syba_spcanvassdetailsuppliersearchlist(
     INOUT record_count       integer DEFAULT NULL,
     INOUT canvass_id         integer DEFAULT 0,
@@ -469,7 +469,7 @@ $$;
 
 -- syBa_spCanvassDetailSupplierInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that quote. rows_affected is 0 when no quote has the id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailsupplierinsertupdatesingleitem(
     canvass_detail_id  integer,
     supplier_id        integer,
@@ -506,7 +506,7 @@ $$;
 
 -- syBa_spCanvassDetailSupplierDeleteSingleItem: deletes the quote; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailsupplierdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailsupplierdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -519,7 +519,7 @@ END
 $$;
 
 -- syBa_spCanvassDetailAliasCodeSelectSingleItem: the alias code with the given id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodeselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodeselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailaliascodeselectsingleitem(
     INOUT id                  integer,
     OUT "aliasCode"           text,
@@ -542,7 +542,7 @@ $$;
 -- syBa_spCanvassDetailAliasCodeSearchList: alias codes matching code and description (partial,
 -- any case) and id (0 = any). With record_count given, one row whose record_count is the number
 -- of matches.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodesearchlist;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodesearchlist CASCADE;
 CREATE FUNCTION syba_spcanvassdetailaliascodesearchlist(
     INOUT record_count        integer DEFAULT NULL,
     INOUT "aliasCode"         text DEFAULT NULL,
@@ -581,7 +581,7 @@ $$;
 
 -- syBa_spCanvassDetailAliasCodeInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that alias code. rows_affected is 0 when no alias code has the id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodeinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodeinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailaliascodeinsertupdatesingleitem(
     "aliasCode"         text,
     "aliasDescription"  text,
@@ -608,7 +608,7 @@ $$;
 
 -- syBa_spCanvassDetailAliasCodeDeleteSingleItem: deletes the alias code; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcanvassdetailaliascodedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcanvassdetailaliascodedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -28,7 +28,7 @@ FROM customer_po p
 LEFT JOIN customer c ON c.id = p.customer_id;
 
 -- syBa_spCustomerPOSelectSingleItem: the order with the given id.
-DROP FUNCTION IF EXISTS syba_spcustomerposelectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerposelectsingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerposelectsingleitem(id integer)
 RETURNS SETOF customer_po_list
 LANGUAGE sql AS $$
@@ -38,7 +38,7 @@ $$;
 -- syBa_spCustomerPOSearchList: orders dated from start_date to end_date (either left out = no
 -- bound); for_dr keeps the posted orders that are not cancelled, the ones a delivery receipt is
 -- made from. With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcustomerposearchlist;
+DROP FUNCTION IF EXISTS syba_spcustomerposearchlist CASCADE;
 CREATE FUNCTION syba_spcustomerposearchlist(
     INOUT record_count     integer DEFAULT NULL,
     for_dr                 boolean DEFAULT false,
@@ -93,7 +93,7 @@ $$;
 
 -- syBa_spCustomerPOInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that order. rows_affected is 0 when no order has the id.
-DROP FUNCTION IF EXISTS syba_spcustomerpoinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerpoinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerpoinsertupdatesingleitem(
     date               timestamp,
     number             text,
@@ -137,7 +137,7 @@ END
 $$;
 
 -- syBa_spCustomerPODeleteSingleItem: deletes the order; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spcustomerpodeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerpodeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerpodeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -160,7 +160,7 @@ SELECT d.id, d.customer_po_id, NULL::text AS product_code, d.product_id, NULL::t
 FROM customer_po_detail d;
 
 -- syBa_spCustomerPODetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spcustomerpodetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerpodetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerpodetailselectsingleitem(id integer)
 RETURNS SETOF customer_po_detail_list
 LANGUAGE sql AS $$
@@ -169,7 +169,7 @@ $$;
 
 -- syBa_spCustomerPODetailSearchList: lines of an order, of a product, and with an id (each 0 =
 -- any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcustomerpodetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spcustomerpodetailsearchlist CASCADE;
 CREATE FUNCTION syba_spcustomerpodetailsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT customer_po_id  integer DEFAULT 0,
@@ -219,7 +219,7 @@ $$;
 
 -- syBa_spCustomerPODetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spcustomerpodetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerpodetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerpodetailinsertupdatesingleitem(
     customer_po_id     integer,
     product_id         integer,
@@ -249,7 +249,7 @@ $$;
 
 -- syBa_spCustomerPODetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spcustomerpodetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcustomerpodetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcustomerpodetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -36,7 +36,7 @@ LEFT JOIN customer_po p ON p.id = r.customer_po_id
 LEFT JOIN customer c ON c.id = r.customer_id;
 
 -- syBa_spDeliveryReceiptsSelectSingleItem: the receipt with the given id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsselectsingleitem(id integer)
 RETURNS SETOF delivery_receipts_list
 LANGUAGE sql AS $$
@@ -47,7 +47,7 @@ $$;
 -- = no bound); for_si and for_bs keep the posted receipts that are not cancelled, the ones a sales
 -- invoice or billing statement is made from. With record_count given, one row whose
 -- record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptssearchlist;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptssearchlist CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptssearchlist(
     INOUT record_count         integer DEFAULT NULL,
     for_si                     boolean DEFAULT false,
@@ -112,7 +112,7 @@ $$;
 
 -- syBa_spDeliveryReceiptsInsertUpdateSingleItem: id 0 inserts, numbers the receipt and returns
 -- the new id; any other id updates that receipt. rows_affected is 0 when no receipt has the id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsinsertupdatesingleitem(
     date                   timestamp,
     date_received          timestamp,
@@ -167,7 +167,7 @@ $$;
 
 -- syBa_spDeliveryReceiptsDeleteSingleItem: deletes the receipt; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -190,7 +190,7 @@ FROM delivery_receipts_detail d
 LEFT JOIN customer_po_detail o ON o.id = d.customerpo_detail_id;
 
 -- syBa_spDeliveryReceiptsDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsdetailselectsingleitem(id integer)
 RETURNS SETOF delivery_receipts_detail_list
 LANGUAGE sql AS $$
@@ -199,7 +199,7 @@ $$;
 
 -- syBa_spDeliveryReceiptsDetailSearchList: lines of a receipt, of a product, and with an id (each
 -- 0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsdetailsearchlist(
     INOUT record_count        integer DEFAULT NULL,
     delivery_receipt_id       integer DEFAULT 0,
@@ -250,7 +250,7 @@ $$;
 
 -- syBa_spDeliveryReceiptsDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsdetailinsertupdatesingleitem(
     deliveryreceipts_id   integer,
     customerpo_detail_id  integer,
@@ -283,7 +283,7 @@ $$;
 
 -- syBa_spDeliveryReceiptsDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spdeliveryreceiptsdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spdeliveryreceiptsdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

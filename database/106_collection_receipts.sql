@@ -55,7 +55,7 @@ SELECT r.id, coalesce(r.number, '') AS number, coalesce(r.date, '0001-01-01'::ti
 FROM collection_receipts r;
 
 -- syBa_spCollectionReceiptsSelectSingleItem: the receipt with the given id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsselectsingleitem(id integer)
 RETURNS SETOF collection_receipts_list
 LANGUAGE sql AS $$
@@ -64,7 +64,7 @@ $$;
 
 -- syBa_spCollectionReceiptsSearchList: receipts dated from start_date to end_date (either left
 -- out = no bound). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptssearchlist;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptssearchlist CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptssearchlist(
     INOUT record_count          integer DEFAULT NULL,
     start_date                  timestamp DEFAULT NULL,
@@ -121,7 +121,7 @@ $$;
 
 -- syBa_spCollectionReceiptsInsertUpdateSingleItem: id 0 inserts, numbers the receipt and returns
 -- the new id; any other id updates that receipt. rows_affected is 0 when no receipt has the id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsinsertupdatesingleitem(
     date                    timestamp,
     accounts_receivable_id  integer,
@@ -174,7 +174,7 @@ $$;
 
 -- syBa_spCollectionReceiptsDeleteSingleItem: deletes the receipt; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -195,7 +195,7 @@ SELECT d.id, d.collection_receipts_id, d.accounts_receivable_id, d.amount_paid,
 FROM collection_receipts_detail d;
 
 -- syBa_spCollectionReceiptsDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsdetailselectsingleitem(id integer)
 RETURNS SETOF collection_receipts_detail_list
 LANGUAGE sql AS $$
@@ -204,7 +204,7 @@ $$;
 
 -- syBa_spCollectionReceiptsDetailSearchList: lines of a receipt and with an id (each 0 = any).
 -- With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsdetailsearchlist(
     INOUT record_count            integer DEFAULT NULL,
     INOUT collection_receipts_id  integer DEFAULT 0,
@@ -249,7 +249,7 @@ $$;
 
 -- syBa_spCollectionReceiptsDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsdetailinsertupdatesingleitem(
     collection_receipts_id  integer,
     accounts_receivable_id  integer,
@@ -282,7 +282,7 @@ $$;
 
 -- syBa_spCollectionReceiptsDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spcollectionreceiptsdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

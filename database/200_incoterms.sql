@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS incoterms (
 );
 
 -- syBa_spIncotermsSelectSingleItem: the term with the given id.
-DROP FUNCTION IF EXISTS syba_spincotermsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spincotermsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spincotermsselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spIncotermsSearchList: Terms matching code and name (partial, any case) and id (0 = any).
 -- With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spincotermssearchlist;
+DROP FUNCTION IF EXISTS syba_spincotermssearchlist CASCADE;
 CREATE FUNCTION syba_spincotermssearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spIncotermsInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that term. rows_affected is 0 when no term has the id.
-DROP FUNCTION IF EXISTS syba_spincotermsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spincotermsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spincotermsinsertupdatesingleitem(
     code               text,
     name               text,
@@ -93,7 +93,7 @@ END
 $$;
 
 -- syBa_spIncotermsDeleteSingleItem: deletes the term; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spincotermsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spincotermsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spincotermsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

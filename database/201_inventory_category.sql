@@ -13,7 +13,7 @@ CREATE TABLE IF NOT EXISTS inventory_category (
 );
 
 -- syBa_spInventoryCategorySelectSingleItem: the category with the given id.
-DROP FUNCTION IF EXISTS syba_spinventorycategoryselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spinventorycategoryselectsingleitem CASCADE;
 CREATE FUNCTION syba_spinventorycategoryselectsingleitem(
     INOUT id               integer,
     OUT code               text,
@@ -37,7 +37,7 @@ $$;
 
 -- syBa_spInventoryCategorySearchList: categories matching code and name (partial, any case) and
 -- id (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spinventorycategorysearchlist;
+DROP FUNCTION IF EXISTS syba_spinventorycategorysearchlist CASCADE;
 CREATE FUNCTION syba_spinventorycategorysearchlist(
     INOUT record_count     integer DEFAULT NULL,
     INOUT code             text DEFAULT NULL,
@@ -78,7 +78,7 @@ $$;
 
 -- syBa_spInventoryCategoryInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that category. rows_affected is 0 when no category has the id.
-DROP FUNCTION IF EXISTS syba_spinventorycategoryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spinventorycategoryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spinventorycategoryinsertupdatesingleitem(
     code               text,
     name               text,
@@ -108,7 +108,7 @@ $$;
 
 -- syBa_spInventoryCategoryDeleteSingleItem: deletes the category; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spinventorycategorydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spinventorycategorydeletesingleitem CASCADE;
 CREATE FUNCTION syba_spinventorycategorydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

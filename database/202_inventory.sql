@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS inventory (
 );
 
 -- syBa_spInventorySelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spinventoryselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spinventoryselectsingleitem CASCADE;
 CREATE FUNCTION syba_spinventoryselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spInventorySearchList: Items matching code and name (partial, any case) and id (0 = any).
 -- With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spinventorysearchlist;
+DROP FUNCTION IF EXISTS syba_spinventorysearchlist CASCADE;
 CREATE FUNCTION syba_spinventorysearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spInventoryInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spinventoryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spinventoryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spinventoryinsertupdatesingleitem(
     code               text,
     name               text,
@@ -93,7 +93,7 @@ END
 $$;
 
 -- syBa_spInventoryDeleteSingleItem: deletes the item; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spinventorydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spinventorydeletesingleitem CASCADE;
 CREATE FUNCTION syba_spinventorydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

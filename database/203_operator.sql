@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS operator (
 );
 
 -- syBa_spOperatorSelectSingleItem: the operator with the given id.
-DROP FUNCTION IF EXISTS syba_spoperatorselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spoperatorselectsingleitem CASCADE;
 CREATE FUNCTION syba_spoperatorselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spOperatorSearchList: Operators matching code and name (partial, any case) and id (0 = any).
 -- With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spoperatorsearchlist;
+DROP FUNCTION IF EXISTS syba_spoperatorsearchlist CASCADE;
 CREATE FUNCTION syba_spoperatorsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spOperatorInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that operator. rows_affected is 0 when no operator has the id.
-DROP FUNCTION IF EXISTS syba_spoperatorinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spoperatorinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spoperatorinsertupdatesingleitem(
     code               text,
     name               text,
@@ -93,7 +93,7 @@ END
 $$;
 
 -- syBa_spOperatorDeleteSingleItem: deletes the operator; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spoperatordeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spoperatordeletesingleitem CASCADE;
 CREATE FUNCTION syba_spoperatordeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -12,7 +12,7 @@ CREATE TABLE IF NOT EXISTS product_category (
 
 -- syBa_spProductCategorySelectSingleItem: the category with the given id, with the name of its
 -- inventory category.
-DROP FUNCTION IF EXISTS syba_spproductcategoryselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spproductcategoryselectsingleitem CASCADE;
 CREATE FUNCTION syba_spproductcategoryselectsingleitem(
     INOUT id                     integer,
     OUT code                     text,
@@ -38,7 +38,7 @@ $$;
 -- syBa_spProductCategorySearchList: categories matching code and name (partial, any case) and id
 -- (0 = any); post true lists only posted categories (false = any). With record_count given, one
 -- row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spproductcategorysearchlist;
+DROP FUNCTION IF EXISTS syba_spproductcategorysearchlist CASCADE;
 CREATE FUNCTION syba_spproductcategorysearchlist(
     INOUT record_count           integer DEFAULT NULL,
     INOUT code                   text DEFAULT NULL,
@@ -83,7 +83,7 @@ $$;
 
 -- syBa_spProductCategoryInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that category. rows_affected is 0 when no category has the id.
-DROP FUNCTION IF EXISTS syba_spproductcategoryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductcategoryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproductcategoryinsertupdatesingleitem(
     code                   text,
     name                   text,
@@ -111,7 +111,7 @@ $$;
 
 -- syBa_spProductCategoryDeleteSingleItem: deletes the category; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spproductcategorydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductcategorydeletesingleitem CASCADE;
 CREATE FUNCTION syba_spproductcategorydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

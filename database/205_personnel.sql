@@ -27,7 +27,7 @@ CREATE TABLE IF NOT EXISTS personnel (
 );
 
 -- The columns PersonnelDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS personnel_list;
+DROP VIEW IF EXISTS personnel_list CASCADE;
 CREATE VIEW personnel_list AS
 SELECT p.id,
        concat_ws(' ', nullif(p.first_name, ''), nullif(p.middle_name, ''), nullif(p.last_name, '')) AS name,
@@ -54,7 +54,7 @@ SELECT p.id,
 FROM personnel p;
 
 -- syBa_spPersonnelSelectSingleItem: the person with the given id.
-DROP FUNCTION IF EXISTS syba_sppersonnelselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppersonnelselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppersonnelselectsingleitem(
     INOUT id              integer,
     OUT name              text,
@@ -90,7 +90,7 @@ $$;
 
 -- syBa_spPersonnelSearchList: everyone, or the person with the id (0 = any). With record_count
 -- given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppersonnelsearchlist;
+DROP FUNCTION IF EXISTS syba_sppersonnelsearchlist CASCADE;
 CREATE FUNCTION syba_sppersonnelsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT id              integer DEFAULT 0,
@@ -141,7 +141,7 @@ $$;
 
 -- syBa_spPersonnelInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that person. rows_affected is 0 when no one has the id.
-DROP FUNCTION IF EXISTS syba_sppersonnelinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppersonnelinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppersonnelinsertupdatesingleitem(
     abbreviation       text,
     tin_no             text,
@@ -194,7 +194,7 @@ END
 $$;
 
 -- syBa_spPersonnelDeleteSingleItem: deletes the person; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_sppersonneldeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppersonneldeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppersonneldeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -32,7 +32,7 @@ CREATE TABLE IF NOT EXISTS material_request_detail (
 );
 
 -- syBa_spMaterialRequestSelectSingleItem: the request with the given id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestselectsingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestselectsingleitem(
     INOUT id              integer,
     OUT number            text,
@@ -62,7 +62,7 @@ $$;
 
 -- syBa_spMaterialRequestSearchList: every request, newest first. With record_count given, one
 -- row whose record_count is the number of requests.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestsearchlist;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestsearchlist CASCADE;
 CREATE FUNCTION syba_spmaterialrequestsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     OUT id                integer,
@@ -99,7 +99,7 @@ $$;
 
 -- syBa_spMaterialRequestInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that request. rows_affected is 0 when no request has the id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestinsertupdatesingleitem(
     number             text,
     date               timestamp,
@@ -139,7 +139,7 @@ $$;
 
 -- syBa_spMaterialRequestDeleteSingleItem: deletes the request; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -152,7 +152,7 @@ END
 $$;
 
 -- syBa_spMaterialRequestDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdetailselectsingleitem(
     INOUT id                 integer,
     OUT material_request_id  integer,
@@ -180,7 +180,7 @@ $$;
 
 -- syBa_spMaterialRequestDetailSearchList: every line, by request. With record_count given, one
 -- row whose record_count is the number of lines.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdetailsearchlist(
     INOUT record_count       integer DEFAULT NULL,
     OUT id                   integer,
@@ -215,7 +215,7 @@ $$;
 
 -- syBa_spMaterialRequestDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdetailinsertupdatesingleitem(
     material_request_id  integer,
     product_id           integer,
@@ -252,7 +252,7 @@ $$;
 
 -- syBa_spMaterialRequestDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spmaterialrequestdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spmaterialrequestdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -47,7 +47,7 @@ CREATE TABLE IF NOT EXISTS issuance_reservation (
 
 -- The columns IssuanceDB.FillDataRecord reads, with the names of the issuer (personnel, 205) and
 -- the department.
-DROP VIEW IF EXISTS issuance_list;
+DROP VIEW IF EXISTS issuance_list CASCADE;
 CREATE VIEW issuance_list AS
 SELECT i.id,
        coalesce(i.number, '') AS number,
@@ -66,7 +66,7 @@ LEFT JOIN personnel p ON p.id = i.issued_by_id
 LEFT JOIN department d ON d.id = i.department_id;
 
 -- syBa_spIssuanceSelectSingleItem: the issuance with the given id.
-DROP FUNCTION IF EXISTS syba_spissuanceselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spissuanceselectsingleitem CASCADE;
 CREATE FUNCTION syba_spissuanceselectsingleitem(
     INOUT id                integer,
     OUT number              text,
@@ -93,7 +93,7 @@ $$;
 -- syBa_spIssuanceSearchList: issuances dated from start_date to end_date (days, both ends
 -- included; left out = open) and with the id (0 = any), newest first. for_is is taken and not
 -- used. With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spissuancesearchlist;
+DROP FUNCTION IF EXISTS syba_spissuancesearchlist CASCADE;
 CREATE FUNCTION syba_spissuancesearchlist(
     INOUT record_count      integer DEFAULT NULL,
     for_is                  boolean DEFAULT false,
@@ -143,7 +143,7 @@ $$;
 -- syBa_spIssuanceInsertUpdateSingleItem: id 0 inserts, numbers and dates the issuance and
 -- returns the new id; any other id updates that issuance (number and date stay). rows_affected
 -- is 0 when no issuance has the id.
-DROP FUNCTION IF EXISTS syba_spissuanceinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuanceinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spissuanceinsertupdatesingleitem(
     department_id      integer,
     rsm_by_id          integer,
@@ -178,7 +178,7 @@ END
 $$;
 
 -- syBa_spIssuanceDeleteSingleItem: deletes the issuance; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spissuancedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spissuancedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -192,7 +192,7 @@ $$;
 
 -- The columns IssuanceDetailDB.FillDataRecord reads: the quantity reserved on the line's
 -- receiving line, and the product's code, name and unit.
-DROP VIEW IF EXISTS issuance_detail_list;
+DROP VIEW IF EXISTS issuance_detail_list CASCADE;
 CREATE VIEW issuance_detail_list AS
 SELECT d.id,
        d.issuance_id,
@@ -214,7 +214,7 @@ FROM issuance_detail d
 CROSS JOIN LATERAL product_lookup(d.product_id) p;
 
 -- syBa_spIssuanceDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spissuancedetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancedetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spissuancedetailselectsingleitem(
     INOUT id                 integer,
     OUT issuance_id          integer,
@@ -242,7 +242,7 @@ $$;
 
 -- syBa_spIssuanceDetailSearchList: lines of the issuance, of the product and with the id (each
 -- 0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spissuancedetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spissuancedetailsearchlist CASCADE;
 CREATE FUNCTION syba_spissuancedetailsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT issuance_id          integer DEFAULT 0,
@@ -292,7 +292,7 @@ $$;
 
 -- syBa_spIssuanceDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spissuancedetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancedetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spissuancedetailinsertupdatesingleitem(
     issuance_id          integer,
     search_barcode_id    integer,
@@ -328,7 +328,7 @@ END
 $$;
 
 -- syBa_spIssuanceDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spissuancedetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancedetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spissuancedetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

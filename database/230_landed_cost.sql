@@ -34,7 +34,7 @@ CREATE TABLE IF NOT EXISTS syba_landedcostdetail (
 );
 
 -- The columns LandedCostDB.FillDataRecord reads.
-DROP VIEW IF EXISTS landed_cost_list;
+DROP VIEW IF EXISTS landed_cost_list CASCADE;
 CREATE VIEW landed_cost_list AS
 SELECT l.id,
        l.date,
@@ -58,7 +58,7 @@ SELECT l.id,
 FROM landed_cost l;
 
 -- syBa_spLandedCostSelectSingleItem: the landed cost with the given id.
-DROP FUNCTION IF EXISTS syba_splandedcostselectsingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostselectsingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostselectsingleitem(
     INOUT id           integer,
     OUT date           timestamp,
@@ -92,7 +92,7 @@ $$;
 -- syBa_spLandedCostSearchList: landed costs dated from start_date to end_date (days, both ends
 -- included; left out = open), newest first. With record_count given, one row whose record_count
 -- is the number of matches.
-DROP FUNCTION IF EXISTS syba_splandedcostsearchlist;
+DROP FUNCTION IF EXISTS syba_splandedcostsearchlist CASCADE;
 CREATE FUNCTION syba_splandedcostsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     start_date          timestamp DEFAULT NULL,
@@ -145,7 +145,7 @@ $$;
 
 -- syBa_spLandedCostInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that landed cost. rows_affected is 0 when no landed cost has the id.
-DROP FUNCTION IF EXISTS syba_splandedcostinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostinsertupdatesingleitem(
     number             text,
     receiving_id       integer,
@@ -184,7 +184,7 @@ $$;
 
 -- syBa_spLandedCostDeleteSingleItem: deletes the landed cost; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_splandedcostdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostdeletesingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -198,7 +198,7 @@ $$;
 
 -- The columns LandedCostDetailDB.FillDataRecord reads, with the product's name and unit, and
 -- whether the line is disabled.
-DROP VIEW IF EXISTS landed_cost_detail_list;
+DROP VIEW IF EXISTS landed_cost_detail_list CASCADE;
 CREATE VIEW landed_cost_detail_list AS
 SELECT d.id,
        d.landed_cost_id,
@@ -213,7 +213,7 @@ FROM syba_landedcostdetail d
 CROSS JOIN LATERAL product_lookup(d.product_id) p;
 
 -- syBa_spLandedCostDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_splandedcostdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostdetailselectsingleitem(
     INOUT id                 integer,
     OUT landed_cost_id       integer,
@@ -239,7 +239,7 @@ $$;
 -- syBa_spLandedCostDetailSearchList: the lines not disabled, of the landed cost and of the
 -- receiving line (each 0 = any). With record_count given, one row whose record_count is the
 -- number of matches.
-DROP FUNCTION IF EXISTS syba_splandedcostdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_splandedcostdetailsearchlist CASCADE;
 CREATE FUNCTION syba_splandedcostdetailsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT landed_cost_id       integer DEFAULT 0,
@@ -280,7 +280,7 @@ $$;
 
 -- syBa_spLandedCostDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_splandedcostdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostdetailinsertupdatesingleitem(
     landed_cost_id       integer,
     receiving_detail_id  integer,
@@ -311,7 +311,7 @@ $$;
 
 -- syBa_spLandedCostDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_splandedcostdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_splandedcostdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_splandedcostdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -68,7 +68,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- The columns NonConfirmingMaterialsDB.FillDataRecord reads.
-DROP VIEW IF EXISTS non_confirming_materials_list;
+DROP VIEW IF EXISTS non_confirming_materials_list CASCADE;
 CREATE VIEW non_confirming_materials_list AS
 SELECT n.id,
        coalesce(n.number, '') AS number,
@@ -99,7 +99,7 @@ SELECT n.id,
 FROM non_confirming_materials n;
 
 -- syBa_spNonConfirmingMaterialsSelectSingleItem: the report with the given id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsselectsingleitem(
     INOUT id                 integer,
     OUT number               text,
@@ -140,7 +140,7 @@ $$;
 -- syBa_spNonConfirmingMaterialsSearchList: reports dated from start_date to end_date (days, both
 -- ends included; left out = open), newest first. With record_count given, one row whose
 -- record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialssearchlist;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialssearchlist CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialssearchlist(
     INOUT record_count       integer DEFAULT NULL,
     start_date               timestamp DEFAULT NULL,
@@ -202,7 +202,7 @@ $$;
 -- syBa_spNonConfirmingMaterialsInsertUpdateSingleItem: id 0 inserts, numbers the report and
 -- returns the new id; any other id updates that report (its number stays). rows_affected is 0
 -- when no report has the id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsinsertupdatesingleitem(
     date               timestamp,
     prepared_by_id     integer,
@@ -263,7 +263,7 @@ $$;
 
 -- syBa_spNonConfirmingMaterialsDeleteSingleItem: deletes the report; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -276,7 +276,7 @@ END
 $$;
 
 -- The columns NonConfirmingMaterialsDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS non_confirming_materials_detail_list;
+DROP VIEW IF EXISTS non_confirming_materials_detail_list CASCADE;
 CREATE VIEW non_confirming_materials_detail_list AS
 SELECT d.id,
        d.ncm_id,
@@ -298,7 +298,7 @@ CROSS JOIN LATERAL product_lookup(d.product_id) p
 LEFT JOIN non_confirming_materials n ON n.id = d.ncm_id;
 
 -- syBa_spNonConfirmingMaterialsDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsdetailselectsingleitem(
     INOUT id                    integer,
     OUT ncm_id                  integer,
@@ -327,7 +327,7 @@ $$;
 
 -- syBa_spNonConfirmingMaterialsDetailSearchList: the lines of the report (0 = any). With
 -- record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsdetailsearchlist(
     INOUT record_count          integer DEFAULT NULL,
     INOUT ncm_id                integer DEFAULT 0,
@@ -373,7 +373,7 @@ $$;
 
 -- syBa_spNonConfirmingMaterialsDetailInsertUpdateSingleItem: id 0 inserts and returns the new
 -- id; any other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsdetailinsertupdatesingleitem(
     ncm_id               integer,
     product_id           integer,
@@ -411,7 +411,7 @@ $$;
 
 -- syBa_spNonConfirmingMaterialsDetailDeleteSingleItem: deletes the line; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spnonconfirmingmaterialsdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spnonconfirmingmaterialsdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -22,7 +22,7 @@ CREATE TABLE IF NOT EXISTS product_grouping (
 );
 
 -- The columns ProductGroupingDB.FillDataRecord reads, text never NULL, with the category's name.
-DROP VIEW IF EXISTS product_grouping_list;
+DROP VIEW IF EXISTS product_grouping_list CASCADE;
 CREATE VIEW product_grouping_list AS
 SELECT g.id,
        coalesce(g.code, '') AS code,
@@ -35,7 +35,7 @@ FROM product_grouping g
 LEFT JOIN product_category c ON c.id = g.category_id;
 
 -- syBa_spProductGroupingSelectSingleItem: the grouping with the given id.
-DROP FUNCTION IF EXISTS syba_spproductgroupingselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spproductgroupingselectsingleitem CASCADE;
 CREATE FUNCTION syba_spproductgroupingselectsingleitem(
     INOUT id              integer,
     OUT code              text,
@@ -58,7 +58,7 @@ $$;
 
 -- syBa_spProductGroupingSearchList: groupings matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spproductgroupingsearchlist;
+DROP FUNCTION IF EXISTS syba_spproductgroupingsearchlist CASCADE;
 CREATE FUNCTION syba_spproductgroupingsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT code            text DEFAULT NULL,
@@ -99,7 +99,7 @@ $$;
 
 -- syBa_spProductGroupingInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that grouping. rows_affected is 0 when no grouping has the id.
-DROP FUNCTION IF EXISTS syba_spproductgroupinginsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductgroupinginsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproductgroupinginsertupdatesingleitem(
     code               text,
     name               text,
@@ -126,7 +126,7 @@ $$;
 
 -- syBa_spProductGroupingDeleteSingleItem: deletes the grouping; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spproductgroupingdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductgroupingdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spproductgroupingdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -12,7 +12,7 @@ CREATE TABLE IF NOT EXISTS product_type (
 );
 
 -- The columns ProductTypeDB.FillDataRecord reads, text never NULL, with the category's name.
-DROP VIEW IF EXISTS product_type_list;
+DROP VIEW IF EXISTS product_type_list CASCADE;
 CREATE VIEW product_type_list AS
 SELECT g.id,
        coalesce(g.code, '') AS code,
@@ -25,7 +25,7 @@ FROM product_type g
 LEFT JOIN product_category c ON c.id = g.category_id;
 
 -- syBa_spProductTypeSelectSingleItem: the type with the given id.
-DROP FUNCTION IF EXISTS syba_spproducttypeselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttypeselectsingleitem CASCADE;
 CREATE FUNCTION syba_spproducttypeselectsingleitem(
     INOUT id              integer,
     OUT code              text,
@@ -48,7 +48,7 @@ $$;
 
 -- syBa_spProductTypeSearchList: types matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spproducttypesearchlist;
+DROP FUNCTION IF EXISTS syba_spproducttypesearchlist CASCADE;
 CREATE FUNCTION syba_spproducttypesearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT code            text DEFAULT NULL,
@@ -89,7 +89,7 @@ $$;
 
 -- syBa_spProductTypeInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that type. rows_affected is 0 when no type has the id.
-DROP FUNCTION IF EXISTS syba_spproducttypeinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttypeinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproducttypeinsertupdatesingleitem(
     code               text,
     name               text,
@@ -116,7 +116,7 @@ $$;
 
 -- syBa_spProductTypeDeleteSingleItem: deletes the type; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spproducttypedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttypedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spproducttypedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS product_location (
 );
 
 -- The columns ProductLocationDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS product_location_list;
+DROP VIEW IF EXISTS product_location_list CASCADE;
 CREATE VIEW product_location_list AS
 SELECT l.id,
        coalesce(l.code, '') AS code,
@@ -20,7 +20,7 @@ SELECT l.id,
 FROM product_location l;
 
 -- syBa_spProductLocationSelectSingleItem: the location with the given id.
-DROP FUNCTION IF EXISTS syba_spproductlocationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spproductlocationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spproductlocationselectsingleitem(
     INOUT id              integer,
     OUT code              text,
@@ -41,7 +41,7 @@ $$;
 
 -- syBa_spProductLocationSearchList: locations matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spproductlocationsearchlist;
+DROP FUNCTION IF EXISTS syba_spproductlocationsearchlist CASCADE;
 CREATE FUNCTION syba_spproductlocationsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT code            text DEFAULT NULL,
@@ -79,7 +79,7 @@ $$;
 
 -- syBa_spProductLocationInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that location. rows_affected is 0 when no location has the id.
-DROP FUNCTION IF EXISTS syba_spproductlocationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductlocationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproductlocationinsertupdatesingleitem(
     code               text,
     name               text,
@@ -105,7 +105,7 @@ $$;
 
 -- syBa_spProductLocationDeleteSingleItem: deletes the location; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spproductlocationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductlocationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spproductlocationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS product_tracking (
 );
 
 -- The columns ProductTrackingDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS product_tracking_list;
+DROP VIEW IF EXISTS product_tracking_list CASCADE;
 CREATE VIEW product_tracking_list AS
 SELECT t.id,
        coalesce(t.code, '') AS code,
@@ -20,7 +20,7 @@ SELECT t.id,
 FROM product_tracking t;
 
 -- syBa_spProductTrackingSelectSingleItem: the tracking mode with the given id.
-DROP FUNCTION IF EXISTS syba_spproducttrackingselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttrackingselectsingleitem CASCADE;
 CREATE FUNCTION syba_spproducttrackingselectsingleitem(
     INOUT id              integer,
     OUT code              text,
@@ -41,7 +41,7 @@ $$;
 
 -- syBa_spProductTrackingSearchList: tracking modes matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spproducttrackingsearchlist;
+DROP FUNCTION IF EXISTS syba_spproducttrackingsearchlist CASCADE;
 CREATE FUNCTION syba_spproducttrackingsearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT code            text DEFAULT NULL,
@@ -79,7 +79,7 @@ $$;
 
 -- syBa_spProductTrackingInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that tracking mode. rows_affected is 0 when no tracking mode has the id.
-DROP FUNCTION IF EXISTS syba_spproducttrackinginsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttrackinginsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproducttrackinginsertupdatesingleitem(
     code               text,
     name               text,
@@ -105,7 +105,7 @@ $$;
 
 -- syBa_spProductTrackingDeleteSingleItem: deletes the tracking mode; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spproducttrackingdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spproducttrackingdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spproducttrackingdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

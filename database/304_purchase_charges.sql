@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS purchase_charges (
 );
 
 -- The columns PurchaseChargesDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS purchase_charges_list;
+DROP VIEW IF EXISTS purchase_charges_list CASCADE;
 CREATE VIEW purchase_charges_list AS
 SELECT c.id,
        coalesce(c.code, '') AS code,
@@ -20,7 +20,7 @@ SELECT c.id,
 FROM purchase_charges c;
 
 -- syBa_spPurchaseChargesSelectSingleItem: the charge with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchasechargesselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasechargesselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasechargesselectsingleitem(
     INOUT id              integer,
     OUT code              text,
@@ -41,7 +41,7 @@ $$;
 
 -- syBa_spPurchaseChargesSearchList: charges matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchasechargessearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchasechargessearchlist CASCADE;
 CREATE FUNCTION syba_sppurchasechargessearchlist(
     INOUT record_count    integer DEFAULT NULL,
     INOUT code            text DEFAULT NULL,
@@ -79,7 +79,7 @@ $$;
 
 -- syBa_spPurchaseChargesInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that charge. rows_affected is 0 when no charge has the id.
-DROP FUNCTION IF EXISTS syba_sppurchasechargesinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasechargesinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasechargesinsertupdatesingleitem(
     code               text,
     name               text,
@@ -105,7 +105,7 @@ $$;
 
 -- syBa_spPurchaseChargesDeleteSingleItem: deletes the charge; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sppurchasechargesdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasechargesdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasechargesdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -13,7 +13,7 @@ CREATE TABLE IF NOT EXISTS syba_purchaseorderprintdetail (
 );
 
 -- syBa_spPurchaseOrderPrintDetailSelectSingleItem: the printout with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderprintdetailselectsingleitem(
     INOUT id               integer,
     OUT purchase_order_id  integer,
@@ -36,7 +36,7 @@ $$;
 
 -- syBa_spPurchaseOrderPrintDetailSearchList: every printout (the DAL sends no filter), latest
 -- first. With record_count given, one row whose record_count is the number of printouts.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaseorderprintdetailsearchlist(
     INOUT record_count     integer DEFAULT NULL,
     OUT id                 integer,
@@ -65,7 +65,7 @@ $$;
 
 -- syBa_spPurchaseOrderPrintDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that printout. rows_affected is 0 when no printout has the id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderprintdetailinsertupdatesingleitem(
     purchase_order_id  integer,
     datetime_printed   timestamp,
@@ -96,7 +96,7 @@ $$;
 
 -- syBa_spPurchaseOrderPrintDetailDeleteSingleItem: deletes the printout; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderprintdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -102,7 +102,7 @@ SELECT p.id,
 FROM syba_purchaseorder p;
 
 -- syBa_spPurchaseOrderSelectSingleItem: the order with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderselectsingleitem(
     INOUT id                        integer,
     OUT date                        timestamp,
@@ -165,7 +165,7 @@ $$;
 -- (any left out = no limit); for_rr: posted, not cancelled orders only (those a receiving report
 -- may take); for_cm: posted orders only. current_user is taken and not used. With record_count
 -- given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchaseordersearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchaseordersearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaseordersearchlist(
     INOUT record_count   integer DEFAULT NULL,
     start_date           timestamp DEFAULT NULL,
@@ -263,7 +263,7 @@ $$;
 
 -- syBa_spPurchaseOrderInsertUpdateSingleItem: id 0 inserts, numbers the order from its id and
 -- returns the id; any other id updates that order. rows_affected is 0 when no order has the id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderinsertupdatesingleitem(
     date                    timestamp,
     delivery_date           timestamp,
@@ -353,7 +353,7 @@ $$;
 
 -- syBa_spPurchaseOrderDeleteSingleItem: deletes the order and its lines; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -415,7 +415,7 @@ $$;
 -- The columns PurchaseOrderDetailDB.FillDataRecord reads: the product's code, name and unit, the
 -- order's currency, the purchase charge, the amount (quantity x price), the total (amount less
 -- discount plus VAT and charge), the quantity received so far and the purchase request's number.
-DROP VIEW IF EXISTS purchase_order_detail_list;
+DROP VIEW IF EXISTS purchase_order_detail_list CASCADE;
 CREATE VIEW purchase_order_detail_list AS
 SELECT d.id,
        d.purchase_order_id,
@@ -455,7 +455,7 @@ LEFT JOIN currency c ON c.id = h.currency_by_id
 LEFT JOIN purchase_charges ch ON ch.id = d.purchasecharge_id;
 
 -- syBa_spPurchaseOrderDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderdetailselectsingleitem(
     INOUT id                          integer,
     OUT purchase_order_id             integer,
@@ -501,7 +501,7 @@ $$;
 -- syBa_spPurchaseOrderDetailSearchList: the lines of an order and/or of a purchase request line
 -- (0 = any), in entry order. With record_count given, one row whose record_count is the number of
 -- matches.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaseorderdetailsearchlist(
     INOUT record_count                integer DEFAULT NULL,
     INOUT purchase_order_id           integer DEFAULT 0,
@@ -574,7 +574,7 @@ $$;
 
 -- syBa_spPurchaseOrderDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderdetailinsertupdatesingleitem(
     purchase_order_id           integer,
     purchase_request_detail_id  integer,
@@ -637,7 +637,7 @@ $$;
 
 -- syBa_spPurchaseOrderDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sppurchaseorderdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaseorderdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaseorderdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

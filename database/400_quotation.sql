@@ -27,7 +27,7 @@ CREATE TABLE IF NOT EXISTS quotation_detail (
 );
 
 -- The columns QuotationDB.FillDataRecord reads, text never NULL.
-DROP VIEW IF EXISTS quotation_list;
+DROP VIEW IF EXISTS quotation_list CASCADE;
 CREATE VIEW quotation_list AS
 SELECT q.id, q.date, q.number,
        ''::text AS product_name, q.product_id,
@@ -39,7 +39,7 @@ SELECT q.id, q.date, q.number,
 FROM quotation q;
 
 -- syBa_spQuotationSelectSingleItem: the quotation with the given id.
-DROP FUNCTION IF EXISTS syba_spquotationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spquotationselectsingleitem(
     INOUT id               integer,
     OUT date               timestamp,
@@ -67,7 +67,7 @@ $$;
 -- syBa_spQuotationSearchList: quotations dated within start_date..end_date (either left out =
 -- open); for_pr keeps only the posted ones, those a purchase request may take. With
 -- record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spquotationsearchlist;
+DROP FUNCTION IF EXISTS syba_spquotationsearchlist CASCADE;
 CREATE FUNCTION syba_spquotationsearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -117,7 +117,7 @@ $$;
 
 -- syBa_spQuotationInsertUpdateSingleItem: id 0 inserts a quotation dated now with the next
 -- number; any other id updates that quotation. rows_affected is 0 when no quotation has the id.
-DROP FUNCTION IF EXISTS syba_spquotationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spquotationinsertupdatesingleitem(
     product_id         integer,
     prepared_by_id     integer,
@@ -152,7 +152,7 @@ $$;
 
 -- syBa_spQuotationDeleteSingleItem: deletes the quotation and its lines; rows_affected counts
 -- the quotation (0 for an unknown id).
-DROP FUNCTION IF EXISTS syba_spquotationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spquotationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -166,14 +166,14 @@ END
 $$;
 
 -- The columns QuotationDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS quotation_detail_list;
+DROP VIEW IF EXISTS quotation_detail_list CASCADE;
 CREATE VIEW quotation_detail_list AS
 SELECT d.id, d.quotation_id, ''::text AS supplier_name, d.supplier_id, d.price, d.percentage,
        d.award
 FROM quotation_detail d;
 
 -- syBa_spQuotationDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spquotationdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spquotationdetailselectsingleitem(
     INOUT id            integer,
     OUT quotation_id    integer,
@@ -194,7 +194,7 @@ $$;
 
 -- syBa_spQuotationDetailSearchList: the lines of quotation_id (0 = any). With record_count
 -- given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spquotationdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spquotationdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spquotationdetailsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT quotation_id  integer DEFAULT 0,
@@ -229,7 +229,7 @@ $$;
 
 -- syBa_spQuotationDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spquotationdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spquotationdetailinsertupdatesingleitem(
     quotation_id       integer,
     supplier_id        integer,
@@ -259,7 +259,7 @@ $$;
 
 -- syBa_spQuotationDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spquotationdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spquotationdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spquotationdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

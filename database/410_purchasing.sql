@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS purchasing (
 );
 
 -- syBa_spPurchasingSelectSingleItem: the purchasing with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchasingselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasingselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasingselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spPurchasingSearchList: purchasing codes matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchasingsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchasingsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchasingsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spPurchasingInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that purchasing. rows_affected is 0 when no purchasing has the id.
-DROP FUNCTION IF EXISTS syba_sppurchasinginsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasinginsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasinginsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spPurchasingDeleteSingleItem: deletes the purchasing; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sppurchasingdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasingdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasingdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -46,7 +46,7 @@ CREATE TABLE IF NOT EXISTS syba_receivingdetail (
 );
 
 -- The columns ReceivingDB.FillDataRecord reads, text it reads unchecked never NULL.
-DROP VIEW IF EXISTS receiving_list;
+DROP VIEW IF EXISTS receiving_list CASCADE;
 CREATE VIEW receiving_list AS
 SELECT r.id, r.date_filed, r.date, coalesce(r.number, '') AS number,
        ''::text AS purchase_order_no, r.purchase_order_id, r.supplier_id,
@@ -65,7 +65,7 @@ SELECT r.id, r.date_filed, r.date, coalesce(r.number, '') AS number,
 FROM syba_receiving r;
 
 -- syBa_spReceivingSelectSingleItem: the receiving report with the given id.
-DROP FUNCTION IF EXISTS syba_spreceivingselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingselectsingleitem(
     INOUT id                   integer,
     OUT date_filed             timestamp,
@@ -111,7 +111,7 @@ $$;
 -- out = open); for_dm keeps only the posted ones, those a debit memo may take. current_user is
 -- taken and filters nothing (the count does not send it, so list and count agree). With
 -- record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spreceivingsearchlist;
+DROP FUNCTION IF EXISTS syba_spreceivingsearchlist CASCADE;
 CREATE FUNCTION syba_spreceivingsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     start_date                 timestamp DEFAULT NULL,
@@ -183,7 +183,7 @@ $$;
 -- syBa_spReceivingInsertUpdateSingleItem: id 0 inserts a report filed and dated now with the
 -- next number (RR-000001 ...); any other id updates that report. rows_affected is 0 when no
 -- report has the id.
-DROP FUNCTION IF EXISTS syba_spreceivinginsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivinginsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreceivinginsertupdatesingleitem(
     purchase_order_id  integer,
     invoice_no         text,
@@ -236,7 +236,7 @@ $$;
 
 -- syBa_spReceivingDeleteSingleItem: deletes the report and its lines; rows_affected counts the
 -- report (0 for an unknown id).
-DROP FUNCTION IF EXISTS syba_spreceivingdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -251,7 +251,7 @@ $$;
 
 -- The columns ReceivingDetailDB.FillDataRecord reads; amount is quantity times price. The
 -- ordered and ongoing quantities belong to the purchase order, not in this schema: 0.
-DROP VIEW IF EXISTS receiving_detail_list;
+DROP VIEW IF EXISTS receiving_detail_list CASCADE;
 CREATE VIEW receiving_detail_list AS
 SELECT d.id, d.receiving_id, d.purchase_order_detail_id, d.product_id, d.quantity,
        coalesce(d.product_name, '') AS product_name, ''::text AS product_code,
@@ -262,7 +262,7 @@ SELECT d.id, d.receiving_id, d.purchase_order_detail_id, d.product_id, d.quantit
 FROM syba_receivingdetail d;
 
 -- syBa_spReceivingDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spreceivingdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdetailselectsingleitem(
     INOUT id                      integer,
     OUT receiving_id              integer,
@@ -292,7 +292,7 @@ $$;
 
 -- syBa_spReceivingDetailSearchList: the lines of receiving_id and of purchase_order_detail_id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spreceivingdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spreceivingdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spreceivingdetailsearchlist(
     INOUT record_count              integer DEFAULT NULL,
     INOUT receiving_id              integer DEFAULT 0,
@@ -343,7 +343,7 @@ $$;
 
 -- syBa_spReceivingDetailBrowseSelectSingleItem: one line with its report's date, number and
 -- invoice, as the browse list shows it.
-DROP FUNCTION IF EXISTS syba_spreceivingdetailbrowseselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingdetailbrowseselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdetailbrowseselectsingleitem(
     INOUT id           integer,
     OUT r_id           integer,
@@ -375,7 +375,7 @@ $$;
 
 -- syBa_spReceivingDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spreceivingdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdetailinsertupdatesingleitem(
     receiving_id              integer,
     purchase_order_detail_id  integer,
@@ -413,7 +413,7 @@ $$;
 
 -- syBa_spReceivingDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spreceivingdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceivingdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -25,7 +25,7 @@ CREATE TABLE IF NOT EXISTS syba_receiptsmaterialbarcode (
 
 -- The columns ReceiptsMaterialBarcodeDB.FillDataRecord reads, with the barcode's date (filter
 -- only) last.
-DROP VIEW IF EXISTS receipts_material_barcode_list;
+DROP VIEW IF EXISTS receipts_material_barcode_list CASCADE;
 CREATE VIEW receipts_material_barcode_list AS
 SELECT b.id, b.number, b.expiry_date, b.date_manufactured, b.pack_no, 0 AS reserved_qty,
        b.packaging, coalesce(b.generate_code, '') AS generated_code,
@@ -39,7 +39,7 @@ LEFT JOIN syba_receivingdetail d ON d.id = b.receiving_detail_id
 LEFT JOIN syba_receiving r ON r.id = d.receiving_id;
 
 -- syBa_spReceiptsMaterialBarcodeSelectSingleItem: the barcode with the given id.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodeselectsingleitem(
     INOUT id                 integer,
     OUT number               text,
@@ -78,7 +78,7 @@ $$;
 
 -- syBa_spReceiptsMaterialBarcodeItemSelectSingleItem: the same barcode with its item's details
 -- (the row above carries them).
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeitemselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeitemselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodeitemselectsingleitem(
     INOUT id                 integer,
     OUT number               text,
@@ -108,7 +108,7 @@ $$;
 -- syBa_spReceiptsMaterialBarcodeSearchList: barcodes made within start_date..end_date (either
 -- left out = open); is_assigned keeps only those with a generated code. With record_count given,
 -- one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodesearchlist;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodesearchlist CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodesearchlist(
     INOUT record_count       integer DEFAULT NULL,
     start_date               timestamp DEFAULT NULL,
@@ -169,7 +169,7 @@ $$;
 
 -- syBa_spReceiptsMaterialBarcodeInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that barcode. rows_affected is 0 when no barcode has the id.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodeinsertupdatesingleitem(
     receiving_detail_id  integer,
     number               text,
@@ -215,7 +215,7 @@ $$;
 
 -- syBa_spReceiptsMaterialBarcodeDeleteSingleItem: deletes the barcode; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -53,7 +53,7 @@ CREATE TABLE IF NOT EXISTS syba_purchaserequestdetail (
 );
 
 -- The columns PurchaseRequestDB.FillDataRecord reads, text it reads unchecked never NULL.
-DROP VIEW IF EXISTS purchase_request_list;
+DROP VIEW IF EXISTS purchase_request_list CASCADE;
 CREATE VIEW purchase_request_list AS
 SELECT p.id, coalesce(p.canvass_id, '') AS canvass_id, p.date_required::timestamp AS date_required,
        ''::text AS canvass_no, p.date::timestamp AS date, coalesce(p.number, '') AS number,
@@ -71,7 +71,7 @@ FROM syba_purchaserequest p
 LEFT JOIN department d ON d.id = p.department_by_id;
 
 -- syBa_spPurchaseRequestSelectSingleItem: the purchase request with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestselectsingleitem(
     INOUT id                     integer,
     OUT canvass_id               text,
@@ -122,7 +122,7 @@ $$;
 -- and for_canvass keep only the posted ones, those an order or a canvass may take.
 -- current_user is taken and filters nothing (the count does not send it, so list and count
 -- agree). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaserequestsearchlist(
     INOUT record_count           integer DEFAULT NULL,
     start_date                   timestamp DEFAULT NULL,
@@ -207,7 +207,7 @@ $$;
 
 -- syBa_spPurchaseRequestSearchListSignatories: every purchase request with its signatories'
 -- signatures (no employee signatures in this schema: NULL).
-DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlistsignatories;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlistsignatories CASCADE;
 CREATE FUNCTION syba_sppurchaserequestsearchlistsignatories(
     OUT id                     integer,
     OUT prepared_by_signature  bytea,
@@ -223,7 +223,7 @@ $$;
 -- syBa_spPurchaseRequestInsertUpdateSingleItem: id 0 inserts and numbers the request
 -- (PR-000001 ...); any other id updates that request. rows_affected is 0 when no request has the
 -- id.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestinsertupdatesingleitem(
     canvass_id         text,
     date               date,
@@ -287,7 +287,7 @@ $$;
 
 -- syBa_spPurchaseRequestDeleteSingleItem: deletes the request and its lines; rows_affected
 -- counts the request (0 for an unknown id).
-DROP FUNCTION IF EXISTS syba_sppurchaserequestdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -302,7 +302,7 @@ $$;
 
 -- The columns PurchaseRequestDetailDB.FillDataRecord reads; product_name_update is the name the
 -- line was saved with.
-DROP VIEW IF EXISTS purchase_request_detail_list;
+DROP VIEW IF EXISTS purchase_request_detail_list CASCADE;
 CREATE VIEW purchase_request_detail_list AS
 SELECT d.id, d.purchase_request_id, d.canvass_detail_supplier_id,
        0 AS canvass_detail_currency_id, coalesce(d.product_name, '') AS product_name,
@@ -314,7 +314,7 @@ SELECT d.id, d.purchase_request_id, d.canvass_detail_supplier_id,
 FROM syba_purchaserequestdetail d;
 
 -- syBa_spPurchaseRequestDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestdetailselectsingleitem(
     INOUT id                           integer,
     OUT purchase_request_id            integer,
@@ -349,7 +349,7 @@ $$;
 -- syBa_spPurchaseRequestDetailSearchList: the lines of purchase_request_id, canvass_detail_id
 -- and id (0 = any). With record_count given, one row whose record_count is the number of
 -- matches.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaserequestdetailsearchlist(
     INOUT record_count                 integer DEFAULT NULL,
     INOUT purchase_request_id          integer DEFAULT 0,
@@ -408,7 +408,7 @@ $$;
 
 -- syBa_spPurchaseRequestDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestdetailinsertupdatesingleitem(
     purchase_request_id         integer,
     canvass_detail_supplier_id  integer,
@@ -455,7 +455,7 @@ $$;
 
 -- syBa_spPurchaseRequestDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_sppurchaserequestdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchaserequestdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchaserequestdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

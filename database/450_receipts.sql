@@ -21,7 +21,7 @@ CREATE TABLE IF NOT EXISTS syba_receiptsmaterialsinspection (
 -- syBa_spReceiptsMaterialsInspectionSelectSingleItem: the inspection (not disabled) of the
 -- receiving line id, with its report number and item (420_receiving.sql). Employees are not in
 -- this schema: their names are NULL, which the DAL reads as none.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialsinspectionselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialsinspectionselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialsinspectionselectsingleitem(
     INOUT id                 integer,
     OUT receiving_id         integer,
@@ -58,7 +58,7 @@ $$;
 -- syBa_spReceiptsMaterialsInspectionInsertUpdateSingleItem: id 0 inserts an inspection, any
 -- other id updates that inspection; id comes back as the inspection's receiving line, the key
 -- ReceiptsManager keeps. rows_affected is 0 when no inspection has the id.
-DROP FUNCTION IF EXISTS syba_spreceiptsmaterialsinspectioninsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreceiptsmaterialsinspectioninsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialsinspectioninsertupdatesingleitem(
     receiving_id         integer,
     receiving_detail_id  integer,
@@ -139,7 +139,7 @@ CREATE TABLE IF NOT EXISTS syba_productbeginningentry (
 
 -- syBa_spProductBeginningEntryInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that row. rows_affected is 0 when no row has the id.
-DROP FUNCTION IF EXISTS syba_spproductbeginningentryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spproductbeginningentryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spproductbeginningentryinsertupdatesingleitem(
     product_id                     integer,
     ref_year                       integer,

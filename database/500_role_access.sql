@@ -30,7 +30,7 @@ CREATE TABLE IF NOT EXISTS role_access_detail (
 );
 
 -- The columns RoleAccessDB.FillDataRecord reads, with the department's name.
-DROP VIEW IF EXISTS role_access_list;
+DROP VIEW IF EXISTS role_access_list CASCADE;
 CREATE VIEW role_access_list AS
 SELECT r.id, coalesce(r.code, '') AS code, coalesce(r.role, '') AS role, r.department_id,
        r.post, r.disable, coalesce(d.name, '') AS department_name
@@ -38,7 +38,7 @@ FROM role_access r
 LEFT JOIN department d ON d.id = r.department_id;
 
 -- syBa_spRoleAccessSelectSingleItem: the role access with the given id.
-DROP FUNCTION IF EXISTS syba_sproleaccessselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessselectsingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessselectsingleitem(
     INOUT id               integer,
     OUT code               text,
@@ -61,7 +61,7 @@ $$;
 
 -- syBa_spRoleAccessSearchList: every role access (RoleAccessDB sends no filters). With
 -- record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_sproleaccesssearchlist;
+DROP FUNCTION IF EXISTS syba_sproleaccesssearchlist CASCADE;
 CREATE FUNCTION syba_sproleaccesssearchlist(
     INOUT record_count     integer DEFAULT NULL,
     OUT id                 integer,
@@ -91,7 +91,7 @@ $$;
 
 -- syBa_spRoleAccessInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that role access. rows_affected is 0 when no role access has the id.
-DROP FUNCTION IF EXISTS syba_sproleaccessinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessinsertupdatesingleitem(
     code               text,
     role               text,
@@ -119,7 +119,7 @@ $$;
 
 -- syBa_spRoleAccessDeleteSingleItem: deletes the role access; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sproleaccessdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -133,7 +133,7 @@ $$;
 
 -- The columns RoleAccessDetailDB.FillDataRecord reads, with the module's title, group and
 -- sub-group.
-DROP VIEW IF EXISTS role_access_detail_list;
+DROP VIEW IF EXISTS role_access_detail_list CASCADE;
 CREATE VIEW role_access_detail_list AS
 SELECT r.id, r.role_access_id, r.modules_id, r."select", r."insert", r."update", r."delete",
        r.print, r.is_approved, r.is_prepared, r.is_noted, r.is_received, r.is_checked,
@@ -145,7 +145,7 @@ FROM role_access_detail r
 LEFT JOIN module m ON m.id = r.modules_id;
 
 -- syBa_spRoleAccessDetailSelectSingleItem: the role access detail with the given id.
-DROP FUNCTION IF EXISTS syba_sproleaccessdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessdetailselectsingleitem(
     INOUT id            integer,
     OUT role_access_id  integer,
@@ -177,7 +177,7 @@ $$;
 
 -- syBa_spRoleAccessDetailSearchList: the details of a role access (roleaccess_id, 0 = any), in
 -- module order. With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_sproleaccessdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sproleaccessdetailsearchlist CASCADE;
 CREATE FUNCTION syba_sproleaccessdetailsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     roleaccess_id       integer DEFAULT 0,
@@ -224,7 +224,7 @@ $$;
 
 -- syBa_spRoleAccessDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that detail. rows_affected is 0 when no detail has the id.
-DROP FUNCTION IF EXISTS syba_sproleaccessdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessdetailinsertupdatesingleitem(
     role_access_id     integer,
     modules_id         integer,
@@ -266,7 +266,7 @@ $$;
 
 -- syBa_spRoleAccessDetailDeleteSingleItem: deletes the detail; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sproleaccessdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sproleaccessdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sproleaccessdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

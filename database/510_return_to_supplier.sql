@@ -51,7 +51,7 @@ CREATE TABLE IF NOT EXISTS return_to_supplier_shipping_label (
 );
 
 -- The columns ReturnToSupplierDB.FillDataRecord reads.
-DROP VIEW IF EXISTS return_to_supplier_list;
+DROP VIEW IF EXISTS return_to_supplier_list CASCADE;
 CREATE VIEW return_to_supplier_list AS
 SELECT r.id, r.date, coalesce(r.number, '') AS number, coalesce(r.ncm_id, '') AS ncm_id,
        coalesce(r.purchase_order_no, '') AS purchase_order_no, r.supplier_id,
@@ -65,7 +65,7 @@ SELECT r.id, r.date, coalesce(r.number, '') AS number, coalesce(r.ncm_id, '') AS
 FROM return_to_supplier r;
 
 -- syBa_spReturnToSupplierSelectSingleItem: the return with the given id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierselectsingleitem(
     INOUT id               integer,
     OUT date               timestamp,
@@ -103,7 +103,7 @@ $$;
 
 -- syBa_spReturnToSupplierSearchList: returns dated from start_date to end_date (either left out =
 -- open), newest first. With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spreturntosuppliersearchlist;
+DROP FUNCTION IF EXISTS syba_spreturntosuppliersearchlist CASCADE;
 CREATE FUNCTION syba_spreturntosuppliersearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -162,7 +162,7 @@ $$;
 -- syBa_spReturnToSupplierInsertUpdateSingleItem: id 0 inserts, numbers the return (RTS-000123)
 -- and returns the new id; any other id updates that return. rows_affected is 0 when no return
 -- has the id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierinsertupdatesingleitem(
     date               timestamp,
     ncm_id             text,
@@ -215,7 +215,7 @@ $$;
 
 -- syBa_spReturnToSupplierDeleteSingleItem: deletes the return; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -228,7 +228,7 @@ END
 $$;
 
 -- The columns ReturnToSupplierDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS return_to_supplier_detail_list;
+DROP VIEW IF EXISTS return_to_supplier_detail_list CASCADE;
 CREATE VIEW return_to_supplier_detail_list AS
 SELECT d.id, d.return_to_supplier_id, d.ncm_detail_id, d.product_id, d.used_quantity,
        d.unused_quantity, coalesce(d.purchase_unit, '') AS purchase_unit,
@@ -237,7 +237,7 @@ SELECT d.id, d.return_to_supplier_id, d.ncm_detail_id, d.product_id, d.used_quan
 FROM return_to_supplier_detail d;
 
 -- syBa_spReturnToSupplierDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierdetailselectsingleitem(
     INOUT id                   integer,
     OUT return_to_supplier_id  integer,
@@ -262,7 +262,7 @@ $$;
 
 -- syBa_spReturnToSupplierDetailSearchList: the items of a return (rts_id, 0 = any). With
 -- record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spreturntosupplierdetailsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     rts_id                     integer DEFAULT 0,
@@ -301,7 +301,7 @@ $$;
 
 -- syBa_spReturnToSupplierDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierdetailinsertupdatesingleitem(
     return_to_supplier_id  integer,
     ncm_detail_id          integer,
@@ -337,7 +337,7 @@ $$;
 
 -- syBa_spReturnToSupplierDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spreturntosupplierdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosupplierdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosupplierdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -350,7 +350,7 @@ END
 $$;
 
 -- The columns ReturnToSupplierShippingLabelDB.FillDataRecord reads.
-DROP VIEW IF EXISTS return_to_supplier_shipping_label_list;
+DROP VIEW IF EXISTS return_to_supplier_shipping_label_list CASCADE;
 CREATE VIEW return_to_supplier_shipping_label_list AS
 SELECT s.id, s.return_to_supplier_id, coalesce(s.address, '') AS address,
        coalesce(s.contact_person, '') AS contact_person,
@@ -361,7 +361,7 @@ SELECT s.id, s.return_to_supplier_id, coalesce(s.address, '') AS address,
 FROM return_to_supplier_shipping_label s;
 
 -- syBa_spReturnToSupplierShippingLabelSelectSingleItem: the label with the given id.
-DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosuppliershippinglabelselectsingleitem(
     INOUT id                           integer,
     OUT return_to_supplier_id          integer,
@@ -383,7 +383,7 @@ $$;
 
 -- syBa_spReturnToSupplierShippingLabelSearchList: the labels of a return (rts_id, 0 = any). With
 -- record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelsearchlist;
+DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelsearchlist CASCADE;
 CREATE FUNCTION syba_spreturntosuppliershippinglabelsearchlist(
     INOUT record_count                 integer DEFAULT NULL,
     rts_id                             integer DEFAULT 0,
@@ -418,7 +418,7 @@ $$;
 
 -- syBa_spReturnToSupplierShippingLabelInsertUpdateSingleItem: id 0 inserts and returns the new
 -- id; any other id updates that label. rows_affected is 0 when no label has the id.
-DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabelinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosuppliershippinglabelinsertupdatesingleitem(
     return_to_supplier_id          integer,
     address                        text,
@@ -455,7 +455,7 @@ $$;
 
 -- syBa_spReturnToSupplierShippingLabelDeleteSingleItem: deletes the label; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabeldeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntosuppliershippinglabeldeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntosuppliershippinglabeldeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -29,7 +29,7 @@ CREATE TABLE IF NOT EXISTS replacement_from_supplier_detail (
 
 -- The columns ReplacementFromSupplierDB.FillDataRecord reads, with the supplier and number of
 -- the return to supplier.
-DROP VIEW IF EXISTS replacement_from_supplier_list;
+DROP VIEW IF EXISTS replacement_from_supplier_list CASCADE;
 CREATE VIEW replacement_from_supplier_list AS
 SELECT r.id, r.date, r.return_to_supplier_id, coalesce(r.number, '') AS number,
        coalesce(r.remarks, '') AS remarks, r.post, r.disable,
@@ -42,7 +42,7 @@ FROM replacement_from_supplier r
 LEFT JOIN return_to_supplier t ON t.id = r.return_to_supplier_id;
 
 -- syBa_spReplacementFromSupplierSelectSingleItem: the replacement with the given id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierselectsingleitem(
     INOUT id                   integer,
     OUT date                   timestamp,
@@ -73,7 +73,7 @@ $$;
 -- syBa_spReplacementFromSupplierSearchList: replacements dated from start_date to end_date
 -- (either left out = open), newest first. With record_count given, one row whose record_count is
 -- the number of them.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsuppliersearchlist;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsuppliersearchlist CASCADE;
 CREATE FUNCTION syba_spreplacementfromsuppliersearchlist(
     INOUT record_count         integer DEFAULT NULL,
     start_date                 timestamp DEFAULT NULL,
@@ -123,7 +123,7 @@ $$;
 -- syBa_spReplacementFromSupplierInsertUpdateSingleItem: id 0 inserts, numbers the replacement
 -- (RFS-000123) and returns the new id; any other id updates that replacement. rows_affected is 0
 -- when no replacement has the id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierinsertupdatesingleitem(
     date                   timestamp,
     return_to_supplier_id  integer,
@@ -161,7 +161,7 @@ $$;
 
 -- syBa_spReplacementFromSupplierDeleteSingleItem: deletes the replacement; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -175,7 +175,7 @@ $$;
 
 -- The columns ReplacementFromSupplierDetailDB.FillDataRecord reads: quantity (returned, used and
 -- unused) and unit from the returned item.
-DROP VIEW IF EXISTS replacement_from_supplier_detail_list;
+DROP VIEW IF EXISTS replacement_from_supplier_detail_list CASCADE;
 CREATE VIEW replacement_from_supplier_detail_list AS
 SELECT d.id, d.replacement_from_supplier_id, d.return_to_supplier_detail_id,
        ''::text AS product_name,
@@ -186,7 +186,7 @@ FROM replacement_from_supplier_detail d
 LEFT JOIN return_to_supplier_detail t ON t.id = d.return_to_supplier_detail_id;
 
 -- syBa_spReplacementFromSupplierDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierdetailselectsingleitem(
     INOUT id                          integer,
     OUT replacement_from_supplier_id  integer,
@@ -211,7 +211,7 @@ $$;
 
 -- syBa_spReplacementFromSupplierDetailSearchList: items of a replacement and/or of a returned item
 -- (0 = any). With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierdetailsearchlist(
     INOUT record_count                  integer DEFAULT NULL,
     INOUT replacement_from_supplier_id  integer DEFAULT 0,
@@ -254,7 +254,7 @@ $$;
 
 -- syBa_spReplacementFromSupplierDetailInsertUpdateSingleItem: id 0 inserts and returns the new
 -- id; any other id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierdetailinsertupdatesingleitem(
     replacement_from_supplier_id  integer,
     return_to_supplier_detail_id  integer,
@@ -286,7 +286,7 @@ $$;
 
 -- syBa_spReplacementFromSupplierDetailDeleteSingleItem: deletes the item; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreplacementfromsupplierdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreplacementfromsupplierdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -32,7 +32,7 @@ CREATE TABLE IF NOT EXISTS return_to_warehouse_detail (
 );
 
 -- The columns ReturnToWarehouseDB.FillDataRecord reads.
-DROP VIEW IF EXISTS return_to_warehouse_list;
+DROP VIEW IF EXISTS return_to_warehouse_list CASCADE;
 CREATE VIEW return_to_warehouse_list AS
 SELECT r.id, r.date, coalesce(r.number, '') AS number, r.issuance_id, r.prepared_by_id,
        r.return_by_id, r.checked_by_id, r.received_by_id, coalesce(r.remarks, '') AS remarks,
@@ -42,7 +42,7 @@ SELECT r.id, r.date, coalesce(r.number, '') AS number, r.issuance_id, r.prepared
 FROM return_to_warehouse r;
 
 -- syBa_spReturnToWarehouseSelectSingleItem: the return with the given id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehouseselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehouseselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehouseselectsingleitem(
     INOUT id               integer,
     OUT date               timestamp,
@@ -75,7 +75,7 @@ $$;
 -- syBa_spReturnToWarehouseSearchList: returns dated from start_date to end_date (either left out
 -- = open), newest first. With record_count given, one row whose record_count is the number of
 -- them.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousesearchlist;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousesearchlist CASCADE;
 CREATE FUNCTION syba_spreturntowarehousesearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -127,7 +127,7 @@ $$;
 -- syBa_spReturnToWarehouseInsertUpdateSingleItem: id 0 inserts, dated now and numbered
 -- (RTW-000123), and returns the new id; any other id updates that return. rows_affected is 0 when
 -- no return has the id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehouseinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehouseinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehouseinsertupdatesingleitem(
     issuance_id        integer,
     prepared_by_id     integer,
@@ -171,7 +171,7 @@ $$;
 
 -- syBa_spReturnToWarehouseDeleteSingleItem: deletes the return; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehousedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -184,7 +184,7 @@ END
 $$;
 
 -- The columns ReturnToWarehouseDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS return_to_warehouse_detail_list;
+DROP VIEW IF EXISTS return_to_warehouse_detail_list CASCADE;
 CREATE VIEW return_to_warehouse_detail_list AS
 SELECT d.id, d.return_to_warehouse_id, d.issuance_detail_id, d.product_id, d.quantity,
        coalesce(d.remarks, '') AS remarks, d.disable,
@@ -193,7 +193,7 @@ SELECT d.id, d.return_to_warehouse_id, d.issuance_detail_id, d.product_id, d.qua
 FROM return_to_warehouse_detail d;
 
 -- syBa_spReturnToWarehouseDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehousedetailselectsingleitem(
     INOUT id                    integer,
     OUT return_to_warehouse_id  integer,
@@ -220,7 +220,7 @@ $$;
 
 -- syBa_spReturnToWarehouseDetailSearchList: items matching the return, product and id (0 = any).
 -- With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailsearchlist CASCADE;
 CREATE FUNCTION syba_spreturntowarehousedetailsearchlist(
     INOUT record_count            integer DEFAULT NULL,
     INOUT return_to_warehouse_id  integer DEFAULT 0,
@@ -268,7 +268,7 @@ $$;
 
 -- syBa_spReturnToWarehouseDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousedetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehousedetailinsertupdatesingleitem(
     return_to_warehouse_id  integer,
     issuance_detail_id      integer,
@@ -300,7 +300,7 @@ $$;
 
 -- syBa_spReturnToWarehouseDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spreturntowarehousedetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreturntowarehousedetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreturntowarehousedetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

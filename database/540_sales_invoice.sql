@@ -24,7 +24,7 @@ CREATE TABLE IF NOT EXISTS sales_invoice_detail (
 
 -- The columns SalesInvoiceDB.FillDataRecord reads: the delivery receipt's number, the
 -- customer's name, address, tax number and telephone, and the gross amount of the items.
-DROP VIEW IF EXISTS sales_invoice_list;
+DROP VIEW IF EXISTS sales_invoice_list CASCADE;
 CREATE VIEW sales_invoice_list AS
 SELECT s.id, s.date, s.date_received, coalesce(s.number, '') AS number, s.delivery_receipts_id,
        coalesce(d.number, '') AS dr_no, coalesce(s.po_no, '') AS po_no,
@@ -50,7 +50,7 @@ LEFT JOIN delivery_receipts d ON d.id = s.delivery_receipts_id
 LEFT JOIN customer c ON c.id = s.customer_id;
 
 -- syBa_spSalesInvoiceSelectSingleItem: the invoice with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoiceselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoiceselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoiceselectsingleitem(
     INOUT id                   integer,
     OUT date                   timestamp,
@@ -110,7 +110,7 @@ $$;
 -- open), newest first; for_sic, for_dm or for_cm (browsing invoices for a collection, debit memo
 -- or credit memo) keep only posted invoices that are not cancelled. With record_count given, one
 -- row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicesearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicesearchlist CASCADE;
 CREATE FUNCTION syba_spsalesinvoicesearchlist(
     INOUT record_count         integer DEFAULT NULL,
     for_sic                    boolean DEFAULT false,
@@ -199,7 +199,7 @@ $$;
 -- syBa_spSalesInvoiceInsertUpdateSingleItem: id 0 inserts, numbers the invoice (SI-000123) and
 -- returns the new id; any other id updates that invoice. rows_affected is 0 when no invoice has
 -- the id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoiceinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoiceinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoiceinsertupdatesingleitem(
     date                  timestamp,
     date_received         timestamp,
@@ -268,7 +268,7 @@ END
 $$;
 
 -- syBa_spSalesInvoiceDeleteSingleItem: deletes the invoice; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoicedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -282,7 +282,7 @@ $$;
 
 -- The columns SalesInvoiceDetailDB.FillDataRecord reads: amount is quantity times price, with
 -- the currency's name.
-DROP VIEW IF EXISTS sales_invoice_detail_list;
+DROP VIEW IF EXISTS sales_invoice_detail_list CASCADE;
 CREATE VIEW sales_invoice_detail_list AS
 SELECT d.id, d.salesinvoice_id, d.deliveryreceipts_detail_id, d.product_id,
        ''::text AS product_name, NULL::text AS unit_name, c.name AS currency_name,
@@ -293,7 +293,7 @@ FROM sales_invoice_detail d
 LEFT JOIN currency c ON c.id = d.currency_id;
 
 -- syBa_spSalesInvoiceDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoicedetailselectsingleitem(
     INOUT id                        integer,
     OUT salesinvoice_id             integer,
@@ -326,7 +326,7 @@ $$;
 
 -- syBa_spSalesInvoiceDetailSearchList: items matching the invoice, product and id (0 = any).
 -- With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesinvoicedetailsearchlist(
     INOUT record_count              integer DEFAULT NULL,
     INOUT salesinvoice_id           integer DEFAULT 0,
@@ -382,7 +382,7 @@ $$;
 
 -- syBa_spSalesInvoiceDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicedetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoicedetailinsertupdatesingleitem(
     salesinvoice_id             integer,
     deliveryreceipts_detail_id  integer,
@@ -426,7 +426,7 @@ $$;
 
 -- syBa_spSalesInvoiceDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsalesinvoicedetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesinvoicedetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesinvoicedetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

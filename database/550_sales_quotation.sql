@@ -15,7 +15,7 @@ CREATE TABLE IF NOT EXISTS sales_quotation_detail (
 );
 
 -- The columns SalesQuotationDB.FillDataRecord reads, with the customer's name.
-DROP VIEW IF EXISTS sales_quotation_list;
+DROP VIEW IF EXISTS sales_quotation_list CASCADE;
 CREATE VIEW sales_quotation_list AS
 SELECT q.id, coalesce(q.number, '') AS number, q.date, q.expiry_date, q.is_expiry_date,
        q.customer_id, coalesce(q.scope, '') AS scope,
@@ -29,7 +29,7 @@ FROM sales_quotation q
 LEFT JOIN customer c ON c.id = q.customer_id;
 
 -- syBa_spSalesQuotationSelectSingleItem: the quotation with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationselectsingleitem(
     INOUT id               integer,
     OUT number             text,
@@ -67,7 +67,7 @@ $$;
 -- syBa_spSalesQuotationSearchList: quotations dated from start_date to end_date (either left out
 -- = open), newest first. With record_count given, one row whose record_count is the number of
 -- them.
-DROP FUNCTION IF EXISTS syba_spsalesquotationsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesquotationsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesquotationsearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -125,7 +125,7 @@ $$;
 -- syBa_spSalesQuotationInsertUpdateSingleItem: id 0 inserts, dated now and numbered
 -- (SQ-000123), and returns the new id; any other id updates that quotation. rows_affected is 0
 -- when no quotation has the id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationinsertupdatesingleitem(
     expiry_date        timestamp,
     is_expiry_date     boolean,
@@ -179,7 +179,7 @@ $$;
 
 -- syBa_spSalesQuotationDeleteSingleItem: deletes the quotation; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -192,14 +192,14 @@ END
 $$;
 
 -- The columns SalesQuotationDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS sales_quotation_detail_list;
+DROP VIEW IF EXISTS sales_quotation_detail_list CASCADE;
 CREATE VIEW sales_quotation_detail_list AS
 SELECT d.id, d.sales_quotation_id, d.product_id, d.quantity, d.price, d.discount, d.disable,
        ''::text AS product_name, coalesce(d.remarks, '') AS remarks
 FROM sales_quotation_detail d;
 
 -- syBa_spSalesQuotationDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationdetailselectsingleitem(
     INOUT id                integer,
     OUT sales_quotation_id  integer,
@@ -222,7 +222,7 @@ $$;
 
 -- syBa_spSalesQuotationDetailSearchList: items matching the quotation, product and id (0 = any).
 -- With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesquotationdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesquotationdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesquotationdetailsearchlist(
     INOUT record_count        integer DEFAULT NULL,
     INOUT sales_quotation_id  integer DEFAULT 0,
@@ -264,7 +264,7 @@ $$;
 
 -- syBa_spSalesQuotationDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationdetailinsertupdatesingleitem(
     sales_quotation_id  integer,
     product_id          integer,
@@ -296,7 +296,7 @@ $$;
 
 -- syBa_spSalesQuotationDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spsalesquotationdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesquotationdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesquotationdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -19,7 +19,7 @@ CREATE TABLE IF NOT EXISTS sales_credit_memo_detail (
 
 -- The columns SalesCreditMemoDB.FillDataRecord reads, with the invoice's number and the
 -- customer's name.
-DROP VIEW IF EXISTS sales_credit_memo_list;
+DROP VIEW IF EXISTS sales_credit_memo_list CASCADE;
 CREATE VIEW sales_credit_memo_list AS
 SELECT m.id, m.date, coalesce(m.number, '') AS number, m.customer_id,
        coalesce(m.tin, '') AS tin, m.sales_invoice_id, m.currency_by_id, m.amount,
@@ -34,7 +34,7 @@ LEFT JOIN sales_invoice s ON s.id = m.sales_invoice_id
 LEFT JOIN customer c ON c.id = m.customer_id;
 
 -- syBa_spSalesCreditMemoSelectSingleItem: the credit memo with the given id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemoselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemoselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemoselectsingleitem(
     INOUT id               integer,
     OUT date               timestamp,
@@ -72,7 +72,7 @@ $$;
 
 -- syBa_spSalesCreditMemoSearchList: credit memos dated from start_date to end_date (either left out =
 -- open), newest first. With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemosearchlist;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemosearchlist CASCADE;
 CREATE FUNCTION syba_spsalescreditmemosearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -130,7 +130,7 @@ $$;
 
 -- syBa_spSalesCreditMemoInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that credit memo. rows_affected is 0 when no credit memo has the id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemoinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemoinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemoinsertupdatesingleitem(
     date               timestamp,
     number             text,
@@ -184,7 +184,7 @@ $$;
 
 -- syBa_spSalesCreditMemoDeleteSingleItem: deletes the credit memo; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemodeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemodeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -197,7 +197,7 @@ END
 $$;
 
 -- The columns SalesCreditMemoDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS sales_credit_memo_detail_list;
+DROP VIEW IF EXISTS sales_credit_memo_detail_list CASCADE;
 CREATE VIEW sales_credit_memo_detail_list AS
 SELECT d.id, d.sales_credit_memo_id AS sales_debit_memo_id, d.service_invoice_id,
        d.service_invoice_detail_id, d.quantity, d.unit_id, d.billed_at, d.should_be, d.amount,
@@ -205,7 +205,7 @@ SELECT d.id, d.sales_credit_memo_id AS sales_debit_memo_id, d.service_invoice_id
 FROM sales_credit_memo_detail d;
 
 -- syBa_spSalesCreditMemoDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodetailselectsingleitem(
     INOUT id                       integer,
     OUT sales_debit_memo_id       integer,
@@ -229,7 +229,7 @@ $$;
 
 -- syBa_spSalesCreditMemoDetailSearchList: every item (SalesCreditMemoDetailDB sends no filters). With
 -- record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodetailsearchlist(
     INOUT record_count             integer DEFAULT NULL,
     OUT id                         integer,
@@ -262,7 +262,7 @@ $$;
 
 -- syBa_spSalesCreditMemoDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodetailinsertupdatesingleitem(
     sales_debit_memo_id        integer,
     service_invoice_id         integer,
@@ -299,7 +299,7 @@ $$;
 
 -- syBa_spSalesCreditMemoDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsalescreditmemodetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalescreditmemodetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

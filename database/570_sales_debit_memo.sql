@@ -19,7 +19,7 @@ CREATE TABLE IF NOT EXISTS sales_debit_memo_detail (
 
 -- The columns SalesDebitMemoDB.FillDataRecord reads, with the invoice's number and the
 -- customer's name.
-DROP VIEW IF EXISTS sales_debit_memo_list;
+DROP VIEW IF EXISTS sales_debit_memo_list CASCADE;
 CREATE VIEW sales_debit_memo_list AS
 SELECT m.id, m.date, coalesce(m.number, '') AS number, m.customer_id,
        coalesce(m.tin, '') AS tin, m.sales_invoice_id, m.currency_by_id, m.amount,
@@ -34,7 +34,7 @@ LEFT JOIN sales_invoice s ON s.id = m.sales_invoice_id
 LEFT JOIN customer c ON c.id = m.customer_id;
 
 -- syBa_spSalesDebitMemoSelectSingleItem: the debit memo with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemoselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemoselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemoselectsingleitem(
     INOUT id               integer,
     OUT date               timestamp,
@@ -72,7 +72,7 @@ $$;
 
 -- syBa_spSalesDebitMemoSearchList: debit memos dated from start_date to end_date (either left out =
 -- open), newest first. With record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemosearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemosearchlist CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemosearchlist(
     INOUT record_count     integer DEFAULT NULL,
     start_date             timestamp DEFAULT NULL,
@@ -130,7 +130,7 @@ $$;
 
 -- syBa_spSalesDebitMemoInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that debit memo. rows_affected is 0 when no debit memo has the id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemoinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemoinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemoinsertupdatesingleitem(
     date               timestamp,
     number             text,
@@ -184,7 +184,7 @@ $$;
 
 -- syBa_spSalesDebitMemoDeleteSingleItem: deletes the debit memo; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemodeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemodeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemodeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -197,7 +197,7 @@ END
 $$;
 
 -- The columns SalesDebitMemoDetailDB.FillDataRecord reads.
-DROP VIEW IF EXISTS sales_debit_memo_detail_list;
+DROP VIEW IF EXISTS sales_debit_memo_detail_list CASCADE;
 CREATE VIEW sales_debit_memo_detail_list AS
 SELECT d.id, d.sales_debit_memo_id AS sales_debit_memo_id, d.service_invoice_id,
        d.service_invoice_detail_id, d.quantity, d.unit_id, d.billed_at, d.should_be, d.amount,
@@ -205,7 +205,7 @@ SELECT d.id, d.sales_debit_memo_id AS sales_debit_memo_id, d.service_invoice_id,
 FROM sales_debit_memo_detail d;
 
 -- syBa_spSalesDebitMemoDetailSelectSingleItem: the item with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemodetailselectsingleitem(
     INOUT id                       integer,
     OUT sales_debit_memo_id       integer,
@@ -229,7 +229,7 @@ $$;
 
 -- syBa_spSalesDebitMemoDetailSearchList: every item (SalesDebitMemoDetailDB sends no filters). With
 -- record_count given, one row whose record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemodetailsearchlist(
     INOUT record_count             integer DEFAULT NULL,
     OUT id                         integer,
@@ -262,7 +262,7 @@ $$;
 
 -- syBa_spSalesDebitMemoDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that item. rows_affected is 0 when no item has the id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemodetailinsertupdatesingleitem(
     sales_debit_memo_id        integer,
     service_invoice_id         integer,
@@ -299,7 +299,7 @@ $$;
 
 -- syBa_spSalesDebitMemoDetailDeleteSingleItem: deletes the item; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesdebitmemodetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesdebitmemodetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

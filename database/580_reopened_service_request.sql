@@ -23,7 +23,7 @@ CREATE TABLE IF NOT EXISTS reopened_service_request (
 );
 
 -- The columns ReopenedServiceRequestDB.FillDataRecord reads.
-DROP VIEW IF EXISTS reopened_service_request_list;
+DROP VIEW IF EXISTS reopened_service_request_list CASCADE;
 CREATE VIEW reopened_service_request_list AS
 SELECT r.id, r.date, coalesce(r.number, '') AS number, r.service_completion_id, r.date_started,
        r.date_finished, r.prepared_by_id, r.noted_by_id, r.post, r.disable, r.cancelled_by,
@@ -35,7 +35,7 @@ SELECT r.id, r.date, coalesce(r.number, '') AS number, r.service_completion_id, 
 FROM reopened_service_request r;
 
 -- syBa_spReopenedServiceRequestSelectSingleItem: the request with the given id.
-DROP FUNCTION IF EXISTS syba_spreopenedservicerequestselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spreopenedservicerequestselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreopenedservicerequestselectsingleitem(
     INOUT id                    integer,
     OUT date                    timestamp,
@@ -71,7 +71,7 @@ $$;
 -- syBa_spReopenedServiceRequestSearchList: requests dated from start_date to end_date (either
 -- left out = open), newest first. With record_count given, one row whose record_count is the
 -- number of them.
-DROP FUNCTION IF EXISTS syba_spreopenedservicerequestsearchlist;
+DROP FUNCTION IF EXISTS syba_spreopenedservicerequestsearchlist CASCADE;
 CREATE FUNCTION syba_spreopenedservicerequestsearchlist(
     INOUT record_count          integer DEFAULT NULL,
     start_date                  timestamp DEFAULT NULL,
@@ -126,7 +126,7 @@ $$;
 -- syBa_spReopenedServiceRequestInsertUpdateSingleItem: id 0 inserts, numbers the request
 -- (RSR-000123) and returns the new id; any other id updates that request. rows_affected is 0 when
 -- no request has the id.
-DROP FUNCTION IF EXISTS syba_spreopenedservicerequestinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spreopenedservicerequestinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spreopenedservicerequestinsertupdatesingleitem(
     date                    timestamp,
     service_completion_id   integer,
@@ -178,7 +178,7 @@ $$;
 
 -- syBa_spReopenedServiceRequestDeleteSingleItem: deletes the request; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spreopenedservicerequestdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spreopenedservicerequestdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spreopenedservicerequestdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS section (
 );
 
 -- syBa_spSectionSelectSingleItem: the section with the given id.
-DROP FUNCTION IF EXISTS syba_spsectionselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsectionselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsectionselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spSectionSearchList: sections matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spsectionsearchlist;
+DROP FUNCTION IF EXISTS syba_spsectionsearchlist CASCADE;
 CREATE FUNCTION syba_spsectionsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spSectionInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that section. rows_affected is 0 when no section has the id.
-DROP FUNCTION IF EXISTS syba_spsectioninsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsectioninsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsectioninsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spSectionDeleteSingleItem: deletes the section; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spsectiondeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsectiondeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsectiondeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS shipping_method (
 );
 
 -- syBa_spShippingMethodSelectSingleItem: the shipping method with the given id.
-DROP FUNCTION IF EXISTS syba_spshippingmethodselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spshippingmethodselectsingleitem CASCADE;
 CREATE FUNCTION syba_spshippingmethodselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spShippingMethodSearchList: shipping methods matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spshippingmethodsearchlist;
+DROP FUNCTION IF EXISTS syba_spshippingmethodsearchlist CASCADE;
 CREATE FUNCTION syba_spshippingmethodsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spShippingMethodInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that shipping method. rows_affected is 0 when no shipping method has the id.
-DROP FUNCTION IF EXISTS syba_spshippingmethodinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spshippingmethodinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spshippingmethodinsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spShippingMethodDeleteSingleItem: deletes the shipping method; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spshippingmethoddeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spshippingmethoddeletesingleitem CASCADE;
 CREATE FUNCTION syba_spshippingmethoddeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -11,7 +11,7 @@ CREATE TABLE IF NOT EXISTS status (
 );
 
 -- syBa_spStatusSelectSingleItem: the status with the given id.
-DROP FUNCTION IF EXISTS syba_spstatusselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spstatusselectsingleitem CASCADE;
 CREATE FUNCTION syba_spstatusselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -34,7 +34,7 @@ $$;
 
 -- syBa_spStatusSearchList: statuses matching code and name (partial, any case) and id (0 = any).
 -- With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spstatussearchlist;
+DROP FUNCTION IF EXISTS syba_spstatussearchlist CASCADE;
 CREATE FUNCTION syba_spstatussearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -74,7 +74,7 @@ $$;
 
 -- syBa_spStatusInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id updates
 -- that status. rows_affected is 0 when no status has the id.
-DROP FUNCTION IF EXISTS syba_spstatusinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatusinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spstatusinsertupdatesingleitem(
     code               text,
     name               text,
@@ -100,7 +100,7 @@ END
 $$;
 
 -- syBa_spStatusDeleteSingleItem: deletes the status; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spstatusdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatusdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spstatusdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

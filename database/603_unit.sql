@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS unit (
 );
 
 -- syBa_spUnitSelectSingleItem: the unit with the given id.
-DROP FUNCTION IF EXISTS syba_spunitselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spunitselectsingleitem CASCADE;
 CREATE FUNCTION syba_spunitselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spUnitSearchList: units matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spunitsearchlist;
+DROP FUNCTION IF EXISTS syba_spunitsearchlist CASCADE;
 CREATE FUNCTION syba_spunitsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spUnitInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that unit. rows_affected is 0 when no unit has the id.
-DROP FUNCTION IF EXISTS syba_spunitinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spunitinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spunitinsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spUnitDeleteSingleItem: deletes the unit; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spunitdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spunitdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spunitdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS warehouse (
 );
 
 -- syBa_spWarehouseSelectSingleItem: the warehouse with the given id.
-DROP FUNCTION IF EXISTS syba_spwarehouseselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spwarehouseselectsingleitem CASCADE;
 CREATE FUNCTION syba_spwarehouseselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spWarehouseSearchList: warehouses matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spwarehousesearchlist;
+DROP FUNCTION IF EXISTS syba_spwarehousesearchlist CASCADE;
 CREATE FUNCTION syba_spwarehousesearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spWarehouseInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that warehouse. rows_affected is 0 when no warehouse has the id.
-DROP FUNCTION IF EXISTS syba_spwarehouseinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spwarehouseinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spwarehouseinsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spWarehouseDeleteSingleItem: deletes the warehouse; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spwarehousedeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spwarehousedeletesingleitem CASCADE;
 CREATE FUNCTION syba_spwarehousedeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS work_center (
 );
 
 -- syBa_spWorkCenterSelectSingleItem: the work center with the given id.
-DROP FUNCTION IF EXISTS syba_spworkcenterselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spworkcenterselectsingleitem CASCADE;
 CREATE FUNCTION syba_spworkcenterselectsingleitem(
     INOUT id     integer,
     OUT code     text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spWorkCenterSearchList: work centers matching code and name (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spworkcentersearchlist;
+DROP FUNCTION IF EXISTS syba_spworkcentersearchlist CASCADE;
 CREATE FUNCTION syba_spworkcentersearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -68,7 +68,7 @@ $$;
 
 -- syBa_spWorkCenterInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that work center. rows_affected is 0 when no work center has the id.
-DROP FUNCTION IF EXISTS syba_spworkcenterinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spworkcenterinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spworkcenterinsertupdatesingleitem(
     code               text,
     name               text,
@@ -94,7 +94,7 @@ $$;
 
 -- syBa_spWorkCenterDeleteSingleItem: deletes the work center; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_spworkcenterdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spworkcenterdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spworkcenterdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

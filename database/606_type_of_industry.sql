@@ -3,7 +3,7 @@
 
 -- syBa_spTypeOfIndustryInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that type of industry. rows_affected is 0 when no type of industry has the id.
-DROP FUNCTION IF EXISTS syba_sptypeofindustryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sptypeofindustryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sptypeofindustryinsertupdatesingleitem(
     code               text,
     name               text,
@@ -29,7 +29,7 @@ $$;
 
 -- syBa_spTypeOfIndustryDeleteSingleItem: deletes the type of industry; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sptypeofindustrydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sptypeofindustrydeletesingleitem CASCADE;
 CREATE FUNCTION syba_sptypeofindustrydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

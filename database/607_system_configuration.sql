@@ -10,7 +10,7 @@ CREATE TABLE IF NOT EXISTS system_configuration (
 );
 
 -- syBa_spSystemConfigurationSelectSingleItem: the setting with the given id.
-DROP FUNCTION IF EXISTS syba_spsystemconfigurationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsystemconfigurationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsystemconfigurationselectsingleitem(
     INOUT id        integer,
     OUT meta_field  text,
@@ -31,7 +31,7 @@ $$;
 
 -- syBa_spSystemConfigurationSearchList: every setting (the DAL sends no filter). With
 -- record_count given, one row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spsystemconfigurationsearchlist;
+DROP FUNCTION IF EXISTS syba_spsystemconfigurationsearchlist CASCADE;
 CREATE FUNCTION syba_spsystemconfigurationsearchlist(
     INOUT record_count  integer DEFAULT NULL,
     OUT id              integer,
@@ -61,7 +61,7 @@ $$;
 
 -- syBa_spSystemConfigurationInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that setting. rows_affected is 0 when no setting has the id.
-DROP FUNCTION IF EXISTS syba_spsystemconfigurationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsystemconfigurationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsystemconfigurationinsertupdatesingleitem(
     meta_field         text,
     meta_value         text,
@@ -88,7 +88,7 @@ $$;
 
 -- syBa_spSystemConfigurationDeleteSingleItem: deletes the setting; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spsystemconfigurationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsystemconfigurationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsystemconfigurationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -11,7 +11,7 @@ CREATE TABLE IF NOT EXISTS supplier_category (
 );
 
 -- syBa_spSupplierCategorySelectSingleItem: the category with the given id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategoryselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategoryselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategoryselectsingleitem(
     INOUT id          integer,
     OUT code          text,
@@ -33,7 +33,7 @@ $$;
 
 -- syBa_spSupplierCategorySearchList: categories matching code and name (partial, any case) and
 -- id (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorysearchlist;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorysearchlist CASCADE;
 CREATE FUNCTION syba_spsuppliercategorysearchlist(
     INOUT record_count  integer DEFAULT NULL,
     INOUT code          text DEFAULT NULL,
@@ -73,7 +73,7 @@ $$;
 
 -- syBa_spSupplierCategoryInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that category. rows_affected is 0 when no category has the id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategoryinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategoryinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategoryinsertupdatesingleitem(
     code               text,
     name               text,
@@ -101,7 +101,7 @@ $$;
 
 -- syBa_spSupplierCategoryDeleteSingleItem: deletes the category (its criteria stay);
 -- rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorydeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorydeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategorydeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -12,7 +12,7 @@ CREATE TABLE IF NOT EXISTS syba_suppliercategorydetail (
 );
 
 -- syBa_spSupplierCategoryDetailSelectSingleItem: the criterion with the given id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategorydetailselectsingleitem(
     INOUT id                  integer,
     OUT supplier_category_id  integer,
@@ -34,7 +34,7 @@ $$;
 -- syBa_spSupplierCategoryDetailSearchList: the criteria of the given category (0 = a category
 -- not yet saved, which has none). With record_count given, one row whose record_count is their
 -- number.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsuppliercategorydetailsearchlist(
     INOUT record_count          integer DEFAULT NULL,
     INOUT supplier_category_id  integer DEFAULT 0,
@@ -66,7 +66,7 @@ $$;
 
 -- syBa_spSupplierCategoryDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that criterion. rows_affected is 0 when no criterion has the id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorydetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategorydetailinsertupdatesingleitem(
     supplier_category_id  integer,
     name                  text,
@@ -93,7 +93,7 @@ $$;
 
 -- syBa_spSupplierCategoryDetailDeleteSingleItem: deletes the criterion; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spsuppliercategorydetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsuppliercategorydetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsuppliercategorydetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -2,7 +2,7 @@
 -- the schema makes (the names of personnel, numbers of purchase orders, ...), or '' when the id
 -- matches no row or that table or column is not loaded.
 
-DROP FUNCTION IF EXISTS optional_lookup_text;
+DROP FUNCTION IF EXISTS optional_lookup_text CASCADE;
 CREATE FUNCTION optional_lookup_text(
     p_table   text,
     p_column  text,

@@ -34,7 +34,7 @@ CREATE TABLE IF NOT EXISTS supplier (
 
 -- The columns SupplierDB.FillDataRecord reads, text never NULL, but supplier_accreditation_id:
 -- the functions add it, the supplier's latest accreditation (0 = none).
-DROP VIEW IF EXISTS supplier_list;
+DROP VIEW IF EXISTS supplier_list CASCADE;
 CREATE VIEW supplier_list AS
 SELECT s.id,
        coalesce(s.name, '') AS name,
@@ -66,7 +66,7 @@ SELECT s.id,
 FROM supplier s;
 
 -- syBa_spSupplierSelectSingleItem: the supplier with the given id.
-DROP FUNCTION IF EXISTS syba_spsupplierselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplierselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsupplierselectsingleitem(
     INOUT id                       integer,
     OUT name                       text,
@@ -116,7 +116,7 @@ $$;
 
 -- syBa_spSupplierSearchList: suppliers matching the tax number (partial, any case) and id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spsuppliersearchlist;
+DROP FUNCTION IF EXISTS syba_spsuppliersearchlist CASCADE;
 CREATE FUNCTION syba_spsuppliersearchlist(
     INOUT record_count             integer DEFAULT NULL,
     INOUT tin                      text DEFAULT NULL,
@@ -185,7 +185,7 @@ $$;
 
 -- syBa_spSupplierInsertUpdateSingleItem: id 0 inserts and returns the new id; any other id
 -- updates that supplier. rows_affected is 0 when no supplier has the id.
-DROP FUNCTION IF EXISTS syba_spsupplierinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplierinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplierinsertupdatesingleitem(
     name                  text,
     address               text,
@@ -250,7 +250,7 @@ END
 $$;
 
 -- syBa_spSupplierDeleteSingleItem: deletes the supplier; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spsupplierdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplierdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplierdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -265,7 +265,7 @@ $$;
 -- usp_GetSupplierCountChecker: how many rows of the loaded tables name the supplier in a
 -- supplier_id column (0 = none, so the supplier may be deleted). The supplier's own addresses
 -- and accreditations are not transactions and are left out.
-DROP FUNCTION IF EXISTS usp_getsuppliercountchecker;
+DROP FUNCTION IF EXISTS usp_getsuppliercountchecker CASCADE;
 CREATE FUNCTION usp_getsuppliercountchecker(
     supplier_id            integer,
     OUT transaction_count  integer)

@@ -19,7 +19,7 @@ CREATE TABLE IF NOT EXISTS supplier_addresses_detail (
 );
 
 -- syBa_spSupplierAddressesDetailSelectSingleItem: the address with the given id.
-DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraddressesdetailselectsingleitem(
     INOUT id             integer,
     OUT supplier_id      integer,
@@ -54,7 +54,7 @@ $$;
 -- syBa_spSupplierAddressesDetailSearchList: the addresses of the given supplier (a supplier id
 -- of 0, a supplier not yet saved, has none). With record_count given, one row whose
 -- record_count is their number.
-DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsupplieraddressesdetailsearchlist(
     INOUT record_count   integer DEFAULT NULL,
     INOUT supplier_id    integer DEFAULT 0,
@@ -100,7 +100,7 @@ $$;
 
 -- syBa_spSupplierAddressesDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that address. rows_affected is 0 when no address has the id.
-DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraddressesdetailinsertupdatesingleitem(
     supplier_id        integer,
     is_default         boolean,
@@ -142,7 +142,7 @@ $$;
 
 -- syBa_spSupplierAddressesDetailDeleteSingleItem: deletes the address; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraddressesdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraddressesdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

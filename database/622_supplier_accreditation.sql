@@ -17,7 +17,7 @@ CREATE TABLE IF NOT EXISTS supplier_accreditation (
 );
 
 -- The columns SupplierAccreditationDB.FillDataRecord reads, none NULL.
-DROP VIEW IF EXISTS supplier_accreditation_list;
+DROP VIEW IF EXISTS supplier_accreditation_list CASCADE;
 CREATE VIEW supplier_accreditation_list AS
 SELECT a.id,
        coalesce(a.date, '1900-01-01'::timestamp) AS date,
@@ -33,7 +33,7 @@ SELECT a.id,
 FROM supplier_accreditation a;
 
 -- syBa_spSupplierAccreditationSelectSingleItem: the accreditation with the given id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationselectsingleitem(
     INOUT id                  integer,
     OUT date                  timestamp,
@@ -66,7 +66,7 @@ $$;
 
 -- syBa_spSupplierAccreditationSearchList: the accreditations of the given supplier, latest
 -- first. With record_count given, one row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationsearchlist;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationsearchlist CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationsearchlist(
     INOUT record_count        integer DEFAULT NULL,
     INOUT supplier_id         integer DEFAULT 0,
@@ -113,7 +113,7 @@ $$;
 
 -- syBa_spSupplierAccreditationInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that accreditation. rows_affected is 0 when no accreditation has the id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationinsertupdatesingleitem(
     date                  timestamp,
     supplier_id           integer,
@@ -151,7 +151,7 @@ $$;
 
 -- syBa_spSupplierAccreditationDeleteSingleItem: deletes the accreditation; rows_affected is 0
 -- for an unknown id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -11,7 +11,7 @@ CREATE TABLE IF NOT EXISTS supplier_accreditation_detail (
 );
 
 -- The columns SupplierAccreditationDetailDB.FillDataRecord reads, none NULL.
-DROP VIEW IF EXISTS supplier_accreditation_detail_list;
+DROP VIEW IF EXISTS supplier_accreditation_detail_list CASCADE;
 CREATE VIEW supplier_accreditation_detail_list AS
 SELECT d.id,
        d.supplier_criteria_id,
@@ -24,7 +24,7 @@ FROM supplier_accreditation_detail d
 LEFT JOIN syba_suppliercategorydetail c ON c.id = d.supplier_criteria_id;
 
 -- syBa_spSupplierAccreditationDetailSelectSingleItem: the rating with the given id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationdetailselectsingleitem(
     INOUT id                  integer,
     OUT supplier_criteria_id  integer,
@@ -45,7 +45,7 @@ $$;
 
 -- syBa_spSupplierAccreditationDetailSearchList: the ratings of the given supplier. With
 -- record_count given, one row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationdetailsearchlist(
     INOUT record_count        integer DEFAULT NULL,
     INOUT supplier_id         integer DEFAULT 0,
@@ -80,7 +80,7 @@ $$;
 
 -- syBa_spSupplierAccreditationDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that rating. rows_affected is 0 when no rating has the id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationdetailinsertupdatesingleitem(
     supplier_id           integer,
     supplier_criteria_id  integer,
@@ -108,7 +108,7 @@ $$;
 
 -- syBa_spSupplierAccreditationDetailDeleteSingleItem: deletes the rating; rows_affected is 0 for
 -- an unknown id.
-DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsupplieraccreditationdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsupplieraccreditationdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

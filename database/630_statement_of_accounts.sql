@@ -5,7 +5,7 @@
 
 -- The columns StatementOfAccountsDB.FillDataRecord reads but the names of the people, none
 -- NULL.
-DROP VIEW IF EXISTS statement_of_accounts_list;
+DROP VIEW IF EXISTS statement_of_accounts_list CASCADE;
 CREATE VIEW statement_of_accounts_list AS
 SELECT s.id,
        coalesce(s.date, '1900-01-01'::timestamp) AS date,
@@ -28,7 +28,7 @@ FROM statement_of_accounts s
 LEFT JOIN customer c ON c.id = s.customer_id;
 
 -- syBa_spStatementOfAccountsSelectSingleItem: the statement with the given id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsselectsingleitem(
     INOUT id                    integer,
     OUT date                    timestamp,
@@ -66,7 +66,7 @@ $$;
 -- syBa_spStatementOfAccountsSearchList: statements dated from start_date to end_date (days,
 -- both included; a bound left out = open), latest first. With record_count given, one row
 -- whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountssearchlist;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountssearchlist CASCADE;
 CREATE FUNCTION syba_spstatementofaccountssearchlist(
     INOUT record_count          integer DEFAULT NULL,
     start_date                  timestamp DEFAULT NULL,
@@ -120,7 +120,7 @@ $$;
 -- syBa_spStatementOfAccountsInsertUpdateSingleItem: id 0 inserts, dated now and numbered, and
 -- returns the new id; any other id updates that statement. rows_affected is 0 when no statement
 -- has the id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsinsertupdatesingleitem(
     customer_id             integer,
     prepared_by_id          integer,
@@ -168,7 +168,7 @@ $$;
 
 -- syBa_spStatementOfAccountsDeleteSingleItem: deletes the statement; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -20,7 +20,7 @@ CREATE TABLE IF NOT EXISTS statement_of_accounts_detail (
 );
 
 -- syBa_spStatementOfAccountsDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsdetailselectsingleitem(
     INOUT id                   integer,
     OUT soa_id                 integer,
@@ -58,7 +58,7 @@ $$;
 -- syBa_spStatementOfAccountsDetailSearchList: the lines of the given statement (0, a statement
 -- not yet saved, has none), of the given product and id (0 = any). With record_count given,
 -- one row whose record_count is their number.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsdetailsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT soa_id               integer DEFAULT 0,
@@ -114,7 +114,7 @@ $$;
 
 -- syBa_spStatementOfAccountsDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsdetailinsertupdatesingleitem(
     soa_id                 integer,
     ar_outstanding_bal_id  integer,
@@ -152,7 +152,7 @@ $$;
 
 -- syBa_spStatementOfAccountsDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spstatementofaccountsdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spstatementofaccountsdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -25,7 +25,7 @@ CREATE TABLE IF NOT EXISTS service_completion (
 
 -- The columns ServiceCompletionDB.FillDataRecord reads; only the three cancellation columns may
 -- be NULL.
-DROP VIEW IF EXISTS service_completion_list;
+DROP VIEW IF EXISTS service_completion_list CASCADE;
 CREATE VIEW service_completion_list AS
 SELECT c.id,
        coalesce(c.number, '') AS number,
@@ -49,7 +49,7 @@ FROM service_completion c
 LEFT JOIN supplier s ON s.id = c.supplier_id;
 
 -- syBa_spServiceCompletionSelectSingleItem: the service completion with the given id.
-DROP FUNCTION IF EXISTS syba_spservicecompletionselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spservicecompletionselectsingleitem CASCADE;
 CREATE FUNCTION syba_spservicecompletionselectsingleitem(
     INOUT id                   integer,
     OUT number                 text,
@@ -91,7 +91,7 @@ $$;
 -- (days, both included; a bound left out = open), latest first; for_rsr keeps only the posted,
 -- not cancelled ones. With record_count given, one row whose record_count is the number of
 -- matches.
-DROP FUNCTION IF EXISTS syba_spservicecompletionsearchlist;
+DROP FUNCTION IF EXISTS syba_spservicecompletionsearchlist CASCADE;
 CREATE FUNCTION syba_spservicecompletionsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     start_date                 timestamp DEFAULT NULL,
@@ -151,7 +151,7 @@ $$;
 
 -- syBa_spServiceCompletionInsertUpdateSingleItem: id 0 inserts, numbered, and returns the new
 -- id; any other id updates that service completion. rows_affected is 0 when none has the id.
-DROP FUNCTION IF EXISTS syba_spservicecompletioninsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spservicecompletioninsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spservicecompletioninsertupdatesingleitem(
     date                   timestamp,
     supplier_id            integer,
@@ -203,7 +203,7 @@ $$;
 
 -- syBa_spServiceCompletionDeleteSingleItem: deletes the service completion; rows_affected is 0
 -- for an unknown id.
-DROP FUNCTION IF EXISTS syba_spservicecompletiondeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spservicecompletiondeletesingleitem CASCADE;
 CREATE FUNCTION syba_spservicecompletiondeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

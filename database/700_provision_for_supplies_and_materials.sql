@@ -41,7 +41,7 @@ CREATE TABLE IF NOT EXISTS provision_for_supplies_and_materials_detail (
 -- The columns ProvisionForSuppliesAndMaterialsDB.FillDataRecord reads, text it reads unchecked
 -- never NULL; pr_no, po_no and rr_no list the numbers of the requests made from the provision and
 -- of their orders and receiving reports.
-DROP VIEW IF EXISTS provision_for_supplies_and_materials_list;
+DROP VIEW IF EXISTS provision_for_supplies_and_materials_list CASCADE;
 CREATE VIEW provision_for_supplies_and_materials_list AS
 SELECT s.id, coalesce(s.number, '') AS number, s.date, s.date_needed, s.department_id,
        s.is_confirmation, s.prepared_by_id, s.reviewed_by_id, coalesce(s.remarks, '') AS remarks,
@@ -67,7 +67,7 @@ LEFT JOIN personnel pp ON pp.id = s.prepared_by_id
 LEFT JOIN personnel rp ON rp.id = s.reviewed_by_id;
 
 -- syBa_spProvisionForSuppliesAndMaterialsSelectSingleItem: the provision with the given id.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsselectsingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsselectsingleitem(
     INOUT id                integer,
     OUT number              text,
@@ -103,7 +103,7 @@ $$;
 -- syBa_spProvisionForSuppliesAndMaterialsSearchList: provisions dated within start_date..end_date
 -- (a bound left out or NULL = open). With record_count given, one row whose record_count is the
 -- number of matches.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialssearchlist;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialssearchlist CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialssearchlist(
     INOUT record_count      integer DEFAULT NULL,
     start_date              timestamp DEFAULT NULL,
@@ -160,7 +160,7 @@ $$;
 -- syBa_spProvisionForSuppliesAndMaterialsInsertUpdateSingleItem: id 0 inserts and numbers the
 -- provision (PSM-000001 ...); any other id updates that provision. rows_affected is 0 when no
 -- provision has the id.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsinsertupdatesingleitem(
     date               timestamp,
     date_needed        timestamp,
@@ -208,7 +208,7 @@ $$;
 
 -- syBa_spProvisionForSuppliesAndMaterialsDeleteSingleItem: deletes the provision and its lines;
 -- rows_affected counts the provision (0 for an unknown id).
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)
@@ -223,7 +223,7 @@ $$;
 
 -- The columns ProvisionForSuppliesAndMaterialsDetailDB.FillDataRecord reads:
 -- product_name_condition is the name the line was saved with, else the product's name.
-DROP VIEW IF EXISTS provision_for_supplies_and_materials_detail_list;
+DROP VIEW IF EXISTS provision_for_supplies_and_materials_detail_list CASCADE;
 CREATE VIEW provision_for_supplies_and_materials_detail_list AS
 SELECT d.id, d.psm_id, d.product_id, d.quantity, d.unit_id, coalesce(d.remarks, '') AS remarks,
        d.disable, coalesce(nullif(d.product_name, ''), p.name, '') AS product_name_condition,
@@ -233,7 +233,7 @@ LEFT JOIN syba_product p ON p.id = d.product_id
 LEFT JOIN unit u ON u.id = d.unit_id;
 
 -- syBa_spProvisionForSuppliesAndMaterialsDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsdetailselectsingleitem(
     INOUT id                    integer,
     OUT psm_id                  integer,
@@ -257,7 +257,7 @@ $$;
 
 -- syBa_spProvisionForSuppliesAndMaterialsDetailSearchList: the lines of psm_id (0 = any). With
 -- record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsdetailsearchlist(
     INOUT record_count          integer DEFAULT NULL,
     INOUT psm_id                integer DEFAULT 0,
@@ -295,7 +295,7 @@ $$;
 
 -- syBa_spProvisionForSuppliesAndMaterialsDetailInsertUpdateSingleItem: id 0 inserts and returns
 -- the new id; any other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsdetailinsertupdatesingleitem(
     psm_id             integer,
     product_id         integer,
@@ -326,7 +326,7 @@ $$;
 
 -- syBa_spProvisionForSuppliesAndMaterialsDetailDeleteSingleItem: deletes the line;
 -- rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialsdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialsdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -34,7 +34,7 @@ CREATE TABLE IF NOT EXISTS purchase_credit_memo_detail (
 
 -- The columns PurchaseCreditMemoDetailDB.FillDataRecord reads (unit_name NULL when the product
 -- has no unit).
-DROP VIEW IF EXISTS purchase_credit_memo_detail_list;
+DROP VIEW IF EXISTS purchase_credit_memo_detail_list CASCADE;
 CREATE VIEW purchase_credit_memo_detail_list AS
 SELECT d.id, d.credit_memo_id, d.purchase_order_detail_id, coalesce(p.name, '') AS product_name,
        d.quantity, d.price, u.name AS unit_name, d.quantity * d.price AS amount,
@@ -45,7 +45,7 @@ LEFT JOIN syba_product p ON p.id = o.product_id
 LEFT JOIN unit u ON u.id = p.unit_id;
 
 -- syBa_spPurchaseCreditMemoDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasecreditmemodetailselectsingleitem(
     INOUT id                      integer,
     OUT credit_memo_id            integer,
@@ -70,7 +70,7 @@ $$;
 -- syBa_spPurchaseCreditMemoDetailSearchList: the lines of credit_memo_id and of
 -- purchase_order_detail_id (0 = any). With record_count given, one row whose record_count is the
 -- number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchasecreditmemodetailsearchlist(
     INOUT record_count              integer DEFAULT NULL,
     INOUT credit_memo_id            integer DEFAULT 0,
@@ -111,7 +111,7 @@ $$;
 
 -- syBa_spPurchaseCreditMemoDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasecreditmemodetailinsertupdatesingleitem(
     credit_memo_id            integer,
     purchase_order_detail_id  integer,
@@ -141,7 +141,7 @@ $$;
 
 -- syBa_spPurchaseCreditMemoDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasecreditmemodetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasecreditmemodetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -33,7 +33,7 @@ CREATE TABLE IF NOT EXISTS purchase_debit_memo_detail (
 
 -- The columns PurchaseDebitMemoDetailDB.FillDataRecord reads (unit_name NULL when the receiving
 -- line has none).
-DROP VIEW IF EXISTS purchase_debit_memo_detail_list;
+DROP VIEW IF EXISTS purchase_debit_memo_detail_list CASCADE;
 CREATE VIEW purchase_debit_memo_detail_list AS
 SELECT d.id, d.debit_memo_id, d.receiving_detail_id, coalesce(p.code, '') AS product_code,
        coalesce(nullif(r.product_name, ''), p.name, '') AS product_name, d.quantity,
@@ -44,7 +44,7 @@ LEFT JOIN syba_receivingdetail r ON r.id = d.receiving_detail_id
 LEFT JOIN syba_product p ON p.id = r.product_id;
 
 -- syBa_spPurchaseDebitMemoDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemodetailselectsingleitem(
     INOUT id                 integer,
     OUT debit_memo_id        integer,
@@ -69,7 +69,7 @@ $$;
 
 -- syBa_spPurchaseDebitMemoDetailSearchList: the lines of debit_memo_id and of receiving_detail_id
 -- (0 = any). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailsearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemodetailsearchlist(
     INOUT record_count         integer DEFAULT NULL,
     INOUT debit_memo_id        integer DEFAULT 0,
@@ -112,7 +112,7 @@ $$;
 
 -- syBa_spPurchaseDebitMemoDetailInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemodetailinsertupdatesingleitem(
     debit_memo_id        integer,
     receiving_detail_id  integer,
@@ -141,7 +141,7 @@ $$;
 
 -- syBa_spPurchaseDebitMemoDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemodetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

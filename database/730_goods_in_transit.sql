@@ -5,7 +5,7 @@
 
 -- syBa_GoodsIntransitSearchList: for product id (0 = any product), per order line: the order's
 -- date and number, the supplier's name, the quantity ordered, still in transit and received.
-DROP FUNCTION IF EXISTS syba_goodsintransitsearchlist;
+DROP FUNCTION IF EXISTS syba_goodsintransitsearchlist CASCADE;
 CREATE FUNCTION syba_goodsintransitsearchlist(
     id                     integer DEFAULT 0,
     OUT date               timestamp,

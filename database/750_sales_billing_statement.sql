@@ -32,7 +32,7 @@ CREATE TABLE IF NOT EXISTS sales_billing_statement (
 );
 
 -- The columns SalesBillingStatementDB.FillDataRecord reads, text it reads unchecked never NULL.
-DROP VIEW IF EXISTS sales_billing_statement_list;
+DROP VIEW IF EXISTS sales_billing_statement_list CASCADE;
 CREATE VIEW sales_billing_statement_list AS
 SELECT s.id, coalesce(s.date, TIMESTAMP '0001-01-01') AS date, coalesce(s.number, '') AS number,
        coalesce(s.payment_terms, '') AS payment_terms, s.delivery_receipts_id,
@@ -57,7 +57,7 @@ LEFT JOIN personnel_list pc ON pc.id = s.checked_by_id
 LEFT JOIN shipping_method m ON m.id = s.shipping_method_id;
 
 -- syBa_spSalesBillingStatementSelectSingleItem: the statement with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementselectsingleitem(
     INOUT id                  integer,
     OUT date                  timestamp,
@@ -108,7 +108,7 @@ $$;
 -- both ends included; left out = open), newest first; for_si (browsing statements for a sales
 -- invoice) keeps the posted ones that are not cancelled. With record_count given, one row whose
 -- record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementsearchlist(
     INOUT record_count        integer DEFAULT NULL,
     for_si                    boolean DEFAULT false,
@@ -184,7 +184,7 @@ $$;
 -- syBa_spSalesBillingStatementInsertUpdateSingleItem: id 0 inserts, numbers the statement
 -- (BS-000123) and returns the new id; any other id updates that statement (its number stays).
 -- rows_affected is 0 when no statement has the id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementinsertupdatesingleitem(
     date                  timestamp,
     payment_terms         text,
@@ -251,7 +251,7 @@ $$;
 
 -- syBa_spSalesBillingStatementDeleteSingleItem: deletes the statement (its lines stay, as the
 -- manager says); rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -23,7 +23,7 @@ CREATE TABLE IF NOT EXISTS sales_billing_statement_detail (
 
 -- The columns SalesBillingStatementDetailDB.FillDataRecord reads: amount is quantity times price,
 -- total_amount the amount net of discount plus the sales charge.
-DROP VIEW IF EXISTS sales_billing_statement_detail_list;
+DROP VIEW IF EXISTS sales_billing_statement_detail_list CASCADE;
 CREATE VIEW sales_billing_statement_detail_list AS
 SELECT d.id, d.salesbilling_statement_id, d.deliveryreceipts_detail_id, d.product_id,
        p.name AS product_name, nullif(p.unit_name, '') AS unit_name, c.name AS currency_name,
@@ -38,7 +38,7 @@ LEFT JOIN sales_billing_statement s ON s.id = d.salesbilling_statement_id
 LEFT JOIN currency c ON c.id = s.currency_id;
 
 -- syBa_spSalesBillingStatementDetailSelectSingleItem: the line with the given id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailselectsingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementdetailselectsingleitem(
     INOUT id                        integer,
     OUT salesbilling_statement_id   integer,
@@ -74,7 +74,7 @@ $$;
 -- syBa_spSalesBillingStatementDetailSearchList: lines of the statement, of the product and with
 -- the id (each 0 = any). With record_count given, one row whose record_count is the number of
 -- them.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailsearchlist;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementdetailsearchlist(
     INOUT record_count              integer DEFAULT NULL,
     INOUT salesbilling_statement_id integer DEFAULT 0,
@@ -134,7 +134,7 @@ $$;
 
 -- syBa_spSalesBillingStatementDetailInsertUpdateSingleItem: id 0 inserts and returns the new id;
 -- any other id updates that line. rows_affected is 0 when no line has the id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetailinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementdetailinsertupdatesingleitem(
     salesbilling_statement_id   integer,
     deliveryreceipts_detail_id  integer,
@@ -181,7 +181,7 @@ $$;
 
 -- syBa_spSalesBillingStatementDetailDeleteSingleItem: deletes the line; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetaildeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spsalesbillingstatementdetaildeletesingleitem CASCADE;
 CREATE FUNCTION syba_spsalesbillingstatementdetaildeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -8,7 +8,7 @@
 
 -- The columns IssuanceReservationDB.FillDataRecord reads, text never NULL; receiving_date is the
 -- date the searches filter on.
-DROP VIEW IF EXISTS issuance_reservation_list;
+DROP VIEW IF EXISTS issuance_reservation_list CASCADE;
 CREATE VIEW issuance_reservation_list AS
 SELECT r.id, r.receiving_detail_id, r.job_order_id, r.quantity,
        coalesce(r.remarks, '') AS remarks, ''::text AS rsm_number,
@@ -31,7 +31,7 @@ CROSS JOIN LATERAL (
                      WHERE i.receiving_detail_id = r.receiving_detail_id), 0) AS issued_qty) q;
 
 -- syBa_spIssuanceReservationSelectSingleItem: the reservation with the given id.
-DROP FUNCTION IF EXISTS syba_spissuancereservationselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancereservationselectsingleitem CASCADE;
 CREATE FUNCTION syba_spissuancereservationselectsingleitem(
     INOUT id                    integer,
     OUT receiving_detail_id     integer,
@@ -61,7 +61,7 @@ $$;
 
 -- syBa_spIssuanceReservationItemSelectSingleItem: the reservation with the given id, with its
 -- received item (the same row as above).
-DROP FUNCTION IF EXISTS syba_spissuancereservationitemselectsingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancereservationitemselectsingleitem CASCADE;
 CREATE FUNCTION syba_spissuancereservationitemselectsingleitem(
     INOUT id                    integer,
     OUT receiving_detail_id     integer,
@@ -86,7 +86,7 @@ $$;
 -- those someone has reserved (reserved_by given), is_available_to_reserve those whose receiving
 -- line still has quantity open. Newest receipts first. With record_count given, one row whose
 -- record_count is the number of them.
-DROP FUNCTION IF EXISTS syba_spissuancereservationsearchlist;
+DROP FUNCTION IF EXISTS syba_spissuancereservationsearchlist CASCADE;
 CREATE FUNCTION syba_spissuancereservationsearchlist(
     INOUT record_count          integer DEFAULT NULL,
     start_date                  timestamp DEFAULT NULL,
@@ -141,7 +141,7 @@ $$;
 
 -- syBa_spIssuanceReservationInsertUpdateSingleItem: id 0 inserts and returns the new id; any
 -- other id updates that reservation. rows_affected is 0 when no reservation has the id.
-DROP FUNCTION IF EXISTS syba_spissuancereservationinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancereservationinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_spissuancereservationinsertupdatesingleitem(
     receiving_detail_id  integer,
     job_order_id         integer,
@@ -177,7 +177,7 @@ $$;
 
 -- syBa_spIssuanceReservationDeleteSingleItem: deletes the reservation; rows_affected is 0 for an
 -- unknown id.
-DROP FUNCTION IF EXISTS syba_spissuancereservationdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_spissuancereservationdeletesingleitem CASCADE;
 CREATE FUNCTION syba_spissuancereservationdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

@@ -7,7 +7,7 @@
 -- purchase_order_report: per purchase order its total (the lines' quantity * price - discount +
 -- VAT + purchase charge, plus the order's additional charges) and its status, named as the
 -- purchase order counts name them (syBa_fnGetListPurchaseOrderTransactionCount).
-DROP VIEW IF EXISTS purchase_order_report;
+DROP VIEW IF EXISTS purchase_order_report CASCADE;
 CREATE VIEW purchase_order_report AS
 SELECT p.id,
        p.addtl_charges + coalesce((SELECT sum(d.quantity * d.price - d.discount_amount + d.vat_amount
@@ -34,7 +34,7 @@ FROM syba_purchaseorder p;
 -- syBa_fnGetListPurchaseOrderRegister: the purchase orders dated start_date to end_date (whole
 -- days), with the suppliers' invoice numbers of the receiving reports made against each order.
 -- An order with no good-thru date shows its order date there.
-DROP FUNCTION IF EXISTS syba_fngetlistpurchaseorderregister;
+DROP FUNCTION IF EXISTS syba_fngetlistpurchaseorderregister CASCADE;
 CREATE FUNCTION syba_fngetlistpurchaseorderregister(
     start_date                timestamp,
     end_date                  timestamp,
@@ -69,7 +69,7 @@ $$;
 
 -- syBa_fnGetListSupplierTransactionHistory: the purchase order lines of the orders dated
 -- start_date to end_date whose supplier's name holds supplier_name (any case).
-DROP FUNCTION IF EXISTS syba_fngetlistsuppliertransactionhistory;
+DROP FUNCTION IF EXISTS syba_fngetlistsuppliertransactionhistory CASCADE;
 CREATE FUNCTION syba_fngetlistsuppliertransactionhistory(
     start_date              timestamp,
     end_date                timestamp,
@@ -115,7 +115,7 @@ $$;
 -- (empty where none yet). filter_trx names the document whose number must lie from trx_no_from
 -- to trx_no_to: 'PR' (purchase request), 'PO' (purchase order) or 'RR' (receiving report); an
 -- empty bound leaves that side open.
-DROP FUNCTION IF EXISTS syba_fngetlistprtorrhistory;
+DROP FUNCTION IF EXISTS syba_fngetlistprtorrhistory CASCADE;
 CREATE FUNCTION syba_fngetlistprtorrhistory(
     start_date            timestamp,
     end_date              timestamp,
@@ -178,7 +178,7 @@ $$;
 
 -- syBa_fnGetListSupplierMasterList: the suppliers (not disabled) whose code or name holds filter
 -- (any case), with the code of their ATC.
-DROP FUNCTION IF EXISTS syba_fngetlistsuppliermasterlist;
+DROP FUNCTION IF EXISTS syba_fngetlistsuppliermasterlist CASCADE;
 CREATE FUNCTION syba_fngetlistsuppliermasterlist(
     filter              text,
     OUT code            text,
@@ -211,7 +211,7 @@ $$;
 
 -- syBa_fnGetListTopSupplierList: the suppliers by the total of their purchase orders dated
 -- start_date to end_date, largest first; the first top_filter of them (all when 0).
-DROP FUNCTION IF EXISTS syba_fngetlisttopsupplierlist;
+DROP FUNCTION IF EXISTS syba_fngetlisttopsupplierlist CASCADE;
 CREATE FUNCTION syba_fngetlisttopsupplierlist(
     start_date        timestamp,
     end_date          timestamp,
@@ -243,7 +243,7 @@ $$;
 -- syBa_fnGetListTopItemList: the products by the total of their purchase order lines dated
 -- start_date to end_date, largest first, with the quantity ordered; the first top_filter of
 -- them (all when 0).
-DROP FUNCTION IF EXISTS syba_fngetlisttopitemlist;
+DROP FUNCTION IF EXISTS syba_fngetlisttopitemlist CASCADE;
 CREATE FUNCTION syba_fngetlisttopitemlist(
     start_date          timestamp,
     end_date            timestamp,
@@ -277,7 +277,7 @@ $$;
 
 -- syBa_fnGetListPurchaseOrderListing: the purchase orders (not disabled) dated start_date to
 -- end_date whose supplier's name holds supplier_by_name (any case), with their total and status.
-DROP FUNCTION IF EXISTS syba_fngetlistpurchaseorderlisting;
+DROP FUNCTION IF EXISTS syba_fngetlistpurchaseorderlisting CASCADE;
 CREATE FUNCTION syba_fngetlistpurchaseorderlisting(
     start_date              timestamp,
     end_date                timestamp,
@@ -313,7 +313,7 @@ $$;
 -- end_date whose supplier's name holds supplier_by_name (any case), with who posted them and
 -- their status, named as the receiving counts name them (syBa_fnGetListReceivingTransactionCount).
 -- A report with no supplier of its own shows its purchase order's.
-DROP FUNCTION IF EXISTS syba_fngetlistreceivinglisting;
+DROP FUNCTION IF EXISTS syba_fngetlistreceivinglisting CASCADE;
 CREATE FUNCTION syba_fngetlistreceivinglisting(
     start_date              timestamp,
     end_date                timestamp,

@@ -12,7 +12,7 @@
 -- (quantity, quantity * price) and issued from start_date to end_date (whole days), and the
 -- ending quantity at the average cost (4 places) of the beginning and received stock; the issued amount is
 -- at that average cost too.
-DROP FUNCTION IF EXISTS syba_spbirinventorybook;
+DROP FUNCTION IF EXISTS syba_spbirinventorybook CASCADE;
 CREATE FUNCTION syba_spbirinventorybook(
     start_date              timestamp,
     end_date                timestamp,
@@ -82,7 +82,7 @@ $$;
 -- customer's TIN, name and address, the invoice's remarks and number, and over its items the
 -- gross amount (quantity * price), discount, VAT on prices, net of VAT and VAT (output VAT); the
 -- withholding tax is the invoice's creditable withholding rate (cwt_value %) of the net sales.
-DROP FUNCTION IF EXISTS syba_spbirsalesjournal;
+DROP FUNCTION IF EXISTS syba_spbirsalesjournal CASCADE;
 CREATE FUNCTION syba_spbirsalesjournal(
     start_date            timestamp,
     end_date              timestamp,
@@ -131,7 +131,7 @@ $$;
 -- and number, and over its lines the gross amount (quantity * price), discount, VAT (also the
 -- input VAT) and net of VAT; the withholding tax is the supplier's withholding rate (%) of the
 -- net purchase.
-DROP FUNCTION IF EXISTS syba_spbirpurchasejournal;
+DROP FUNCTION IF EXISTS syba_spbirpurchasejournal CASCADE;
 CREATE FUNCTION syba_spbirpurchasejournal(
     start_date            timestamp,
     end_date              timestamp,

@@ -36,7 +36,7 @@ CREATE TABLE IF NOT EXISTS rsm (
 -- whose QASA transaction table holds table_indicator (any case; NULL = any), in the columns
 -- ERPWorkingTableDB.FillDataRecord reads. With record_count given, one row whose record_count
 -- is the number of matches.
-DROP FUNCTION IF EXISTS syba_sprsmsearchlist;
+DROP FUNCTION IF EXISTS syba_sprsmsearchlist CASCADE;
 CREATE FUNCTION syba_sprsmsearchlist(
     INOUT record_count                 integer DEFAULT NULL,
     start_date                         timestamp DEFAULT NULL,
@@ -111,7 +111,7 @@ $$;
 
 -- syBa_spRsmInsertUpdateSingleItem: id 0 inserts a requisition (its id comes back in id), any
 -- other id updates that one; rows_affected is 0 when no requisition has that id.
-DROP FUNCTION IF EXISTS syba_sprsminsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sprsminsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sprsminsertupdatesingleitem(
     dateprepared                 timestamp,
     dateneeded                   timestamp,
@@ -170,7 +170,7 @@ END
 $$;
 
 -- syBa_spRsmDeleteSingleItem: deletes the requisition; rows_affected is 0 for an unknown id.
-DROP FUNCTION IF EXISTS syba_sprsmdeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sprsmdeletesingleitem CASCADE;
 CREATE FUNCTION syba_sprsmdeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

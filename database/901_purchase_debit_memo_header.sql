@@ -6,7 +6,7 @@
 
 -- The columns PurchaseDebitMemoDB.FillDataRecord reads, text and date it reads unchecked never
 -- NULL.
-DROP VIEW IF EXISTS purchase_debit_memo_list;
+DROP VIEW IF EXISTS purchase_debit_memo_list CASCADE;
 CREATE VIEW purchase_debit_memo_list AS
 SELECT m.id, coalesce(m.date, timestamp '0001-01-01') AS date, coalesce(m.number, '') AS number,
        m.supplier_id, m.purchase_order_id, m.amount, coalesce(m.particulars, '') AS particulars,
@@ -25,7 +25,7 @@ LEFT JOIN supplier s ON s.id = m.supplier_id
 LEFT JOIN syba_purchaseorder o ON o.id = m.purchase_order_id;
 
 -- syBa_spPurchaseDebitMemoSelectSingleItem: the memo with the given id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemoselectsingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemoselectsingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemoselectsingleitem(
     INOUT id                   integer,
     OUT date                   timestamp,
@@ -58,7 +58,7 @@ $$;
 -- syBa_spPurchaseDebitMemoSearchList: memos dated from start_date through end_date's day (either
 -- left out = open), newest first. current_user is taken and narrows nothing (the count does not
 -- send it). With record_count given, one row whose record_count is the number of matches.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemosearchlist;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemosearchlist CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemosearchlist(
     INOUT record_count         integer DEFAULT NULL,
     start_date                 timestamp DEFAULT NULL,
@@ -110,7 +110,7 @@ $$;
 
 -- syBa_spPurchaseDebitMemoInsertUpdateSingleItem: id 0 inserts and returns the new id; any other
 -- id updates that memo. rows_affected is 0 when no memo has the id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemoinsertupdatesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemoinsertupdatesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemoinsertupdatesingleitem(
     date               timestamp,
     number             text,
@@ -153,7 +153,7 @@ $$;
 
 -- syBa_spPurchaseDebitMemoDeleteSingleItem: deletes the memo; rows_affected is 0 for an unknown
 -- id.
-DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodeletesingleitem;
+DROP FUNCTION IF EXISTS syba_sppurchasedebitmemodeletesingleitem CASCADE;
 CREATE FUNCTION syba_sppurchasedebitmemodeletesingleitem(
     id                 integer,
     OUT rows_affected  integer)

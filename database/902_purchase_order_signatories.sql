@@ -3,7 +3,7 @@
 -- personnel (205_personnel.sql). A person not set, not found or without a signature gives NULL.
 
 -- syBa_spPurchaseOrderSearchListSignatories: every order, by id.
-DROP FUNCTION IF EXISTS syba_sppurchaseordersearchlistsignatories;
+DROP FUNCTION IF EXISTS syba_sppurchaseordersearchlistsignatories CASCADE;
 CREATE FUNCTION syba_sppurchaseordersearchlistsignatories(
     OUT id                     integer,
     OUT prepared_by_signature  bytea,
