@@ -43,30 +43,6 @@ CREATE TABLE IF NOT EXISTS non_confirming_materials_detail (
     user_id              integer NOT NULL DEFAULT 0
 );
 
--- The name of a supplier, empty until the supplier table exists or when no supplier has the id.
--- This and the next function are used by a view, so they are replaced in place.
-CREATE OR REPLACE FUNCTION supplier_name_lookup(p_supplier_id integer)
-RETURNS text
-LANGUAGE plpgsql STABLE AS $$
-DECLARE
-    p_name text;
-BEGIN
-    IF to_regclass('supplier') IS NOT NULL THEN
-        EXECUTE 'SELECT s.name FROM supplier s WHERE s.id = $1' INTO p_name USING p_supplier_id;
-    END IF;
-    RETURN coalesce(p_name, '');
-END
-$$;
-
--- The full name of a person (205), empty for an unknown id.
-CREATE OR REPLACE FUNCTION personnel_name_lookup(p_personnel_id integer)
-RETURNS text
-LANGUAGE sql STABLE AS $$
-    SELECT coalesce((SELECT concat_ws(' ', nullif(p.first_name, ''), nullif(p.middle_name, ''),
-                                      nullif(p.last_name, ''))
-                     FROM personnel p WHERE p.id = p_personnel_id), '');
-$$;
-
 -- The columns NonConfirmingMaterialsDB.FillDataRecord reads.
 DROP VIEW IF EXISTS non_confirming_materials_list CASCADE;
 CREATE VIEW non_confirming_materials_list AS
@@ -91,11 +67,11 @@ SELECT n.id,
        n.disposed_by_id,
        n.disposed_date,
        n.disposed_remarks,
-       supplier_name_lookup(n.supplier_id) AS supplier_name,
-       personnel_name_lookup(n.prepared_by_id) AS prepared_by_name,
-       personnel_name_lookup(n.checked_by_id) AS checked_by_name,
-       personnel_name_lookup(n.approved_by_id) AS approved_by_name,
-       personnel_name_lookup(n.disapproved_by_id) AS disapproved_by_name
+       optional_lookup_text('supplier', 'name', n.supplier_id) AS supplier_name,
+       optional_lookup_text('personnel_list', 'name', n.prepared_by_id) AS prepared_by_name,
+       optional_lookup_text('personnel_list', 'name', n.checked_by_id) AS checked_by_name,
+       optional_lookup_text('personnel_list', 'name', n.approved_by_id) AS approved_by_name,
+       optional_lookup_text('personnel_list', 'name', n.disapproved_by_id) AS disapproved_by_name
 FROM non_confirming_materials n;
 
 -- syBa_spNonConfirmingMaterialsSelectSingleItem: the report with the given id.
