@@ -1,10 +1,12 @@
 // Stand-in for System.Data.SqlClient.SqlCommand against SQL Server: every call goes on to an
 // NpgsqlCommand. SQL Server answers ExecuteNonQuery of a procedure with the rows it changed, while
 // Npgsql answers -1 for a function call; so for a stored procedure this command reads the
-// function's first row and returns its "rows_affected" column.
+// function's first row and returns its "rows_affected" column. Before each call it resolves names
+// as SQL Server does (see ResolveNames).
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using Npgsql;
 
 namespace CalvaLin.NpgsqlProvider
@@ -23,14 +25,20 @@ namespace CalvaLin.NpgsqlProvider
 
         private readonly NpgsqlCommand myCommand = new NpgsqlCommand();
 
+        /// <summary>
+        /// The text and type as the caller set them; the NpgsqlCommand gets them resolved
+        /// </summary>
+        private string myCommandText = string.Empty;
+        private CommandType myCommandType = CommandType.Text;
+
         #endregion
 
         #region Properties
 
         public override string CommandText
         {
-            get { return myCommand.CommandText; }
-            set { myCommand.CommandText = value; }
+            get { return myCommandText; }
+            set { myCommandText = value; }
         }
 
         public override int CommandTimeout
@@ -41,8 +49,8 @@ namespace CalvaLin.NpgsqlProvider
 
         public override CommandType CommandType
         {
-            get { return myCommand.CommandType; }
-            set { myCommand.CommandType = value; }
+            get { return myCommandType; }
+            set { myCommandType = value; }
         }
 
         public override bool DesignTimeVisible
@@ -79,12 +87,40 @@ namespace CalvaLin.NpgsqlProvider
         #region Methods
 
         /// <summary>
+        /// Hands the caller's text to the NpgsqlCommand with names resolved as SQL Server resolves
+        /// them: [name] is name; Database.dbo.Object (another database on the same server) is the
+        /// schema named after that database; dbo.Object is the object itself; a procedure name that
+        /// is no plain identifier is quoted (in lower case, as PostgreSQL folds the others); a text
+        /// that is only a procedure's name calls that procedure.
+        /// </summary>
+        private void ResolveNames()
+        {
+            string myText = Regex.Replace(myCommandText, @"\[([^\]]+)\]",
+                m => Regex.IsMatch(m.Groups[1].Value, @"^\w+$") ? m.Groups[1].Value : "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"");
+            myText = Regex.Replace(myText, @"\b(\w+)\.dbo\.", "$1.");
+            myText = Regex.Replace(myText, @"(?<![\w.""])dbo\.", "");
+            CommandType myType = myCommandType;
+            Match myName = Regex.Match(myText, @"^\s*([\w.\-]+)\s*;?\s*$");
+            if (myType == CommandType.Text && myName.Success)
+                myType = CommandType.StoredProcedure;
+            if (myType == CommandType.StoredProcedure && myName.Success)
+            {
+                myText = myName.Groups[1].Value;
+                if (!Regex.IsMatch(myText, @"^[\w.]+$"))
+                    myText = "\"" + myText.ToLowerInvariant() + "\"";
+            }
+            myCommand.CommandType = myType;
+            myCommand.CommandText = myText;
+        }
+
+        /// <summary>
         /// For a stored procedure: the first row's "rows_affected" value, or -1 when there is none.
         /// Npgsql fills the Output and InputOutput parameters from that first row as it reads it.
         /// Any other command is Npgsql's own ExecuteNonQuery.
         /// </summary>
         public override int ExecuteNonQuery()
         {
+            ResolveNames();
             if (myCommand.CommandType != CommandType.StoredProcedure)
                 return myCommand.ExecuteNonQuery();
 
@@ -105,11 +141,13 @@ namespace CalvaLin.NpgsqlProvider
 
         public override object ExecuteScalar()
         {
+            ResolveNames();
             return myCommand.ExecuteScalar();
         }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
+            ResolveNames();
             return myCommand.ExecuteReader(behavior);
         }
 
@@ -120,6 +158,7 @@ namespace CalvaLin.NpgsqlProvider
 
         public override void Prepare()
         {
+            ResolveNames();
             myCommand.Prepare();
         }
 

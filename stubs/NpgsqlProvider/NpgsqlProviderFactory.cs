@@ -38,11 +38,26 @@ namespace CalvaLin.NpgsqlProvider
             return new NpgsqlParameter();
         }
 
+        /// <summary>
+        /// A plain DbDataAdapter: it fills through the SelectCommand, one of this provider's commands
+        /// </summary>
+        public override DbDataAdapter CreateDataAdapter()
+        {
+            return new NpgsqlProviderDataAdapter();
+        }
+
         public override DbConnectionStringBuilder CreateConnectionStringBuilder()
         {
             return new NpgsqlConnectionStringBuilder();
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// DbDataAdapter whose commands are NpgsqlProviderCommands (Npgsql's own adapter takes only its own)
+    /// </summary>
+    public sealed class NpgsqlProviderDataAdapter : DbDataAdapter
+    {
     }
 }
