@@ -1,7 +1,7 @@
 -- A statement of account's lines (StatementOfAccountsDetailDB), saved with the statement. A
 -- line's product code and name come from the product table when one is loaded. billing_no,
 -- si_no and trx_no belong to the outstanding balance a line was taken from
--- (syBa_fnGetArOutstandingBalance), which is not built here: they read ''.
+-- (syBa_fnGetArOutstandingBalance, 951), which the line does not keep: they read ''.
 
 CREATE TABLE IF NOT EXISTS statement_of_accounts_detail (
     id                     serial PRIMARY KEY,

@@ -2,9 +2,8 @@
 -- receiving reports (420) and issuances (220) for the inventory book, sales invoices (022, 540)
 -- and customers (030) for the sales book, purchase orders (320) and suppliers (620) for the local
 -- purchase book. The general journal and general ledger (syBa_spBIRGeneralJournal,
--- syBa_spBIRGeneralLedger) read account codes, titles and debit/credit entries: the schema holds
--- no accounts and no journal entries, so they are not given. Cancelled and disabled documents
--- count in no book.
+-- syBa_spBIRGeneralLedger) read account codes, titles and debit/credit entries from the journal
+-- lines of 953_general_journal.sql. Cancelled and disabled documents count in no book.
 
 -- syBa_spBIRInventoryBook: per product (not disabled) with stock or movements up to end_date, as
 -- of end_date: the beginning quantity (the product's beginning quantity plus what was received
