@@ -39,6 +39,16 @@ namespace CalvaLin.Dal
             return command;
         }
 
+        /// <summary>
+        /// Returns the provider's data adapter that fills through the given command.
+        /// </summary>
+        public static DbDataAdapter CreateDataAdapter(DbCommand selectCommand)
+        {
+            DbDataAdapter adapter = DbProviderFactories.GetFactory(ConnectionSettings.ProviderName).CreateDataAdapter();
+            adapter.SelectCommand = selectCommand;
+            return adapter;
+        }
+
         #endregion
     }
 }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using CalvaLin.Validation;
-using System.Data.SqlClient;
 
 namespace CalvaLin.Dal
 {
@@ -161,9 +160,7 @@ namespace CalvaLin.Dal
                 {
                     myCommand.CommandType = CommandType.StoredProcedure;
                     myCommand.CommandText = "dbo.syBa_GetMaxProductFormattedCode";
-                    // Added as a SqlParameter, so this method only works when CreateCommand
-                    // returns a SqlCommand; other providers reject it.
-                    myCommand.Parameters.Add(new SqlParameter("@product_selected_code", SqlDbType.VarChar) { Value = code });
+                    Helpers.CreateParameter(myCommand, DbType.String, "@product_selected_code", code);
 
 
                     myCommand.Connection.Open();
@@ -177,7 +174,7 @@ namespace CalvaLin.Dal
                     myCommand.Connection.Close();
                 }
             }
-            catch (SqlException ex)
+            catch (DbException ex)
             {
                 Console.WriteLine("SQL Exception: " + ex.Message);
             }

@@ -1,22 +1,20 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 
 
 namespace CalvaLin.Dal
 {
     /// <summary>
     /// Reads purchase-journal report data. Two methods return typed collections through
-    /// AppConfiguration.CreateCommand; two return a DataTable through a SqlConnection built from
-    /// the connection string.
+    /// AppConfiguration.CreateCommand; two return a DataTable filled through the configured
+    /// provider's data adapter.
     /// </summary>
     public static class PurchaseAndSalesBookDB
     {
         /// <summary>
-        /// Takes a SqlDataReader, not an IDataRecord, so it cannot be fed the DbDataReader used by
-        /// the collection methods below. Every column it reads must be present and non-null.
+        /// Every column it reads must be present and non-null.
         /// </summary>
-        private static CalvaLin.BusinessEntities.PurchaseAndSalesBook FillDataRecord(SqlDataReader myDataRecord)
+        private static CalvaLin.BusinessEntities.PurchaseAndSalesBook FillDataRecord(System.Data.IDataRecord myDataRecord)
         {
             CalvaLin.BusinessEntities.PurchaseAndSalesBook myPurchaseAndSalesBook = new CalvaLin.BusinessEntities.PurchaseAndSalesBook();
 
@@ -159,27 +157,27 @@ namespace CalvaLin.Dal
         {
             System.Data.DataTable myHeaderDatatable = new System.Data.DataTable();
 
-            // Opens its own connection instead of using AppConfiguration.CreateCommand. The using
-            // blocks close it even if Fill throws.
-            using (SqlConnection cn = new SqlConnection(AppConfiguration.ConnectionString))
+            // Takes its command from AppConfiguration.CreateCommand. The using blocks close the
+            // connection even if Fill throws.
+            using (System.Data.Common.DbCommand myCommand = AppConfiguration.CreateCommand())
             {
-                cn.Open();
+                myCommand.Connection.Open();
 
-                using (System.Data.SqlClient.SqlCommand myCommand = cn.CreateCommand())
+                using (System.Data.Common.DbConnection cn = myCommand.Connection)
                 {
                     // set the stored procedure
                     myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                     myCommand.CommandText = "dbo.syBa_spPIVOTPurchasingJournal"; // name of the stored procedure
 
                     // fill the procedure's parameters
-                    myCommand.Parameters.AddWithValue("@start_date", startDate);
-                    myCommand.Parameters.AddWithValue("@end_date", endDate);
-                    myCommand.Parameters.AddWithValue("@transaction_book_name", transactionBookName);
-                    myCommand.Parameters.AddWithValue("@company_id", company_id);
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", startDate);
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", endDate);
+                    Helpers.CreateParameter(myCommand, DbType.String, "@transaction_book_name", transactionBookName);
+                    Helpers.CreateParameter(myCommand, DbType.Int32, "@company_id", company_id);
 
 
                     // fill the datatable
-                    using (SqlDataAdapter da = new SqlDataAdapter(myCommand))
+                    using (System.Data.Common.DbDataAdapter da = AppConfiguration.CreateDataAdapter(myCommand))
                     {
                         // The connection is already open, so Fill uses it and leaves it open; the
                         // using block above closes it.
@@ -197,26 +195,24 @@ namespace CalvaLin.Dal
         {
             System.Data.DataTable myHeaderDatatable = new System.Data.DataTable();
 
-            using (SqlConnection cn = new SqlConnection(AppConfiguration.ConnectionString))
+            using (System.Data.Common.DbCommand myCommand = AppConfiguration.CreateCommand())
             {
-                cn.Open();
+                myCommand.Connection.Open();
 
-                using (System.Data.SqlClient.SqlCommand myCommand = cn.CreateCommand())
+                using (System.Data.Common.DbConnection cn = myCommand.Connection)
                 {
                     // set the stored procedure
                     myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                     myCommand.CommandText = "dbo.syBa_spPIVOTPurchasingJournal-PettyCash"; // name of the stored procedure
 
                     // fill the procedure's parameters
-                    myCommand.Parameters.AddWithValue("@start_date", startDate);
-                    myCommand.Parameters.AddWithValue("@end_date", endDate);
-                    // As above, a null book name passed through AddWithValue reaches the procedure
-                    // as a missing parameter, not as a database null.
-                    myCommand.Parameters.AddWithValue("@transaction_book_name", transactionBookName);
-                    myCommand.Parameters.AddWithValue("@company_id", company_id);
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", startDate);
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", endDate);
+                    Helpers.CreateParameter(myCommand, DbType.String, "@transaction_book_name", transactionBookName);
+                    Helpers.CreateParameter(myCommand, DbType.Int32, "@company_id", company_id);
 
                     // fill the datatable
-                    using (SqlDataAdapter da = new SqlDataAdapter(myCommand))
+                    using (System.Data.Common.DbDataAdapter da = AppConfiguration.CreateDataAdapter(myCommand))
                     {
                         da.Fill(myHeaderDatatable);
                     }

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
+using System.Data.Common;
 
 namespace CalvaLin.Dal
 {
@@ -17,19 +17,19 @@ namespace CalvaLin.Dal
         public static DataTable GetPurchaseScheduleInventory(DateTime startDate, DateTime endDate)
         {
             DataTable dt = new DataTable();
-            using(SqlConnection cn = new SqlConnection(AppConfiguration.ConnectionString))
+            using(DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                using(SqlCommand cmd = cn.CreateCommand())
+                using(DbConnection cn = cmd.Connection)
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "syBa_spPIVOTPurchasingScheduleInventory";
 
-                    cmd.Parameters.Add("@startDate", SqlDbType.DateTime).Value = startDate;
-                    cmd.Parameters.Add("@endDate", SqlDbType.DateTime).Value = endDate;
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@startDate", startDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@endDate", endDate);
 
                     // Fill opens and closes the connection itself, so no explicit Open is needed,
                     // and an empty result gives an empty table rather than null.
-                    using (SqlDataAdapter ad = new SqlDataAdapter(cmd))
+                    using (DbDataAdapter ad = AppConfiguration.CreateDataAdapter(cmd))
                     {
                         ad.Fill(dt);
                     }
@@ -45,17 +45,17 @@ namespace CalvaLin.Dal
         public static DataTable GetPurchaseScheduleSupplier(DateTime startDate, DateTime endDate)
         {
             DataTable dt = new DataTable();
-            using (SqlConnection cn = new SqlConnection(AppConfiguration.ConnectionString))
+            using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                using (SqlCommand cmd = cn.CreateCommand())
+                using (DbConnection cn = cmd.Connection)
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "syBa_spPIVOTPurchasingScheduleSupplier";
 
-                    cmd.Parameters.Add("@startDate", SqlDbType.DateTime).Value = startDate;
-                    cmd.Parameters.Add("@endDate", SqlDbType.DateTime).Value = endDate;
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@startDate", startDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@endDate", endDate);
 
-                    using (SqlDataAdapter ad = new SqlDataAdapter(cmd))
+                    using (DbDataAdapter ad = AppConfiguration.CreateDataAdapter(cmd))
                     {
                         ad.Fill(dt);
                     }
@@ -71,17 +71,17 @@ namespace CalvaLin.Dal
         public static DataTable GetPurchaseSchedulePurchaseOrder(DateTime startDate, DateTime endDate)
         {
             DataTable dt = new DataTable();
-            using (SqlConnection cn = new SqlConnection(AppConfiguration.ConnectionString))
+            using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                using (SqlCommand cmd = cn.CreateCommand())
+                using (DbConnection cn = cmd.Connection)
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "syBa_spPIVOTPurchasingSchedulePurchaseOrder";
 
-                    cmd.Parameters.Add("@startDate", SqlDbType.DateTime).Value = startDate;
-                    cmd.Parameters.Add("@endDate", SqlDbType.DateTime).Value = endDate;
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@startDate", startDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@endDate", endDate);
 
-                    using (SqlDataAdapter ad = new SqlDataAdapter(cmd))
+                    using (DbDataAdapter ad = AppConfiguration.CreateDataAdapter(cmd))
                     {
                         ad.Fill(dt);
                     }

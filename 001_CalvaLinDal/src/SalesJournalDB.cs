@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
+using System.Data.Common;
 
 using System.Collections.Generic;
 using CalvaLin.BusinessEntities;
@@ -22,20 +22,20 @@ namespace CalvaLin.Dal
         public static List<SalesJournal> GetList(DateTime startDate, DateTime endDate)
         {
             List<SalesJournal> list = new List<SalesJournal>();
-            using (SqlConnection conn = new SqlConnection(AppConfiguration.ConnectionString))
+            using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                conn.Open();
-                using (SqlCommand cmd = conn.CreateCommand())
+                cmd.Connection.Open();
+                using (DbConnection conn = cmd.Connection)
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "dbo.usp_GetSalesJournal";
-                    cmd.Parameters.AddWithValue("@start_date", startDate);
-                    cmd.Parameters.AddWithValue("@end_date", endDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", startDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", endDate);
                    
                     // The reader is walked to the end inside the using block, so the connection is
                     // released before the list is returned; an empty range gives an empty list,
                     // never null.
-                    using (SqlDataReader dataReader = cmd.ExecuteReader())
+                    using (DbDataReader dataReader = cmd.ExecuteReader())
                     {
                         while (dataReader.Read())
                         {
@@ -55,17 +55,17 @@ namespace CalvaLin.Dal
         public static DataTable GetSalesJournalData(DateTime startDate, DateTime endDate)
         {
             DataTable dt = new DataTable();
-            using (SqlConnection conn = new SqlConnection(AppConfiguration.ConnectionString))
+            using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                conn.Open();
-                using (SqlCommand cmd = conn.CreateCommand())
+                cmd.Connection.Open();
+                using (DbConnection conn = cmd.Connection)
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "syBa_spPIVOTSalesJournal";
-                    cmd.Parameters.AddWithValue("@start_date", startDate);
-                    cmd.Parameters.AddWithValue("@end_date", endDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", startDate);
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", endDate);
 
-                    using (SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd))
+                    using (DbDataAdapter dataAdapter = AppConfiguration.CreateDataAdapter(cmd))
                     {
                         dataAdapter.Fill(dt);
                     }
@@ -76,10 +76,10 @@ namespace CalvaLin.Dal
 
         /// <summary>
         /// Every column is read without a DBNull check, so a null in any of these columns throws
-        /// SqlNullValueException; the procedure has to return non-null values or the read has to be
+        /// an exception; the procedure has to return non-null values or the read has to be
         /// guarded.
         /// </summary>
-        private static SalesJournal FillDataRecord(SqlDataReader myDataRecord)
+        private static SalesJournal FillDataRecord(IDataRecord myDataRecord)
         {
             SalesJournal sj = new SalesJournal();
             sj.mDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("date"));
