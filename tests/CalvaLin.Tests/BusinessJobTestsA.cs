@@ -163,18 +163,17 @@ namespace CalvaLin.Tests
         [Fact]
         public void CustomerPOWithALineIsFoundChangedAndDeleted()
         {
-            // Saving a new order ends in NotificationLogsDB, whose procedure is in another SQL
-            // Server database; the order is put in directly and the screen's later calls follow.
             DateTime myDate = NewDate();
-            int myId = (int)Database.Scalar("INSERT INTO customer_po (number) VALUES (@p0) RETURNING id", "PO-" + Database.NewCode());
-            CustomerPO myOrder = CustomerPOManager.GetItem(myId);
-            myOrder.mDate = myDate;
-            myOrder.mRemarks = "rush";
-            myOrder.mCustomerPODetailCollection = new CustomerPODetailCollection
+            CustomerPO myOrder = new CustomerPO
             {
-                new CustomerPODetail { mProductId = 5, mQuantity = 4, mUnitPrice = 2.5m }
+                mNumber = "PO-" + Database.NewCode(), mDate = myDate, mRemarks = "rush",
+                mCustomerPODetailCollection = new CustomerPODetailCollection
+                {
+                    new CustomerPODetail { mProductId = 5, mQuantity = 4, mUnitPrice = 2.5m }
+                }
             };
             Assert.Equal(1, Database.ClosingMessages(() => CustomerPOManager.Save(myOrder)));
+            int myId = myOrder.mId;
 
             CustomerPOCriteria myByDate = new CustomerPOCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("rush", Assert.Single(CustomerPOManager.GetList(myByDate)).mRemarks);
@@ -195,18 +194,17 @@ namespace CalvaLin.Tests
         [Fact]
         public void DeliveryReceiptWithALineIsFoundChangedAndDeleted()
         {
-            // As for a customer order, saving a new receipt ends in NotificationLogsDB; the receipt
-            // is put in directly.
             DateTime myDate = NewDate();
-            int myId = (int)Database.Scalar("INSERT INTO delivery_receipts (number) VALUES (@p0) RETURNING id", "DR-" + Database.NewCode());
-            DeliveryReceipts myReceipt = DeliveryReceiptsManager.GetItem(myId);
-            myReceipt.mDate = myDate;
-            myReceipt.mRemarks = "gate 2";
-            myReceipt.mDeliveryReceiptsDetailCollection = new DeliveryReceiptsDetailCollection
+            DeliveryReceipts myReceipt = new DeliveryReceipts
             {
-                new DeliveryReceiptsDetail { mProductId = 5, mQuantity = 3, mUnitPrice = 4m }
+                mDate = myDate, mRemarks = "gate 2",
+                mDeliveryReceiptsDetailCollection = new DeliveryReceiptsDetailCollection
+                {
+                    new DeliveryReceiptsDetail { mProductId = 5, mQuantity = 3, mUnitPrice = 4m }
+                }
             };
             Assert.Equal(1, Database.ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt)));
+            int myId = myReceipt.mId;
 
             DeliveryReceiptsCriteria myByDate = new DeliveryReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("gate 2", Assert.Single(DeliveryReceiptsManager.GetList(myByDate)).mRemarks);
@@ -227,18 +225,17 @@ namespace CalvaLin.Tests
         [Fact]
         public void CollectionReceiptWithALineIsFoundChangedAndDeleted()
         {
-            // As for a customer order, saving a new receipt ends in NotificationLogsDB; the receipt
-            // is put in directly.
             DateTime myDate = NewDate();
-            int myId = (int)Database.Scalar("INSERT INTO collection_receipts (number) VALUES (@p0) RETURNING id", "CR-" + Database.NewCode());
-            CollectionReceipts myReceipt = CollectionReceiptsManager.GetItem(myId);
-            myReceipt.mDate = myDate;
-            myReceipt.mCheckNo = "CHK-77";
-            myReceipt.mCollectionReceiptsDetailCollection = new CollectionReceiptsDetailCollection
+            CollectionReceipts myReceipt = new CollectionReceipts
             {
-                new CollectionReceiptsDetail { mAccountsReceivableId = 6, mAmount = 100m, mAmountPaid = 60m, mBalance = 40m }
+                mDate = myDate, mCheckNo = "CHK-77",
+                mCollectionReceiptsDetailCollection = new CollectionReceiptsDetailCollection
+                {
+                    new CollectionReceiptsDetail { mAccountsReceivableId = 6, mAmount = 100m, mAmountPaid = 60m, mBalance = 40m }
+                }
             };
             Assert.Equal(1, Database.ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt)));
+            int myId = myReceipt.mId;
 
             CollectionReceiptsCriteria myByDate = new CollectionReceiptsCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("CHK-77", Assert.Single(CollectionReceiptsManager.GetList(myByDate)).mCheckNo);

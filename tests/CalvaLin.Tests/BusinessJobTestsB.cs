@@ -205,22 +205,20 @@ namespace CalvaLin.Tests
         [Fact]
         public void LandedCostIsFoundChangedWithItsLinesAndDeleted()
         {
-            // A new landed cost's save ends in NotificationLogsDB.SaveNotif, whose procedure is in
-            // another SQL Server database; the landed cost is made here as that save makes it.
             string myNumber = Database.NewCode();
-            int myId = (int)Database.Scalar("INSERT INTO landed_cost (number, freight) VALUES (@p0, 10) RETURNING id", myNumber);
-            LandedCost myLandedCost = LandedCostManager.GetItem(myId);
-            Assert.Equal(myNumber, myLandedCost.mNumber);
-
-            myLandedCost.mInsurance = 2.75m;
-            myLandedCost.mPost = true;
-            myLandedCost.mLandedCostDetailCollection = new LandedCostDetailCollection
+            LandedCost myLandedCost = new LandedCost
             {
-                new LandedCostDetail { mProductId = 7, mQuantity = 12m, mDescription = "Crates" }
+                mNumber = myNumber, mFreight = 10m, mInsurance = 2.75m, mPost = true,
+                mLandedCostDetailCollection = new LandedCostDetailCollection
+                {
+                    new LandedCostDetail { mProductId = 7, mQuantity = 12m, mDescription = "Crates" }
+                }
             };
             Assert.Equal(1, Database.ClosingMessages(() => LandedCostManager.Save(myLandedCost)));
+            int myId = myLandedCost.mId;
 
             LandedCost myStored = LandedCostManager.GetItem(myId);
+            Assert.Equal(myNumber, myStored.mNumber);
             Assert.Equal(2.75m, myStored.mInsurance);
             Assert.NotEqual(DateTime.MinValue, myStored.mDatePosted);
             LandedCostCriteria myToday = new LandedCostCriteria { mStartDate = myStored.mDate.Date, mEndDate = myStored.mDate.Date };
@@ -245,21 +243,19 @@ namespace CalvaLin.Tests
         [Fact]
         public void NonConformingMaterialsReportIsFoundChangedWithItsLinesAndDeleted()
         {
-            // A new report's save ends in NotificationLogsDB.SaveNotif, whose procedure is in
-            // another SQL Server database; the report is made here as that save makes it.
-            int myId = (int)Database.Scalar("INSERT INTO non_confirming_materials (number, date, receiving_no) VALUES (@p0, now(), 'RR-9') RETURNING id", Database.NewCode());
             Personnel myChecker = new Personnel { mFirstName = "Ana", mLastName = "Lim" };
             PersonnelManager.Save(myChecker);
-            NonConfirmingMaterials myReport = NonConfirmingMaterialsManager.GetItem(myId);
-
-            myReport.mCheckedById = myChecker.mId;
-            myReport.mRemarks = "rusted";
-            myReport.mNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection
+            NonConfirmingMaterials myReport = new NonConfirmingMaterials
             {
-                new NonConfirmingMaterialsDetail { mProductId = 3, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pcs" },
-                new NonConfirmingMaterialsDetail { mProductId = 4, mBatchQuantity = 2m, mInventoryUnit = "box" }
+                mDate = DateTime.Now, mReceivingNo = "RR-9", mCheckedById = myChecker.mId, mRemarks = "rusted",
+                mNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection
+                {
+                    new NonConfirmingMaterialsDetail { mProductId = 3, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pcs" },
+                    new NonConfirmingMaterialsDetail { mProductId = 4, mBatchQuantity = 2m, mInventoryUnit = "box" }
+                }
             };
             Assert.Equal(1, Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myReport)));
+            int myId = myReport.mId;
 
             NonConfirmingMaterials myStored = NonConfirmingMaterialsManager.GetItem(myId);
             Assert.Equal("Ana Lim", myStored.mCheckedByName);

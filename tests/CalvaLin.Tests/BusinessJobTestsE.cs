@@ -79,10 +79,10 @@ namespace CalvaLin.Tests
         [Fact]
         public void ReturnToSupplierItemsLabelsAndReplacementAreSavedListedAndDeleted()
         {
-            // ReturnToSupplierManager.Save writes a notification through SQL Server-only text, so
-            // the return itself is put in directly.
             string myPo = Database.NewCode();
-            int myRtsId = (int)Database.Scalar("INSERT INTO return_to_supplier (date, number, purchase_order_no, supplier_id, pull_out_date) VALUES (localtimestamp, @p0, @p0, 3, localtimestamp) RETURNING id", myPo);
+            ReturnToSupplier myReturn = new ReturnToSupplier { mDate = DateTime.Now, mPurchaseOrderNo = myPo, mSupplierId = 3, mPullOutDate = DateTime.Now };
+            Assert.Equal(1, Database.ClosingMessages(() => ReturnToSupplierManager.Save(myReturn)));
+            int myRtsId = myReturn.mId;
             Assert.Equal(myPo, ReturnToSupplierManager.GetItem(myRtsId).mPurchaseOrderNo);
             ReturnToSupplierCollection myReturns = ReturnToSupplierManager.GetList(new ReturnToSupplierCriteria());
             Assert.Contains(myReturns, r => r.mId == myRtsId);
@@ -111,7 +111,7 @@ namespace CalvaLin.Tests
             };
             int myId = ReplacementFromSupplierManager.Save(myReplacement);
             ReplacementFromSupplier mySaved = ReplacementFromSupplierManager.GetItem(myId);
-            Assert.Equal(myPo, mySaved.mReturnToSupplierNo);
+            Assert.Equal(ReturnToSupplierManager.GetItem(myRtsId).mNumber, mySaved.mReturnToSupplierNo);
             Assert.Equal(3, mySaved.mSupplierId);
             ReplacementFromSupplierDetailCriteria myReplaced = new ReplacementFromSupplierDetailCriteria { mReplacementFromSupplierId = myId };
             ReplacementFromSupplierDetail myReplacedItem = Assert.Single(ReplacementFromSupplierDetailManager.GetList(myReplaced));
@@ -139,12 +139,11 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesInvoiceIsChangedWithItsItemsListedAndDeleted()
         {
-            // SalesInvoiceManager.Save of a new invoice writes a notification through SQL
-            // Server-only text, so the invoice is put in directly.
             string myPo = Database.NewCode();
-            int myId = (int)Database.Scalar("INSERT INTO sales_invoice (date, date_received, number, po_no, remarks) VALUES (localtimestamp, localtimestamp, @p0, @p0, 'new') RETURNING id", myPo);
-            SalesInvoice myInvoice = SalesInvoiceManager.GetItem(myId);
-            Assert.Equal(myPo, myInvoice.mPONo);
+            SalesInvoice myInvoice = new SalesInvoice { mDate = DateTime.Now, mDateReceived = DateTime.Now, mPONo = myPo, mRemarks = "new" };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice)));
+            int myId = myInvoice.mId;
+            Assert.Equal(myPo, SalesInvoiceManager.GetItem(myId).mPONo);
 
             myInvoice.mRemarks = "with items";
             myInvoice.mSalesInvoiceDetailCollection = new SalesInvoiceDetailCollection
@@ -171,12 +170,10 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesQuotationIsChangedWithItsItemsListedAndDeleted()
         {
-            // SalesQuotationManager.Save of a new quotation writes a notification through SQL
-            // Server-only text, so the quotation is put in directly.
-            string myNumber = Database.NewCode();
-            int myId = (int)Database.Scalar("INSERT INTO sales_quotation (date, expiry_date, number, customer_id, currency_by_id, scope) VALUES (localtimestamp, localtimestamp, @p0, 1, 1, 'Pumps') RETURNING id", myNumber);
-            SalesQuotation myQuotation = SalesQuotationManager.GetItem(myId);
-            Assert.Equal("Pumps", myQuotation.mScope);
+            SalesQuotation myQuotation = new SalesQuotation { mDate = DateTime.Now, mExpiryDate = DateTime.Now, mCustomerId = 1, mCurrencyById = 1, mScope = "Pumps" };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesQuotationManager.Save(myQuotation)));
+            int myId = myQuotation.mId;
+            Assert.Equal("Pumps", SalesQuotationManager.GetItem(myId).mScope);
 
             myQuotation.mScope = "Pumps and valves";
             myQuotation.mSalesQuotationDetailCollection = new SalesQuotationDetailCollection
@@ -201,12 +198,11 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesCreditMemoIsChangedListedAndDeletedAndItsItemsKept()
         {
-            // SalesCreditMemoManager.Save of a new memo writes a notification through SQL Server-only
-            // text, so the memo is put in directly.
             string myNumber = Database.NewCode();
-            int myId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number, amount, particulars) VALUES (localtimestamp, @p0, 150, 'Short delivery') RETURNING id", myNumber);
-            SalesCreditMemo myMemo = SalesCreditMemoManager.GetItem(myId);
-            Assert.Equal(myNumber, myMemo.mNumber);
+            SalesCreditMemo myMemo = new SalesCreditMemo { mDate = DateTime.Now, mNumber = myNumber, mAmount = 150, mParticulars = "Short delivery" };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesCreditMemoManager.Save(myMemo)));
+            int myId = myMemo.mId;
+            Assert.Equal(myNumber, SalesCreditMemoManager.GetItem(myId).mNumber);
 
             myMemo.mAmount = 120;
             Assert.Equal(1, Database.ClosingMessages(() => SalesCreditMemoManager.Save(myMemo)));
@@ -230,12 +226,11 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesDebitMemoIsChangedListedAndDeletedAndItsItemsKept()
         {
-            // SalesDebitMemoManager.Save of a new memo writes a notification through SQL Server-only
-            // text, so the memo is put in directly.
             string myNumber = Database.NewCode();
-            int myId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number, amount, particulars) VALUES (localtimestamp, @p0, 150, 'Short delivery') RETURNING id", myNumber);
-            SalesDebitMemo myMemo = SalesDebitMemoManager.GetItem(myId);
-            Assert.Equal(myNumber, myMemo.mNumber);
+            SalesDebitMemo myMemo = new SalesDebitMemo { mDate = DateTime.Now, mNumber = myNumber, mAmount = 150, mParticulars = "Short delivery" };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesDebitMemoManager.Save(myMemo)));
+            int myId = myMemo.mId;
+            Assert.Equal(myNumber, SalesDebitMemoManager.GetItem(myId).mNumber);
 
             myMemo.mAmount = 120;
             Assert.Equal(1, Database.ClosingMessages(() => SalesDebitMemoManager.Save(myMemo)));

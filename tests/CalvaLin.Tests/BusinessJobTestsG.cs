@@ -93,7 +93,9 @@ namespace CalvaLin.Tests
         {
             string myCode = Database.NewCode();
             int myOrderLineId = (int)Database.Scalar("INSERT INTO purchase_order_detail (product_id, quantity, price) VALUES (@p0, 10, 2.5) RETURNING id", NewProduct(myCode, "kg"));
-            int myMemoId = (int)Database.Scalar("INSERT INTO purchase_credit_memo (number) VALUES (@p0) RETURNING id", "PCM-" + myCode);
+            PurchaseCreditMemo myMemo = new PurchaseCreditMemo { mDate = DateTime.Now, mNumber = "PCM-" + myCode };
+            Database.ClosingMessages(() => PurchaseCreditMemoManager.Save(myMemo));
+            int myMemoId = myMemo.mId;
             PurchaseCreditMemoDetail myLine = new PurchaseCreditMemoDetail
             {
                 mCreditMemoId = myMemoId, mPurchaseOrderDetailId = myOrderLineId, mProductName = "Item " + myCode,
@@ -122,7 +124,9 @@ namespace CalvaLin.Tests
             int myReceivedLineId = (int)Database.Scalar(
                 "INSERT INTO syba_receivingdetail (product_id, product_name, quantity, price, unit_name) VALUES (@p0, @p1, 8, 1.25, 'pc') RETURNING id",
                 NewProduct(myCode, "pc"), "Washer " + myCode);
-            int myMemoId = (int)Database.Scalar("INSERT INTO purchase_debit_memo (number) VALUES (@p0) RETURNING id", "PDM-" + myCode);
+            PurchaseDebitMemo myMemo = new PurchaseDebitMemo { mDate = DateTime.Now, mNumber = "PDM-" + myCode };
+            Database.ClosingMessages(() => PurchaseDebitMemoManager.Save(myMemo));
+            int myMemoId = myMemo.mId;
             PurchaseDebitMemoDetail myLine = new PurchaseDebitMemoDetail
             {
                 mDebitMemoId = myMemoId, mReceivingDetailId = myReceivedLineId, mProductName = "Washer " + myCode, mQuantity = 2

@@ -14,14 +14,15 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesBillingStatementIsChangedWithItsLinesListedAndDeleted()
         {
-            // SalesBillingStatementManager.Save of a new statement writes a notification through
-            // SQL Server-only text, so the statement (and its delivery receipt) is put in directly.
             string myCode = Database.NewCode();
             int myCustomerId = (int)Database.Scalar("INSERT INTO customer (code, name) VALUES (@p0, @p0) RETURNING id", myCode);
-            int myDrId = (int)Database.Scalar("INSERT INTO delivery_receipts (number, customer_id) VALUES (@p0, @p1) RETURNING id", myCode, myCustomerId);
-            int myId = (int)Database.Scalar("INSERT INTO sales_billing_statement (date, number, delivery_receipts_id, remarks) VALUES (localtimestamp, @p0, @p1, 'new') RETURNING id", myCode, myDrId);
+            DeliveryReceipts myReceipt = new DeliveryReceipts { mDate = DateTime.Now, mCustomerId = myCustomerId };
+            Database.ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt));
+            SalesBillingStatement myNew = new SalesBillingStatement { mDate = DateTime.Now, mDeliveryReceiptsId = myReceipt.mId, mRemarks = "new" };
+            Assert.Equal(1, Database.ClosingMessages(() => SalesBillingStatementManager.Save(myNew)));
+            int myId = myNew.mId;
             SalesBillingStatement myStatement = SalesBillingStatementManager.GetItem(myId);
-            Assert.Equal(myCode, myStatement.mDRNo);
+            Assert.Equal(DeliveryReceiptsManager.GetItem(myReceipt.mId).mNumber, myStatement.mDRNo);
             Assert.Equal(myCode, myStatement.mCustomerName);
 
             myStatement.mRemarks = "with lines";
@@ -50,7 +51,9 @@ namespace CalvaLin.Tests
         [Fact]
         public void SalesBillingStatementLineIsSavedChangedListedAndDeleted()
         {
-            int myStatementId = (int)Database.Scalar("INSERT INTO sales_billing_statement (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
+            SalesBillingStatement myStatement = new SalesBillingStatement { mDate = DateTime.Now };
+            Database.ClosingMessages(() => SalesBillingStatementManager.Save(myStatement));
+            int myStatementId = myStatement.mId;
             SalesBillingStatementDetail myLine = new SalesBillingStatementDetail { mSalesbillingStatementId = myStatementId, mProductId = 2, mQuantity = 2, mPrice = 10, mRemarks = "line" };
             int myId = SalesBillingStatementDetailManager.Save(myLine);
             Assert.Equal(20m, SalesBillingStatementDetailManager.GetItem(myId).mAmount);

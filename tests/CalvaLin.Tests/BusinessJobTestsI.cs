@@ -256,21 +256,21 @@ namespace CalvaLin.Tests
             BusinessEntities.Customer myCustomer = new BusinessEntities.Customer { mCode = myCode, mName = "Customer " + myCode, mAddress = "Makati", mTinNo = "TIN-" + myCode };
             CustomerManager.Save(myCustomer);
             DateTime myDay = NewDay();
-            // SalesInvoiceManager.Save of a new invoice writes a notification through SQL
-            // Server-only text, so the invoice is put in directly.
-            int myInvoiceId = (int)Database.Scalar("INSERT INTO sales_invoice (date, number, customer_id) VALUES (@p0::timestamp, @p1, @p2) RETURNING id", myDay.ToString("yyyy-MM-dd"), "SI-" + myCode, myCustomer.mId);
+            SalesInvoice myInvoice = new SalesInvoice { mDate = myDay, mDateReceived = myDay, mCustomerId = myCustomer.mId };
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice));
+            int myInvoiceId = myInvoice.mId;
             SalesInvoiceDetail myItem = new SalesInvoiceDetail { mSalesinvoiceId = myInvoiceId, mQuantity = 2, mUnitPrice = 56m, mVat = 12m, mNetAmountVat = 100m };
             SalesInvoiceDetailManager.Save(myItem);
 
             BIRReports myRow = Assert.Single(BIRReportsManager.GetListSalesBook(new BIRReportsCriteria { mStartDate = myDay, mEndDate = myDay }));
-            Assert.Equal("SI-" + myCode, myRow.mRefNo);
+            Assert.Equal(SalesInvoiceManager.GetItem(myInvoiceId).mNumber, myRow.mRefNo);
             Assert.Equal("TIN-" + myCode, myRow.mCustomerTin);
             Assert.Equal(112m, myRow.mAmount);
             Assert.Equal(100m, myRow.mNetSales);
             Assert.Equal(12m, myRow.mOutputVat);
 
             SalesInvoiceDetailManager.Delete(myItem);
-            Database.Scalar("DELETE FROM sales_invoice WHERE id = @p0", myInvoiceId);
+            SalesInvoiceManager.Delete(myInvoice);
             CustomerManager.Delete(myCustomer);
         }
 

@@ -28,13 +28,14 @@ namespace CalvaLin.Tests
         [Fact]
         public void PurchaseCreditMemoIsChangedListedAndDeleted()
         {
-            // A new memo's save ends in NotificationLogsDB.SaveNotif (SQL Server-only text), so
-            // the memo is put in directly.
             string myCode = Database.NewCode();
             int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId);
-            int myId = (int)Database.Scalar(
-                "INSERT INTO purchase_credit_memo (date, number, supplier_id, purchase_order_id, amount, prepared_by_id) VALUES (localtimestamp, @p0, @p1, @p2, 150, @p3) RETURNING id",
-                "PCM-" + myCode, mySupplierId, myOrderId, myPersonId);
+            PurchaseCreditMemo myNew = new PurchaseCreditMemo
+            {
+                mDate = DateTime.Now, mNumber = "PCM-" + myCode, mSupplierId = mySupplierId, mPurchaseOrderId = myOrderId, mAmount = 150, mPreparedById = myPersonId
+            };
+            Assert.Equal(1, Database.ClosingMessages(() => PurchaseCreditMemoManager.Save(myNew)));
+            int myId = myNew.mId;
             PurchaseCreditMemo myMemo = PurchaseCreditMemoManager.GetItem(myId);
             Assert.Equal("Supplier " + myCode, myMemo.mSupplierIdName);
             Assert.Equal("Ana " + myCode, myMemo.mPreparedByName);
@@ -54,12 +55,14 @@ namespace CalvaLin.Tests
         [Fact]
         public void PurchaseDebitMemoIsChangedListedAndDeleted()
         {
-            // As for credit memos, a new memo is put in directly.
             string myCode = Database.NewCode();
             int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId);
-            int myId = (int)Database.Scalar(
-                "INSERT INTO purchase_debit_memo (date, number, supplier_id, purchase_order_id, amount, prepared_by_id) VALUES (localtimestamp, @p0, @p1, @p2, 150, @p3) RETURNING id",
-                "PDM-" + myCode, mySupplierId, myOrderId, myPersonId);
+            PurchaseDebitMemo myNew = new PurchaseDebitMemo
+            {
+                mDate = DateTime.Now, mNumber = "PDM-" + myCode, mSupplierId = mySupplierId, mPurchaseOrderId = myOrderId, mAmount = 150, mPreparedById = myPersonId
+            };
+            Assert.Equal(1, Database.ClosingMessages(() => PurchaseDebitMemoManager.Save(myNew)));
+            int myId = myNew.mId;
             PurchaseDebitMemo myMemo = PurchaseDebitMemoManager.GetItem(myId);
             Assert.Equal("Supplier " + myCode, myMemo.mSupplierIdName);
             Assert.Equal("PO-" + myCode, myMemo.mPurchaseOrderIdNumber);
