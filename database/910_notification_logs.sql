@@ -20,13 +20,6 @@ CREATE TABLE IF NOT EXISTS syselvinixlog_db.syba_notificationlogs (
     user_id             integer NOT NULL DEFAULT 0
 );
 
--- SQL Server compares an int column with a string by converting the string to int
--- (NotificationLogsDB.UpdateRead binds the id as a string): integer = text does the same.
-DROP FUNCTION IF EXISTS int4_eq_text CASCADE;
-CREATE FUNCTION int4_eq_text(integer, text) RETURNS boolean
-LANGUAGE sql IMMUTABLE AS 'SELECT $1 = $2::integer';
-CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = text, FUNCTION = int4_eq_text);
-
 -- The columns NotificationLogsDB.FillDataRecord and DashboardDB.FillDataRecordNotification read;
 -- the log keeps no photo (profile_photo is NULL).
 DROP VIEW IF EXISTS syselvinixlog_db.notification_logs_list CASCADE;

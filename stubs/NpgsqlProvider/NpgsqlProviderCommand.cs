@@ -91,7 +91,8 @@ namespace CalvaLin.NpgsqlProvider
         /// them: [name] is name; Database.dbo.Object (another database on the same server) is the
         /// schema named after that database; dbo.Object is the object itself; a procedure name that
         /// is no plain identifier is quoted (in lower case, as PostgreSQL folds the others); a text
-        /// that is only a procedure's name calls that procedure.
+        /// that is only a procedure's name calls that procedure. A String parameter goes as text, as
+        /// SqlClient converts a value to its parameter's type.
         /// </summary>
         private void ResolveNames()
         {
@@ -111,6 +112,11 @@ namespace CalvaLin.NpgsqlProvider
             }
             myCommand.CommandType = myType;
             myCommand.CommandText = myText;
+            foreach (NpgsqlParameter myParameter in myCommand.Parameters)
+            {
+                if (myParameter.DbType == DbType.String && myParameter.Value != null && !(myParameter.Value is string) && myParameter.Value != DBNull.Value)
+                    myParameter.Value = Convert.ToString(myParameter.Value, System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
 
         /// <summary>

@@ -68,8 +68,7 @@ namespace CalvaLin.Tests
             Assert.DoesNotContain(NotificationLogsManager.GetList(new NotificationLogsCriteria { mUserId = mySender }), n => n.mId == myId);
             Assert.Equal(NotificationLogsManager.GetList().Count, NotificationLogsManager.SelectCountForGetList(new NotificationLogsCriteria()));
 
-            myStored.mIsRead = true;
-            Assert.Equal(myId, NotificationLogsManager.Save(myStored));
+            NotificationLogsDB.UpdateRead(myStored);
             Assert.True(NotificationLogsManager.GetItem(myId).mIsRead);
 
             Assert.Equal(myId, NotificationLogsManager.Delete(myStored));
