@@ -202,7 +202,10 @@ namespace CalvaLin.Tests
             Assert.Equal("TIN-" + myCode, myOpen.mTinNo);
             Assert.Equal("Motor", myOpen.mProductName);
 
-            LandedCostDetailManager.Save(new LandedCostDetail { mLandedCostId = 1, mReceivingDetailId = myLineId, mQuantity = 2m, mDescription = "" });
+            // A new landed cost's save ends in NotificationLogsDB.SaveNotif (SQL Server-only
+            // text): the landed cost is put in directly, its line through the manager.
+            int myLandedCostId = (int)Database.Scalar("INSERT INTO landed_cost (number, receiving_id) VALUES (@p0, @p1) RETURNING id", "LC-" + myCode, myReceivingId);
+            LandedCostDetailManager.Save(new LandedCostDetail { mLandedCostId = myLandedCostId, mReceivingDetailId = myLineId, mQuantity = 2m, mDescription = "" });
             Assert.DoesNotContain(ReceivingDetailDB.GetReceivingDetailData(myForLandedCost), d => d.mId == myLineId);
             myForLandedCost.mForLc = false;
             Assert.Contains(ReceivingDetailDB.GetReceivingDetailData(myForLandedCost), d => d.mId == myLineId);
