@@ -1,5 +1,5 @@
 -- Products (syBa_Product, the name the DAL's SQL text uses), with the columns ProductDB writes.
--- Only the table: no manager calls ProductDB. The purchasing documents read product codes and
+-- ProductDB's functions are in 940_product.sql. The purchasing documents read product codes and
 -- names from it.
 
 CREATE TABLE IF NOT EXISTS syba_product (

@@ -2,8 +2,8 @@
 -- rows. ReceiptsManager keys an inspection by its receiving line: GetItem and Delete take the
 -- receiving_detail_id, and the save hands it back in id. The tables keep the names the DAL's own
 -- SQL text uses (UPDATE syBa_ReceiptsMaterialsInspection SET disable = 1 ...), so that disable
--- is a smallint. The rest of ReceiptsDB (monitoring, inventory and report procedures, and SQL
--- text with [dbo] names) has no function here.
+-- is a smallint. The rest of ReceiptsDB (monitoring, inventory and report procedures, beginning
+-- entries) is in 941_receipts_inventory.sql.
 
 CREATE TABLE IF NOT EXISTS syba_receiptsmaterialsinspection (
     id                   serial PRIMARY KEY,
