@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
+using CalvaLin.Dal;
 using Xunit;
 
 namespace CalvaLin.Tests
@@ -15,7 +16,7 @@ namespace CalvaLin.Tests
         public void ProductGroupingIsAddedFoundChangedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myCategoryId = (int)Database.Scalar("INSERT INTO product_category (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Category " + myCode);
+            int myCategoryId = ProductCategoryManager.Save(new ProductCategory { mCode = myCode, mName = "Category " + myCode });
             ProductGrouping myGrouping = new ProductGrouping { mCode = myCode, mName = "Group " + myCode, mCategoryId = myCategoryId };
 
             int myId = ProductGroupingManager.Save(myGrouping);
@@ -140,7 +141,7 @@ namespace CalvaLin.Tests
         public void PurchaseOrderIsSavedWithItsLinesFoundChangedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myProductId = (int)Database.Scalar("INSERT INTO syba_product (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Bolt " + myCode);
+            int myProductId = ProductDB.Save(new Product { mCode = myCode, mName = "Bolt " + myCode });
             System.DateTime myDate = new System.DateTime(2031, 1, 2);
             PurchaseOrder myOrder = new PurchaseOrder
             {

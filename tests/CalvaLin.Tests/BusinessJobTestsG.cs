@@ -1,6 +1,7 @@
 using System;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
+using CalvaLin.Dal;
 using Xunit;
 
 namespace CalvaLin.Tests
@@ -17,16 +18,16 @@ namespace CalvaLin.Tests
         /// </summary>
         private static int NewProduct(string myCode, string myUnitName)
         {
-            int myUnitId = (int)Database.Scalar("INSERT INTO unit (code, name) VALUES (@p0, @p1) RETURNING id", myCode, myUnitName);
-            return (int)Database.Scalar("INSERT INTO syba_product (code, name, unit_id) VALUES (@p0, @p1, @p2) RETURNING id", myCode, "Item " + myCode, myUnitId);
+            int myUnitId = UnitManager.Save(new Unit { mCode = myCode, mName = myUnitName });
+            return ProductDB.Save(new Product { mCode = myCode, mName = "Item " + myCode, mUnitId = myUnitId });
         }
 
         [Fact]
         public void ProvisionKeepsItsLinesIsReprintedListedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myDepartmentId = (int)Database.Scalar("INSERT INTO department (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Dept " + myCode);
-            int myPersonId = (int)Database.Scalar("INSERT INTO personnel (first_name, last_name) VALUES ('Ana', @p0) RETURNING id", myCode);
+            int myDepartmentId = DepartmentManager.Save(new Department { mCode = myCode, mName = "Dept " + myCode });
+            int myPersonId = PersonnelManager.Save(new Personnel { mFirstName = "Ana", mLastName = myCode });
             DateTime myDate = new DateTime(2030, 5, 17);
             ProvisionForSuppliesAndMaterials myProvision = new ProvisionForSuppliesAndMaterials
             {
@@ -92,7 +93,7 @@ namespace CalvaLin.Tests
         public void PurchaseCreditMemoLineIsAddedFoundChangedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myOrderLineId = (int)Database.Scalar("INSERT INTO purchase_order_detail (product_id, quantity, price) VALUES (@p0, 10, 2.5) RETURNING id", NewProduct(myCode, "kg"));
+            int myOrderLineId = PurchaseOrderDetailManager.Save(new PurchaseOrderDetail { mProductId = NewProduct(myCode, "kg"), mQuantity = 10, mPrice = 2.5m });
             PurchaseCreditMemo myMemo = new PurchaseCreditMemo { mDate = DateTime.Now, mNumber = "PCM-" + myCode };
             Database.ClosingMessages(() => PurchaseCreditMemoManager.Save(myMemo));
             int myMemoId = myMemo.mId;
@@ -121,9 +122,10 @@ namespace CalvaLin.Tests
         public void PurchaseDebitMemoLineIsAddedFoundChangedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myReceivedLineId = (int)Database.Scalar(
-                "INSERT INTO syba_receivingdetail (product_id, product_name, quantity, price, unit_name) VALUES (@p0, @p1, 8, 1.25, 'pc') RETURNING id",
-                NewProduct(myCode, "pc"), "Washer " + myCode);
+            int myReceivedLineId = ReceivingDetailManager.Save(new ReceivingDetail
+            {
+                mProductId = NewProduct(myCode, "pc"), mProductName = "Washer " + myCode, mQuantity = 8m, mPrice = 1.25m, mUnitName = "pc"
+            });
             PurchaseDebitMemo myMemo = new PurchaseDebitMemo { mDate = DateTime.Now, mNumber = "PDM-" + myCode };
             Database.ClosingMessages(() => PurchaseDebitMemoManager.Save(myMemo));
             int myMemoId = myMemo.mId;
@@ -151,13 +153,21 @@ namespace CalvaLin.Tests
         {
             string myCode = Database.NewCode();
             int myProductId = NewProduct(myCode, "roll");
-            int mySupplierId = (int)Database.Scalar("INSERT INTO supplier (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Supplier " + myCode);
-            int myOrderId = (int)Database.Scalar("INSERT INTO syba_purchaseorder (date, number, supplier_id, post) VALUES (now(), @p0, @p1, true) RETURNING id", "PO-" + myCode, mySupplierId);
-            int myOrderLineId = (int)Database.Scalar("INSERT INTO purchase_order_detail (purchase_order_id, product_id, quantity) VALUES (@p0, @p1, 10) RETURNING id", myOrderId, myProductId);
-            Database.Scalar("INSERT INTO syba_receivingdetail (purchase_order_detail_id, product_id, quantity) VALUES (@p0, @p1, 4)", myOrderLineId, myProductId);
+            int mySupplierId = SupplierManager.Save(new Supplier { mCode = myCode, mName = "Supplier " + myCode });
+            PurchaseOrder myOrder = new PurchaseOrder
+            {
+                mDate = DateTime.Today, mDeliveryDate = DateTime.Today, mShipmentDate = DateTime.Today, mGoodThruDate = DateTime.Today, mSupplierId = mySupplierId, mPost = true,
+                mPurchaseOrderDetailCollection = new PurchaseOrderDetailCollection { new PurchaseOrderDetail { mProductId = myProductId, mQuantity = 10 } }
+            };
+            Database.ClosingMessages(() => PurchaseOrderManager.Save(myOrder));
+            ReceivingManager.Save(new Receiving
+            {
+                mPurchaseOrderId = myOrder.mId, mInvoiceNo = "", mDrNo = "", mIedNo = "", mRemarks = "",
+                mReceivingDetailCollection = new ReceivingDetailCollection { new ReceivingDetail { mPurchaseOrderDetailId = myOrder.mPurchaseOrderDetailCollection[0].mId, mProductId = myProductId, mQuantity = 4m } }
+            });
 
             ProductItemHistoryData myInTransit = Assert.Single(ProductItemHistoryDataManager.GetListInventoryBook(new ProductItemHistoryDataCriteria { mId = myProductId }));
-            Assert.Equal("PO-" + myCode, myInTransit.mNumber);
+            Assert.Equal(PurchaseOrderManager.GetItem(myOrder.mId).mNumber, myInTransit.mNumber);
             Assert.Equal("Supplier " + myCode, myInTransit.mName);
             Assert.Equal(6m, myInTransit.mOnGoing);
             Assert.Equal(4m, myInTransit.mReceivedQty);

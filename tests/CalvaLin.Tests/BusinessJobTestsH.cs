@@ -15,7 +15,7 @@ namespace CalvaLin.Tests
         public void SalesBillingStatementIsChangedWithItsLinesListedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myCustomerId = (int)Database.Scalar("INSERT INTO customer (code, name) VALUES (@p0, @p0) RETURNING id", myCode);
+            int myCustomerId = CustomerManager.Save(new BusinessEntities.Customer { mCode = myCode, mName = myCode });
             DeliveryReceipts myReceipt = new DeliveryReceipts { mDate = DateTime.Now, mCustomerId = myCustomerId };
             Database.ClosingMessages(() => DeliveryReceiptsManager.Save(myReceipt));
             SalesBillingStatement myNew = new SalesBillingStatement { mDate = DateTime.Now, mDeliveryReceiptsId = myReceipt.mId, mRemarks = "new" };
@@ -72,13 +72,17 @@ namespace CalvaLin.Tests
         public void IssuanceReservationIsSavedWithItsReceivedItemChangedListedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int mySupplierId = (int)Database.Scalar("INSERT INTO supplier (code, name) VALUES (@p0, @p0) RETURNING id", myCode);
-            int myReceivingId = (int)Database.Scalar("INSERT INTO syba_receiving (number, supplier_id) VALUES (@p0, @p1) RETURNING id", myCode, mySupplierId);
-            int myLineId = (int)Database.Scalar("INSERT INTO syba_receivingdetail (receiving_id, product_name, unit_name, quantity) VALUES (@p0, 'Bearing', 'pc', 10) RETURNING id", myReceivingId);
+            int mySupplierId = SupplierManager.Save(new Supplier { mCode = myCode, mName = myCode });
+            int myReceivingId = ReceivingManager.Save(new Receiving
+            {
+                mSupplierId = mySupplierId, mInvoiceNo = "", mDrNo = "", mIedNo = "", mRemarks = "",
+                mReceivingDetailCollection = new ReceivingDetailCollection { new ReceivingDetail { mProductName = "Bearing", mUnitName = "pc", mQuantity = 10m } }
+            });
+            int myLineId = Assert.Single(ReceivingDetailManager.GetList(new ReceivingDetailCriteria { mReceivingId = myReceivingId })).mId;
             IssuanceReservation myReservation = new IssuanceReservation { mReceivingDetailId = myLineId, mJobOrderId = 3, mQuantity = 4, mRemarks = "for JO" };
             int myId = IssuanceReservationManager.Save(myReservation);
             IssuanceReservation myFound = IssuanceReservationManager.GetItem(myId);
-            Assert.Equal(new[] { myCode, myCode, "Bearing", "pc" }, new[] { myFound.mRrNumber, myFound.mSupplier, myFound.mName, myFound.mUnit });
+            Assert.Equal(new[] { ReceivingManager.GetItem(myReceivingId).mNumber, myCode, "Bearing", "pc" }, new[] { myFound.mRrNumber, myFound.mSupplier, myFound.mName, myFound.mUnit });
             Assert.Equal(6, myFound.mAvailableQtyReserve);
 
             myReservation.mQuantity = 7;

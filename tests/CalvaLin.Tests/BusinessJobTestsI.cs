@@ -1,6 +1,7 @@
 using System;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
+using CalvaLin.Dal;
 using Xunit;
 
 namespace CalvaLin.Tests
@@ -28,7 +29,7 @@ namespace CalvaLin.Tests
 
         private static int NewProduct(string myCode)
         {
-            return (int)Database.Scalar("INSERT INTO syba_product (code, name, beginning_qty, unit_cost) VALUES (@p0, @p1, 10, 2) RETURNING id", myCode, "Bolt " + myCode);
+            return ProductDB.Save(new Product { mCode = myCode, mName = "Bolt " + myCode, mBeginningQty = 10m, mUnitCost = 2m });
         }
 
         /// <summary>

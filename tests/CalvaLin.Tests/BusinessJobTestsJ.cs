@@ -14,14 +14,15 @@ namespace CalvaLin.Tests
     {
         /// <summary>
         /// A supplier, a person and a purchase order of that supplier with one receiving report;
-        /// returns the order's id, its number in myCode's form.
+        /// returns the order's id, and the report's number in myRrNumber.
         /// </summary>
-        private static int NewReceivedOrder(string myCode, out int mySupplierId, out int myPersonId)
+        private static int NewReceivedOrder(string myCode, out int mySupplierId, out int myPersonId, out string myRrNumber)
         {
-            mySupplierId = (int)Database.Scalar("INSERT INTO supplier (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Supplier " + myCode);
-            myPersonId = (int)Database.Scalar("INSERT INTO personnel (first_name, last_name) VALUES ('Ana', @p0) RETURNING id", myCode);
-            int myOrderId = (int)Database.Scalar("INSERT INTO syba_purchaseorder (number, supplier_id) VALUES (@p0, @p1) RETURNING id", "PO-" + myCode, mySupplierId);
-            Database.Scalar("INSERT INTO syba_receiving (number, purchase_order_id) VALUES (@p0, @p1) RETURNING id", "RR-" + myCode, myOrderId);
+            mySupplierId = SupplierManager.Save(new Supplier { mCode = myCode, mName = "Supplier " + myCode });
+            myPersonId = PersonnelManager.Save(new Personnel { mFirstName = "Ana", mLastName = myCode });
+            int myOrderId = PurchaseOrderManager.Save(new PurchaseOrder { mDate = DateTime.Today, mSupplierId = mySupplierId });
+            int myReceivingId = ReceivingManager.Save(new Receiving { mPurchaseOrderId = myOrderId, mInvoiceNo = "", mDrNo = "", mIedNo = "", mRemarks = "" });
+            myRrNumber = ReceivingManager.GetItem(myReceivingId).mNumber;
             return myOrderId;
         }
 
@@ -29,7 +30,7 @@ namespace CalvaLin.Tests
         public void PurchaseCreditMemoIsChangedListedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId);
+            int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId, out string myRrNumber);
             PurchaseCreditMemo myNew = new PurchaseCreditMemo
             {
                 mDate = DateTime.Now, mNumber = "PCM-" + myCode, mSupplierId = mySupplierId, mPurchaseOrderId = myOrderId, mAmount = 150, mPreparedById = myPersonId
@@ -39,8 +40,8 @@ namespace CalvaLin.Tests
             PurchaseCreditMemo myMemo = PurchaseCreditMemoManager.GetItem(myId);
             Assert.Equal("Supplier " + myCode, myMemo.mSupplierIdName);
             Assert.Equal("Ana " + myCode, myMemo.mPreparedByName);
-            Assert.Equal("PO-" + myCode, myMemo.mPurchaseOrderNumber);
-            Assert.Equal("RR-" + myCode, myMemo.mReceivingNo);
+            Assert.Equal(PurchaseOrderManager.GetItem(myOrderId).mNumber, myMemo.mPurchaseOrderNumber);
+            Assert.Equal(myRrNumber, myMemo.mReceivingNo);
 
             myMemo.mAmount = 120;
             Assert.Equal(1, Database.ClosingMessages(() => PurchaseCreditMemoManager.Save(myMemo)));
@@ -56,7 +57,7 @@ namespace CalvaLin.Tests
         public void PurchaseDebitMemoIsChangedListedAndDeleted()
         {
             string myCode = Database.NewCode();
-            int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId);
+            int myOrderId = NewReceivedOrder(myCode, out int mySupplierId, out int myPersonId, out _);
             PurchaseDebitMemo myNew = new PurchaseDebitMemo
             {
                 mDate = DateTime.Now, mNumber = "PDM-" + myCode, mSupplierId = mySupplierId, mPurchaseOrderId = myOrderId, mAmount = 150, mPreparedById = myPersonId
@@ -65,7 +66,7 @@ namespace CalvaLin.Tests
             int myId = myNew.mId;
             PurchaseDebitMemo myMemo = PurchaseDebitMemoManager.GetItem(myId);
             Assert.Equal("Supplier " + myCode, myMemo.mSupplierIdName);
-            Assert.Equal("PO-" + myCode, myMemo.mPurchaseOrderIdNumber);
+            Assert.Equal(PurchaseOrderManager.GetItem(myOrderId).mNumber, myMemo.mPurchaseOrderIdNumber);
 
             myMemo.mParticulars = "Damaged";
             Assert.Equal(1, Database.ClosingMessages(() => PurchaseDebitMemoManager.Save(myMemo)));
@@ -81,8 +82,8 @@ namespace CalvaLin.Tests
         public void PurchaseOrderSignatoriesCarryThePeoplesSignatures()
         {
             string myCode = Database.NewCode();
-            int myPersonId = (int)Database.Scalar("INSERT INTO personnel (last_name, signature_img) VALUES (@p0, decode('0a0b0c', 'hex')) RETURNING id", myCode);
-            int myOrderId = (int)Database.Scalar("INSERT INTO syba_purchaseorder (number, prepared_by_id, noted_by_id) VALUES (@p0, @p1, @p1) RETURNING id", "PO-" + myCode, myPersonId);
+            int myPersonId = PersonnelManager.Save(new Personnel { mLastName = myCode, mSignatureImg = new byte[] { 10, 11, 12 } });
+            int myOrderId = PurchaseOrderManager.Save(new PurchaseOrder { mDate = DateTime.Today, mPreparedById = myPersonId, mNotedById = myPersonId });
 
             PurchaseOrder myOrder = Assert.Single(PurchaseOrderManager.GetListPurchaseOrderSignatories(), o => o.mId == myOrderId);
             Assert.Equal(new byte[] { 10, 11, 12 }, myOrder.mPreparedBySignature);

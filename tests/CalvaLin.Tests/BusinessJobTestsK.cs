@@ -44,7 +44,7 @@ namespace CalvaLin.Tests
 
         private static int NewProduct(string myCode)
         {
-            return (int)Database.Scalar("INSERT INTO syba_product (code, name, beginning_qty) VALUES (@p0, @p1, 10) RETURNING id", myCode, "Gloves " + myCode);
+            return ProductDB.Save(new Product { mCode = myCode, mName = "Gloves " + myCode, mBeginningQty = 10m });
         }
 
         [Fact]

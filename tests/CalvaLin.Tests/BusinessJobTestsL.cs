@@ -31,7 +31,7 @@ namespace CalvaLin.Tests
 
         private static int NewProduct(string myCode)
         {
-            return (int)Database.Scalar("INSERT INTO syba_product (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Bolt " + myCode);
+            return ProductDB.Save(new Product { mCode = myCode, mName = "Bolt " + myCode });
         }
 
         /// <summary>
@@ -97,13 +97,12 @@ namespace CalvaLin.Tests
             BusinessEntities.Customer myCustomer = new BusinessEntities.Customer { mCode = myCode, mName = "Customer " + myCode, mAddress = "Makati", mTinNo = "TIN-" + myCode };
             CustomerManager.Save(myCustomer);
             DateTime myDay = new DateTime(NewYear(), 6, 1);
-            // SalesInvoiceManager.Save of a new invoice writes a notification through SQL
-            // Server-only text, so the invoice is put in directly.
-            int myInvoiceId = (int)Database.Scalar("INSERT INTO sales_invoice (date, number, customer_id, remarks) VALUES (@p0::timestamp, @p1, @p2, 'Bolts') RETURNING id", myDay.ToString("yyyy-MM-dd"), "SI-" + myCode, myCustomer.mId);
-            SalesInvoiceDetail myItem = new SalesInvoiceDetail { mSalesinvoiceId = myInvoiceId, mQuantity = 2, mUnitPrice = 57m, mDiscountAmount = 2m, mVat = 12m, mNetAmountVat = 100m };
-            SalesInvoiceDetailManager.Save(myItem);
+            SalesInvoiceDetail myItem = new SalesInvoiceDetail { mQuantity = 2, mUnitPrice = 57m, mDiscountAmount = 2m, mVat = 12m, mNetAmountVat = 100m };
+            SalesInvoice myInvoice = new SalesInvoice { mDate = myDay, mCustomerId = myCustomer.mId, mRemarks = "Bolts", mSalesInvoiceDetailCollection = new SalesInvoiceDetailCollection { myItem } };
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice));
+            string myNumber = SalesInvoiceManager.GetItem(myInvoice.mId).mNumber;
 
-            SalesJournal myRow = Assert.Single(SalesJournalManager.GetList(myDay, myDay), r => r.mRefNo == "SI-" + myCode);
+            SalesJournal myRow = Assert.Single(SalesJournalManager.GetList(myDay, myDay), r => r.mRefNo == myNumber);
             Assert.Equal("Customer " + myCode, myRow.mCustomerName);
             Assert.Equal("TIN-" + myCode, myRow.mCustomerTin);
             Assert.Equal("Bolts", myRow.mDescription);
@@ -112,13 +111,13 @@ namespace CalvaLin.Tests
             Assert.Equal(12m, myRow.mVat);
             Assert.Equal(100m, myRow.mNetSales);
 
-            DataRow myAccounts = Assert.Single(SalesJournalManager.GetSalesJournalData(myDay, myDay).Rows.Cast<DataRow>(), r => (string)r["ref_no"] == "SI-" + myCode);
+            DataRow myAccounts = Assert.Single(SalesJournalManager.GetSalesJournalData(myDay, myDay).Rows.Cast<DataRow>(), r => (string)r["ref_no"] == myNumber);
             Assert.Equal(112m, myAccounts["accounts_receivable_trade"]);
             Assert.Equal(100m, myAccounts["sales_local"]);
             Assert.Equal(12m, myAccounts["output_tax"]);
 
             SalesInvoiceDetailManager.Delete(myItem);
-            Database.Scalar("DELETE FROM sales_invoice WHERE id = @p0", myInvoiceId);
+            SalesInvoiceManager.Delete(myInvoice);
             CustomerManager.Delete(myCustomer);
         }
 
@@ -183,7 +182,7 @@ namespace CalvaLin.Tests
             string myPrefix = Database.NewCode() + "-";
             foreach (string mySuffix in new[] { "0007", "0012", "13A" })
             {
-                Database.Scalar("INSERT INTO syba_product (code, name) VALUES (@p0, 'Bolt')", myPrefix + mySuffix);
+                ProductDB.Save(new Product { mCode = myPrefix + mySuffix, mName = "Bolt" });
             }
 
             Assert.Equal(13, ProductDB.NewSuffixCodeNo(myPrefix.ToLower()));

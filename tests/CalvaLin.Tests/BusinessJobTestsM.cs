@@ -202,10 +202,12 @@ namespace CalvaLin.Tests
             Assert.Equal("TIN-" + myCode, myOpen.mTinNo);
             Assert.Equal("Motor", myOpen.mProductName);
 
-            // A new landed cost's save ends in NotificationLogsDB.SaveNotif (SQL Server-only
-            // text): the landed cost is put in directly, its line through the manager.
-            int myLandedCostId = (int)Database.Scalar("INSERT INTO landed_cost (number, receiving_id) VALUES (@p0, @p1) RETURNING id", "LC-" + myCode, myReceivingId);
-            LandedCostDetailManager.Save(new LandedCostDetail { mLandedCostId = myLandedCostId, mReceivingDetailId = myLineId, mQuantity = 2m, mDescription = "" });
+            LandedCost myLandedCost = new LandedCost
+            {
+                mNumber = "LC-" + myCode, mReceivingId = myReceivingId,
+                mLandedCostDetailCollection = new LandedCostDetailCollection { new LandedCostDetail { mReceivingDetailId = myLineId, mQuantity = 2m, mDescription = "" } }
+            };
+            Database.ClosingMessages(() => LandedCostManager.Save(myLandedCost));
             Assert.DoesNotContain(ReceivingDetailDB.GetReceivingDetailData(myForLandedCost), d => d.mId == myLineId);
             myForLandedCost.mForLc = false;
             Assert.Contains(ReceivingDetailDB.GetReceivingDetailData(myForLandedCost), d => d.mId == myLineId);

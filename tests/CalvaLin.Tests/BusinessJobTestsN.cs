@@ -25,8 +25,7 @@ namespace CalvaLin.Tests
 
         private static int NewProduct(string myCode)
         {
-            // Products are saved by ProductDB, which does not run here yet.
-            return (int)Database.Scalar("INSERT INTO syba_product (code, name) VALUES (@p0, @p1) RETURNING id", myCode, "Item " + myCode);
+            return ProductDB.Save(new Product { mCode = myCode, mName = "Item " + myCode });
         }
 
         private static Supplier NewSupplier(string myCode)
@@ -117,16 +116,17 @@ namespace CalvaLin.Tests
             Assert.Equal(30m, Assert.Single(DashboardDB.GetListAccountsPayableAging(myToday), p => p.mId == myReceivingId).mAmount);
             Assert.DoesNotContain(DashboardDB.GetListAccountsPayableAging(new Dashboard { mEndDate = DateTime.Today.AddDays(-1) }), p => p.mId == myReceivingId);
 
-            // A new report's save ends in NotificationLogsDB.SaveNotif; the report is made here as
-            // that save makes it, posted.
-            string myNcmNo = "NCM-" + myCode;
-            int myNcmId = (int)Database.Scalar("INSERT INTO non_confirming_materials (number, date, supplier_id, post) VALUES (@p0, now(), @p1, true) RETURNING id", myNcmNo, mySupplier.mId);
-            NonConfirmingMaterials myReport = NonConfirmingMaterialsManager.GetItem(myNcmId);
-            myReport.mNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection
+            NonConfirmingMaterials myReport = new NonConfirmingMaterials
             {
-                new NonConfirmingMaterialsDetail { mProductId = myProductId, mReceivingDetailId = myReceivedLineId, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pc" }
+                mDate = DateTime.Now, mSupplierId = mySupplier.mId, mPost = true,
+                mNonConfirmingMaterialsDetailCollection = new NonConfirmingMaterialsDetailCollection
+                {
+                    new NonConfirmingMaterialsDetail { mProductId = myProductId, mReceivingDetailId = myReceivedLineId, mBatchQuantity = 10m, mUnusedQuantity = 4m, mInventoryUnit = "pc" }
+                }
             };
             Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myReport));
+            int myNcmId = myReport.mId;
+            string myNcmNo = NonConfirmingMaterialsManager.GetItem(myNcmId).mNumber;
             Assert.DoesNotContain(NonConfirmingMaterialsDetailDB.GetListBrowseReceipts(new NonConfirmingMaterialsDetailCriteria()), r => r.mReceivingDetailId == myReceivedLineId);
 
             NonConfirmingMaterialsDetail myNcmLine = Assert.Single(NonConfirmingMaterialsDetailManager.GetList(new NonConfirmingMaterialsDetailCriteria { mNcmId = myNcmId }));
@@ -137,14 +137,13 @@ namespace CalvaLin.Tests
             Assert.Equal(4m, myReported.mUnusedQuantity);
             Assert.Equal(myNcmId, ReturnToSupplierDetailDB.GetItemBrowseNcm(myNcmLineId).mNcmIds);
 
-            // ReturnToSupplierManager.Save of a new return ends in NotificationLogsDB.SaveNotif too.
-            int myRtsId = (int)Database.Scalar("INSERT INTO return_to_supplier (date, number, supplier_id) VALUES (localtimestamp, @p0, @p1) RETURNING id", "RTS-" + myCode, mySupplier.mId);
-            ReturnToSupplierDetail myReturned = new ReturnToSupplierDetail { mReturnToSupplierId = myRtsId, mNcmDetailId = myNcmLineId, mProductId = myProductId, mUnusedQuantity = 4m, mPurchaseUnit = "pc", mRemarks = "" };
-            ReturnToSupplierDetailManager.Save(myReturned);
+            ReturnToSupplierDetail myReturned = new ReturnToSupplierDetail { mNcmDetailId = myNcmLineId, mProductId = myProductId, mUnusedQuantity = 4m, mPurchaseUnit = "pc", mRemarks = "" };
+            ReturnToSupplier myReturn = new ReturnToSupplier { mDate = DateTime.Now, mSupplierId = mySupplier.mId, mReturnToSupplierDetailCollection = new ReturnToSupplierDetailCollection { myReturned } };
+            Database.ClosingMessages(() => ReturnToSupplierManager.Save(myReturn));
             Assert.DoesNotContain(ReturnToSupplierDetailDB.GetListBrowseNcm(new ReturnToSupplierDetailCriteria()), r => r.mNcmDetailId == myNcmLineId);
 
             ReturnToSupplierDetailManager.Delete(myReturned);
-            ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myRtsId });
+            ReturnToSupplierManager.Delete(myReturn);
             NonConfirmingMaterialsDetailManager.Delete(myNcmLine);
             NonConfirmingMaterialsManager.Delete(myReport);
             ReceivingManager.Delete(myStored);
@@ -194,22 +193,24 @@ namespace CalvaLin.Tests
             int myCustomerId = CustomerManager.Save(myCustomer);
             int myProductId = NewProduct(myCode);
             DateTime myDay = NewDay();
-            // SalesInvoiceManager.Save of a new invoice ends in NotificationLogsDB.SaveNotif; the
-            // posted invoice is made here as that save makes it, its items through the manager.
-            int myInvoiceId = (int)Database.Scalar("INSERT INTO sales_invoice (date, date_received, number, customer_id, post) VALUES (@p0::timestamp, @p0::timestamp, @p1, @p2, true) RETURNING id", myDay.ToString("yyyy-MM-dd"), "SI-" + myCode, myCustomerId);
-            SalesInvoice myInvoice = SalesInvoiceManager.GetItem(myInvoiceId);
-            myInvoice.mSalesInvoiceDetailCollection = new SalesInvoiceDetailCollection
+            SalesInvoice myInvoice = new SalesInvoice
             {
-                new SalesInvoiceDetail { mProductId = myProductId, mQuantity = 3, mUnitPrice = 2.5m },
-                new SalesInvoiceDetail { mProductId = myProductId, mQuantity = 2, mUnitPrice = 10m }
+                mDate = myDay, mDateReceived = myDay, mCustomerId = myCustomerId, mPost = true,
+                mSalesInvoiceDetailCollection = new SalesInvoiceDetailCollection
+                {
+                    new SalesInvoiceDetail { mProductId = myProductId, mQuantity = 3, mUnitPrice = 2.5m },
+                    new SalesInvoiceDetail { mProductId = myProductId, mQuantity = 2, mUnitPrice = 10m }
+                }
             };
             Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice));
+            int myInvoiceId = myInvoice.mId;
+            string myInvoiceNo = SalesInvoiceManager.GetItem(myInvoiceId).mNumber;
 
             CollectionReceiptsDetailCriteria myOfDay = new CollectionReceiptsDetailCriteria { mStartDate = myDay, mEndDate = myDay };
             CollectionReceiptsDetail myReceivable = Assert.Single(CollectionReceiptsDetailDB.GetBrowseAccountsReceivableData(myOfDay));
             Assert.Equal(myInvoiceId, myReceivable.mId);
             Assert.Equal("Customer " + myCode, myReceivable.mCustomerName);
-            Assert.Equal("SI-" + myCode, myReceivable.mSiOrNo);
+            Assert.Equal(myInvoiceNo, myReceivable.mSiOrNo);
             Assert.Equal(27.5m, myReceivable.mAmount);
             Assert.Equal(myDay.AddDays(30), myReceivable.mDueDate);
             CollectionReceiptsDetailCollection myItems = CollectionReceiptsDetailDB.GetBrowseAccountsReceivableDetailData(new CollectionReceiptsDetailCriteria { mAccountsReceivableId = myInvoiceId });
@@ -219,7 +220,7 @@ namespace CalvaLin.Tests
             StatementOfAccountsDetailCriteria myOutstanding = new StatementOfAccountsDetailCriteria { mCustomerId = myCustomerId, is_filter = true };
             StatementOfAccountsDetailCollection myLines = StatementOfAccountsDetailDB.GetArOutstandingBalanceList(myOutstanding);
             Assert.Equal(2, myLines.Count);
-            Assert.All(myLines, l => Assert.Equal("SI-" + myCode, l.mRefNo));
+            Assert.All(myLines, l => Assert.Equal(myInvoiceNo, l.mRefNo));
             StatementOfAccounts myStatement = new StatementOfAccounts
             {
                 mCustomerId = myCustomerId,
@@ -232,15 +233,16 @@ namespace CalvaLin.Tests
             Assert.Equal(20m, Assert.Single(StatementOfAccountsDetailDB.GetArOutstandingBalanceList(myOutstanding)).mAmount);
             Assert.Equal(2, StatementOfAccountsDetailDB.GetArOutstandingBalanceList(new StatementOfAccountsDetailCriteria { mCustomerId = myCustomerId }).Count);
 
-            // CollectionReceiptsManager.Save of a new receipt ends in NotificationLogsDB.SaveNotif;
-            // the receipt is made here, its lines through the manager.
-            int myReceiptId = (int)Database.Scalar("INSERT INTO collection_receipts (number, date) VALUES (@p0, @p1::timestamp) RETURNING id", "CR-" + myCode, myDay.ToString("yyyy-MM-dd"));
-            CollectionReceipts myReceipt = CollectionReceiptsManager.GetItem(myReceiptId);
-            myReceipt.mCollectionReceiptsDetailCollection = new CollectionReceiptsDetailCollection
+            CollectionReceipts myReceipt = new CollectionReceipts
             {
-                new CollectionReceiptsDetail { mAccountsReceivableId = myInvoiceId, mAmount = 27.5m, mAmountPaid = 10m }
+                mDate = myDay,
+                mCollectionReceiptsDetailCollection = new CollectionReceiptsDetailCollection
+                {
+                    new CollectionReceiptsDetail { mAccountsReceivableId = myInvoiceId, mAmount = 27.5m, mAmountPaid = 10m }
+                }
             };
             Database.ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt));
+            int myReceiptId = myReceipt.mId;
             Dashboard myAgingOfDay = new Dashboard { mStartDate = myDay, mEndDate = myDay };
             Assert.Equal(17.5m, Assert.Single(DashboardDB.GetListAccountsReceivableAging(myAgingOfDay)).mAmount);
 
@@ -251,7 +253,7 @@ namespace CalvaLin.Tests
             Database.ClosingMessages(() => CollectionReceiptsManager.Save(myReceipt));
             CollectionReceiptsDetailCollection myPayments = CollectionReceiptsDetailDB.GetCollectionReceiptsDetailTransactionHitoryData(new CollectionReceiptsDetailCriteria { mAccountsReceivableId = myInvoiceId });
             Assert.Equal(new[] { 17.5m, 0m }, new[] { myPayments[0].mBalanceTransaction, myPayments[1].mBalanceTransaction });
-            Assert.Equal("CR-" + myCode, myPayments[1].mNumberTransaction);
+            Assert.Equal(CollectionReceiptsManager.GetItem(myReceiptId).mNumber, myPayments[1].mNumberTransaction);
             Assert.Empty(CollectionReceiptsDetailDB.GetBrowseAccountsReceivableData(myOfDay));
             Assert.Empty(DashboardDB.GetListAccountsReceivableAging(myAgingOfDay));
             Assert.Equal("TIN-" + myCode, CollectionReceiptsDetailDB.GetBrowseAccountsReceivableItem(myInvoiceId).mTinNo);

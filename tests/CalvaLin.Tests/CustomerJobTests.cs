@@ -53,7 +53,7 @@ namespace CalvaLin.Tests
         {
             Customer myCustomer = NewCustomer();
             int myId = CustomerManager.Save(myCustomer);
-            Database.Scalar("INSERT INTO sales_invoice (number, customer_id) VALUES (@p0, @p1)", "SI-" + myCustomer.mCode, myId);
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(new SalesInvoice { mCustomerId = myId }));
 
             // CustomerManager.Delete tells the user why in a message box; close it as the user would.
             int myResult = -1;
