@@ -34,15 +34,15 @@ BEGIN
 END
 $$;
 
--- syBa_spModuleSearchList: all modules (ModuleDB sends no filter). With record_count given, one
--- row whose record_count is their number.
+-- syBa_spModuleSearchList: the modules whose item key and title contain the given text (either
+-- left out = any). With record_count given, one row whose record_count is their number.
 DROP FUNCTION IF EXISTS syba_spmodulesearchlist CASCADE;
 CREATE FUNCTION syba_spmodulesearchlist(
     INOUT record_count  integer DEFAULT NULL,
+    INOUT item_key      text DEFAULT NULL,
+    INOUT title         text DEFAULT NULL,
     OUT id              integer,
     OUT module_id       integer,
-    OUT title           text,
-    OUT item_key        text,
     OUT group_key       text,
     OUT sub_group       text,
     OUT disable         boolean)
@@ -50,17 +50,23 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
+    p_item_key text := item_key;
+    p_title text := title;
 BEGIN
     IF p_count_only THEN
         RETURN QUERY
-        SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::text, NULL::text,
+        SELECT count(*)::integer, NULL::text, NULL::text, NULL::integer, NULL::integer,
                NULL::text, NULL::text, NULL::boolean
-        FROM module m;
+        FROM module m
+        WHERE (p_item_key IS NULL OR m.item_key ILIKE '%' || p_item_key || '%')
+          AND (p_title IS NULL OR m.title ILIKE '%' || p_title || '%');
     ELSE
         RETURN QUERY
-        SELECT NULL::integer, m.id, m.module_id, coalesce(m.title, ''), coalesce(m.item_key, ''),
+        SELECT NULL::integer, coalesce(m.item_key, ''), coalesce(m.title, ''), m.id, m.module_id,
                coalesce(m.group_key, ''), coalesce(m.sub_group, ''), m.disable
         FROM module m
+        WHERE (p_item_key IS NULL OR m.item_key ILIKE '%' || p_item_key || '%')
+          AND (p_title IS NULL OR m.title ILIKE '%' || p_title || '%')
         ORDER BY m.module_id, m.id;
     END IF;
 END

@@ -1,5 +1,5 @@
--- Material requests (MaterialRequestDB) and their lines (MaterialRequestDetailDB). Neither DAL
--- sends search filters, so both search lists give every row.
+-- Material requests (MaterialRequestDB) and their lines (MaterialRequestDetailDB). The requests
+-- are searched by number, the lines by their request.
 
 CREATE TABLE IF NOT EXISTS material_request (
     id                serial PRIMARY KEY,
@@ -60,13 +60,13 @@ BEGIN
 END
 $$;
 
--- syBa_spMaterialRequestSearchList: every request, newest first. With record_count given, one
--- row whose record_count is the number of requests.
+-- syBa_spMaterialRequestSearchList: the requests whose number contains the given text (left out =
+-- any), newest first. With record_count given, one row whose record_count is their number.
 DROP FUNCTION IF EXISTS syba_spmaterialrequestsearchlist CASCADE;
 CREATE FUNCTION syba_spmaterialrequestsearchlist(
     INOUT record_count    integer DEFAULT NULL,
+    INOUT number          text DEFAULT NULL,
     OUT id                integer,
-    OUT number            text,
     OUT date              timestamp,
     OUT project_id        integer,
     OUT department_id     integer,
@@ -79,19 +79,23 @@ CREATE FUNCTION syba_spmaterialrequestsearchlist(
     OUT disable           boolean)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
+DECLARE
+    p_number text := number;
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
-        SELECT count(*)::integer, NULL::integer, NULL::text, NULL::timestamp, NULL::integer,
+        SELECT count(*)::integer, NULL::text, NULL::integer, NULL::timestamp, NULL::integer,
                NULL::integer, NULL::text, NULL::boolean, NULL::integer, NULL::integer,
                NULL::integer, NULL::boolean, NULL::boolean
-        FROM material_request t;
+        FROM material_request t
+        WHERE (p_number IS NULL OR t.number ILIKE '%' || p_number || '%');
     ELSE
         RETURN QUERY
-        SELECT NULL::integer, t.id, coalesce(t.number, ''), coalesce(t.date, TIMESTAMP '0001-01-01'),
+        SELECT NULL::integer, coalesce(t.number, ''), t.id, coalesce(t.date, TIMESTAMP '0001-01-01'),
                t.project_id, t.department_id, coalesce(t.priority_level, ''), t.is_non_inventory,
                t.requested_by_id, t.checked_by_id, t.approved_by_id, t.post, t.disable
         FROM material_request t
+        WHERE (p_number IS NULL OR t.number ILIKE '%' || p_number || '%')
         ORDER BY t.date DESC, t.id DESC;
     END IF;
 END
@@ -178,13 +182,13 @@ BEGIN
 END
 $$;
 
--- syBa_spMaterialRequestDetailSearchList: every line, by request. With record_count given, one
--- row whose record_count is the number of lines.
+-- syBa_spMaterialRequestDetailSearchList: the lines of the given request (0 = every request's),
+-- by request. With record_count given, one row whose record_count is the number of lines.
 DROP FUNCTION IF EXISTS syba_spmaterialrequestdetailsearchlist CASCADE;
 CREATE FUNCTION syba_spmaterialrequestdetailsearchlist(
-    INOUT record_count       integer DEFAULT NULL,
-    OUT id                   integer,
-    OUT material_request_id  integer,
+    INOUT record_count         integer DEFAULT NULL,
+    INOUT material_request_id  integer DEFAULT 0,
+    OUT id                     integer,
     OUT product_id           integer,
     OUT quantity             numeric,
     OUT unit_id              integer,
@@ -195,19 +199,23 @@ CREATE FUNCTION syba_spmaterialrequestdetailsearchlist(
     OUT disable              boolean)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
+DECLARE
+    p_request_id integer := coalesce(material_request_id, 0);
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
         SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::integer, NULL::numeric,
                NULL::integer, NULL::numeric, NULL::timestamp, NULL::integer, NULL::text,
                NULL::boolean
-        FROM material_request_detail t;
+        FROM material_request_detail t
+        WHERE (p_request_id = 0 OR t.material_request_id = p_request_id);
     ELSE
         RETURN QUERY
-        SELECT NULL::integer, t.id, t.material_request_id, t.product_id, t.quantity, t.unit_id,
+        SELECT NULL::integer, t.material_request_id, t.id, t.product_id, t.quantity, t.unit_id,
                t.current_stock_lvl, coalesce(t.expiry_date, TIMESTAMP '0001-01-01'),
                t.receiving_id, coalesce(t.remarks, ''), t.disable
         FROM material_request_detail t
+        WHERE (p_request_id = 0 OR t.material_request_id = p_request_id)
         ORDER BY t.material_request_id, t.id;
     END IF;
 END

@@ -91,8 +91,8 @@ END
 $$;
 
 -- syBa_spIssuanceSearchList: issuances dated from start_date to end_date (days, both ends
--- included; left out = open) and with the id (0 = any), newest first. for_is is taken and not
--- used. With record_count given, one row whose record_count is the number of matches.
+-- included; left out = open) and with the id (0 = any), newest first; for_is keeps only the
+-- posted ones. With record_count given, one row whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_spissuancesearchlist CASCADE;
 CREATE FUNCTION syba_spissuancesearchlist(
     INOUT record_count      integer DEFAULT NULL,
@@ -118,6 +118,7 @@ DECLARE
     p_start date := start_date::date;
     p_end date := end_date::date;
     p_id integer := coalesce(id, 0);
+    p_for_is boolean := coalesce(for_is, false);
 BEGIN
     IF p_count_only THEN
         RETURN QUERY
@@ -127,7 +128,8 @@ BEGIN
         FROM issuance_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
           AND (p_end IS NULL OR v.date < p_end + 1)
-          AND (p_id = 0 OR v.id = p_id);
+          AND (p_id = 0 OR v.id = p_id)
+          AND (NOT p_for_is OR v.post);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
@@ -135,6 +137,7 @@ BEGIN
         WHERE (p_start IS NULL OR v.date >= p_start)
           AND (p_end IS NULL OR v.date < p_end + 1)
           AND (p_id = 0 OR v.id = p_id)
+          AND (NOT p_for_is OR v.post)
         ORDER BY v.date DESC, v.id DESC;
     END IF;
 END

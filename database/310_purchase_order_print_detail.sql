@@ -34,30 +34,34 @@ BEGIN
 END
 $$;
 
--- syBa_spPurchaseOrderPrintDetailSearchList: every printout (the DAL sends no filter), latest
--- first. With record_count given, one row whose record_count is the number of printouts.
+-- syBa_spPurchaseOrderPrintDetailSearchList: the printouts of the given order (0 = every order's),
+-- latest first. With record_count given, one row whose record_count is the number of printouts.
 DROP FUNCTION IF EXISTS syba_sppurchaseorderprintdetailsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaseorderprintdetailsearchlist(
-    INOUT record_count     integer DEFAULT NULL,
-    OUT id                 integer,
-    OUT purchase_order_id  integer,
+    INOUT record_count       integer DEFAULT NULL,
+    INOUT purchase_order_id  integer DEFAULT 0,
+    OUT id                   integer,
     OUT datetime_printed   timestamp,
     OUT printed_count      integer,
     OUT printed_by         text,
     OUT status             text)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
+DECLARE
+    p_order_id integer := coalesce(purchase_order_id, 0);
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
         SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::timestamp, NULL::integer,
                NULL::text, NULL::text
-        FROM syba_purchaseorderprintdetail d;
+        FROM syba_purchaseorderprintdetail d
+        WHERE (p_order_id = 0 OR d.purchase_order_id = p_order_id);
     ELSE
         RETURN QUERY
-        SELECT NULL::integer, d.id, d.purchase_order_id, d.datetime_printed, d.printed_count,
+        SELECT NULL::integer, d.purchase_order_id, d.id, d.datetime_printed, d.printed_count,
                coalesce(d.printed_by, ''), coalesce(d.status, '')
         FROM syba_purchaseorderprintdetail d
+        WHERE (p_order_id = 0 OR d.purchase_order_id = p_order_id)
         ORDER BY d.purchase_order_id DESC, d.printed_count DESC, d.id DESC;
     END IF;
 END

@@ -59,6 +59,7 @@ namespace CalvaLin.Dal
                 // The for_is flag is always sent, while dates equal to DateTime.MinValue are
                 // treated as not set and left out, which leaves that side of the date range open.
                 Helpers.CreateParameter(cmd, DbType.Boolean, "@for_is", issuanceCriteria.mForIs);
+                Helpers.CreateParameter(cmd, DbType.Int32, "@id", issuanceCriteria.mId);
                 if (issuanceCriteria.mStartDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", issuanceCriteria.mStartDate);
                 if (issuanceCriteria.mEndDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", issuanceCriteria.mEndDate);
 
@@ -102,8 +103,8 @@ namespace CalvaLin.Dal
                 outputParameter.ParameterName = "@record_count";
                 outputParameter.Value = 0;
                 cmd.Parameters.Add(outputParameter);
-                // Unlike GetList, this sends @id and leaves out @for_is, so the count and the list
-                // can be filtered on different terms.
+                // The same filters as GetList, so the count matches the list.
+                Helpers.CreateParameter(cmd, DbType.Boolean, "@for_is", issuanceCriteria.mForIs);
                 Helpers.CreateParameter(cmd, DbType.Int32, "@id", issuanceCriteria.mId);
                 if (issuanceCriteria.mStartDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", issuanceCriteria.mStartDate);
                 if (issuanceCriteria.mEndDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", issuanceCriteria.mEndDate);

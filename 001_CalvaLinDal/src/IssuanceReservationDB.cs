@@ -221,8 +221,9 @@ namespace CalvaLin.Dal
             myIssuanceReservation.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
             myIssuanceReservation.mRsmNumber = myDataRecord.GetString(myDataRecord.GetOrdinal("rsm_number"));
             myIssuanceReservation.mRrNumber = myDataRecord.GetString(myDataRecord.GetOrdinal("rr_no"));
-
-
+            myIssuanceReservation.mReservedBy = myDataRecord.GetString(myDataRecord.GetOrdinal("reserved_by"));
+            myIssuanceReservation.mReservationDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("reservation_date"));
+            myIssuanceReservation.mReservationRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("reservation_remarks"));
             myIssuanceReservation.mSupplier = myDataRecord.GetString(myDataRecord.GetOrdinal("supplier"));
             myIssuanceReservation.mCode = myDataRecord.GetString(myDataRecord.GetOrdinal("item_code"));
             myIssuanceReservation.mName = myDataRecord.GetString(myDataRecord.GetOrdinal("item_name"));

@@ -61,8 +61,9 @@ namespace CalvaLin.Dal
         cmd.CommandType = CommandType.StoredProcedure;
         cmd.CommandText = "syBa_spMaterialRequestSearchList";
         #region Set Params
+        if (!string.IsNullOrEmpty(materialrequestCriteria.mNumber))
+          Helpers.CreateParameter(cmd, DbType.String, "@number", materialrequestCriteria.mNumber);
         #endregion
-        // No criteria values are bound, so the procedure runs with its own parameter defaults.
         cmd.Connection.Open();
         using (DbDataReader dr = cmd.ExecuteReader())
         {
@@ -103,7 +104,8 @@ namespace CalvaLin.Dal
         cmd.Parameters.Add(paramCount);
 
         #region parameters
-
+        if (!string.IsNullOrEmpty(materialrequestCriteria.mNumber))
+          Helpers.CreateParameter(cmd, DbType.String, "@number", materialrequestCriteria.mNumber);
         #endregion
 
         cmd.Connection.Open();

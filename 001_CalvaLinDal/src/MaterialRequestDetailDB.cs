@@ -60,8 +60,8 @@ namespace CalvaLin.Dal
         cmd.CommandType = CommandType.StoredProcedure;
         cmd.CommandText = "syBa_spMaterialRequestDetailSearchList";
         #region Set Params
+        Helpers.CreateParameter(cmd, DbType.Int32, "@material_request_id", materialrequestdetailCriteria.mMaterialRequestId);
         #endregion
-        // The criteria object is not bound, so results are not filtered by it.
         cmd.Connection.Open();
         using (DbDataReader dr = cmd.ExecuteReader())
         {
@@ -101,7 +101,7 @@ namespace CalvaLin.Dal
         cmd.Parameters.Add(paramCount);
 
         #region parameters
-
+        Helpers.CreateParameter(cmd, DbType.Int32, "@material_request_id", materialrequestdetailCriteria.mMaterialRequestId);
         #endregion
 
         cmd.Connection.Open();

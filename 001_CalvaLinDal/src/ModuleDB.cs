@@ -64,8 +64,11 @@ namespace CalvaLin.Dal
         cmd.CommandText = "syBa_spModuleSearchList";
 
         #region Set Params
+        if (!string.IsNullOrEmpty(moduleCriteria.mItemKey))
+          Helpers.CreateParameter(cmd, DbType.String, "@item_key", moduleCriteria.mItemKey);
+        if (!string.IsNullOrEmpty(moduleCriteria.mTitle))
+          Helpers.CreateParameter(cmd, DbType.String, "@title", moduleCriteria.mTitle);
         #endregion
-        // Criteria are not bound, so all rows the procedure returns by default are listed.
         cmd.Connection.Open();
         using (DbDataReader dr = cmd.ExecuteReader())
         {
@@ -106,7 +109,10 @@ namespace CalvaLin.Dal
         cmd.Parameters.Add(paramCount);
 
         #region parameters
-
+        if (!string.IsNullOrEmpty(moduleCriteria.mItemKey))
+          Helpers.CreateParameter(cmd, DbType.String, "@item_key", moduleCriteria.mItemKey);
+        if (!string.IsNullOrEmpty(moduleCriteria.mTitle))
+          Helpers.CreateParameter(cmd, DbType.String, "@title", moduleCriteria.mTitle);
         #endregion
 
         cmd.Connection.Open();

@@ -84,7 +84,7 @@ namespace CalvaLin.Dal
 			return myNonConfirmingMaterialsCollection;
 		}
 
-		public static int SelectCountForGetList(NonConfirmingMaterials nonconfirmingmaterialsCriteria) {
+		public static int SelectCountForGetList(NonConfirmingMaterialsCriteria nonconfirmingmaterialsCriteria) {
 			using (DbCommand myCommand = AppConfiguration.CreateCommand())
 			{
 				myCommand.CommandType = CommandType.StoredProcedure;
@@ -96,6 +96,10 @@ namespace CalvaLin.Dal
 				outputParameter.ParameterName = "@record_count";
 				outputParameter.Value = 0;
 				myCommand.Parameters.Add(outputParameter);
+				if (nonconfirmingmaterialsCriteria.mStartDate != DateTime.MinValue)
+					Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", nonconfirmingmaterialsCriteria.mStartDate);
+				if (nonconfirmingmaterialsCriteria.mEndDate != DateTime.MinValue)
+					Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", nonconfirmingmaterialsCriteria.mEndDate);
 
 				myCommand.Connection.Open();
 				// Output parameter values are only filled in after execution finishes, which is

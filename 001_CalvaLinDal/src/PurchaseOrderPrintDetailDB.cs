@@ -59,10 +59,10 @@ namespace CalvaLin.Dal
 			using(DbCommand dbCommand = AppConfiguration.CreateCommand())
 			{
 				dbCommand.CommandType = CommandType.StoredProcedure;
-				// No criteria values are passed, so the search procedure runs with its own
-				// parameter defaults and the criteria argument has no effect here.
 				dbCommand.CommandText = "syBa_spPurchaseOrderPrintDetailSearchList";
                 
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@purchase_order_id", purchaseorderprintdetailCriteria.mPurchaseOrderId);
+
 				dbCommand.Connection.Open();
 
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
@@ -107,6 +107,8 @@ namespace CalvaLin.Dal
 				rCount.Value = 0;
 				dbCommand.Parameters.Add(rCount);
                 
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@purchase_order_id", purchaseorderprintdetailCriteria.mPurchaseOrderId);
+
 				dbCommand.Connection.Open();
 				dbCommand.ExecuteNonQuery();
 				dbCommand.Connection.Close();

@@ -134,8 +134,7 @@ namespace CalvaLin.Dal
 			using(DbCommand cmd = AppConfiguration.CreateCommand())
 			{
 				cmd.CommandType = CommandType.StoredProcedure;
-				// Only @record_count is sent, with no date or flag parameters. The value read back
-				// is whatever the procedure writes into that parameter.
+				// Sends the same dates and flag as GetList, so the count matches the list.
 				cmd.CommandText = "syBa_spReceiptsMaterialBarcodeSearchList";
 				
 				DbParameter output = cmd.CreateParameter();
@@ -144,6 +143,9 @@ namespace CalvaLin.Dal
 				output.ParameterName = "@record_count";
 				output.Value = 0;
 				cmd.Parameters.Add(output);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mStartDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mEndDate);
+                Helpers.CreateParameter(cmd, DbType.Boolean, "@is_assigned", receiptsmaterialbarcodeCriteria.mIsBarcoded);
 
 				cmd.Connection.Open();
 				cmd.ExecuteNonQuery();

@@ -205,9 +205,9 @@ namespace CalvaLin.Dal
             myCommand.Parameters.Add(param);
 
             // A date left at DateTime.MinValue means no bound, so the parameter is not added at
-            // all and the procedure's default applies. GetList builds its dates the same way, so
-            // the count and the list cover the same range. @for_dm and @current_user are not sent
-            // here, so the count is not narrowed by them.
+            // all and the procedure's default applies. GetList builds its dates and @for_dm the
+            // same way, so the count and the list cover the same rows. @current_user is not sent
+            // here.
             if (receivingCriteria.mStartDate != DateTime.MinValue)
 				Helpers.CreateParameter(myCommand,
 										DbType.DateTime,
@@ -218,6 +218,11 @@ namespace CalvaLin.Dal
 										DbType.DateTime,
 										"@end_date",
 										receivingCriteria.mEndDate);
+
+			Helpers.CreateParameter(myCommand,
+									DbType.Boolean,
+									"@for_dm",
+									receivingCriteria.mForDm);
 
             myCommand.Connection.Open();
             myCommand.ExecuteNonQuery();

@@ -192,9 +192,8 @@ namespace CalvaLin.Dal
                 recordCountParameter.Value = 0;
                 myCommand.Parameters.Add(recordCountParameter);
 
-                // Only @receiving_id is sent here, unlike GetList, which also sends
-                // @purchase_order_detail_id.
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@receiving_id", receivingCriteria.mReceivingId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@purchase_order_detail_id", receivingCriteria.mPurchaseOrderDetailId);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

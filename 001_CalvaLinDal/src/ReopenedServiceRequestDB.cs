@@ -67,7 +67,7 @@ namespace CalvaLin.Dal
             return reopenedservicerequestCollection;
         }
 
-        public static int SelectCountForGetList(ReopenedServiceRequest reopenedservicerequestCriteria)
+        public static int SelectCountForGetList(ReopenedServiceRequestCriteria reopenedservicerequestCriteria)
         {
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
@@ -80,6 +80,9 @@ namespace CalvaLin.Dal
                 output.ParameterName = "@record_count";
                 output.Value = 0;
                 cmd.Parameters.Add(output);
+
+                if (reopenedservicerequestCriteria.mStartDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", reopenedservicerequestCriteria.mStartDate);
+                if (reopenedservicerequestCriteria.mEndDate != DateTime.MinValue) Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", reopenedservicerequestCriteria.mEndDate);
 
                 cmd.Connection.Open();
                 cmd.ExecuteNonQuery();

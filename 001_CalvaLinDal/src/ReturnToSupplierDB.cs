@@ -79,10 +79,9 @@ namespace CalvaLin.Dal
 
         #region Select Count for GetList
         /// <summary>
-        /// Unlike the other count methods, this takes a ReturnToSupplier and sends no date filters,
-        /// so the count comes from the procedure's defaults for both bounds.
+        /// Sends the same date range as GetList, so the count matches the list.
         /// </summary>
-        public static int SelectCountForGetList(ReturnToSupplier returntosupplierCriteria)
+        public static int SelectCountForGetList(ReturnToSupplierCriteria returntosupplierCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -94,6 +93,10 @@ namespace CalvaLin.Dal
                 myParameter.ParameterName = "@record_count";
                 myParameter.Value = 0;
                 myCommand.Parameters.Add(myParameter);
+                if (returntosupplierCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", returntosupplierCriteria.mStartDate);
+                if (returntosupplierCriteria.mEndDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", returntosupplierCriteria.mEndDate);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

@@ -104,6 +104,7 @@ namespace CalvaLin.Dal
                 myParameter.Value = 0;
 
                 myCommand.Parameters.Add(myParameter);
+                Helpers.CreateParameter(myCommand, DbType.Boolean, "@for_si", salesbillingstatementCriteria.mForSi);
                 if (salesbillingstatementCriteria.mStartDate != null && salesbillingstatementCriteria.mStartDate != DateTime.MinValue)
                     Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", salesbillingstatementCriteria.mStartDate);
                 if (salesbillingstatementCriteria.mEndDate != null && salesbillingstatementCriteria.mEndDate != DateTime.MinValue)

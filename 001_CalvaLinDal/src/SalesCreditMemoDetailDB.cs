@@ -41,9 +41,8 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// The criteria argument is not read here, so the search procedure runs with no filter
-        /// parameters. The result is never null: an empty collection comes back when there are no
-        /// rows.
+        /// Sends the memo's id as @sales_debit_memo_id, as Save does, so only its lines are listed.
+        /// The result is never null: an empty collection comes back when there are no rows.
         /// </summary>
         public static BusinessEntities.SalesCreditMemoDetailCollection GetList(BusinessEntities.SalesCreditMemoDetailCriteria salescreditmemodetailCriteria)
         {
@@ -52,6 +51,7 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spSalesCreditMemoDetailSearchList";
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@sales_debit_memo_id", salescreditmemodetailCriteria.mSalesCreditMemoId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())
@@ -86,6 +86,7 @@ namespace CalvaLin.Dal
                 myParameter.Value = 0;
 
                 myCommand.Parameters.Add(myParameter);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@sales_debit_memo_id", salescreditmemodetailCriteria.mSalesCreditMemoId);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

@@ -39,8 +39,8 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// The criteria is not passed on, so the search procedure always runs without filters. An
-        /// empty result is an empty collection, never null.
+        /// Sends the memo's id, so only its lines are listed. An empty result is an empty
+        /// collection, never null.
         /// </summary>
         public static BusinessEntities.SalesDebitMemoDetailCollection GetList(BusinessEntities.SalesDebitMemoDetailCriteria salesdebitmemodetailCriteria)
         {
@@ -49,6 +49,7 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spSalesDebitMemoDetailSearchList";
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@sales_debit_memo_id", salesdebitmemodetailCriteria.mSalesDebitMemoId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())
@@ -83,6 +84,7 @@ namespace CalvaLin.Dal
                 myParameter.Value = 0;
 
                 myCommand.Parameters.Add(myParameter);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@sales_debit_memo_id", salesdebitmemodetailCriteria.mSalesDebitMemoId);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

@@ -112,6 +112,9 @@ namespace CalvaLin.Dal {
 				paramRecordCount.Value = 0;
 				
 				cmd.Parameters.Add(paramRecordCount);
+				Helpers.CreateParameter(cmd, DbType.Boolean, "@for_sic", salesinvoiceCriteria.mForSic);
+			    Helpers.CreateParameter(cmd, DbType.Boolean, "@for_dm", salesinvoiceCriteria.mForDm);
+				Helpers.CreateParameter(cmd, DbType.Boolean, "@for_cm", salesinvoiceCriteria.mForCm);
 
                 if (salesinvoiceCriteria.mStartDate != DateTime.MinValue)
                     Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", salesinvoiceCriteria.mStartDate);

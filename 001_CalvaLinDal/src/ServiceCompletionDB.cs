@@ -90,7 +90,7 @@ namespace CalvaLin.Dal
             return myServiceCompletionCollection;
         }
 
-        public static int SelectCountForGetList( ServiceCompletion servicecompletionCriteria )
+        public static int SelectCountForGetList( ServiceCompletionCriteria servicecompletionCriteria )
         {
             using( DbCommand dbCommand = AppConfiguration.CreateCommand() )
             {
@@ -104,6 +104,14 @@ namespace CalvaLin.Dal
                 recordCount.ParameterName = "@record_count";
                 recordCount.Value = 0;
                 dbCommand.Parameters.Add( recordCount );
+
+                if ( servicecompletionCriteria.mStartDate != DateTime.MinValue )
+                    Helpers.CreateParameter( dbCommand, DbType.DateTime, "@start_date", servicecompletionCriteria.mStartDate );
+
+                if ( servicecompletionCriteria.mEndDate != DateTime.MinValue )
+                    Helpers.CreateParameter( dbCommand, DbType.DateTime, "@end_date", servicecompletionCriteria.mEndDate );
+
+                Helpers.CreateParameter( dbCommand, DbType.Boolean, "@for_rsr", servicecompletionCriteria.mForRsr );
 
                 dbCommand.Connection.Open();
                 dbCommand.ExecuteNonQuery();

@@ -43,8 +43,7 @@ namespace CalvaLin.Dal
 		}
 
 		/// <summary>
-		/// No criteria parameters are sent, so the list is unfiltered whatever the criteria hold.
-		/// SelectCountForGetList does send filters, so its count may not match this list.
+		/// Sends the same filters as SelectCountForGetList, so the count matches this list.
 		/// </summary>
 		public static StatusCollection GetList(StatusCriteria meterCriteria)
 		{
@@ -55,6 +54,10 @@ namespace CalvaLin.Dal
 				myCommand.CommandType = CommandType.StoredProcedure;
 				
 				myCommand.CommandText = "syBa_spStatusSearchList";
+				
+				if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
+				if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
 				
 				myCommand.Connection.Open();
 				

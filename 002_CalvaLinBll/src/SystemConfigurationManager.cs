@@ -136,10 +136,19 @@ namespace CalvaLin.Bll
             // have open, so a caller's rollback does not undo this save.
             using (TransactionScope myScope = new TransactionScope(TransactionScopeOption.Suppress))
             {
+                if (mySystemConfiguration.mId != 0)
+                    AuditUpdate(mySystemConfiguration);
+
                 // The returned value is passed back to the caller as the identity of the saved
                 // row.
                 int result = SystemConfigurationDB.Save(mySystemConfiguration);
                 
+                if (mySystemConfiguration.mId == 0)
+                    AuditInsert(mySystemConfiguration, result);
+
+                // Written back so the caller's object is treated as existing on the next Save.
+                mySystemConfiguration.mId = result;
+
                 myScope.Complete();
                 return result;
             }

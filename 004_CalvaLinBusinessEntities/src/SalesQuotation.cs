@@ -16,9 +16,9 @@ namespace CalvaLin.BusinessEntities
         public DateTime mDate { get; set; }
         public DateTime mExpiryDate { get; set; }
 
+        public bool mIsExpiryDate { get; set; }
         [Display(Name = "Customer")]
         [NotEqualTo(Message = "Please select customer", mValue = "0")]
-        public bool mIsExpiryDate { get; set; }
         public int mCustomerId { get; set; }
         
         public string mScope { get; set; }
