@@ -80,8 +80,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF p_count_only THEN
         RETURN QUERY
@@ -90,7 +90,7 @@ BEGIN
                NULL::boolean, NULL::boolean, NULL::text
         FROM exchange_rate e
         WHERE (p_start IS NULL OR e.date >= p_start)
-          AND (p_end IS NULL OR e.date <= p_end);
+          AND (p_end IS NULL OR e.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, e.id, e.date, e.currency_from_id, e.currency_to_id, e.amount,
@@ -98,7 +98,7 @@ BEGIN
                coalesce(e.remarks, '')
         FROM exchange_rate e
         WHERE (p_start IS NULL OR e.date >= p_start)
-          AND (p_end IS NULL OR e.date <= p_end)
+          AND (p_end IS NULL OR e.date < p_end + 1)
         ORDER BY e.date, e.id;
     END IF;
 END

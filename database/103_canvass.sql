@@ -158,19 +158,19 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start_prepared timestamp := start_date_prepared;
-    p_end_prepared timestamp := end_date_prepared;
-    p_start_needed timestamp := start_date_needed;
-    p_end_needed timestamp := end_date_needed;
+    p_start_prepared date := start_date_prepared::date;
+    p_end_prepared date := end_date_prepared::date;
+    p_start_needed date := start_date_needed::date;
+    p_end_needed date := end_date_needed::date;
     p_approved_only boolean := coalesce(for_pr, false) OR coalesce(for_po, false);
 BEGIN
     IF p_count_only THEN
         SELECT count(*)::integer INTO record_count
         FROM canvass_list v
         WHERE (p_start_prepared IS NULL OR v.date_prepared >= p_start_prepared)
-          AND (p_end_prepared IS NULL OR v.date_prepared <= p_end_prepared)
+          AND (p_end_prepared IS NULL OR v.date_prepared < p_end_prepared + 1)
           AND (p_start_needed IS NULL OR v.date_needed >= p_start_needed)
-          AND (p_end_needed IS NULL OR v.date_needed <= p_end_needed)
+          AND (p_end_needed IS NULL OR v.date_needed < p_end_needed + 1)
           AND (NOT p_approved_only OR (v.status = 'Approved' AND coalesce(v.cancelled_by, '') = ''));
         RETURN NEXT;
     ELSE
@@ -178,9 +178,9 @@ BEGIN
         SELECT NULL::integer, v.*
         FROM canvass_list v
         WHERE (p_start_prepared IS NULL OR v.date_prepared >= p_start_prepared)
-          AND (p_end_prepared IS NULL OR v.date_prepared <= p_end_prepared)
+          AND (p_end_prepared IS NULL OR v.date_prepared < p_end_prepared + 1)
           AND (p_start_needed IS NULL OR v.date_needed >= p_start_needed)
-          AND (p_end_needed IS NULL OR v.date_needed <= p_end_needed)
+          AND (p_end_needed IS NULL OR v.date_needed < p_end_needed + 1)
           AND (NOT p_approved_only OR (v.status = 'Approved' AND coalesce(v.cancelled_by, '') = ''))
         ORDER BY v.date_prepared, v.id;
     END IF;

@@ -69,14 +69,14 @@ LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
     p_for_dr boolean := coalesce(for_dr, false);
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF p_count_only THEN
         SELECT count(*)::integer INTO record_count
         FROM customer_po_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_dr OR (v.post AND coalesce(v.cancelled_by, '') = ''));
         RETURN NEXT;
     ELSE
@@ -84,7 +84,7 @@ BEGIN
         SELECT NULL::integer, v.*
         FROM customer_po_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_dr OR (v.post AND coalesce(v.cancelled_by, '') = ''))
         ORDER BY v.date, v.id;
     END IF;

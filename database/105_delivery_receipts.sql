@@ -88,14 +88,14 @@ LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
     p_posted_only boolean := coalesce(for_si, false) OR coalesce(for_bs, false);
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF p_count_only THEN
         SELECT count(*)::integer INTO record_count
         FROM delivery_receipts_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_posted_only OR (v.post AND coalesce(v.cancelled_by, '') = ''));
         RETURN NEXT;
     ELSE
@@ -103,7 +103,7 @@ BEGIN
         SELECT NULL::integer, v.*
         FROM delivery_receipts_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_posted_only OR (v.post AND coalesce(v.cancelled_by, '') = ''))
         ORDER BY v.date, v.id;
     END IF;

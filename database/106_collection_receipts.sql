@@ -99,21 +99,21 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF p_count_only THEN
         SELECT count(*)::integer INTO record_count
         FROM collection_receipts_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end);
+          AND (p_end IS NULL OR v.date < p_end + 1);
         RETURN NEXT;
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM collection_receipts_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date, v.id;
     END IF;
 END

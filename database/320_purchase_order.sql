@@ -1,5 +1,6 @@
 -- Purchase orders (PurchaseOrderDB) and their lines (PurchaseOrderDetailDB). The header table
--- keeps the name the DAL's SQL text uses (syBa_PurchaseOrder). A new order gets its number
+-- keeps the name the DAL's SQL text uses (syBa_PurchaseOrder); PrintUpdate's text sets
+-- is_reprinted = 1, so is_reprinted is a smallint. A new order gets its number
 -- (PO-000001, ...) from its id. Names of suppliers, personnel, modes of payment and transaction
 -- books come from the tables other files make, through optional_lookup_text (005).
 
@@ -28,7 +29,7 @@ CREATE TABLE IF NOT EXISTS syba_purchaseorder (
     cancelled_by            text,
     cancelled_date          timestamp,
     cancelled_remarks       text,
-    is_reprinted            boolean NOT NULL DEFAULT false,
+    is_reprinted            smallint NOT NULL DEFAULT 0,
     is_vat_inclusive        boolean NOT NULL DEFAULT false,
     is_add_vat              boolean NOT NULL DEFAULT false,
     add_vat_value           numeric NOT NULL DEFAULT 0,
@@ -51,6 +52,10 @@ CREATE TABLE IF NOT EXISTS syba_purchaseorder (
 -- The columns PurchaseOrderDB.FillDataRecord reads, text never NULL (the cancel columns stay NULL
 -- until an order is cancelled).
 DROP VIEW IF EXISTS purchase_order_list CASCADE;
+-- A database made while is_reprinted was a boolean gets the smallint.
+ALTER TABLE syba_purchaseorder ALTER COLUMN is_reprinted DROP DEFAULT,
+    ALTER COLUMN is_reprinted TYPE smallint USING is_reprinted::integer,
+    ALTER COLUMN is_reprinted SET DEFAULT 0;
 CREATE VIEW purchase_order_list AS
 SELECT p.id,
        p.date,
@@ -80,7 +85,7 @@ SELECT p.id,
        nullif(p.cancelled_by, '') AS cancelled_by,
        p.cancelled_date,
        nullif(p.cancelled_remarks, '') AS cancelled_remarks,
-       p.is_reprinted,
+       p.is_reprinted <> 0 AS is_reprinted,
        p.is_vat_inclusive,
        p.is_add_vat,
        p.add_vat_value,

@@ -90,8 +90,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
     p_for_pr boolean := coalesce(for_pr, false);
 BEGIN
     IF p_count_only THEN
@@ -101,14 +101,14 @@ BEGIN
                NULL::integer, NULL::boolean, NULL::text
         FROM quotation_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_pr OR v.post);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM quotation_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_pr OR v.post)
         ORDER BY v.date, v.id;
     END IF;

@@ -105,9 +105,10 @@ LANGUAGE sql AS $$
     SELECT * FROM syba_spreceiptsmaterialbarcodeselectsingleitem(id);
 $$;
 
--- syBa_spReceiptsMaterialBarcodeSearchList: barcodes made within start_date..end_date (either
--- left out = open); is_assigned keeps only those with a generated code. With record_count given,
--- one row whose record_count is the number of matches.
+-- syBa_spReceiptsMaterialBarcodeSearchList: barcodes made within start_date..end_date (days,
+-- both ends included; either left out or 1753-01-01, SQL Server's smallest date that the DAL
+-- sends for a date not set = open); is_assigned keeps only those with a generated code. With
+-- record_count given, one row whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodesearchlist CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodesearchlist(
     INOUT record_count       integer DEFAULT NULL,
@@ -138,8 +139,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := nullif(start_date, TIMESTAMP '1753-01-01')::date;
+    p_end date := nullif(end_date, TIMESTAMP '1753-01-01')::date;
     p_assigned boolean := coalesce(is_assigned, false);
 BEGIN
     IF p_count_only THEN
@@ -150,7 +151,7 @@ BEGIN
                NULL::integer, NULL::text, NULL::text, NULL::text, NULL::text
         FROM receipts_material_barcode_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_assigned OR v.generated_code <> '');
     ELSE
         RETURN QUERY
@@ -160,7 +161,7 @@ BEGIN
                v.inventory_qty, v.unit_name, v.ied_no, v.serial_no, v.po_batch_no
         FROM receipts_material_barcode_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_assigned OR v.generated_code <> '')
         ORDER BY v.date, v.id;
     END IF;

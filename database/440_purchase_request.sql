@@ -1,8 +1,9 @@
 -- Purchase requests (PurchaseRequestDB) and their lines (PurchaseRequestDetailDB). The header
 -- table keeps the name the DAL's own SQL text uses (UPDATE syBa_PurchaseRequest SET
 -- is_reprinted = 1 ...), so is_reprinted is a smallint. The department name comes from
--- 050_department.sql; canvasses, purchase orders, products, units and employees are not in this
--- schema: their numbers, names, prices and signatures come back empty.
+-- 050_department.sql, a line's product code and name and its unit's name from 305_product.sql and
+-- 603_unit.sql (product_lookup, optional_lookup_text); canvasses, purchase orders and employees
+-- are not in this schema: their numbers, names, prices and signatures come back empty.
 
 CREATE TABLE IF NOT EXISTS syba_purchaserequest (
     id                 serial PRIMARY KEY,
@@ -300,18 +301,21 @@ BEGIN
 END
 $$;
 
--- The columns PurchaseRequestDetailDB.FillDataRecord reads; product_name_update is the name the
--- line was saved with.
+-- The columns PurchaseRequestDetailDB.FillDataRecord reads; product_name is the product's,
+-- product_name_update the name the line was saved with (the product's when it was saved without),
+-- unit_name that of the line's unit (the product's when the line has none).
 DROP VIEW IF EXISTS purchase_request_detail_list CASCADE;
 CREATE VIEW purchase_request_detail_list AS
 SELECT d.id, d.purchase_request_id, d.canvass_detail_supplier_id,
-       0 AS canvass_detail_currency_id, coalesce(d.product_name, '') AS product_name,
-       ''::text AS product_code, d.product_id, d.quantity, d.unit_id,
+       0 AS canvass_detail_currency_id, coalesce(nullif(p.name, ''), d.product_name, '') AS product_name,
+       p.code AS product_code, d.product_id, d.quantity, d.unit_id,
        coalesce(d.remarks, '') AS remarks, d.is_close, d.closed_by, d.closed_date,
        d.closed_remarks, 0::numeric AS po_quantity, d.rsm_detail_ref_id,
-       coalesce(d.product_name, '') AS product_name_update, ''::text AS unit_name,
+       coalesce(nullif(d.product_name, ''), p.name) AS product_name_update,
+       coalesce(nullif(optional_lookup_text('unit', 'name', d.unit_id), ''), p.unit_name) AS unit_name,
        d.canvass_detail_id, 0::numeric AS canvass_detail_supplier_price
-FROM syba_purchaserequestdetail d;
+FROM syba_purchaserequestdetail d
+CROSS JOIN LATERAL product_lookup(d.product_id) p;
 
 -- syBa_spPurchaseRequestDetailSelectSingleItem: the line with the given id.
 DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailselectsingleitem CASCADE;

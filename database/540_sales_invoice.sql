@@ -1,6 +1,7 @@
 -- Sales invoices (SalesInvoiceDB; table sales_invoice from 022_sales_documents.sql) and their
--- items (SalesInvoiceDetailDB). People, billing statements, collections, products and units live
--- in tables outside these files: their names and numbers are returned empty.
+-- items (SalesInvoiceDetailDB). People's names come from personnel (205), a product's name and
+-- unit from 305_product.sql and 603_unit.sql (product_lookup). Billing statements and collections
+-- live in tables outside these files: their numbers are returned empty.
 
 ALTER TABLE sales_invoice ADD COLUMN IF NOT EXISTS category_type text;
 
@@ -28,9 +29,9 @@ DROP VIEW IF EXISTS sales_invoice_list CASCADE;
 CREATE VIEW sales_invoice_list AS
 SELECT s.id, s.date, s.date_received, coalesce(s.number, '') AS number, s.delivery_receipts_id,
        coalesce(d.number, '') AS dr_no, coalesce(s.po_no, '') AS po_no,
-       s.prepared_by_id, NULL::text AS prepared_by_name,
-       s.approved_by_id, NULL::text AS approved_by_name,
-       s.checked_by_id, NULL::text AS checked_by_name,
+       s.prepared_by_id, pp.name AS prepared_by_name,
+       s.approved_by_id, pa.name AS approved_by_name,
+       s.checked_by_id, pc.name AS checked_by_name,
        s.creditmemo_by_id, coalesce(s.remarks, '') AS remarks, s.vat_prices,
        s.isbrowsear AS "isBrowseAR", s.post, s.disable, s.is_cwt, s.cwt_value, s.is_vat,
        s.vat_value, s.is_exempt, coalesce(s.discount_type, '') AS discount_type,
@@ -47,7 +48,10 @@ SELECT s.id, s.date, s.date_received, coalesce(s.number, '') AS number, s.delive
                  WHERE i.salesinvoice_id = s.id), 0)::numeric AS gross_amount
 FROM sales_invoice s
 LEFT JOIN delivery_receipts d ON d.id = s.delivery_receipts_id
-LEFT JOIN customer c ON c.id = s.customer_id;
+LEFT JOIN customer c ON c.id = s.customer_id
+LEFT JOIN personnel_list pp ON pp.id = s.prepared_by_id
+LEFT JOIN personnel_list pa ON pa.id = s.approved_by_id
+LEFT JOIN personnel_list pc ON pc.id = s.checked_by_id;
 
 -- syBa_spSalesInvoiceSelectSingleItem: the invoice with the given id.
 DROP FUNCTION IF EXISTS syba_spsalesinvoiceselectsingleitem CASCADE;
@@ -166,8 +170,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_browse boolean := coalesce(for_sic, false) OR coalesce(for_dm, false) OR coalesce(for_cm, false);
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
@@ -183,14 +187,14 @@ BEGIN
         FROM sales_invoice_list v
         WHERE (NOT p_browse OR (v.post AND coalesce(v.cancelled_by, '') = ''))
           AND (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end);
+          AND (p_end IS NULL OR v.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM sales_invoice_list v
         WHERE (NOT p_browse OR (v.post AND coalesce(v.cancelled_by, '') = ''))
           AND (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date DESC, v.id DESC;
     END IF;
 END
@@ -281,15 +285,16 @@ END
 $$;
 
 -- The columns SalesInvoiceDetailDB.FillDataRecord reads: amount is quantity times price, with
--- the currency's name.
+-- the product's name and unit and the currency's name.
 DROP VIEW IF EXISTS sales_invoice_detail_list CASCADE;
 CREATE VIEW sales_invoice_detail_list AS
 SELECT d.id, d.salesinvoice_id, d.deliveryreceipts_detail_id, d.product_id,
-       ''::text AS product_name, NULL::text AS unit_name, c.name AS currency_name,
+       p.name AS product_name, p.unit_name, c.name AS currency_name,
        d.quantity, d.price, d.vat_on_prices, d.vat, (d.quantity * d.price)::numeric AS amount,
        coalesce(d.remarks, '') AS remarks, d.disable, d.discount_amount, d.net_of_vat,
        0::numeric AS withholding_tax, d.atc_code_id, d.currency_id
 FROM sales_invoice_detail d
+CROSS JOIN LATERAL product_lookup(d.product_id) p
 LEFT JOIN currency c ON c.id = d.currency_id;
 
 -- syBa_spSalesInvoiceDetailSelectSingleItem: the item with the given id.

@@ -1,6 +1,7 @@
 -- Sales quotations (SalesQuotationDB; table sales_quotation from 022_sales_documents.sql) and
--- their items (SalesQuotationDetailDB). People, statuses and products live in tables outside
--- these files: their names are returned empty.
+-- their items (SalesQuotationDetailDB). The preparer's name comes from personnel (205), a
+-- product's from 305_product.sql (product_lookup); statuses live in a table outside these files:
+-- their names are returned empty.
 
 CREATE TABLE IF NOT EXISTS sales_quotation_detail (
     id                  serial PRIMARY KEY,
@@ -23,10 +24,11 @@ SELECT q.id, coalesce(q.number, '') AS number, q.date, q.expiry_date, q.is_expir
        coalesce(q.amounts_are, '') AS amounts_are, q.prepared_by_id, q.with_quote,
        q.status_by_id, coalesce(q.subject_for_email, '') AS subject_for_email,
        coalesce(q.notes, '') AS notes, q.post, q.disable,
-       ''::text AS prepared_by_name, coalesce(c.name, '') AS customer_name,
+       coalesce(p.name, '') AS prepared_by_name, coalesce(c.name, '') AS customer_name,
        ''::text AS status_by_name, q.cancelled_by, q.cancelled_date, q.cancelled_remarks
 FROM sales_quotation q
-LEFT JOIN customer c ON c.id = q.customer_id;
+LEFT JOIN customer c ON c.id = q.customer_id
+LEFT JOIN personnel_list p ON p.id = q.prepared_by_id;
 
 -- syBa_spSalesQuotationSelectSingleItem: the quotation with the given id.
 DROP FUNCTION IF EXISTS syba_spsalesquotationselectsingleitem CASCADE;
@@ -98,8 +100,8 @@ CREATE FUNCTION syba_spsalesquotationsearchlist(
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
@@ -110,13 +112,13 @@ BEGIN
                NULL::timestamp, NULL::text
         FROM sales_quotation_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end);
+          AND (p_end IS NULL OR v.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM sales_quotation_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date DESC, v.id DESC;
     END IF;
 END
@@ -195,8 +197,9 @@ $$;
 DROP VIEW IF EXISTS sales_quotation_detail_list CASCADE;
 CREATE VIEW sales_quotation_detail_list AS
 SELECT d.id, d.sales_quotation_id, d.product_id, d.quantity, d.price, d.discount, d.disable,
-       ''::text AS product_name, coalesce(d.remarks, '') AS remarks
-FROM sales_quotation_detail d;
+       p.name AS product_name, coalesce(d.remarks, '') AS remarks
+FROM sales_quotation_detail d
+CROSS JOIN LATERAL product_lookup(d.product_id) p;
 
 -- syBa_spSalesQuotationDetailSelectSingleItem: the item with the given id.
 DROP FUNCTION IF EXISTS syba_spsalesquotationdetailselectsingleitem CASCADE;

@@ -1,7 +1,7 @@
 -- Sales credit memos (SalesCreditMemoDB; table sales_credit_memo from 022_sales_documents.sql)
 -- and their items (SalesCreditMemoDetailDB, which sends and reads the credit memo's id as
--- sales_debit_memo_id). People live in tables outside these files: their names are returned
--- empty.
+-- sales_debit_memo_id). The names of the people who prepared and approved a memo come from
+-- personnel (205).
 
 CREATE TABLE IF NOT EXISTS sales_credit_memo_detail (
     id                         serial PRIMARY KEY,
@@ -26,12 +26,14 @@ SELECT m.id, m.date, coalesce(m.number, '') AS number, m.customer_id,
        m.attention_id, coalesce(m.attention_type, '') AS attention_type, m.prepared_by_id,
        m.approved_by_id, m.approved_date, coalesce(m.remarks, '') AS remarks, m.post, m.disable,
        m.cancelled_by, m.cancelled_date, m.cancelled_remarks,
-       coalesce(m.particulars, '') AS particulars, ''::text AS approved_by_name,
-       ''::text AS prepared_by_name, coalesce(s.number, '') AS salesinvoice_no,
+       coalesce(m.particulars, '') AS particulars, coalesce(pa.name, '') AS approved_by_name,
+       coalesce(pp.name, '') AS prepared_by_name, coalesce(s.number, '') AS salesinvoice_no,
        coalesce(c.name, '') AS customer_name
 FROM sales_credit_memo m
 LEFT JOIN sales_invoice s ON s.id = m.sales_invoice_id
-LEFT JOIN customer c ON c.id = m.customer_id;
+LEFT JOIN customer c ON c.id = m.customer_id
+LEFT JOIN personnel_list pa ON pa.id = m.approved_by_id
+LEFT JOIN personnel_list pp ON pp.id = m.prepared_by_id;
 
 -- syBa_spSalesCreditMemoSelectSingleItem: the credit memo with the given id.
 DROP FUNCTION IF EXISTS syba_spsalescreditmemoselectsingleitem CASCADE;
@@ -104,8 +106,8 @@ CREATE FUNCTION syba_spsalescreditmemosearchlist(
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
@@ -116,13 +118,13 @@ BEGIN
                NULL::text, NULL::text, NULL::text, NULL::text, NULL::text
         FROM sales_credit_memo_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end);
+          AND (p_end IS NULL OR v.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM sales_credit_memo_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date DESC, v.id DESC;
     END IF;
 END
@@ -227,13 +229,14 @@ BEGIN
 END
 $$;
 
--- syBa_spSalesCreditMemoDetailSearchList: every item (SalesCreditMemoDetailDB sends no filters). With
--- record_count given, one row whose record_count is the number of them.
+-- syBa_spSalesCreditMemoDetailSearchList: the items of the memo whose id SalesCreditMemoDetailDB sends
+-- as sales_debit_memo_id (0 = every memo's). With record_count given, one row whose record_count
+-- is the number of them.
 DROP FUNCTION IF EXISTS syba_spsalescreditmemodetailsearchlist CASCADE;
 CREATE FUNCTION syba_spsalescreditmemodetailsearchlist(
     INOUT record_count             integer DEFAULT NULL,
     OUT id                         integer,
-    OUT sales_debit_memo_id       integer,
+    INOUT sales_debit_memo_id     integer DEFAULT 0,
     OUT service_invoice_id        integer,
     OUT service_invoice_detail_id integer,
     OUT quantity                  numeric,
@@ -244,17 +247,21 @@ CREATE FUNCTION syba_spsalescreditmemodetailsearchlist(
     OUT disable                   boolean)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
+DECLARE
+    p_memo_id integer := coalesce(sales_debit_memo_id, 0);
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
         SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer,
                NULL::numeric, NULL::integer, NULL::numeric, NULL::numeric, NULL::numeric,
                NULL::boolean
-        FROM sales_credit_memo_detail_list v;
+        FROM sales_credit_memo_detail_list v
+        WHERE (p_memo_id = 0 OR v.sales_debit_memo_id = p_memo_id);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM sales_credit_memo_detail_list v
+        WHERE (p_memo_id = 0 OR v.sales_debit_memo_id = p_memo_id)
         ORDER BY v.sales_debit_memo_id, v.id;
     END IF;
 END

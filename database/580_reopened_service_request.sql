@@ -100,8 +100,8 @@ CREATE FUNCTION syba_spreopenedservicerequestsearchlist(
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF record_count IS NOT NULL THEN
         RETURN QUERY
@@ -111,13 +111,13 @@ BEGIN
                NULL::text, NULL::text, NULL::text, NULL::text, NULL::text, NULL::text
         FROM reopened_service_request_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end);
+          AND (p_end IS NULL OR v.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM reopened_service_request_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date DESC, v.id DESC;
     END IF;
 END

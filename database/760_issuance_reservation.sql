@@ -6,8 +6,8 @@
 -- less reserved. The job order's RSM lives in the QASA common database (RsmDB), not here:
 -- rsm_number reads ''.
 
--- The columns IssuanceReservationDB.FillDataRecord reads, text never NULL; receiving_date is the
--- date the searches filter on.
+-- The columns IssuanceReservationDB.FillDataRecord reads, text never NULL (an unset reservation
+-- date reads as DateTime.MinValue); receiving_date is the date the searches filter on.
 DROP VIEW IF EXISTS issuance_reservation_list CASCADE;
 CREATE VIEW issuance_reservation_list AS
 SELECT r.id, r.receiving_detail_id, r.job_order_id, r.quantity,
@@ -17,7 +17,9 @@ SELECT r.id, r.receiving_detail_id, r.job_order_id, r.quantity,
        q.reserved_qty,
        (coalesce(d.quantity, 0) - q.issued_qty - q.reserved_qty)::integer AS available_reserved_qty,
        coalesce(nullif(p.unit_name, ''), d.unit_name, '') AS unit_name,
-       coalesce(r.reserved_by, '') AS reserved_by, h.date AS receiving_date
+       coalesce(r.reserved_by, '') AS reserved_by, h.date AS receiving_date,
+       coalesce(r.reservation_date, TIMESTAMP '0001-01-01') AS reservation_date,
+       coalesce(r.reservation_remarks, '') AS reservation_remarks
 FROM issuance_reservation r
 LEFT JOIN syba_receivingdetail d ON d.id = r.receiving_detail_id
 LEFT JOIN syba_receiving h ON h.id = d.receiving_id
@@ -45,7 +47,10 @@ CREATE FUNCTION syba_spissuancereservationselectsingleitem(
     OUT item_name               text,
     OUT reserved_qty            integer,
     OUT available_reserved_qty  integer,
-    OUT unit_name               text)
+    OUT unit_name               text,
+    OUT reserved_by             text,
+    OUT reservation_date        timestamp,
+    OUT reservation_remarks     text)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
@@ -54,7 +59,8 @@ BEGIN
     RETURN QUERY
     SELECT v.id, v.receiving_detail_id, v.job_order_id, v.quantity, v.remarks, v.rsm_number,
            v.rr_no, v.supplier, v.item_code, v.item_name, v.reserved_qty,
-           v.available_reserved_qty, v.unit_name
+           v.available_reserved_qty, v.unit_name, v.reserved_by, v.reservation_date,
+           v.reservation_remarks
     FROM issuance_reservation_list v WHERE v.id = p_id;
 END
 $$;
@@ -75,7 +81,10 @@ CREATE FUNCTION syba_spissuancereservationitemselectsingleitem(
     OUT item_name               text,
     OUT reserved_qty            integer,
     OUT available_reserved_qty  integer,
-    OUT unit_name               text)
+    OUT unit_name               text,
+    OUT reserved_by             text,
+    OUT reservation_date        timestamp,
+    OUT reservation_remarks     text)
 RETURNS SETOF record
 LANGUAGE sql AS $$
     SELECT * FROM syba_spissuancereservationselectsingleitem($1);
@@ -105,7 +114,10 @@ CREATE FUNCTION syba_spissuancereservationsearchlist(
     OUT item_name               text,
     OUT reserved_qty            integer,
     OUT available_reserved_qty  integer,
-    OUT unit_name               text)
+    OUT unit_name               text,
+    OUT reserved_by             text,
+    OUT reservation_date        timestamp,
+    OUT reservation_remarks     text)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
@@ -118,7 +130,7 @@ BEGIN
         RETURN QUERY
         SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer,
                NULL::text, NULL::text, NULL::text, NULL::text, NULL::text, NULL::text,
-               NULL::integer, NULL::integer, NULL::text
+               NULL::integer, NULL::integer, NULL::text, NULL::text, NULL::timestamp, NULL::text
         FROM issuance_reservation_list v
         WHERE (p_start IS NULL OR v.receiving_date >= p_start)
           AND (p_end IS NULL OR v.receiving_date < p_end + 1)
@@ -128,7 +140,8 @@ BEGIN
         RETURN QUERY
         SELECT NULL::integer, v.id, v.receiving_detail_id, v.job_order_id, v.quantity, v.remarks,
                v.rsm_number, v.rr_no, v.supplier, v.item_code, v.item_name, v.reserved_qty,
-               v.available_reserved_qty, v.unit_name
+               v.available_reserved_qty, v.unit_name, v.reserved_by, v.reservation_date,
+               v.reservation_remarks
         FROM issuance_reservation_list v
         WHERE (p_start IS NULL OR v.receiving_date >= p_start)
           AND (p_end IS NULL OR v.receiving_date < p_end + 1)
