@@ -283,7 +283,9 @@ namespace CalvaLin.Tests
         {
             SalesQuotation myQuotation = new SalesQuotation { mDate = DateTime.Today, mExpiryDate = DateTime.Today, mNumber = Database.NewCode(), mCurrencyById = 1 };
 
-            Assert.Throws<InvalidSaveOperationException>(() => Database.ClosingMessages(() => SalesQuotationManager.Save(myQuotation)));
+            Exception myRefusal = null;
+            Assert.Equal(0, Database.ClosingMessages(() => myRefusal = Record.Exception(() => SalesQuotationManager.Save(myQuotation))));
+            Assert.IsType<InvalidSaveOperationException>(myRefusal);
             Assert.Equal("Please select customer", myQuotation.GetValidationMessage());
             myQuotation.mCustomerId = 1;
             Assert.True(myQuotation.Validate());
