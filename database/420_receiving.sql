@@ -1,7 +1,9 @@
 -- Receiving reports (ReceivingDB) and their lines (ReceivingDetailDB). The tables keep the names
 -- the DAL's own SQL text uses (UPDATE syBa_Receiving / syBa_ReceivingDetail ...); is_reprinted
--- is a smallint because that text sets it to 1. The purchase order, supplier, product and
--- employee tables are not in this schema: their numbers and names come back empty.
+-- is a smallint because that text sets it to 1. A line browsed singly takes its order's number,
+-- supplier and product from 320_purchase_order.sql, 620_supplier.sql, 305_product.sql and
+-- 603_unit.sql as 943_receiving_browse.sql's list does; the reports' and lines' own lists return
+-- the order's number, the supplier's and employees' names and the product code empty.
 
 CREATE TABLE IF NOT EXISTS syba_receiving (
     id                 serial PRIMARY KEY,
@@ -107,10 +109,10 @@ BEGIN
 END
 $$;
 
--- syBa_spReceivingSearchList: receiving reports dated within start_date..end_date (either left
--- out = open); for_dm keeps only the posted ones, those a debit memo may take. current_user is
--- taken and filters nothing (the count does not send it, so list and count agree). With
--- record_count given, one row whose record_count is the number of matches.
+-- syBa_spReceivingSearchList: receiving reports dated from start_date to end_date (days, both
+-- ends included; either left out = open); for_dm keeps only the posted ones, those a debit memo
+-- may take. current_user is taken and filters nothing (the count does not send it, so list and
+-- count agree). With record_count given, one row whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_spreceivingsearchlist CASCADE;
 CREATE FUNCTION syba_spreceivingsearchlist(
     INOUT record_count         integer DEFAULT NULL,
@@ -152,8 +154,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
     p_for_dm boolean := coalesce(for_dm, false);
 BEGIN
     IF p_count_only THEN
@@ -166,14 +168,14 @@ BEGIN
                NULL::boolean, NULL::integer
         FROM receiving_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_dm OR v.post);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM receiving_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (NOT p_for_dm OR v.post)
         ORDER BY v.date, v.id;
     END IF;
@@ -342,7 +344,7 @@ END
 $$;
 
 -- syBa_spReceivingDetailBrowseSelectSingleItem: one line with its report's date, number and
--- invoice, as the browse list shows it.
+-- invoice, its order's number, the supplier and TIN and the product, as the browse list shows it.
 DROP FUNCTION IF EXISTS syba_spreceivingdetailbrowseselectsingleitem CASCADE;
 CREATE FUNCTION syba_spreceivingdetailbrowseselectsingleitem(
     INOUT id           integer,
@@ -364,11 +366,17 @@ DECLARE
     p_id integer := id;
 BEGIN
     RETURN QUERY
-    SELECT d.id, r.id, coalesce(r.date, r.date_filed), ''::text, coalesce(r.number, ''),
-           ''::text, ''::text, coalesce(r.invoice_no, ''), d.product_id, ''::text,
-           coalesce(d.product_name, ''), d.quantity, coalesce(d.unit_name, '')
+    SELECT d.id, r.id, coalesce(r.date, r.date_filed), coalesce(o.number, ''),
+           coalesce(r.number, ''), coalesce(s.name, ''), coalesce(s.tin, ''),
+           coalesce(r.invoice_no, ''), d.product_id, coalesce(p.code, ''),
+           coalesce(nullif(p.name, ''), d.product_name, ''), d.quantity,
+           coalesce(nullif(d.unit_name, ''), u.name, '')
     FROM syba_receivingdetail d
     JOIN syba_receiving r ON r.id = d.receiving_id
+    LEFT JOIN syba_purchaseorder o ON o.id = r.purchase_order_id
+    LEFT JOIN supplier s ON s.id = r.supplier_id
+    LEFT JOIN syba_product p ON p.id = d.product_id
+    LEFT JOIN unit u ON u.id = p.unit_id
     WHERE d.id = p_id;
 END
 $$;

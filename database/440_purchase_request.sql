@@ -118,11 +118,11 @@ BEGIN
 END
 $$;
 
--- syBa_spPurchaseRequestSearchList: purchase requests dated within start_date..end_date and
--- needed within start_date_needed..end_date_needed (any bound left out or NULL = open); for_po
--- and for_canvass keep only the posted ones, those an order or a canvass may take.
--- current_user is taken and filters nothing (the count does not send it, so list and count
--- agree). With record_count given, one row whose record_count is the number of matches.
+-- syBa_spPurchaseRequestSearchList: purchase requests dated from start_date to end_date and
+-- needed from start_date_needed to end_date_needed (days, both ends included; any bound left out
+-- or NULL = open); for_po and for_canvass keep only the posted ones, those an order or a canvass
+-- may take. current_user is taken and filters nothing (the count does not send it, so list and
+-- count agree). With record_count given, one row whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlist CASCADE;
 CREATE FUNCTION syba_sppurchaserequestsearchlist(
     INOUT record_count           integer DEFAULT NULL,
@@ -171,10 +171,10 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
-    p_start_needed timestamp := start_date_needed;
-    p_end_needed timestamp := end_date_needed;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
+    p_start_needed date := start_date_needed::date;
+    p_end_needed date := end_date_needed::date;
     p_posted_only boolean := coalesce(for_po, false) OR coalesce(for_canvass, false);
 BEGIN
     IF p_count_only THEN
@@ -188,18 +188,18 @@ BEGIN
                NULL::text, NULL::text
         FROM purchase_request_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (p_start_needed IS NULL OR v.date_required >= p_start_needed)
-          AND (p_end_needed IS NULL OR v.date_required <= p_end_needed)
+          AND (p_end_needed IS NULL OR v.date_required < p_end_needed + 1)
           AND (NOT p_posted_only OR v.post);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM purchase_request_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
           AND (p_start_needed IS NULL OR v.date_required >= p_start_needed)
-          AND (p_end_needed IS NULL OR v.date_required <= p_end_needed)
+          AND (p_end_needed IS NULL OR v.date_required < p_end_needed + 1)
           AND (NOT p_posted_only OR v.post)
         ORDER BY v.date, v.id;
     END IF;

@@ -100,9 +100,9 @@ BEGIN
 END
 $$;
 
--- syBa_spProvisionForSuppliesAndMaterialsSearchList: provisions dated within start_date..end_date
--- (a bound left out or NULL = open). With record_count given, one row whose record_count is the
--- number of matches.
+-- syBa_spProvisionForSuppliesAndMaterialsSearchList: provisions dated from start_date to end_date
+-- (days, both ends included; a bound left out or NULL = open). With record_count given, one row
+-- whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_spprovisionforsuppliesandmaterialssearchlist CASCADE;
 CREATE FUNCTION syba_spprovisionforsuppliesandmaterialssearchlist(
     INOUT record_count      integer DEFAULT NULL,
@@ -133,8 +133,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start timestamp := start_date;
-    p_end timestamp := end_date;
+    p_start date := start_date::date;
+    p_end date := end_date::date;
 BEGIN
     IF p_count_only THEN
         RETURN QUERY
@@ -145,13 +145,13 @@ BEGIN
                NULL::text
         FROM syba_provisionforsuppliesandmaterials s
         WHERE (p_start IS NULL OR s.date >= p_start)
-          AND (p_end IS NULL OR s.date <= p_end);
+          AND (p_end IS NULL OR s.date < p_end + 1);
     ELSE
         RETURN QUERY
         SELECT NULL::integer, v.*
         FROM provision_for_supplies_and_materials_list v
         WHERE (p_start IS NULL OR v.date >= p_start)
-          AND (p_end IS NULL OR v.date <= p_end)
+          AND (p_end IS NULL OR v.date < p_end + 1)
         ORDER BY v.date, v.id;
     END IF;
 END
