@@ -1,6 +1,7 @@
 using System;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
+using CalvaLin.Dal;
 using CalvaLin.Validation;
 using Xunit;
 
@@ -77,25 +78,27 @@ namespace CalvaLin.Tests
             Assert.Equal("Ana", Assert.Single(PurchaseOrderPrintDetailManager.GetList(myOrderPrintouts)).mPrintedBy);
             Assert.Equal(1, PurchaseOrderPrintDetailManager.SelectCountForGetList(myOrderPrintouts));
 
-            // A new memo's save writes a notification through NotificationLogsDB.SaveNotif, so the
-            // memos are put in directly; their lines are saved through their managers.
-            int myCreditId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
-            int myOtherCreditId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
-            SalesCreditMemoDetail myCreditLine = new SalesCreditMemoDetail { mSalesCreditMemoId = myCreditId, mQuantity = 1, mAmount = 10 };
-            SalesCreditMemoDetail myOtherCreditLine = new SalesCreditMemoDetail { mSalesCreditMemoId = myOtherCreditId, mQuantity = 1, mAmount = 20 };
+            SalesCreditMemo myCredit = new SalesCreditMemo { mDate = DateTime.Now, mNumber = Database.NewCode() };
+            SalesCreditMemo myOtherCredit = new SalesCreditMemo { mDate = DateTime.Now, mNumber = Database.NewCode() };
+            Database.ClosingMessages(() => SalesCreditMemoManager.Save(myCredit));
+            Database.ClosingMessages(() => SalesCreditMemoManager.Save(myOtherCredit));
+            SalesCreditMemoDetail myCreditLine = new SalesCreditMemoDetail { mSalesCreditMemoId = myCredit.mId, mQuantity = 1, mAmount = 10 };
+            SalesCreditMemoDetail myOtherCreditLine = new SalesCreditMemoDetail { mSalesCreditMemoId = myOtherCredit.mId, mQuantity = 1, mAmount = 20 };
             SalesCreditMemoDetailManager.Save(myCreditLine);
             SalesCreditMemoDetailManager.Save(myOtherCreditLine);
-            SalesCreditMemoDetailCriteria myCreditLines = new SalesCreditMemoDetailCriteria { mSalesCreditMemoId = myCreditId };
+            SalesCreditMemoDetailCriteria myCreditLines = new SalesCreditMemoDetailCriteria { mSalesCreditMemoId = myCredit.mId };
             Assert.Equal(10m, Assert.Single(SalesCreditMemoDetailManager.GetList(myCreditLines)).mAmount);
             Assert.Equal(1, SalesCreditMemoDetailManager.SelectCountForGetList(myCreditLines));
 
-            int myDebitId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
-            int myOtherDebitId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number) VALUES (localtimestamp, @p0) RETURNING id", Database.NewCode());
-            SalesDebitMemoDetail myDebitLine = new SalesDebitMemoDetail { mSalesDebitMemoId = myDebitId, mQuantity = 1, mAmount = 30 };
-            SalesDebitMemoDetail myOtherDebitLine = new SalesDebitMemoDetail { mSalesDebitMemoId = myOtherDebitId, mQuantity = 1, mAmount = 40 };
+            SalesDebitMemo myDebit = new SalesDebitMemo { mDate = DateTime.Now, mNumber = Database.NewCode() };
+            SalesDebitMemo myOtherDebit = new SalesDebitMemo { mDate = DateTime.Now, mNumber = Database.NewCode() };
+            Database.ClosingMessages(() => SalesDebitMemoManager.Save(myDebit));
+            Database.ClosingMessages(() => SalesDebitMemoManager.Save(myOtherDebit));
+            SalesDebitMemoDetail myDebitLine = new SalesDebitMemoDetail { mSalesDebitMemoId = myDebit.mId, mQuantity = 1, mAmount = 30 };
+            SalesDebitMemoDetail myOtherDebitLine = new SalesDebitMemoDetail { mSalesDebitMemoId = myOtherDebit.mId, mQuantity = 1, mAmount = 40 };
             SalesDebitMemoDetailManager.Save(myDebitLine);
             SalesDebitMemoDetailManager.Save(myOtherDebitLine);
-            SalesDebitMemoDetailCriteria myDebitLines = new SalesDebitMemoDetailCriteria { mSalesDebitMemoId = myDebitId };
+            SalesDebitMemoDetailCriteria myDebitLines = new SalesDebitMemoDetailCriteria { mSalesDebitMemoId = myDebit.mId };
             Assert.Equal(30m, Assert.Single(SalesDebitMemoDetailManager.GetList(myDebitLines)).mAmount);
             Assert.Equal(1, SalesDebitMemoDetailManager.SelectCountForGetList(myDebitLines));
 
@@ -107,12 +110,12 @@ namespace CalvaLin.Tests
             PurchaseOrderPrintDetailManager.Delete(myOtherPrintout);
             SalesCreditMemoDetailManager.Delete(myCreditLine);
             SalesCreditMemoDetailManager.Delete(myOtherCreditLine);
-            SalesCreditMemoManager.Delete(new SalesCreditMemo { mId = myCreditId });
-            SalesCreditMemoManager.Delete(new SalesCreditMemo { mId = myOtherCreditId });
+            SalesCreditMemoManager.Delete(myCredit);
+            SalesCreditMemoManager.Delete(myOtherCredit);
             SalesDebitMemoDetailManager.Delete(myDebitLine);
             SalesDebitMemoDetailManager.Delete(myOtherDebitLine);
-            SalesDebitMemoManager.Delete(new SalesDebitMemo { mId = myDebitId });
-            SalesDebitMemoManager.Delete(new SalesDebitMemo { mId = myOtherDebitId });
+            SalesDebitMemoManager.Delete(myDebit);
+            SalesDebitMemoManager.Delete(myOtherDebit);
         }
 
         [Fact]
@@ -137,51 +140,50 @@ namespace CalvaLin.Tests
             Assert.Contains(myRequests, r => r.mId == myRequest.mId);
             Assert.Equal(myRequests.Count, ReopenedServiceRequestManager.SelectCountForGetList(myRequestsToday));
 
-            // A new return's or report's save writes a notification through
-            // NotificationLogsDB.SaveNotif, so they are put in directly, one today and one long ago.
-            const string myReturnSql = "INSERT INTO return_to_supplier (date, number, purchase_order_no, supplier_id, pull_out_date) VALUES (@p1::timestamp, @p0, @p0, 3, localtimestamp) RETURNING id";
-            int myReturnId = (int)Database.Scalar(myReturnSql, myCode, DateTime.Now.ToString("s"));
-            int myOldReturnId = (int)Database.Scalar(myReturnSql, myCode, myOldDay.ToString("s"));
+            ReturnToSupplier myReturn = new ReturnToSupplier { mDate = DateTime.Now, mPurchaseOrderNo = myCode, mSupplierId = 3, mPullOutDate = DateTime.Now };
+            ReturnToSupplier myOldReturn = new ReturnToSupplier { mDate = myOldDay, mPurchaseOrderNo = myCode, mSupplierId = 3, mPullOutDate = DateTime.Now };
+            Database.ClosingMessages(() => ReturnToSupplierManager.Save(myReturn));
+            Database.ClosingMessages(() => ReturnToSupplierManager.Save(myOldReturn));
             ReturnToSupplierCriteria myReturnsToday = new ReturnToSupplierCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             ReturnToSupplierCollection myReturns = ReturnToSupplierManager.GetList(myReturnsToday);
-            Assert.Contains(myReturns, r => r.mId == myReturnId);
+            Assert.Contains(myReturns, r => r.mId == myReturn.mId);
             Assert.Equal(myReturns.Count, ReturnToSupplierManager.SelectCountForGetList(myReturnsToday));
 
-            const string myReportSql = "INSERT INTO non_confirming_materials (number, date, receiving_no) VALUES (@p0, @p1::timestamp, 'RR-9') RETURNING id";
-            int myReportId = (int)Database.Scalar(myReportSql, myCode, DateTime.Now.ToString("s"));
-            int myOldReportId = (int)Database.Scalar(myReportSql, myCode, myOldDay.ToString("s"));
+            NonConfirmingMaterials myReport = new NonConfirmingMaterials { mDate = DateTime.Now, mReceivingNo = myCode };
+            NonConfirmingMaterials myOldReport = new NonConfirmingMaterials { mDate = myOldDay, mReceivingNo = myCode };
+            Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myReport));
+            Database.ClosingMessages(() => NonConfirmingMaterialsManager.Save(myOldReport));
             NonConfirmingMaterialsCriteria myReportsToday = new NonConfirmingMaterialsCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             NonConfirmingMaterialsCollection myReports = NonConfirmingMaterialsManager.GetList(myReportsToday);
-            Assert.Contains(myReports, r => r.mId == myReportId);
+            Assert.Contains(myReports, r => r.mId == myReport.mId);
             Assert.Equal(myReports.Count, NonConfirmingMaterialsManager.SelectCountForGetList(myReportsToday));
 
             ServiceCompletionManager.Delete(myCompletion);
             ServiceCompletionManager.Delete(myOldCompletion);
             ReopenedServiceRequestManager.Delete(myRequest);
             ReopenedServiceRequestManager.Delete(myOldRequest);
-            ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myReturnId });
-            ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myOldReturnId });
-            NonConfirmingMaterialsManager.Delete(new NonConfirmingMaterials { mId = myReportId });
-            NonConfirmingMaterialsManager.Delete(new NonConfirmingMaterials { mId = myOldReportId });
+            ReturnToSupplierManager.Delete(myReturn);
+            ReturnToSupplierManager.Delete(myOldReturn);
+            NonConfirmingMaterialsManager.Delete(myReport);
+            NonConfirmingMaterialsManager.Delete(myOldReport);
         }
 
         [Fact]
         public void CountsAgreeWithTheirListsUnderTheirFlags()
         {
             string myCode = Database.NewCode();
-
-            // A posted document's save writes a notification through NotificationLogsDB.SaveNotif,
-            // so the posted ones (and the sales documents) are put in directly.
-            int myPostedCompletionId = (int)Database.Scalar("INSERT INTO service_completion (date, number, post) VALUES (localtimestamp, @p0, true) RETURNING id", myCode);
+            ServiceCompletion myPostedCompletion = new ServiceCompletion { mDate = DateTime.Today, mDateStarted = DateTime.Today, mDateFinished = DateTime.Today, mRemarks = "", mPost = true };
+            Database.ClosingMessages(() => ServiceCompletionManager.Save(myPostedCompletion));
             ServiceCompletion myOpenCompletion = new ServiceCompletion { mDate = DateTime.Today, mDateStarted = DateTime.Today, mDateFinished = DateTime.Today, mRemarks = "" };
             ServiceCompletionManager.Save(myOpenCompletion);
             ServiceCompletionCriteria myForRsr = new ServiceCompletionCriteria { mForRsr = true, mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             ServiceCompletionCollection myCompletions = ServiceCompletionManager.GetList(myForRsr);
-            Assert.Contains(myCompletions, c => c.mId == myPostedCompletionId);
+            Assert.Contains(myCompletions, c => c.mId == myPostedCompletion.mId);
             Assert.DoesNotContain(myCompletions, c => c.mId == myOpenCompletion.mId);
             Assert.Equal(myCompletions.Count, ServiceCompletionManager.SelectCountForGetList(myForRsr));
 
-            int myPostedReceivingId = (int)Database.Scalar("INSERT INTO syba_receiving (number, post) VALUES (@p0, true) RETURNING id", myCode);
+            Receiving myPostedReceiving = new Receiving { mInvoiceNo = myCode, mDrNo = "", mIedNo = "", mRemarks = "", mPost = true };
+            Database.ClosingMessages(() => ReceivingManager.Save(myPostedReceiving));
             Receiving myReceiving = new Receiving
             {
                 mInvoiceNo = myCode, mDrNo = "", mIedNo = "", mRemarks = "",
@@ -194,7 +196,7 @@ namespace CalvaLin.Tests
             ReceivingManager.Save(myReceiving);
             ReceivingCriteria myForDm = new ReceivingCriteria { mForDm = true };
             ReceivingCollection myReceivings = ReceivingManager.GetList(myForDm);
-            Assert.Contains(myReceivings, r => r.mId == myPostedReceivingId);
+            Assert.Contains(myReceivings, r => r.mId == myPostedReceiving.mId);
             Assert.DoesNotContain(myReceivings, r => r.mId == myReceiving.mId);
             Assert.Equal(myReceivings.Count, ReceivingManager.SelectCountForGetList(myForDm));
 
@@ -212,24 +214,29 @@ namespace CalvaLin.Tests
             Assert.Contains(myBarcodes, b => b.mId == myAssigned.mId);
             Assert.DoesNotContain(myBarcodes, b => b.mId == myUnassigned.mId);
             Assert.Equal(myBarcodes.Count, ReceiptsMaterialBarcodeManager.SelectCountForGetList(myIsAssigned));
+            ReceiptsMaterialBarcodeCollection myReport = ReceiptsMaterialBarcodeDB.GetListDetailBarcodeReport(myIsAssigned);
+            Assert.Contains(myReport, b => b.mId == myAssigned.mId);
+            Assert.DoesNotContain(myReport, b => b.mId == myUnassigned.mId);
 
-            const string myStatementSql = "INSERT INTO sales_billing_statement (date, number, post) VALUES (localtimestamp, @p0, @p1::boolean) RETURNING id";
-            int myPostedStatementId = (int)Database.Scalar(myStatementSql, myCode, "true");
-            int myOpenStatementId = (int)Database.Scalar(myStatementSql, myCode, "false");
+            SalesBillingStatement myPostedStatement = new SalesBillingStatement { mDate = DateTime.Now, mPost = true };
+            SalesBillingStatement myOpenStatement = new SalesBillingStatement { mDate = DateTime.Now };
+            Database.ClosingMessages(() => SalesBillingStatementManager.Save(myPostedStatement));
+            Database.ClosingMessages(() => SalesBillingStatementManager.Save(myOpenStatement));
             SalesBillingStatementCriteria myForSi = new SalesBillingStatementCriteria { mForSi = true, mStartDate = DateTime.Today, mEndDate = DateTime.Today };
             SalesBillingStatementCollection myStatements = SalesBillingStatementManager.GetList(myForSi);
-            Assert.Contains(myStatements, s => s.mId == myPostedStatementId);
-            Assert.DoesNotContain(myStatements, s => s.mId == myOpenStatementId);
+            Assert.Contains(myStatements, s => s.mId == myPostedStatement.mId);
+            Assert.DoesNotContain(myStatements, s => s.mId == myOpenStatement.mId);
             Assert.Equal(myStatements.Count, SalesBillingStatementManager.SelectCountForGetList(myForSi));
 
-            const string myInvoiceSql = "INSERT INTO sales_invoice (date, date_received, number, post) VALUES (localtimestamp, localtimestamp, @p0, @p1::boolean) RETURNING id";
-            int myPostedInvoiceId = (int)Database.Scalar(myInvoiceSql, myCode, "true");
-            int myOpenInvoiceId = (int)Database.Scalar(myInvoiceSql, myCode, "false");
+            SalesInvoice myPostedInvoice = new SalesInvoice { mDate = DateTime.Now, mDateReceived = DateTime.Now, mPost = true };
+            SalesInvoice myOpenInvoice = new SalesInvoice { mDate = DateTime.Now, mDateReceived = DateTime.Now };
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myPostedInvoice));
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myOpenInvoice));
             foreach (SalesInvoiceCriteria myBrowse in new[] { new SalesInvoiceCriteria { mForSic = true }, new SalesInvoiceCriteria { mForDm = true }, new SalesInvoiceCriteria { mForCm = true } })
             {
                 SalesInvoiceCollection myInvoices = SalesInvoiceManager.GetList(myBrowse);
-                Assert.Contains(myInvoices, i => i.mId == myPostedInvoiceId);
-                Assert.DoesNotContain(myInvoices, i => i.mId == myOpenInvoiceId);
+                Assert.Contains(myInvoices, i => i.mId == myPostedInvoice.mId);
+                Assert.DoesNotContain(myInvoices, i => i.mId == myOpenInvoice.mId);
                 Assert.Equal(myInvoices.Count, SalesInvoiceManager.SelectCountForGetList(myBrowse));
             }
 
@@ -244,16 +251,16 @@ namespace CalvaLin.Tests
             Assert.Empty(IssuanceManager.GetList(myOpenOne));
             Assert.Equal(0, IssuanceManager.SelectCountForGetList(myOpenOne));
 
-            ServiceCompletionManager.Delete(new ServiceCompletion { mId = myPostedCompletionId });
+            ServiceCompletionManager.Delete(myPostedCompletion);
             ServiceCompletionManager.Delete(myOpenCompletion);
             ReceiptsMaterialBarcodeManager.Delete(myAssigned);
             ReceiptsMaterialBarcodeManager.Delete(myUnassigned);
             ReceivingManager.Delete(myReceiving);
-            ReceivingManager.Delete(new Receiving { mId = myPostedReceivingId });
-            SalesBillingStatementManager.Delete(new SalesBillingStatement { mId = myPostedStatementId });
-            SalesBillingStatementManager.Delete(new SalesBillingStatement { mId = myOpenStatementId });
-            SalesInvoiceManager.Delete(new SalesInvoice { mId = myPostedInvoiceId });
-            SalesInvoiceManager.Delete(new SalesInvoice { mId = myOpenInvoiceId });
+            ReceivingManager.Delete(myPostedReceiving);
+            SalesBillingStatementManager.Delete(myPostedStatement);
+            SalesBillingStatementManager.Delete(myOpenStatement);
+            SalesInvoiceManager.Delete(myPostedInvoice);
+            SalesInvoiceManager.Delete(myOpenInvoice);
             IssuanceManager.Delete(myPostedIssuance);
             IssuanceManager.Delete(myOpenIssuance);
         }
@@ -297,26 +304,33 @@ namespace CalvaLin.Tests
             string myCode = Database.NewCode();
             DateTime myDay = new DateTime(2090, 1, 1).AddDays(new Random(Guid.NewGuid().GetHashCode()).Next(3000));
             DateTime myAfternoon = myDay.AddHours(15.5);
-            string myAt = myAfternoon.ToString("s");
 
-            // Saving a new one of these writes a notification through NotificationLogsDB.SaveNotif,
-            // so they are put in directly, dated that afternoon.
-            int myInvoiceId = (int)Database.Scalar("INSERT INTO sales_invoice (date, date_received, number) VALUES (@p1::timestamp, @p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(SalesInvoiceManager.GetList(new SalesInvoiceCriteria { mStartDate = myDay, mEndDate = myDay }), i => i.mId == myInvoiceId);
-            int mySalesQuotationId = (int)Database.Scalar("INSERT INTO sales_quotation (date, expiry_date, number, customer_id, currency_by_id) VALUES (@p1::timestamp, @p1::timestamp, @p0, 1, 1) RETURNING id", myCode, myAt);
-            Assert.Single(SalesQuotationManager.GetList(new SalesQuotationCriteria { mStartDate = myDay, mEndDate = myDay }), q => q.mId == mySalesQuotationId);
-            int myCreditId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number) VALUES (@p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(SalesCreditMemoManager.GetList(new SalesCreditMemoCriteria { mStartDate = myDay, mEndDate = myDay }), m => m.mId == myCreditId);
-            int myDebitId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number) VALUES (@p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(SalesDebitMemoManager.GetList(new SalesDebitMemoCriteria { mStartDate = myDay, mEndDate = myDay }), m => m.mId == myDebitId);
-            int myReturnId = (int)Database.Scalar("INSERT INTO return_to_supplier (date, number, purchase_order_no, supplier_id, pull_out_date) VALUES (@p1::timestamp, @p0, @p0, 3, @p1::timestamp) RETURNING id", myCode, myAt);
-            Assert.Single(ReturnToSupplierManager.GetList(new ReturnToSupplierCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myReturnId);
-            int myOrderId = (int)Database.Scalar("INSERT INTO customer_po (date, number) VALUES (@p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(CustomerPOManager.GetList(new CustomerPOCriteria { mStartDate = myDay, mEndDate = myDay }), o => o.mId == myOrderId);
-            int myDeliveryId = (int)Database.Scalar("INSERT INTO delivery_receipts (date, number) VALUES (@p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(DeliveryReceiptsManager.GetList(new DeliveryReceiptsCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myDeliveryId);
-            int myCollectionId = (int)Database.Scalar("INSERT INTO collection_receipts (date, number) VALUES (@p1::timestamp, @p0) RETURNING id", myCode, myAt);
-            Assert.Single(CollectionReceiptsManager.GetList(new CollectionReceiptsCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myCollectionId);
+            SalesInvoice myInvoice = new SalesInvoice { mDate = myAfternoon, mDateReceived = myAfternoon };
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice));
+            Assert.Single(SalesInvoiceManager.GetList(new SalesInvoiceCriteria { mStartDate = myDay, mEndDate = myDay }), i => i.mId == myInvoice.mId);
+            SalesCreditMemo myCredit = new SalesCreditMemo { mDate = myAfternoon, mNumber = myCode };
+            Database.ClosingMessages(() => SalesCreditMemoManager.Save(myCredit));
+            Assert.Single(SalesCreditMemoManager.GetList(new SalesCreditMemoCriteria { mStartDate = myDay, mEndDate = myDay }), m => m.mId == myCredit.mId);
+            SalesDebitMemo myDebit = new SalesDebitMemo { mDate = myAfternoon, mNumber = myCode };
+            Database.ClosingMessages(() => SalesDebitMemoManager.Save(myDebit));
+            Assert.Single(SalesDebitMemoManager.GetList(new SalesDebitMemoCriteria { mStartDate = myDay, mEndDate = myDay }), m => m.mId == myDebit.mId);
+            ReturnToSupplier myReturn = new ReturnToSupplier { mDate = myAfternoon, mPurchaseOrderNo = myCode, mSupplierId = 3, mPullOutDate = myAfternoon };
+            Database.ClosingMessages(() => ReturnToSupplierManager.Save(myReturn));
+            Assert.Single(ReturnToSupplierManager.GetList(new ReturnToSupplierCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myReturn.mId);
+            CustomerPO myOrder = new CustomerPO { mDate = myAfternoon, mNumber = myCode };
+            Database.ClosingMessages(() => CustomerPOManager.Save(myOrder));
+            Assert.Single(CustomerPOManager.GetList(new CustomerPOCriteria { mStartDate = myDay, mEndDate = myDay }), o => o.mId == myOrder.mId);
+            DeliveryReceipts myDelivery = new DeliveryReceipts { mDate = myAfternoon };
+            Database.ClosingMessages(() => DeliveryReceiptsManager.Save(myDelivery));
+            Assert.Single(DeliveryReceiptsManager.GetList(new DeliveryReceiptsCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myDelivery.mId);
+            CollectionReceipts myCollection = new CollectionReceipts { mDate = myAfternoon };
+            Database.ClosingMessages(() => CollectionReceiptsManager.Save(myCollection));
+            Assert.Single(CollectionReceiptsManager.GetList(new CollectionReceiptsCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myCollection.mId);
+            ProvisionForSuppliesAndMaterials myProvision = new ProvisionForSuppliesAndMaterials { mDate = myAfternoon, mDateNeeded = myAfternoon };
+            ProvisionForSuppliesAndMaterialsManager.Save(myProvision);
+            ProvisionForSuppliesAndMaterialsCriteria myProvisionsOfDay = new ProvisionForSuppliesAndMaterialsCriteria { mStartDate = myDay, mEndDate = myDay };
+            Assert.Single(ProvisionForSuppliesAndMaterialsManager.GetList(myProvisionsOfDay), p => p.mId == myProvision.mId);
+            Assert.Equal(ProvisionForSuppliesAndMaterialsManager.GetList(myProvisionsOfDay).Count, ProvisionForSuppliesAndMaterialsManager.SelectCountForGetList(myProvisionsOfDay));
 
             ExchangeRate myRate = new ExchangeRate { mDate = myAfternoon, mCurrencyFromId = 1, mCurrencyToId = 2, mAmount = 1m, mValueFrom = 1m, mValueTo = 56m, mConvertedValue = 56m, mRemarks = "" };
             ExchangeRateManager.Save(myRate);
@@ -328,32 +342,54 @@ namespace CalvaLin.Tests
             ReopenedServiceRequest myRequest = new ReopenedServiceRequest { mDate = myAfternoon, mDateStarted = myDay, mDateFinished = myDay, mProblemDescription = "", mRemarks = "", mJobCompletionDetails = "" };
             ReopenedServiceRequestManager.Save(myRequest);
             Assert.Single(ReopenedServiceRequestManager.GetList(new ReopenedServiceRequestCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myRequest.mId);
-            ReplacementFromSupplier myReplacement = new ReplacementFromSupplier { mDate = myAfternoon, mReturnToSupplierId = myReturnId, mRemarks = "" };
+            ReplacementFromSupplier myReplacement = new ReplacementFromSupplier { mDate = myAfternoon, mReturnToSupplierId = myReturn.mId, mRemarks = "" };
             ReplacementFromSupplierManager.Save(myReplacement);
             Assert.Single(ReplacementFromSupplierManager.GetList(new ReplacementFromSupplierCriteria { mStartDate = myDay, mEndDate = myDay }), r => r.mId == myReplacement.mId);
 
-            // A return to warehouse and a supplier quotation are dated when they are saved: today.
+            // A purchase request keeps only the day; the search's days come with a time of day, as a
+            // date picker gives them.
+            PurchaseRequest myRequestOfDay = new PurchaseRequest { mDate = myAfternoon, mDateRequired = myAfternoon, mCanvassId = "", mPurpose = "", mPaymentTerms = "", mBrowseBtnFrom = "", mRsmNumber = "" };
+            PurchaseRequestManager.Save(myRequestOfDay);
+            foreach (PurchaseRequestCriteria myRequestsOfDay in new[] { new PurchaseRequestCriteria { mStartDatePrepared = myAfternoon, mEndDatePrepared = myAfternoon }, new PurchaseRequestCriteria { mStartDateNeeded = myAfternoon, mEndDateNeeded = myAfternoon } })
+            {
+                Assert.Single(PurchaseRequestManager.GetList(myRequestsOfDay), r => r.mId == myRequestOfDay.mId);
+                Assert.Equal(PurchaseRequestManager.GetList(myRequestsOfDay).Count, PurchaseRequestManager.SelectCountForGetList(myRequestsOfDay));
+            }
+
+            // A sales quotation, a return to warehouse, a supplier quotation and a receiving report
+            // are dated when they are saved: today.
+            SalesQuotation mySalesQuotation = new SalesQuotation { mExpiryDate = DateTime.Today, mCustomerId = 1, mCurrencyById = 1 };
+            Database.ClosingMessages(() => SalesQuotationManager.Save(mySalesQuotation));
+            Assert.Single(SalesQuotationManager.GetList(new SalesQuotationCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today }), q => q.mId == mySalesQuotation.mId);
             ReturnToWarehouse myReturnToWarehouse = new ReturnToWarehouse { mIssuanceId = 5, mRemarks = "" };
             ReturnToWarehouseManager.Save(myReturnToWarehouse);
             Assert.Single(ReturnToWarehouseManager.GetList(new ReturnToWarehouseCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today }), r => r.mId == myReturnToWarehouse.mId);
             Quotation myQuotation = new Quotation { mProductId = 5, mPreparedById = 1, mCheckedById = 2, mApprovedById = 3 };
             QuotationManager.Save(myQuotation);
             Assert.Single(QuotationManager.GetList(new QuotationCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today }), q => q.mId == myQuotation.mId);
+            Receiving myReceiving = new Receiving { mInvoiceNo = myCode, mDrNo = "", mIedNo = "", mRemarks = "" };
+            ReceivingManager.Save(myReceiving);
+            ReceivingCriteria myReceivingsToday = new ReceivingCriteria { mStartDate = DateTime.Today, mEndDate = DateTime.Today };
+            Assert.Single(ReceivingManager.GetList(myReceivingsToday), r => r.mId == myReceiving.mId);
+            Assert.Equal(ReceivingManager.GetList(myReceivingsToday).Count, ReceivingManager.SelectCountForGetList(myReceivingsToday));
 
-            SalesInvoiceManager.Delete(new SalesInvoice { mId = myInvoiceId });
-            SalesQuotationManager.Delete(new SalesQuotation { mId = mySalesQuotationId });
-            SalesCreditMemoManager.Delete(new SalesCreditMemo { mId = myCreditId });
-            SalesDebitMemoManager.Delete(new SalesDebitMemo { mId = myDebitId });
+            SalesInvoiceManager.Delete(myInvoice);
+            SalesQuotationManager.Delete(mySalesQuotation);
+            SalesCreditMemoManager.Delete(myCredit);
+            SalesDebitMemoManager.Delete(myDebit);
             ReplacementFromSupplierManager.Delete(myReplacement);
-            ReturnToSupplierManager.Delete(new ReturnToSupplier { mId = myReturnId });
-            CustomerPOManager.Delete(new CustomerPO { mId = myOrderId });
-            DeliveryReceiptsManager.Delete(new DeliveryReceipts { mId = myDeliveryId });
-            CollectionReceiptsManager.Delete(new CollectionReceipts { mId = myCollectionId });
+            ReturnToSupplierManager.Delete(myReturn);
+            CustomerPOManager.Delete(myOrder);
+            DeliveryReceiptsManager.Delete(myDelivery);
+            CollectionReceiptsManager.Delete(myCollection);
+            ProvisionForSuppliesAndMaterialsManager.Delete(myProvision);
+            PurchaseRequestManager.Delete(myRequestOfDay);
             ExchangeRateManager.Delete(myRate);
             CanvassManager.Delete(myCanvass);
             ReopenedServiceRequestManager.Delete(myRequest);
             ReturnToWarehouseManager.Delete(myReturnToWarehouse);
             QuotationManager.Delete(myQuotation);
+            ReceivingManager.Delete(myReceiving);
         }
 
         [Fact]
@@ -401,8 +437,7 @@ namespace CalvaLin.Tests
             string myCode = Database.NewCode();
             Unit myUnit = new Unit { mCode = myCode, mName = "Drum" };
             UnitManager.Save(myUnit);
-            // Products are written by nothing the program calls (ProductDB has no manager).
-            int myProductId = (int)Database.Scalar("INSERT INTO syba_product (code, name, unit_id) VALUES (@p0, @p1, @p2) RETURNING id", myCode, "Oil " + myCode, myUnit.mId);
+            int myProductId = ProductDB.Save(new Product { mCode = myCode, mName = "Oil " + myCode, mUnitId = myUnit.mId });
             Personnel myPreparer = new Personnel { mFirstName = "Ana", mLastName = myCode };
             Personnel myApprover = new Personnel { mFirstName = "Ben", mLastName = myCode };
             PersonnelManager.Save(myPreparer);
@@ -417,36 +452,55 @@ namespace CalvaLin.Tests
             PurchaseRequestDetail myRequestLine = Assert.Single(PurchaseRequestDetailManager.GetList(new PurchaseRequestDetailCriteria { mPurchaseRequestId = myRequest.mId }));
             Assert.Equal(new[] { myCode, "Oil " + myCode, "Drum" }, new[] { myRequestLine.mProductCode, myRequestLine.mProductName, myRequestLine.mUnitName });
 
-            // A new sales document's save writes a notification through NotificationLogsDB.SaveNotif,
-            // so the headers are put in directly; their lines are saved through their managers.
-            int myInvoiceId = (int)Database.Scalar("INSERT INTO sales_invoice (date, date_received, number, prepared_by_id, approved_by_id) VALUES (localtimestamp, localtimestamp, @p0, @p1, @p2) RETURNING id", myCode, myPreparer.mId, myApprover.mId);
-            SalesInvoice myInvoice = SalesInvoiceManager.GetItem(myInvoiceId);
-            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myInvoice.mPreparedByName, myInvoice.mApprovedByName });
-            SalesInvoiceDetail myInvoiceLine = new SalesInvoiceDetail { mSalesinvoiceId = myInvoiceId, mProductId = myProductId, mQuantity = 1, mUnitPrice = 5m, mRemarks = "" };
+            Supplier mySupplier = new Supplier { mCode = myCode, mName = "Supplier " + myCode };
+            SupplierManager.Save(mySupplier);
+            PurchaseOrder myOrder = new PurchaseOrder { mDate = myOldDay, mDeliveryDate = myOldDay, mShipmentDate = myOldDay, mGoodThruDate = myOldDay, mPurpose = "Stock", mSupplierId = mySupplier.mId };
+            PurchaseOrderManager.Save(myOrder);
+            Receiving myReceiving = new Receiving
+            {
+                mPurchaseOrderId = myOrder.mId, mSupplierId = mySupplier.mId, mInvoiceNo = myCode, mDrNo = "", mIedNo = "", mRemarks = "",
+                mReceivingDetailCollection = new ReceivingDetailCollection { new ReceivingDetail { mProductId = myProductId, mQuantity = 2m } }
+            };
+            ReceivingManager.Save(myReceiving);
+            ReceivingDetail myReceivedLine = Assert.Single(ReceivingDetailManager.GetList(new ReceivingDetailCriteria { mReceivingId = myReceiving.mId }));
+            ReceivingDetail myBrowsedLine = ReceivingDetailManager.GetItemReceivingDetail(myReceivedLine.mId);
+            Assert.Equal(new[] { PurchaseOrderManager.GetItem(myOrder.mId).mNumber, "Supplier " + myCode, myCode }, new[] { myBrowsedLine.mPurchaseOrderNo, myBrowsedLine.mSupplierName, myBrowsedLine.mProductCode });
+
+            SalesInvoice myInvoice = new SalesInvoice { mDate = DateTime.Now, mDateReceived = DateTime.Now, mPreparedById = myPreparer.mId, mApprovedById = myApprover.mId };
+            Database.ClosingMessages(() => SalesInvoiceManager.Save(myInvoice));
+            SalesInvoice myStoredInvoice = SalesInvoiceManager.GetItem(myInvoice.mId);
+            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myStoredInvoice.mPreparedByName, myStoredInvoice.mApprovedByName });
+            SalesInvoiceDetail myInvoiceLine = new SalesInvoiceDetail { mSalesinvoiceId = myInvoice.mId, mProductId = myProductId, mQuantity = 1, mUnitPrice = 5m, mRemarks = "" };
             SalesInvoiceDetailManager.Save(myInvoiceLine);
-            SalesInvoiceDetail myListedLine = Assert.Single(SalesInvoiceDetailManager.GetList(new SalesInvoiceDetailCriteria { mSalesinvoiceId = myInvoiceId }));
+            SalesInvoiceDetail myListedLine = Assert.Single(SalesInvoiceDetailManager.GetList(new SalesInvoiceDetailCriteria { mSalesinvoiceId = myInvoice.mId }));
             Assert.Equal(new[] { "Oil " + myCode, "Drum" }, new[] { myListedLine.mProductName, myListedLine.mUnitName });
 
-            int myQuotationId = (int)Database.Scalar("INSERT INTO sales_quotation (date, expiry_date, number, customer_id, currency_by_id, prepared_by_id) VALUES (localtimestamp, localtimestamp, @p0, 1, 1, @p1) RETURNING id", myCode, myPreparer.mId);
-            Assert.Equal("Ana " + myCode, SalesQuotationManager.GetItem(myQuotationId).mPreparedByName);
-            SalesQuotationDetail myQuotationLine = new SalesQuotationDetail { mSalesQuotationId = myQuotationId, mProductId = myProductId, mQuantity = 1, mPrice = 5m };
+            SalesQuotation myQuotation = new SalesQuotation { mExpiryDate = DateTime.Today, mCustomerId = 1, mCurrencyById = 1, mPreparedById = myPreparer.mId };
+            Database.ClosingMessages(() => SalesQuotationManager.Save(myQuotation));
+            Assert.Equal("Ana " + myCode, SalesQuotationManager.GetItem(myQuotation.mId).mPreparedByName);
+            SalesQuotationDetail myQuotationLine = new SalesQuotationDetail { mSalesQuotationId = myQuotation.mId, mProductId = myProductId, mQuantity = 1, mPrice = 5m };
             SalesQuotationDetailManager.Save(myQuotationLine);
-            Assert.Equal("Oil " + myCode, Assert.Single(SalesQuotationDetailManager.GetList(new SalesQuotationDetailCriteria { mSalesQuotationId = myQuotationId })).mProductName);
+            Assert.Equal("Oil " + myCode, Assert.Single(SalesQuotationDetailManager.GetList(new SalesQuotationDetailCriteria { mSalesQuotationId = myQuotation.mId })).mProductName);
 
-            int myCreditId = (int)Database.Scalar("INSERT INTO sales_credit_memo (date, number, prepared_by_id, approved_by_id) VALUES (localtimestamp, @p0, @p1, @p2) RETURNING id", myCode, myPreparer.mId, myApprover.mId);
-            SalesCreditMemo myCredit = SalesCreditMemoManager.GetItem(myCreditId);
-            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myCredit.mPreparedByName, myCredit.mApprovedByName });
-            int myDebitId = (int)Database.Scalar("INSERT INTO sales_debit_memo (date, number, prepared_by_id, approved_by_id) VALUES (localtimestamp, @p0, @p1, @p2) RETURNING id", myCode, myPreparer.mId, myApprover.mId);
-            SalesDebitMemo myDebit = SalesDebitMemoManager.GetItem(myDebitId);
-            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myDebit.mPreparedByName, myDebit.mApprovedByName });
+            SalesCreditMemo myCredit = new SalesCreditMemo { mDate = DateTime.Now, mNumber = myCode, mPreparedById = myPreparer.mId, mApprovedById = myApprover.mId };
+            Database.ClosingMessages(() => SalesCreditMemoManager.Save(myCredit));
+            SalesCreditMemo myStoredCredit = SalesCreditMemoManager.GetItem(myCredit.mId);
+            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myStoredCredit.mPreparedByName, myStoredCredit.mApprovedByName });
+            SalesDebitMemo myDebit = new SalesDebitMemo { mDate = DateTime.Now, mNumber = myCode, mPreparedById = myPreparer.mId, mApprovedById = myApprover.mId };
+            Database.ClosingMessages(() => SalesDebitMemoManager.Save(myDebit));
+            SalesDebitMemo myStoredDebit = SalesDebitMemoManager.GetItem(myDebit.mId);
+            Assert.Equal(new[] { "Ana " + myCode, "Ben " + myCode }, new[] { myStoredDebit.mPreparedByName, myStoredDebit.mApprovedByName });
 
             SalesInvoiceDetailManager.Delete(myInvoiceLine);
             SalesInvoiceManager.Delete(myInvoice);
             SalesQuotationDetailManager.Delete(myQuotationLine);
-            SalesQuotationManager.Delete(new SalesQuotation { mId = myQuotationId });
+            SalesQuotationManager.Delete(myQuotation);
             SalesCreditMemoManager.Delete(myCredit);
             SalesDebitMemoManager.Delete(myDebit);
             PurchaseRequestManager.Delete(myRequest);
+            ReceivingManager.Delete(myReceiving);
+            PurchaseOrderManager.Delete(myOrder);
+            SupplierManager.Delete(mySupplier);
             PersonnelManager.Delete(myPreparer);
             PersonnelManager.Delete(myApprover);
             UnitManager.Delete(myUnit);
