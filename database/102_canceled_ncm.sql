@@ -1,6 +1,7 @@
 -- Requests to cancel a non-conforming materials report (CanceledNcmDB). ncm_no, product_codes
--- and product_names describe the NCM named by ncm_id; the NCM and product tables belong to other
--- files, so they come back empty here.
+-- and product_names describe the NCM named by ncm_id: its number and the codes and names of its
+-- lines' products (not disabled, ', ' between them), read from 240_non_confirming_materials.sql
+-- and 305_product.sql through optional_lookup_text (005), as those files load after this one.
 
 CREATE TABLE IF NOT EXISTS canceled_ncm (
     id                            serial PRIMARY KEY,
@@ -28,9 +29,17 @@ SELECT c.id,
        c.approved_disapproved_by_id,
        coalesce(c.approved_disapproved_remarks, '') AS approved_disapproved_remarks,
        c.approved_disapproved_date,
-       ''::text AS ncm_no,
-       ''::text AS product_codes,
-       ''::text AS product_names
+       optional_lookup_text('non_confirming_materials', 'number', c.ncm_id) AS ncm_no,
+       optional_lookup_text('non_confirming_materials',
+                            '(SELECT string_agg(p.code, '', '' ORDER BY x.id)'
+                            ' FROM non_confirming_materials_detail x JOIN syba_product p ON p.id = x.product_id'
+                            ' WHERE x.ncm_id = non_confirming_materials.id AND NOT x.disable)',
+                            c.ncm_id) AS product_codes,
+       optional_lookup_text('non_confirming_materials',
+                            '(SELECT string_agg(p.name, '', '' ORDER BY x.id)'
+                            ' FROM non_confirming_materials_detail x JOIN syba_product p ON p.id = x.product_id'
+                            ' WHERE x.ncm_id = non_confirming_materials.id AND NOT x.disable)',
+                            c.ncm_id) AS product_names
 FROM canceled_ncm c;
 
 -- syBa_spCanceledNcmSelectSingleItem: the cancel request with the given id.

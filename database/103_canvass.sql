@@ -2,8 +2,9 @@
 -- (CanvassDetailSupplierDB) and their alias codes (CanvassDetailAliasCodeDB).
 -- The header table keeps the name CanvassDB.PrintUpdate's SQL text uses (syBa_Canvass); that
 -- text sets is_reprinted = 1, so is_reprinted is an integer here and the functions return it as
--- a boolean. Names of users, designations, purchase requests, products, units and suppliers live
--- in tables of other files (or of QASA) and come back empty.
+-- a boolean. The people are personnel (205: name, designation and signature), the purchase
+-- request's number is 440's, products 305's, units 603's and suppliers 620's; those files load
+-- after this one, so the views read them through optional_lookup_text (005).
 
 CREATE TABLE IF NOT EXISTS syba_canvass (
     id                   serial PRIMARY KEY,
@@ -76,21 +77,25 @@ DROP VIEW IF EXISTS canvass_list CASCADE;
 CREATE VIEW canvass_list AS
 SELECT c.id, c.date_prepared, c.date_needed,
        coalesce(d.name, '') AS department_name, c.department_id, c.warehouse_by_id,
-       ''::text AS requested_by_name, c.requested_by_id,
-       ''::text AS prepared_by_name, c.prepared_by_id,
-       ''::text AS approved_by_name, c.approved_by_id,
-       ''::text AS checked_by_name, c.checked_by_id,
+       optional_lookup_text('personnel_list', 'name', c.requested_by_id) AS requested_by_name, c.requested_by_id,
+       optional_lookup_text('personnel_list', 'name', c.prepared_by_id) AS prepared_by_name, c.prepared_by_id,
+       optional_lookup_text('personnel_list', 'name', c.approved_by_id) AS approved_by_name, c.approved_by_id,
+       optional_lookup_text('personnel_list', 'name', c.checked_by_id) AS checked_by_name, c.checked_by_id,
        c.post, c.rsm_ref_id, coalesce(c.rsm_number, '') AS rsm_number,
        coalesce(c.number, '') AS number,
        c.cancelled_by, c.cancelled_date, c.cancelled_remarks,
        c.is_reprinted <> 0 AS is_reprinted,
        coalesce(c.status, '') AS status, coalesce(c.payment_terms, '') AS payment_terms,
-       c.purchase_request_id, ''::text AS purchase_request_no,
+       c.purchase_request_id,
+       optional_lookup_text('syba_purchaserequest', 'number', c.purchase_request_id) AS purchase_request_no,
        coalesce(c.remarks, '') AS remarks,
-       c.disapproved_by_id, ''::text AS disapproved_by_name, c.disapproved_date,
+       c.disapproved_by_id,
+       optional_lookup_text('personnel_list', 'name', c.disapproved_by_id) AS disapproved_by_name,
+       c.disapproved_date,
        coalesce(c.browse_btn_from, '') AS browse_btn_from,
-       ''::text AS prepared_by_designation, ''::text AS checked_by_designation,
-       ''::text AS approved_by_designation,
+       optional_lookup_text('personnel_list', 'designation', c.prepared_by_id) AS prepared_by_designation,
+       optional_lookup_text('personnel_list', 'designation', c.checked_by_id) AS checked_by_designation,
+       optional_lookup_text('personnel_list', 'designation', c.approved_by_id) AS approved_by_designation,
        coalesce((SELECT string_agg(coalesce(x.product_name, ''), ', ' ORDER BY x.id)
                  FROM canvass_detail x WHERE x.canvass_id = c.id), '') AS list_of_items
 FROM syba_canvass c
@@ -187,8 +192,9 @@ BEGIN
 END
 $$;
 
--- syBa_spCanvassSearchListSignatories: the signatures of each canvass's preparer, approver and
--- checker. Signatures are kept by QASA's user table, not here, so they come back NULL.
+-- syBa_spCanvassSearchListSignatories: the signatures each canvass's preparer, approver and
+-- checker keep in personnel (205); a person not set, not found or without a signature gives NULL.
+-- PL/pgSQL, so personnel is looked up when the function runs, not when this file loads.
 DROP FUNCTION IF EXISTS syba_spcanvasssearchlistsignatories CASCADE;
 CREATE FUNCTION syba_spcanvasssearchlistsignatories(
     OUT id                     integer,
@@ -196,8 +202,16 @@ CREATE FUNCTION syba_spcanvasssearchlistsignatories(
     OUT approved_by_signature  bytea,
     OUT checked_by_signature   bytea)
 RETURNS SETOF record
-LANGUAGE sql AS $$
-    SELECT c.id, NULL::bytea, NULL::bytea, NULL::bytea FROM syba_canvass c ORDER BY c.id;
+LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY
+    SELECT c.id, pp.signature_img, pa.signature_img, pc.signature_img
+    FROM syba_canvass c
+    LEFT JOIN personnel pp ON pp.id = c.prepared_by_id
+    LEFT JOIN personnel pa ON pa.id = c.approved_by_id
+    LEFT JOIN personnel pc ON pc.id = c.checked_by_id
+    ORDER BY c.id;
+END
 $$;
 
 -- syBa_spCanvassInsertUpdateSingleItem: id 0 inserts, numbers the canvass and returns the new
@@ -280,17 +294,20 @@ BEGIN
 END
 $$;
 
--- The columns CanvassDetailDB.FillDataRecord reads: the line with its canvass's number and dates
--- and its currency's code, text never NULL.
+-- The columns CanvassDetailDB.FillDataRecord reads: the line with its product's code, its unit's
+-- name, its canvass's number, dates and preparer and its currency's code, text never NULL.
 DROP VIEW IF EXISTS canvass_detail_list CASCADE;
 CREATE VIEW canvass_detail_list AS
 SELECT x.id, x.canvass_id, coalesce(x.product_name, '') AS product_name,
-       ''::text AS product_code, x.rsm_detail_ref_id, x.product_id, x.quantity,
-       coalesce(x.remarks, '') AS remarks, x.unit_id, ''::text AS unit_name, x.currency_id,
+       optional_lookup_text('syba_product', 'code', x.product_id) AS product_code,
+       x.rsm_detail_ref_id, x.product_id, x.quantity,
+       coalesce(x.remarks, '') AS remarks, x.unit_id,
+       optional_lookup_text('unit', 'name', x.unit_id) AS unit_name, x.currency_id,
        coalesce(cu.code, '') AS currency_code,
        coalesce(c.date_prepared, '0001-01-01'::timestamp) AS date_prepared,
        coalesce(c.date_needed, '0001-01-01'::timestamp) AS date_needed,
-       ''::text AS prepared_by_name, coalesce(c.number, '') AS canvass_no
+       optional_lookup_text('personnel_list', 'name', c.prepared_by_id) AS prepared_by_name,
+       coalesce(c.number, '') AS canvass_no
 FROM canvass_detail x
 LEFT JOIN syba_canvass c ON c.id = x.canvass_id
 LEFT JOIN currency cu ON cu.id = x.currency_id;
@@ -397,11 +414,13 @@ BEGIN
 END
 $$;
 
--- The columns CanvassDetailSupplierDB.FillDataRecord reads: the quote with its line's product
--- and canvass, its currency's name and amount = price x supplier_quantity, text never NULL.
+-- The columns CanvassDetailSupplierDB.FillDataRecord reads: the quote with its supplier's name,
+-- its line's product and canvass, its currency's name and amount = price x supplier_quantity,
+-- text never NULL.
 DROP VIEW IF EXISTS canvass_detail_supplier_list CASCADE;
 CREATE VIEW canvass_detail_supplier_list AS
-SELECT s.id, s.canvass_detail_id, ''::text AS supplier_name, s.supplier_id, s.price,
+SELECT s.id, s.canvass_detail_id,
+       optional_lookup_text('supplier', 'name', s.supplier_id) AS supplier_name, s.supplier_id, s.price,
        coalesce(cu.name, '') AS currency_name, s.currency_id, s.unit_id,
        coalesce(s.remarks, '') AS remarks, s.supplier_selected,
        coalesce(x.product_id, 0) AS product_id, coalesce(x.product_name, '') AS product_name,

@@ -1,6 +1,7 @@
 -- Customer purchase orders (CustomerPODB; the table is in 022_sales_documents.sql) and their
--- lines (CustomerPODetailDB). Names of users and products live outside these files (QASA's user
--- table, the product table) and come back empty.
+-- lines (CustomerPODetailDB). The people are personnel (205), a line's product, its unit and its
+-- currency are the product's (305, 603, 040); 205 and 305 load after this file, so the views read
+-- them through optional_lookup_text (005).
 
 CREATE TABLE IF NOT EXISTS customer_po_detail (
     id              serial PRIMARY KEY,
@@ -14,13 +15,14 @@ CREATE TABLE IF NOT EXISTS customer_po_detail (
 );
 
 -- The columns CustomerPODB.FillDataRecord reads: the order with its customer's name, address and
--- terms, text never NULL (cancellation columns may be NULL).
+-- terms and the names of who received and checked it, text never NULL (cancellation columns may
+-- be NULL).
 DROP VIEW IF EXISTS customer_po_list CASCADE;
 CREATE VIEW customer_po_list AS
 SELECT p.id, coalesce(p.number, '') AS number, coalesce(p.date, '0001-01-01'::timestamp) AS date,
        p.customer_id, coalesce(c.name, '') AS customer_name,
-       p.received_by_id, ''::text AS received_by_name,
-       p.checked_by_id, ''::text AS checked_by_name,
+       p.received_by_id, optional_lookup_text('personnel_list', 'name', p.received_by_id) AS received_by_name,
+       p.checked_by_id, optional_lookup_text('personnel_list', 'name', p.checked_by_id) AS checked_by_name,
        p.vat_prices, coalesce(p.remarks, '') AS remarks, coalesce(c.terms, 0) AS terms, p.post,
        coalesce(p.category_type, '') AS category_type, p.disable, c.address, p.prepared_by_id,
        p.cancelled_by, p.cancelled_date, p.cancelled_remarks
@@ -149,12 +151,18 @@ BEGIN
 END
 $$;
 
--- The columns CustomerPODetailDB.FillDataRecord reads: amount = quantity x price, net_amount =
--- amount + vat_on_prices.
+-- The columns CustomerPODetailDB.FillDataRecord reads: the product's code, name, unit and
+-- currency, amount = quantity x price, net_amount = amount + vat_on_prices.
 DROP VIEW IF EXISTS customer_po_detail_list CASCADE;
 CREATE VIEW customer_po_detail_list AS
-SELECT d.id, d.customer_po_id, NULL::text AS product_code, d.product_id, NULL::text AS unit_name,
-       ''::text AS product_name, d.price, d.vat_on_prices, d.quantity, NULL::text AS currency_name,
+SELECT d.id, d.customer_po_id, optional_lookup_text('syba_product', 'code', d.product_id) AS product_code,
+       d.product_id,
+       optional_lookup_text('syba_product', '(SELECT u.name FROM unit u WHERE u.id = syba_product.unit_id)',
+                            d.product_id) AS unit_name,
+       optional_lookup_text('syba_product', 'name', d.product_id) AS product_name,
+       d.price, d.vat_on_prices, d.quantity,
+       optional_lookup_text('syba_product', '(SELECT c.name FROM currency c WHERE c.id = syba_product.currency_id)',
+                            d.product_id) AS currency_name,
        d.quantity * d.price AS amount, d.quantity * d.price + d.vat_on_prices AS net_amount,
        d.disable
 FROM customer_po_detail d;

@@ -1,6 +1,7 @@
 -- Delivery receipts (DeliveryReceiptsDB; the table is in 022_sales_documents.sql) and their lines
--- (DeliveryReceiptsDetailDB). A new receipt is numbered DR-000001 and so on. Names of users and
--- products live outside these files (QASA's user table, the product table) and come back empty.
+-- (DeliveryReceiptsDetailDB). A new receipt is numbered DR-000001 and so on. The people are
+-- personnel (205), a line's product, its unit and its currency are the product's (305, 603, 040);
+-- 205 and 305 load after this file, so the views read them through optional_lookup_text (005).
 
 CREATE TABLE IF NOT EXISTS delivery_receipts_detail (
     id                    serial PRIMARY KEY,
@@ -15,8 +16,8 @@ CREATE TABLE IF NOT EXISTS delivery_receipts_detail (
 );
 
 -- The columns DeliveryReceiptsDB.FillDataRecord reads: the receipt with its order's number and
--- VAT setting and its customer's name, terms, address and TIN, text never NULL (address, TIN and
--- the cancellation columns may be NULL).
+-- VAT setting, its customer's name, terms, address and TIN and the names of its people, text
+-- never NULL (address, TIN and the cancellation columns may be NULL).
 DROP VIEW IF EXISTS delivery_receipts_list CASCADE;
 CREATE VIEW delivery_receipts_list AS
 SELECT r.id, coalesce(r.date, '0001-01-01'::timestamp) AS date,
@@ -24,10 +25,10 @@ SELECT r.id, coalesce(r.date, '0001-01-01'::timestamp) AS date,
        coalesce(r.number, '') AS number, r.customer_po_id,
        coalesce(p.number, '') AS customer_po_number, coalesce(c.terms, 0) AS terms,
        r.customer_id, coalesce(c.name, '') AS customer_name, c.address, c.tin_no, r.so_no,
-       r.delivered_by_id, ''::text AS delivered_by_name,
-       r.prepared_by_id, ''::text AS prepared_by_name,
-       r.approved_by_id, ''::text AS approved_by_name,
-       r.checked_by_id, ''::text AS checked_by_name,
+       r.delivered_by_id, optional_lookup_text('personnel_list', 'name', r.delivered_by_id) AS delivered_by_name,
+       r.prepared_by_id, optional_lookup_text('personnel_list', 'name', r.prepared_by_id) AS prepared_by_name,
+       r.approved_by_id, optional_lookup_text('personnel_list', 'name', r.approved_by_id) AS approved_by_name,
+       r.checked_by_id, optional_lookup_text('personnel_list', 'name', r.checked_by_id) AS checked_by_name,
        r.customer_addresses_id, coalesce(r.remarks, '') AS remarks, r.post, r.disable,
        coalesce(p.vat_prices, false) AS vat_prices, coalesce(r.category_type, '') AS category_type,
        r.cancelled_by, r.cancelled_date, r.cancelled_remarks
@@ -179,13 +180,19 @@ BEGIN
 END
 $$;
 
--- The columns DeliveryReceiptsDetailDB.FillDataRecord reads: price and VAT from the order line
--- the line delivers, amount = quantity x price.
+-- The columns DeliveryReceiptsDetailDB.FillDataRecord reads: VAT from the order line the line
+-- delivers, the product's name, unit and currency, amount = quantity x price.
 DROP VIEW IF EXISTS delivery_receipts_detail_list CASCADE;
 CREATE VIEW delivery_receipts_detail_list AS
 SELECT d.id, d.deliveryreceipts_id, d.customerpo_detail_id, d.product_id, d.quantity, d.price,
-       d.remarks, ''::text AS product_name, NULL::text AS unit_name, NULL::text AS currency_name,
-       d.quantity * d.price AS amount, o.vat_on_prices, d.disable, 0 AS currency_id
+       d.remarks, optional_lookup_text('syba_product', 'name', d.product_id) AS product_name,
+       optional_lookup_text('syba_product', '(SELECT u.name FROM unit u WHERE u.id = syba_product.unit_id)',
+                            d.product_id) AS unit_name,
+       optional_lookup_text('syba_product', '(SELECT c.name FROM currency c WHERE c.id = syba_product.currency_id)',
+                            d.product_id) AS currency_name,
+       d.quantity * d.price AS amount, o.vat_on_prices, d.disable,
+       coalesce(nullif(optional_lookup_text('syba_product', 'currency_id', d.product_id), ''),
+                '0')::integer AS currency_id
 FROM delivery_receipts_detail d
 LEFT JOIN customer_po_detail o ON o.id = d.customerpo_detail_id;
 

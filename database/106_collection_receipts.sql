@@ -1,7 +1,10 @@
 -- Collection receipts (CollectionReceiptsDB) and their lines (CollectionReceiptsDetailDB). A new
--- receipt is numbered CR-000001 and so on. The customer, invoice and voucher columns come from
--- accounts receivable and vouchers, and user names and signatures from QASA's user table; those
--- live outside these files and come back empty.
+-- receipt is numbered CR-000001 and so on. An account receivable is a sales invoice (its id is
+-- the invoice's, 951): the customer's name, address and TIN are its invoice's customer's (022,
+-- 030), a line shows its invoice's number, delivery receipt number and gross amount (540's
+-- sales_invoice_list). The people are personnel (205: name, the preparer's signature). 205 and
+-- 540 load after this file, so the views read them through optional_lookup_text (005). crv_no,
+-- the number of a cash receipt voucher, stays empty: no table in database/ holds vouchers.
 
 CREATE TABLE IF NOT EXISTS collection_receipts (
     id                      serial PRIMARY KEY,
@@ -38,21 +41,26 @@ CREATE TABLE IF NOT EXISTS collection_receipts_detail (
 );
 
 -- The columns CollectionReceiptsDB.FillDataRecord reads, text never NULL (the cancellation
--- columns and the signature may be NULL).
+-- columns and the signature may be NULL). The signature goes through optional_lookup_text as hex.
 DROP VIEW IF EXISTS collection_receipts_list CASCADE;
 CREATE VIEW collection_receipts_list AS
 SELECT r.id, coalesce(r.number, '') AS number, coalesce(r.date, '0001-01-01'::timestamp) AS date,
        r.accounts_receivable_id, r.payment_type_id, r.bank_id,
        coalesce(r.check_date, '0001-01-01'::timestamp) AS check_date,
        coalesce(r.check_no, '') AS check_no,
-       r.prepared_by_id, ''::text AS prepared_by_name,
-       r.checked_by_id, ''::text AS checked_by_name,
-       r.approved_by_id, ''::text AS approved_by_name,
+       r.prepared_by_id, optional_lookup_text('personnel_list', 'name', r.prepared_by_id) AS prepared_by_name,
+       r.checked_by_id, optional_lookup_text('personnel_list', 'name', r.checked_by_id) AS checked_by_name,
+       r.approved_by_id, optional_lookup_text('personnel_list', 'name', r.approved_by_id) AS approved_by_name,
        coalesce(r.payment_for, '') AS payment_for, coalesce(r.remarks, '') AS remarks,
-       r.post, r.disable, ''::text AS customer_name, ''::text AS address, ''::text AS tin_no,
+       r.post, r.disable, coalesce(c.name, '') AS customer_name,
+       coalesce(c.address, '') AS address, coalesce(c.tin_no, '') AS tin_no,
        r.cancelled_by, r.cancelled_date, r.cancelled_remarks,
-       NULL::bytea AS prepared_by_signature, ''::text AS crv_no
-FROM collection_receipts r;
+       decode(nullif(optional_lookup_text('personnel', 'encode(signature_img, ''hex'')', r.prepared_by_id), ''),
+              'hex') AS prepared_by_signature,
+       ''::text AS crv_no
+FROM collection_receipts r
+LEFT JOIN sales_invoice s ON s.id = r.accounts_receivable_id
+LEFT JOIN customer c ON c.id = s.customer_id;
 
 -- syBa_spCollectionReceiptsSelectSingleItem: the receipt with the given id.
 DROP FUNCTION IF EXISTS syba_spcollectionreceiptsselectsingleitem CASCADE;
@@ -186,13 +194,19 @@ BEGIN
 END
 $$;
 
--- The columns CollectionReceiptsDetailDB.FillDataRecord reads; total_amount is the amount saved.
+-- The columns CollectionReceiptsDetailDB.FillDataRecord reads; total_amount is the amount saved,
+-- trx_no and si_no are the invoice's number (as 951 gives them), dr_no its delivery receipt's.
 DROP VIEW IF EXISTS collection_receipts_detail_list CASCADE;
 CREATE VIEW collection_receipts_detail_list AS
 SELECT d.id, d.collection_receipts_id, d.accounts_receivable_id, d.amount_paid,
-       d.withholding_tax, d.amount AS total_amount, d.balance, d.disable, ''::text AS trx_no,
-       ''::text AS si_no, ''::text AS dr_no, 0::numeric AS sales_invoice_amount
-FROM collection_receipts_detail d;
+       d.withholding_tax, d.amount AS total_amount, d.balance, d.disable,
+       coalesce(s.number, '') AS trx_no, coalesce(s.number, '') AS si_no,
+       coalesce(r.number, '') AS dr_no,
+       coalesce(nullif(optional_lookup_text('sales_invoice_list', 'gross_amount', d.accounts_receivable_id), ''),
+                '0')::numeric AS sales_invoice_amount
+FROM collection_receipts_detail d
+LEFT JOIN sales_invoice s ON s.id = d.accounts_receivable_id
+LEFT JOIN delivery_receipts r ON r.id = s.delivery_receipts_id;
 
 -- syBa_spCollectionReceiptsDetailSelectSingleItem: the line with the given id.
 DROP FUNCTION IF EXISTS syba_spcollectionreceiptsdetailselectsingleitem CASCADE;

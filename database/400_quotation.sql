@@ -1,5 +1,6 @@
--- Quotations (QuotationDB) and their supplier lines (QuotationDetailDB). The product, supplier
--- and employee tables are not in this schema: their names come back empty.
+-- Quotations (QuotationDB) and their supplier lines (QuotationDetailDB), with the product's name
+-- (305), the people's names (personnel, 205) and the supplier's name (620, which loads after this
+-- file, so through optional_lookup_text, 005).
 
 CREATE TABLE IF NOT EXISTS quotation (
     id              serial PRIMARY KEY,
@@ -30,13 +31,17 @@ CREATE TABLE IF NOT EXISTS quotation_detail (
 DROP VIEW IF EXISTS quotation_list CASCADE;
 CREATE VIEW quotation_list AS
 SELECT q.id, q.date, q.number,
-       ''::text AS product_name, q.product_id,
-       ''::text AS prepared_by_name, q.prepared_by_id,
-       ''::text AS checked_by_name, q.checked_by_id,
-       ''::text AS approved_by_name, q.approved_by_id,
+       coalesce(p.name, '') AS product_name, q.product_id,
+       coalesce(pp.name, '') AS prepared_by_name, q.prepared_by_id,
+       coalesce(pc.name, '') AS checked_by_name, q.checked_by_id,
+       coalesce(pa.name, '') AS approved_by_name, q.approved_by_id,
        q.post,
        coalesce(q.transaction_no, '') AS transaction_no
-FROM quotation q;
+FROM quotation q
+LEFT JOIN syba_product p ON p.id = q.product_id
+LEFT JOIN personnel_list pp ON pp.id = q.prepared_by_id
+LEFT JOIN personnel_list pc ON pc.id = q.checked_by_id
+LEFT JOIN personnel_list pa ON pa.id = q.approved_by_id;
 
 -- syBa_spQuotationSelectSingleItem: the quotation with the given id.
 DROP FUNCTION IF EXISTS syba_spquotationselectsingleitem CASCADE;
@@ -165,11 +170,11 @@ BEGIN
 END
 $$;
 
--- The columns QuotationDetailDB.FillDataRecord reads.
+-- The columns QuotationDetailDB.FillDataRecord reads, with the supplier's name.
 DROP VIEW IF EXISTS quotation_detail_list CASCADE;
 CREATE VIEW quotation_detail_list AS
-SELECT d.id, d.quotation_id, ''::text AS supplier_name, d.supplier_id, d.price, d.percentage,
-       d.award
+SELECT d.id, d.quotation_id, optional_lookup_text('supplier', 'name', d.supplier_id) AS supplier_name,
+       d.supplier_id, d.price, d.percentage, d.award
 FROM quotation_detail d;
 
 -- syBa_spQuotationDetailSelectSingleItem: the line with the given id.
