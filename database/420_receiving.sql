@@ -1,9 +1,12 @@
 -- Receiving reports (ReceivingDB) and their lines (ReceivingDetailDB). The tables keep the names
 -- the DAL's own SQL text uses (UPDATE syBa_Receiving / syBa_ReceivingDetail ...); is_reprinted
--- is a smallint because that text sets it to 1. A line browsed singly takes its order's number,
--- supplier and product from 320_purchase_order.sql, 620_supplier.sql, 305_product.sql and
--- 603_unit.sql as 943_receiving_browse.sql's list does; the reports' and lines' own lists return
--- the order's number, the supplier's and employees' names and the product code empty.
+-- is a smallint because that text sets it to 1. A report reads its order's number from
+-- 320_purchase_order.sql, its supplier's name from 620_supplier.sql (optional_lookup_text, 005:
+-- that file loads after this one) and the names and signatures of its people from personnel
+-- (205). A line reads its product's code from 305_product.sql and the quantity its order line
+-- ordered and still awaits from 320's order lines. A line browsed singly takes its order's
+-- number, supplier and product from 320_purchase_order.sql, 620_supplier.sql, 305_product.sql and
+-- 603_unit.sql as 943_receiving_browse.sql's list does.
 
 CREATE TABLE IF NOT EXISTS syba_receiving (
     id                 serial PRIMARY KEY,
@@ -51,20 +54,25 @@ CREATE TABLE IF NOT EXISTS syba_receivingdetail (
 DROP VIEW IF EXISTS receiving_list CASCADE;
 CREATE VIEW receiving_list AS
 SELECT r.id, r.date_filed, r.date, coalesce(r.number, '') AS number,
-       ''::text AS purchase_order_no, r.purchase_order_id, r.supplier_id,
-       ''::text AS supplier_name,
+       coalesce(o.number, '') AS purchase_order_no, r.purchase_order_id, r.supplier_id,
+       optional_lookup_text('supplier', 'name', r.supplier_id) AS supplier_name,
        coalesce(r.invoice_no, '') AS invoice_no, coalesce(r.dr_no, '') AS dr_no,
        coalesce(r.ied_no, '') AS ied_no,
-       ''::text AS prepared_by_name, r.prepared_by_id,
-       ''::text AS checked_by_name, r.checked_by_id,
-       ''::text AS approved_by_name, r.approved_by_id,
-       ''::text AS posted_by_name, r.posted_by_id,
+       coalesce(pp.name, '') AS prepared_by_name, r.prepared_by_id,
+       coalesce(pc.name, '') AS checked_by_name, r.checked_by_id,
+       coalesce(pa.name, '') AS approved_by_name, r.approved_by_id,
+       coalesce(ps.name, '') AS posted_by_name, r.posted_by_id,
        r.post, coalesce(r.remarks, '') AS remarks, coalesce(r.others_status, '') AS others_status,
        r.cancelled_by, r.cancelled_date, r.cancelled_remarks,
-       NULL::bytea AS prepared_by_signature, NULL::bytea AS approved_by_signature,
-       NULL::bytea AS checked_by_signature,
+       pp.signature_img AS prepared_by_signature, pa.signature_img AS approved_by_signature,
+       pc.signature_img AS checked_by_signature,
        r.is_reprinted <> 0 AS is_reprinted, r.company_names_id
-FROM syba_receiving r;
+FROM syba_receiving r
+LEFT JOIN syba_purchaseorder o ON o.id = r.purchase_order_id
+LEFT JOIN personnel_list pp ON pp.id = r.prepared_by_id
+LEFT JOIN personnel_list pc ON pc.id = r.checked_by_id
+LEFT JOIN personnel_list pa ON pa.id = r.approved_by_id
+LEFT JOIN personnel_list ps ON ps.id = r.posted_by_id;
 
 -- syBa_spReceivingSelectSingleItem: the receiving report with the given id.
 DROP FUNCTION IF EXISTS syba_spreceivingselectsingleitem CASCADE;
@@ -252,16 +260,21 @@ END
 $$;
 
 -- The columns ReceivingDetailDB.FillDataRecord reads; amount is quantity times price. The
--- ordered and ongoing quantities belong to the purchase order, not in this schema: 0.
+-- ordered quantity is that of the line's purchase order line (320), the ongoing one what that
+-- order line still awaits (ordered less received by every receiving line, never below 0); 0 for
+-- a line taken from no order line.
 DROP VIEW IF EXISTS receiving_detail_list CASCADE;
 CREATE VIEW receiving_detail_list AS
 SELECT d.id, d.receiving_id, d.purchase_order_detail_id, d.product_id, d.quantity,
-       coalesce(d.product_name, '') AS product_name, ''::text AS product_code,
+       coalesce(d.product_name, '') AS product_name, coalesce(p.code, '') AS product_code,
        coalesce(d.unit_name, '') AS unit_name, d.price, d.quantity * d.price AS amount,
        d.quantity AS inventory_qty, coalesce(d.unit_name, '') AS inventory_unit, d.expire_date,
-       0::numeric AS ordered_quantity, 0::numeric AS ongoing_quantity,
+       coalesce(o.quantity, 0) AS ordered_quantity,
+       coalesce(greatest(o.quantity - purchase_order_detail_received(o.id), 0), 0) AS ongoing_quantity,
        coalesce(d.remarks, '') AS remarks
-FROM syba_receivingdetail d;
+FROM syba_receivingdetail d
+LEFT JOIN syba_product p ON p.id = d.product_id
+LEFT JOIN purchase_order_detail o ON o.id = d.purchase_order_detail_id;
 
 -- syBa_spReceivingDetailSelectSingleItem: the line with the given id.
 DROP FUNCTION IF EXISTS syba_spreceivingdetailselectsingleitem CASCADE;

@@ -1,8 +1,11 @@
 -- Barcodes of received material (ReceiptsMaterialBarcodeDB), one row per labelled pack of a
 -- receiving line (420_receiving.sql). The table keeps the name the DAL's own SQL text uses
--- (syBa_ReceiptsMaterialBarcode). Reservations, purchase orders, suppliers and products are not
--- in this schema: the reserved quantity is 0 and those numbers and names come back empty; the
--- item is the receiving line's product name.
+-- (syBa_ReceiptsMaterialBarcode). A barcode reads its receiving report's number and IED number,
+-- the report's purchase order number (320) and supplier (620, through optional_lookup_text of
+-- 005: that file loads after this one), the product's code (206 product_lookup), the item's name
+-- and unit as the receiving line keeps them (else the product's) and the quantity reserved of its
+-- receiving line (issuance_reservation, 220; reservations not disabled). No table in database/
+-- holds a PO batch number: po_batch_no reads ''.
 
 CREATE TABLE IF NOT EXISTS syba_receiptsmaterialbarcode (
     id                   serial PRIMARY KEY,
@@ -27,16 +30,23 @@ CREATE TABLE IF NOT EXISTS syba_receiptsmaterialbarcode (
 -- only) last.
 DROP VIEW IF EXISTS receipts_material_barcode_list CASCADE;
 CREATE VIEW receipts_material_barcode_list AS
-SELECT b.id, b.number, b.expiry_date, b.date_manufactured, b.pack_no, 0 AS reserved_qty,
+SELECT b.id, b.number, b.expiry_date, b.date_manufactured, b.pack_no,
+       coalesce((SELECT sum(x.quantity) FROM issuance_reservation x
+                 WHERE x.receiving_detail_id = b.receiving_detail_id
+                   AND b.receiving_detail_id <> 0 AND NOT x.disable),
+                0)::integer AS reserved_qty,
        b.packaging, coalesce(b.generate_code, '') AS generated_code,
        coalesce(d.product_id, 0) AS product_id, b.receiving_detail_id,
-       coalesce(r.number, '') AS rr_no, ''::text AS po_no, ''::text AS supplier,
-       ''::text AS item_code, coalesce(d.product_name, '') AS item_name,
-       b.quantity AS inventory_qty, coalesce(d.unit_name, '') AS unit_name, r.ied_no,
-       coalesce(b.serial_no, '') AS serial_no, ''::text AS po_batch_no, b.date
+       coalesce(r.number, '') AS rr_no, coalesce(o.number, '') AS po_no,
+       optional_lookup_text('supplier', 'name', r.supplier_id) AS supplier,
+       p.code AS item_code, coalesce(nullif(d.product_name, ''), p.name) AS item_name,
+       b.quantity AS inventory_qty, coalesce(nullif(d.unit_name, ''), p.unit_name) AS unit_name,
+       r.ied_no, coalesce(b.serial_no, '') AS serial_no, ''::text AS po_batch_no, b.date
 FROM syba_receiptsmaterialbarcode b
 LEFT JOIN syba_receivingdetail d ON d.id = b.receiving_detail_id
-LEFT JOIN syba_receiving r ON r.id = d.receiving_id;
+LEFT JOIN syba_receiving r ON r.id = d.receiving_id
+LEFT JOIN syba_purchaseorder o ON o.id = r.purchase_order_id
+CROSS JOIN LATERAL product_lookup(coalesce(d.product_id, 0)) p;
 
 -- syBa_spReceiptsMaterialBarcodeSelectSingleItem: the barcode with the given id.
 DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodeselectsingleitem CASCADE;

@@ -2,8 +2,12 @@
 -- table keeps the name the DAL's own SQL text uses (UPDATE syBa_PurchaseRequest SET
 -- is_reprinted = 1 ...), so is_reprinted is a smallint. The department name comes from
 -- 050_department.sql, a line's product code and name and its unit's name from 305_product.sql and
--- 603_unit.sql (product_lookup, optional_lookup_text); canvasses, purchase orders and employees
--- are not in this schema: their numbers, names, prices and signatures come back empty.
+-- 603_unit.sql (product_lookup, optional_lookup_text). A request reads the number of the canvass
+-- it was made from (its canvass_id, 103) and of the first order made from it (320: the order's
+-- purchase_request_id or its lines', orders neither disabled nor cancelled), and the names,
+-- designations and signatures of its people from personnel (205). A line reads the price and
+-- currency of its canvass quote (canvass_detail_supplier, 103) and what order lines (not
+-- disabled, of orders neither disabled nor cancelled) took of it, as 944 does.
 
 CREATE TABLE IF NOT EXISTS syba_purchaserequest (
     id                 serial PRIMARY KEY,
@@ -57,19 +61,34 @@ CREATE TABLE IF NOT EXISTS syba_purchaserequestdetail (
 DROP VIEW IF EXISTS purchase_request_list CASCADE;
 CREATE VIEW purchase_request_list AS
 SELECT p.id, coalesce(p.canvass_id, '') AS canvass_id, p.date_required::timestamp AS date_required,
-       ''::text AS canvass_no, p.date::timestamp AS date, coalesce(p.number, '') AS number,
+       coalesce(c.number, '') AS canvass_no, p.date::timestamp AS date, coalesce(p.number, '') AS number,
        p.prepared_by_id, p.requested_by_id, p.department_by_id, p.division_by_id,
        p.section_by_id, p.checked_by_id, p.approved_by_id, p.received_by_id,
        coalesce(p.purpose, '') AS purpose, p.post, p.rsm_ref_id, p.cancelled_by,
        p.cancelled_date, p.cancelled_remarks, p.is_reprinted <> 0 AS is_reprinted,
        coalesce(d.name, '') AS department_by_name, p.supplier_id,
-       coalesce(p.payment_terms, '') AS payment_terms, ''::text AS purchase_order_no,
+       coalesce(p.payment_terms, '') AS payment_terms,
+       coalesce((SELECT o.number FROM syba_purchaseorder o
+                 WHERE NOT o.disable AND coalesce(o.cancelled_by, '') = ''
+                   AND (o.purchase_request_id = p.id
+                        OR EXISTS (SELECT 1 FROM purchase_order_detail l
+                                   JOIN syba_purchaserequestdetail x ON x.id = l.purchase_request_detail_id
+                                   WHERE l.purchase_order_id = o.id AND x.purchase_request_id = p.id
+                                     AND NOT l.disable))
+                 ORDER BY o.id LIMIT 1), '') AS purchase_order_no,
        coalesce(p.rsm_psm_no, '') AS rsm_psm_no, coalesce(p.browse_btn_from, '') AS browse_btn_from,
-       ''::text AS requested_by_name, ''::text AS prepared_by_name, ''::text AS checked_by_name,
-       ''::text AS approved_by_name, ''::text AS prepared_by_designation,
-       ''::text AS checked_by_designation, ''::text AS approved_by_designation
+       coalesce(pr.name, '') AS requested_by_name, coalesce(pp.name, '') AS prepared_by_name,
+       coalesce(pc.name, '') AS checked_by_name, coalesce(pa.name, '') AS approved_by_name,
+       coalesce(pp.designation, '') AS prepared_by_designation,
+       coalesce(pc.designation, '') AS checked_by_designation,
+       coalesce(pa.designation, '') AS approved_by_designation
 FROM syba_purchaserequest p
-LEFT JOIN department d ON d.id = p.department_by_id;
+LEFT JOIN department d ON d.id = p.department_by_id
+LEFT JOIN syba_canvass c ON c.id::text = p.canvass_id
+LEFT JOIN personnel_list pr ON pr.id = p.requested_by_id
+LEFT JOIN personnel_list pp ON pp.id = p.prepared_by_id
+LEFT JOIN personnel_list pc ON pc.id = p.checked_by_id
+LEFT JOIN personnel_list pa ON pa.id = p.approved_by_id;
 
 -- syBa_spPurchaseRequestSelectSingleItem: the purchase request with the given id.
 DROP FUNCTION IF EXISTS syba_sppurchaserequestselectsingleitem CASCADE;
@@ -207,7 +226,7 @@ END
 $$;
 
 -- syBa_spPurchaseRequestSearchListSignatories: every purchase request with its signatories'
--- signatures (no employee signatures in this schema: NULL).
+-- signatures (personnel, 205; NULL where the person has none).
 DROP FUNCTION IF EXISTS syba_sppurchaserequestsearchlistsignatories CASCADE;
 CREATE FUNCTION syba_sppurchaserequestsearchlistsignatories(
     OUT id                     integer,
@@ -216,8 +235,11 @@ CREATE FUNCTION syba_sppurchaserequestsearchlistsignatories(
     OUT checked_by_signature   bytea)
 RETURNS SETOF record
 LANGUAGE sql AS $$
-    SELECT p.id, NULL::bytea, NULL::bytea, NULL::bytea
+    SELECT p.id, pp.signature_img, pa.signature_img, pc.signature_img
     FROM syba_purchaserequest p
+    LEFT JOIN personnel pp ON pp.id = p.prepared_by_id
+    LEFT JOIN personnel pa ON pa.id = p.approved_by_id
+    LEFT JOIN personnel pc ON pc.id = p.checked_by_id
     ORDER BY p.id;
 $$;
 
@@ -307,15 +329,21 @@ $$;
 DROP VIEW IF EXISTS purchase_request_detail_list CASCADE;
 CREATE VIEW purchase_request_detail_list AS
 SELECT d.id, d.purchase_request_id, d.canvass_detail_supplier_id,
-       0 AS canvass_detail_currency_id, coalesce(nullif(p.name, ''), d.product_name, '') AS product_name,
+       coalesce(q.currency_id, 0) AS canvass_detail_currency_id, coalesce(nullif(p.name, ''), d.product_name, '') AS product_name,
        p.code AS product_code, d.product_id, d.quantity, d.unit_id,
        coalesce(d.remarks, '') AS remarks, d.is_close, d.closed_by, d.closed_date,
-       d.closed_remarks, 0::numeric AS po_quantity, d.rsm_detail_ref_id,
+       d.closed_remarks,
+       coalesce((SELECT sum(l.quantity) FROM purchase_order_detail l
+                 JOIN syba_purchaseorder o ON o.id = l.purchase_order_id
+                 WHERE l.purchase_request_detail_id = d.id AND NOT l.disable AND NOT o.disable
+                   AND coalesce(o.cancelled_by, '') = ''), 0)::numeric AS po_quantity,
+       d.rsm_detail_ref_id,
        coalesce(nullif(d.product_name, ''), p.name) AS product_name_update,
        coalesce(nullif(optional_lookup_text('unit', 'name', d.unit_id), ''), p.unit_name) AS unit_name,
-       d.canvass_detail_id, 0::numeric AS canvass_detail_supplier_price
+       d.canvass_detail_id, coalesce(q.price, 0) AS canvass_detail_supplier_price
 FROM syba_purchaserequestdetail d
-CROSS JOIN LATERAL product_lookup(d.product_id) p;
+CROSS JOIN LATERAL product_lookup(d.product_id) p
+LEFT JOIN canvass_detail_supplier q ON q.id = d.canvass_detail_supplier_id;
 
 -- syBa_spPurchaseRequestDetailSelectSingleItem: the line with the given id.
 DROP FUNCTION IF EXISTS syba_sppurchaserequestdetailselectsingleitem CASCADE;

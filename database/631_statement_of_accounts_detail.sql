@@ -1,7 +1,10 @@
 -- A statement of account's lines (StatementOfAccountsDetailDB), saved with the statement. A
 -- line's product code and name come from the product table when one is loaded. billing_no,
--- si_no and trx_no belong to the outstanding balance a line was taken from
--- (syBa_fnGetArOutstandingBalance, 951), which the line does not keep: they read ''.
+-- si_no and trx_no are those of the outstanding balance a line was taken from
+-- (syBa_fnGetArOutstandingBalance, 951), whose id the line keeps as ar_outstanding_bal_id: a
+-- sales invoice item (540). si_no and trx_no are its invoice's number, billing_no the number of
+-- the first billing statement not cancelled made for the invoice's delivery receipt (750); ''
+-- where there is none.
 
 CREATE TABLE IF NOT EXISTS statement_of_accounts_detail (
     id                     serial PRIMARY KEY,
@@ -47,10 +50,17 @@ BEGIN
     RETURN QUERY
     SELECT d.id, d.soa_id, d.ar_outstanding_bal_id, d.product_id, d.quantity,
            coalesce(d.remarks, ''), d.unit_price, d.amount, d.vat, d.net_of_vat, d.disable,
-           d.date_created, ''::text, ''::text, ''::text,
+           d.date_created,
+           coalesce((SELECT b.number FROM sales_billing_statement b
+                     WHERE b.delivery_receipts_id = s.delivery_receipts_id
+                       AND s.delivery_receipts_id <> 0 AND coalesce(b.cancelled_by, '') = ''
+                     ORDER BY b.id LIMIT 1), ''),
+           coalesce(s.number, ''), coalesce(s.number, ''),
            optional_lookup_text('syba_product', 'name', d.product_id),
            optional_lookup_text('syba_product', 'code', d.product_id)
     FROM statement_of_accounts_detail d
+    LEFT JOIN sales_invoice_detail i ON i.id = d.ar_outstanding_bal_id
+    LEFT JOIN sales_invoice s ON s.id = i.salesinvoice_id
     WHERE d.id = p_id;
 END
 $$;
@@ -100,10 +110,17 @@ BEGIN
         RETURN QUERY
         SELECT NULL::integer, d.soa_id, d.product_id, d.id, d.ar_outstanding_bal_id,
                d.quantity, coalesce(d.remarks, ''), d.unit_price, d.amount, d.vat,
-               d.net_of_vat, d.disable, d.date_created, ''::text, ''::text, ''::text,
+               d.net_of_vat, d.disable, d.date_created,
+               coalesce((SELECT b.number FROM sales_billing_statement b
+                         WHERE b.delivery_receipts_id = s.delivery_receipts_id
+                           AND s.delivery_receipts_id <> 0 AND coalesce(b.cancelled_by, '') = ''
+                         ORDER BY b.id LIMIT 1), ''),
+               coalesce(s.number, ''), coalesce(s.number, ''),
                optional_lookup_text('syba_product', 'name', d.product_id),
                optional_lookup_text('syba_product', 'code', d.product_id)
         FROM statement_of_accounts_detail d
+        LEFT JOIN sales_invoice_detail i ON i.id = d.ar_outstanding_bal_id
+        LEFT JOIN sales_invoice s ON s.id = i.salesinvoice_id
         WHERE d.soa_id = p_soa_id
           AND (p_product_id = 0 OR d.product_id = p_product_id)
           AND (p_id = 0 OR d.id = p_id)
