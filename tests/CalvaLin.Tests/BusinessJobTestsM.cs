@@ -280,6 +280,14 @@ namespace CalvaLin.Tests
             myOpenOn.isClose = true;
             Assert.DoesNotContain(ProductItemHistoryDataDB.GetListClosePO(myOpenOn), h => h.mId == myOrderLineId);
             Assert.Equal("12.5", Assert.Single(ProductItemHistoryDataDB.GetListPurchaseItemHistory(new ProductItemHistoryDataCriteria()), h => h.mDescription == myProduct.mName).mUnitPriceWithCurrency);
+
+            // The order printed twice, then marked reprinted: the second printout is the reprinted copy.
+            PurchaseOrderPrintDetailManager.Save(new PurchaseOrderPrintDetail { mPurchaseOrderId = myOrderId, mDatetimePrinted = myDate, mPrintedBy = "Ana " + myCode, mStatus = "Active Report" });
+            PurchaseOrderPrintDetailManager.Save(new PurchaseOrderPrintDetail { mPurchaseOrderId = myOrderId, mDatetimePrinted = myDate.AddHours(1), mPrintedBy = "Ben " + myCode, mStatus = "Active Report" });
+            Assert.Equal(myOrderId, PurchaseOrderManager.PrintUpdate(PurchaseOrderManager.GetItem(myOrderId)));
+            ProductItemHistoryDataCollection myPrintouts = ProductItemHistoryDataDB.GetListCancelPO(new ProductItemHistoryDataCriteria { ViewType = "All" });
+            Assert.Equal("Active Report", Assert.Single(myPrintouts, h => h.mName == "Ana " + myCode).mStatus);
+            Assert.Equal("Active Report - Reprinted Copy", Assert.Single(myPrintouts, h => h.mName == "Ben " + myCode).mStatus);
         }
     }
 }
