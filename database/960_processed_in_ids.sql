@@ -8,6 +8,16 @@
 -- purchase requests (440), returns to supplier (510), sales invoices (540), reopened service
 -- requests (580), service completions (640), provisions (700) and billing statements (750, 751).
 
+-- document_is_cancelled: the document has a cancellation date or a canceller.
+DROP FUNCTION IF EXISTS document_is_cancelled CASCADE;
+CREATE FUNCTION document_is_cancelled(
+    p_cancelled_date  timestamp,
+    p_cancelled_by    text)
+RETURNS boolean
+LANGUAGE sql IMMUTABLE AS $$
+    SELECT p_cancelled_date IS NOT NULL OR coalesce(p_cancelled_by, '') <> '';
+$$;
+
 -- document_is_live: the next document is neither cancelled nor disabled.
 DROP FUNCTION IF EXISTS document_is_live CASCADE;
 CREATE FUNCTION document_is_live(
@@ -16,7 +26,7 @@ CREATE FUNCTION document_is_live(
     p_disable         boolean)
 RETURNS boolean
 LANGUAGE sql IMMUTABLE AS $$
-    SELECT p_cancelled_date IS NULL AND coalesce(p_cancelled_by, '') = '' AND NOT p_disable;
+    SELECT NOT document_is_cancelled(p_cancelled_date, p_cancelled_by) AND NOT p_disable;
 $$;
 
 -- syBa_fnGetProcessedInPRIds_Canvass: canvasses a purchase request was made from (the request's

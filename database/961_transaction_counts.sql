@@ -18,16 +18,6 @@ LANGUAGE sql IMMUTABLE AS $$
        AND (p_end IS NULL OR p_value < p_end::date + 1);
 $$;
 
--- document_is_cancelled: the document has a cancellation date or a canceller.
-DROP FUNCTION IF EXISTS document_is_cancelled CASCADE;
-CREATE FUNCTION document_is_cancelled(
-    p_cancelled_date  timestamp,
-    p_cancelled_by    text)
-RETURNS boolean
-LANGUAGE sql IMMUTABLE AS $$
-    SELECT p_cancelled_date IS NOT NULL OR coalesce(p_cancelled_by, '') <> '';
-$$;
-
 -- syBa_fnGetListCanvassTransactionCount: canvasses prepared in start_date..end_date and needed in
 -- start_date_needed..end_date_needed. Disapproved, Requested (taken into a purchase request),
 -- Approved (approver or status 'Approved'), ForApproval (checker or status 'For Approval'),
