@@ -91,6 +91,7 @@ namespace CalvaLin.Dal
 				parameter.ParameterName = "@record_count";
 				parameter.Value = 0;
 				dbCommand.Parameters.Add(parameter);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@user_id", notificationlogsCriteria.mUserId);
 
 				dbCommand.Connection.Open();
 				dbCommand.ExecuteNonQuery();

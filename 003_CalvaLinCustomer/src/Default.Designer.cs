@@ -64,8 +64,6 @@ namespace CalvaLin.Customer
             this.myIndiMiddlenameTextBox = new System.Windows.Forms.TextBox();
             this.myRemarksLabel = new System.Windows.Forms.Label();
             this.myRemarksTextBox = new System.Windows.Forms.TextBox();
-            this.myTermsLabel = new System.Windows.Forms.Label();
-            this.myTermsNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.myPaymentTermsLabel = new System.Windows.Forms.Label();
             this.myPaymentTermsNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.myPaymentTypeLabel = new System.Windows.Forms.Label();
@@ -100,7 +98,6 @@ namespace CalvaLin.Customer
             this.mySaveButton = new System.Windows.Forms.Button();
             this.myDeleteButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.myListDataGridView)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.myTermsNumericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.myPaymentTermsNumericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.myPaymentTypeNumericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.myTypeOfIndustryIdNumericUpDown)).BeginInit();
@@ -397,26 +394,6 @@ namespace CalvaLin.Customer
             this.myRemarksTextBox.Name = "myRemarksTextBox";
             this.myRemarksTextBox.Size = new System.Drawing.Size(200, 20);
             this.myRemarksTextBox.TabIndex = 32;
-            // 
-            // myTermsLabel
-            // 
-            this.myTermsLabel.AutoSize = true;
-            this.myTermsLabel.Location = new System.Drawing.Point(750, 71);
-            this.myTermsLabel.Name = "myTermsLabel";
-            this.myTermsLabel.TabIndex = 33;
-            this.myTermsLabel.Text = "Terms";
-            // 
-            // myTermsNumericUpDown
-            // 
-            this.myTermsNumericUpDown.Location = new System.Drawing.Point(865, 68);
-            this.myTermsNumericUpDown.Maximum = new decimal(new int[] {
-            2147483647,
-            0,
-            0,
-            0});
-            this.myTermsNumericUpDown.Name = "myTermsNumericUpDown";
-            this.myTermsNumericUpDown.Size = new System.Drawing.Size(120, 20);
-            this.myTermsNumericUpDown.TabIndex = 34;
             // 
             // myPaymentTermsLabel
             // 
@@ -742,8 +719,6 @@ namespace CalvaLin.Customer
             this.Controls.Add(this.myPaymentTypeLabel);
             this.Controls.Add(this.myPaymentTermsNumericUpDown);
             this.Controls.Add(this.myPaymentTermsLabel);
-            this.Controls.Add(this.myTermsNumericUpDown);
-            this.Controls.Add(this.myTermsLabel);
             this.Controls.Add(this.myRemarksTextBox);
             this.Controls.Add(this.myRemarksLabel);
             this.Controls.Add(this.myIndiMiddlenameTextBox);
@@ -787,7 +762,6 @@ namespace CalvaLin.Customer
             ((System.ComponentModel.ISupportInitialize)(this.myTypeOfIndustryIdNumericUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.myPaymentTypeNumericUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.myPaymentTermsNumericUpDown)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.myTermsNumericUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.myListDataGridView)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -832,8 +806,6 @@ namespace CalvaLin.Customer
         private System.Windows.Forms.TextBox myIndiMiddlenameTextBox;
         private System.Windows.Forms.Label myRemarksLabel;
         private System.Windows.Forms.TextBox myRemarksTextBox;
-        private System.Windows.Forms.Label myTermsLabel;
-        private System.Windows.Forms.NumericUpDown myTermsNumericUpDown;
         private System.Windows.Forms.Label myPaymentTermsLabel;
         private System.Windows.Forms.NumericUpDown myPaymentTermsNumericUpDown;
         private System.Windows.Forms.Label myPaymentTypeLabel;

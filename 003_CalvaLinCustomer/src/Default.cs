@@ -109,7 +109,6 @@ namespace CalvaLin.Customer
             myIndiFirstnameTextBox.Text = customer.mIndiFirstname;
             myIndiMiddlenameTextBox.Text = customer.mIndiMiddlename;
             myRemarksTextBox.Text = customer.mRemarks;
-            myTermsNumericUpDown.Value = customer.mTerms;
             myPaymentTermsNumericUpDown.Value = customer.mPaymentTerms;
             myPaymentTypeNumericUpDown.Value = customer.mPaymentType;
             myTypeOfIndustryIdNumericUpDown.Value = customer.mTypeOfIndustryId;
@@ -153,7 +152,6 @@ namespace CalvaLin.Customer
             myCustomer.mIndiFirstname = myIndiFirstnameTextBox.Text;
             myCustomer.mIndiMiddlename = myIndiMiddlenameTextBox.Text;
             myCustomer.mRemarks = myRemarksTextBox.Text;
-            myCustomer.mTerms = (int)myTermsNumericUpDown.Value;
             myCustomer.mPaymentTerms = (int)myPaymentTermsNumericUpDown.Value;
             myCustomer.mPaymentType = (int)myPaymentTypeNumericUpDown.Value;
             myCustomer.mTypeOfIndustryId = (int)myTypeOfIndustryIdNumericUpDown.Value;

@@ -66,7 +66,8 @@ namespace CalvaLin.Tests
             // Another user is told; the sender is not.
             Assert.Single(NotificationLogsManager.GetList(new NotificationLogsCriteria { mUserId = mySender + 1 }), n => n.mId == myId);
             Assert.DoesNotContain(NotificationLogsManager.GetList(new NotificationLogsCriteria { mUserId = mySender }), n => n.mId == myId);
-            Assert.Equal(NotificationLogsManager.GetList().Count, NotificationLogsManager.SelectCountForGetList(new NotificationLogsCriteria()));
+            NotificationLogsCriteria mySenderCriteria = new NotificationLogsCriteria { mUserId = mySender };
+            Assert.Equal(NotificationLogsManager.GetList(mySenderCriteria).Count, NotificationLogsManager.SelectCountForGetList(mySenderCriteria));
 
             NotificationLogsDB.UpdateRead(myStored);
             Assert.True(NotificationLogsManager.GetItem(myId).mIsRead);

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows.Forms;
 using CalvaLin.Bll;
 using CalvaLin.BusinessEntities;
 using Xunit;
@@ -46,6 +48,34 @@ namespace CalvaLin.Tests
             Assert.Equal("Makati", Assert.Single(AddressesOf(myId)).mCity);
             Assert.Equal(myId, CustomerManager.Delete(myCustomer));
             Assert.Null(CustomerManager.GetItem(myId));
+        }
+
+        [Fact]
+        public void CustomerScreenShowsTheTermsTypedWhenTheCustomerIsOpenedAgain()
+        {
+            string myCode = Database.NewCode();
+            using (CalvaLin.Customer.Default myForm = new CalvaLin.Customer.Default())
+            {
+                myForm.Show();
+                myForm.Controls.Find("myCodeTextBox", true)[0].Text = myCode;
+                myForm.Controls.Find("myNameTextBox", true)[0].Text = "Customer " + myCode;
+                myForm.Controls.Find("myTinNoTextBox", true)[0].Text = "123-456";
+
+                // Each terms field the screen offers gets its own value.
+                NumericUpDown[] myTermsFields = myForm.Controls.OfType<NumericUpDown>().Where(c => c.Name.Contains("Terms")).ToArray();
+                for (int i = 0; i < myTermsFields.Length; i++) myTermsFields[i].Value = 30 + 15 * i;
+                ((Button)myForm.Controls.Find("mySaveButton", true)[0]).PerformClick();
+
+                ((Button)myForm.Controls.Find("myNewButton", true)[0]).PerformClick();
+                myForm.Controls.Find("mySearchCodeTextBox", true)[0].Text = myCode;
+                ((Button)myForm.Controls.Find("mySearchButton", true)[0]).PerformClick();
+                DataGridView myList = (DataGridView)myForm.Controls.Find("myListDataGridView", true)[0];
+                myList.Rows[0].Selected = true;
+
+                Assert.Equal(myCode, myForm.Controls.Find("myCodeTextBox", true)[0].Text);
+                for (int i = 0; i < myTermsFields.Length; i++) Assert.Equal(30 + 15 * i, myTermsFields[i].Value);
+                CustomerManager.Delete(CustomerManager.GetItem(((Customer)myList.Rows[0].DataBoundItem).mId));
+            }
         }
 
         [Fact]
