@@ -104,10 +104,8 @@ namespace CalvaLin.Dal
         private static BIRReports FillDataRecordGeneralLedger(IDataRecord myDataRecord)
         {
             BIRReports objInfo = new BIRReports();
-            // Round-tripping through "MM-dd-yy" keeps only the calendar date, so 03-15-24 14:30
-            // comes back as 03-15-24 00:00. DateTime.Parse reads the text with the current
-            // culture, which decides both the field order and the century of the two-digit year.
-            objInfo.mPreparedByDate = DateTime.Parse(myDataRecord.GetDateTime(myDataRecord.GetOrdinal("mDateCreated")).ToString("MM-dd-yy"));
+            // Only the calendar date is kept, so 03-15-24 14:30 comes back as 03-15-24 00:00.
+            objInfo.mPreparedByDate = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("mDateCreated")).Date;
             objInfo.mTrxNo = myDataRecord.GetString(myDataRecord.GetOrdinal("mReferenceNo"));
             objInfo.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("mDescription"));
             // Builds the account label from two columns, e.g. code "1010" and title "Cash" give
