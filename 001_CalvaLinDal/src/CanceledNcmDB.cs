@@ -123,17 +123,23 @@ namespace CalvaLin.Dal
                 Helpers.SetSaveParameters(myCommand, myCanceledNcm);
 
                 myCommand.Connection.Open();
-                int rowsAffected = myCommand.ExecuteNonQuery();
-                // Zero affected rows is treated as an optimistic-concurrency clash. The stored row
-                // was changed since it was loaded, so the save is refused.
-                if (rowsAffected == 0)
+                try
                 {
-                    throw new DBConcurrencyException("Can't update cancelledncm as it has been updated by someone else");
+                    int rowsAffected = myCommand.ExecuteNonQuery();
+                    // Zero affected rows is treated as an optimistic-concurrency clash. The stored row
+                    // was changed since it was loaded, so the save is refused.
+                    if (rowsAffected == 0)
+                    {
+                        throw new DBConcurrencyException("Can't update cancelledncm as it has been updated by someone else");
+                    }
+                    // The id is read before the connection closes, from a parameter that
+                    // Helpers.SetSaveParameters added.
+                    cancelledncmId = Helpers.GetBusinessBaseId(myCommand);
                 }
-                // The id is read before the connection closes, from a parameter that
-                // Helpers.SetSaveParameters added.
-                cancelledncmId = Helpers.GetBusinessBaseId(myCommand);
-                myCommand.Connection.Close();
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
             return cancelledncmId;
         }
