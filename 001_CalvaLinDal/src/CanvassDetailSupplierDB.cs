@@ -108,9 +108,8 @@ namespace CalvaLin.Dal
                 Helpers.CreateParameter(dbCommand, DbType.Decimal, "@price", myCanvassDetailSupplier.mPrice);				
 				Helpers.CreateParameter(dbCommand, DbType.Int32, "@currency_id", myCanvassDetailSupplier.mCurrencyId);				
 				Helpers.CreateParameter(dbCommand, DbType.Int32, "@unit_id", myCanvassDetailSupplier.mUnitId);				
-				// Remarks are passed as they stand, unlike the line item save, which turns null
-				// into an empty string.
-				Helpers.CreateParameter(dbCommand, DbType.String, "@remarks", myCanvassDetailSupplier.mRemarks);				
+				// Null remarks are passed as an empty string, as the line item save does.
+				Helpers.CreateParameter(dbCommand, DbType.String, "@remarks", myCanvassDetailSupplier.mRemarks ?? string.Empty);				
 				Helpers.CreateParameter(dbCommand, DbType.Decimal, "@supplier_quantity", myCanvassDetailSupplier.mSupplierQuantity);				
 				Helpers.CreateParameter(dbCommand, DbType.Boolean, "@supplier_selected", myCanvassDetailSupplier.mSupplierSelected);				
 				Helpers.SetSaveParameters(dbCommand, myCanvassDetailSupplier);
@@ -119,6 +118,7 @@ namespace CalvaLin.Dal
 				// Zero affected rows is reported as a concurrency conflict.
 				if(result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update canvassdetailsupplier as it has been updated by someone else");
 				}
 				// Read from the command after execution; for an update this is the existing id.
