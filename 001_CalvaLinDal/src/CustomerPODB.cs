@@ -105,6 +105,7 @@ namespace CalvaLin.Dal
                 parameter.ParameterName = "@record_count";
                 parameter.Value = 0;
                 command.Parameters.Add(parameter);
+                Helpers.CreateParameter(command, DbType.Boolean, "@for_dr", customerpoCriteria.mForDr);
                 // The same MinValue-as-unset rule as in GetList applies to the date bounds.
                 if (customerpoCriteria.mStartDate != DateTime.MinValue)
                     Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.mStartDate); 
