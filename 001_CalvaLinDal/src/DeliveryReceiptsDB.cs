@@ -110,8 +110,10 @@ namespace CalvaLin.Dal
 
 				cmd.Parameters.Add (outputCount);
 
-				// Only the date bounds are passed here, not the @for_si and @for_bs flags that
-				// GetList sends, so the procedure applies its own defaults for those.
+				// The same @for_si and @for_bs flags and date bounds that GetList sends are
+				// passed here, so the procedure filters the count the same way.
+				Helpers.CreateParameter (cmd, DbType.Boolean, "@for_si", deliveryreceiptsCriteria.mForSi);
+				Helpers.CreateParameter (cmd, DbType.Boolean, "@for_bs", deliveryreceiptsCriteria.mForBs);
 				if (deliveryreceiptsCriteria.mStartDate != DateTime.MinValue) Helpers.CreateParameter (cmd, DbType.DateTime, "@start_date", deliveryreceiptsCriteria.mStartDate);
 				if (deliveryreceiptsCriteria.mEndDate != DateTime.MinValue) Helpers.CreateParameter (cmd, DbType.DateTime, "@end_date", deliveryreceiptsCriteria.mEndDate);
 
