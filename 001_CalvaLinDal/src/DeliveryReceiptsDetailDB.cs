@@ -143,6 +143,7 @@ namespace CalvaLin.Dal
 				// the row first.
 				int rowsaffected = cmd.ExecuteNonQuery ();
 				if (rowsaffected == 0) {
+					cmd.Connection.Close ();
 					throw new System.Data.DBConcurrencyException ("Can't update deliveryreceiptsdetail as it has been updated by someone else");
 				}
 
