@@ -156,6 +156,8 @@ namespace CalvaLin.Dal
                 Helpers.CreateParameter(dbCommand, DbType.Boolean, "@post", myDivision.mPost);
                 Helpers.SetSaveParameters(dbCommand, myDivision);
                 dbCommand.Connection.Open();
+                try
+                {
                 int noOfRows = dbCommand.ExecuteNonQuery();
 
                 // Zero affected rows means the stored record no longer matches this object, so it
@@ -168,8 +170,11 @@ namespace CalvaLin.Dal
                 // Must be read after execution and before closing. For an insert this is the id
                 // the database assigned.
                 id = Helpers.GetBusinessBaseId(dbCommand);
-
-                dbCommand.Connection.Close();
+                }
+                finally
+                {
+                    dbCommand.Connection.Close();
+                }
             }
 
             return id;
