@@ -31,6 +31,8 @@ namespace CalvaLin.Dal
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", exchangerateId);
 
                 myCommand.Connection.Open();
+                try
+                {
                 using (DbDataReader myReader = myCommand.ExecuteReader())
                 {
                     // Only the first row is read; any further rows the procedure returns are
@@ -41,7 +43,11 @@ namespace CalvaLin.Dal
                     }
                     myReader.Close();
                 }
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
             return myExchangeRate;
         }
@@ -70,6 +76,8 @@ namespace CalvaLin.Dal
                     Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", exchangerateCriteria.mEndDate);
 
                 myCommand.Connection.Open();
+                try
+                {
                 using (DbDataReader myReader = myCommand.ExecuteReader())
                 {
                     if (myReader.HasRows)
@@ -84,7 +92,11 @@ namespace CalvaLin.Dal
                         myReader.Close();
                     }
                 }
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
             return myCollection;
         }
@@ -117,9 +129,15 @@ namespace CalvaLin.Dal
 
                 myCommand.Connection.Open();
                 
-                myCommand.ExecuteNonQuery();
+                try
+                {
+                    myCommand.ExecuteNonQuery();
+                }
+                finally
+                {
                 
-                myCommand.Connection.Close();
+                    myCommand.Connection.Close();
+                }
                 // Output parameters are read after the command has run; reading them before
                 // ExecuteNonQuery would still give the starting value of 0.
                 return (int)myCommand.Parameters["@record_count"].Value;
@@ -157,6 +175,8 @@ namespace CalvaLin.Dal
 
                 myCommand.Connection.Open();
 
+                try
+                {
                 int rowCount = myCommand.ExecuteNonQuery();
                 // Zero affected rows is taken to mean the stored version no longer matched, so the
                 // save is refused rather than silently lost.
@@ -169,7 +189,11 @@ namespace CalvaLin.Dal
                 // after an insert, is available.
                 retValue = Helpers.GetBusinessBaseId(myCommand);
 
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
             return retValue;
         }
@@ -192,9 +216,15 @@ namespace CalvaLin.Dal
 
                 myCommand.Connection.Open();
 
-                rowCount = myCommand.ExecuteNonQuery();
+                try
+                {
+                    rowCount = myCommand.ExecuteNonQuery();
+                }
+                finally
+                {
 
-                myCommand.Connection.Close();
+                    myCommand.Connection.Close();
+                }
             }
             return (rowCount > 0);
         }
