@@ -138,6 +138,8 @@ namespace CalvaLin.Dal
                 Helpers.SetSaveParameters(myCommand, myExchangeRateDetail);
 
                 myCommand.Connection.Open();
+                try
+                {
 
                 int rowCount = myCommand.ExecuteNonQuery();
                 // Zero rows affected is treated as a concurrent change and raises
@@ -149,8 +151,11 @@ namespace CalvaLin.Dal
 
                 // The id is read after the procedure runs, so an insert returns its new id.
                 retValue = Helpers.GetBusinessBaseId(myCommand);
-
+                }
+                finally
+                {
                 myCommand.Connection.Close();
+                }
             }
             return retValue;
         }
