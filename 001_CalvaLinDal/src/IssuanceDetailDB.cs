@@ -151,6 +151,8 @@ namespace CalvaLin.Dal
                 // them after execution.
                 Helpers.SetSaveParameters(cmd, myIssuanceDetail);
                 cmd.Connection.Open();
+                try
+                {
                 int i = cmd.ExecuteNonQuery();
 
                 // A save that affects no rows means another user changed the line item first, so
@@ -160,7 +162,11 @@ namespace CalvaLin.Dal
                     throw new DBConcurrencyException("Can't update issuancedetail as it has been updated by someone else");
                 }
                 newId = Helpers.GetBusinessBaseId(cmd);
-                cmd.Connection.Close();
+                }
+                finally
+                {
+                    cmd.Connection.Close();
+                }
             }
 
             return newId;
