@@ -50,11 +50,11 @@ namespace CalvaLin.Dal
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spIssuanceReservationSearchList";
-                // All four criteria values are sent as they stand, including DateTime.MinValue for
-                // an unset date, so the procedure has to treat such values as "no filter" itself.
+                // All four criteria values are sent, with an unset date (DateTime.MinValue) sent as
+                // a database null, so the procedure has to treat null as "no filter" itself.
                 // This differs from the landed cost search, which leaves unset dates out.
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", issuancereservationCriteria.mStartDate);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", issuancereservationCriteria.mEndDate);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", issuancereservationCriteria.mStartDate != DateTime.MinValue ? (object)issuancereservationCriteria.mStartDate : System.DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", issuancereservationCriteria.mEndDate != DateTime.MinValue ? (object)issuancereservationCriteria.mEndDate : System.DBNull.Value);
                 Helpers.CreateParameter(myCommand, DbType.Boolean, "@is_reserved", issuancereservationCriteria.mIsReserved);
                 Helpers.CreateParameter(myCommand, DbType.Boolean, "@is_available_to_reserve", issuancereservationCriteria.mIsAvailableToReserved);
                 myCommand.Connection.Open();
@@ -122,8 +122,8 @@ namespace CalvaLin.Dal
                 dbParam_numRows.ParameterName = "@record_count";
                 dbParam_numRows.Value = 0;
                 myCommand.Parameters.Add(dbParam_numRows);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", issuancereservationCriteria.mStartDate);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", issuancereservationCriteria.mEndDate);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", issuancereservationCriteria.mStartDate != DateTime.MinValue ? (object)issuancereservationCriteria.mStartDate : System.DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", issuancereservationCriteria.mEndDate != DateTime.MinValue ? (object)issuancereservationCriteria.mEndDate : System.DBNull.Value);
                 Helpers.CreateParameter(myCommand, DbType.Boolean, "@is_reserved", issuancereservationCriteria.mIsReserved);
                 Helpers.CreateParameter(myCommand, DbType.Boolean, "@is_available_to_reserve", issuancereservationCriteria.mIsAvailableToReserved);
                 myCommand.Connection.Open();
@@ -172,6 +172,8 @@ namespace CalvaLin.Dal
                 // the command runs.
                 Helpers.SetSaveParameters(myCommand, myIssuanceReservation);
                 myCommand.Connection.Open();
+                try
+                {
                 // Zero rows affected is taken to mean the row was changed by someone else since it
                 // was loaded, and is reported as a concurrency conflict rather than returned as id
                 // 0.
@@ -183,7 +185,11 @@ namespace CalvaLin.Dal
                 // The id is read while the connection is still open and after the command has run,
                 // so any output parameter is already filled.
                 id = Helpers.GetBusinessBaseId(myCommand);
+                }
+                finally
+                {
                 myCommand.Connection.Close();
+                }
             }
             return id;
         }
