@@ -162,8 +162,8 @@ namespace CalvaLin.Dal
         }
 
         /// <summary>
-        /// date_posted is read with GetDateTime, so an unposted record with a null posting date
-        /// throws here. Only unit is checked for DBNull; any other null column throws.
+        /// A null date_posted, as on an unposted record, leaves mDatePosted at its initial value.
+        /// Only unit and date_posted are checked for DBNull; any other null column throws.
         /// </summary>
         private static LandedCost FillDataRecord(IDataRecord myDataRecord)
         {
@@ -179,6 +179,7 @@ namespace CalvaLin.Dal
             myLandedCost.mForeignCost = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("foreign_cost"));
             myLandedCost.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
             myLandedCost.mPost = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("post"));
+            if (!myDataRecord.IsDBNull(myDataRecord.GetOrdinal("date_posted")))
             myLandedCost.mDatePosted = myDataRecord.GetDateTime(myDataRecord.GetOrdinal("date_posted"));
             // receiving_no fills both the purchase order and the receiving number fields, so the
             // two hold the same value.
