@@ -118,14 +118,20 @@ namespace CalvaLin.Dal
 
                 Helpers.SetSaveParameters(myCommand, myLandedCostDetail);
                 myCommand.Connection.Open();
-                int rowAffected = myCommand.ExecuteNonQuery();
-                // Zero rows affected is reported as a concurrency conflict.
-                if (rowAffected == 0)
+                try
                 {
-                    throw new System.Data.DBConcurrencyException("Can't update landedcostdetail as it has been updated by someone else");
+                    int rowAffected = myCommand.ExecuteNonQuery();
+                    // Zero rows affected is reported as a concurrency conflict.
+                    if (rowAffected == 0)
+                    {
+                        throw new System.Data.DBConcurrencyException("Can't update landedcostdetail as it has been updated by someone else");
+                    }
+                    id = Helpers.GetBusinessBaseId(myCommand);
                 }
-                id = Helpers.GetBusinessBaseId(myCommand);
-                myCommand.Connection.Close();
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
             return id;
         }
