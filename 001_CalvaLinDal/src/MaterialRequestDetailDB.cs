@@ -151,6 +151,7 @@ namespace CalvaLin.Dal
         int rowsAffected = cmd.ExecuteNonQuery();
         if (rowsAffected == 0)
         {
+          cmd.Connection.Close();
           throw new DBConcurrencyException("Can't update materialrequestdetail as it has been updated by someone else");
         }
         else
