@@ -158,6 +158,7 @@ namespace CalvaLin.Dal
         // Zero affected rows is reported as a concurrent edit.
         if (rowsAffected == 0)
         {
+          cmd.Connection.Close();
           throw new DBConcurrencyException("Can't update module as it has been updated by someone else");
         }
         else
