@@ -160,10 +160,10 @@ namespace CalvaLin.Dal
 				myCommand.CommandText = "SELECT * FROM "
 					+ "syBa_fnGetListNonConfirmingMaterialsTransactionCount(@start_date, @end_date)";
 
-				// The ?? only applies to a null reference, and a boxed DateTime is never null. So
-				// MinValue is sent as a real date, not as DBNull, unlike in GetList.
-				Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", (object)ncmCriteria.mStartDate??DBNull.Value);
-				Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", (object)ncmCriteria.mEndDate??DBNull.Value);
+				// MinValue counts as "no bound" and is sent as DBNull, while GetList leaves the
+				// parameter off instead.
+				Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", ncmCriteria.mStartDate != DateTime.MinValue ? (object)ncmCriteria.mStartDate : DBNull.Value);
+				Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", ncmCriteria.mEndDate != DateTime.MinValue ? (object)ncmCriteria.mEndDate : DBNull.Value);
 
 				myCommand.Connection.Open();
 				using (DbDataReader myDataReader = myCommand.ExecuteReader())
@@ -232,15 +232,21 @@ namespace CalvaLin.Dal
 				Helpers.CreateParameter(myCommand, DbType.String, "@disposed_remarks", myNonConfirmingMaterials.mDisposedRemarks??DBNull.Value.ToString());
 				Helpers.SetSaveParameters(myCommand, myNonConfirmingMaterials);
 				myCommand.Connection.Open();
-				int rowsAffected = myCommand.ExecuteNonQuery();
-				// No rows affected is taken to mean the row was changed by someone else since it
-				// was loaded, so the save is refused.
-				if (rowsAffected == 0)
+				try
 				{
-					throw new DBConcurrencyException("Can't update nonconfirmingmaterials as it has been updated by someone else");
+					int rowsAffected = myCommand.ExecuteNonQuery();
+					// No rows affected is taken to mean the row was changed by someone else since it
+					// was loaded, so the save is refused.
+					if (rowsAffected == 0)
+					{
+						throw new DBConcurrencyException("Can't update nonconfirmingmaterials as it has been updated by someone else");
+					}
+					result = Helpers.GetBusinessBaseId(myCommand);
 				}
-				result = Helpers.GetBusinessBaseId(myCommand);
-				myCommand.Connection.Close();
+				finally
+				{
+					myCommand.Connection.Close();
+				}
 			}
 
 			return result;
