@@ -79,6 +79,8 @@ namespace CalvaLin.Dal
 				myCommand.CommandType = CommandType.StoredProcedure;
 				myCommand.CommandText = "syBa_spNonConfirmingMaterialsDetailSearchList";
 
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@ncm_id", nonconfirmingmaterialsdetailCriteria.mNcmId);
+
 				DbParameter outputParameter = myCommand.CreateParameter();
 				outputParameter.DbType = DbType.Int32;
 				outputParameter.Direction = ParameterDirection.InputOutput;
