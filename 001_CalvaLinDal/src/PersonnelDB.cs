@@ -157,7 +157,7 @@ namespace CalvaLin.Dal
 
 				// Zero affected rows raises DBConcurrencyException, so the procedure must report
 				// the rows it touched.
-				if(_intRowAffected ==0) throw(new DBConcurrencyException("Can't update personnel as it has been updated by someone else"));
+				if(_intRowAffected ==0) { dbCommand.Connection.Close(); throw(new DBConcurrencyException("Can't update personnel as it has been updated by someone else")); }
 
 				_rowCount = Helpers.GetBusinessBaseId(dbCommand);
 
