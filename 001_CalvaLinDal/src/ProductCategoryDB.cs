@@ -45,7 +45,7 @@ namespace CalvaLin.Dal
 
         /// <summary>
         /// Unlike the other search lists, this one passes its filters to the procedure, including
-        /// the post flag that the count method does not send.
+        /// the post flag that the count method also sends.
         /// </summary>
         public static ProductCategoryCollection GetList(ProductCategoryCriteria productCategoryCriteria)
         {
@@ -102,6 +102,7 @@ namespace CalvaLin.Dal
                 if (!String.IsNullOrEmpty(productCategoryCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", productCategoryCriteria.mCode);
                 if (!String.IsNullOrEmpty(productCategoryCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", productCategoryCriteria.mName);
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productCategoryCriteria.mId);
+                Helpers.CreateParameter(myCommand, DbType.Boolean, "@post", productCategoryCriteria.mPost);
 
                 // Execute the command and read the record count
                 myCommand.Connection.Open();
@@ -147,6 +148,7 @@ namespace CalvaLin.Dal
                 // reading the id and the command is disposed by using.
                 if (returnValue == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update productCategory as it has been updated by someone else");
                 }
                 // Set Business Base ID
