@@ -57,6 +57,12 @@ namespace CalvaLin.Dal
                 
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productCriteria.mId);
                 Helpers.CreateParameter(myCommand, DbType.String, "@filter_item_type", productCriteria.mFilterByItemType); 
+
+                if (productCriteria.mStartDatePrepared != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", productCriteria.mStartDatePrepared);
+
+                if (productCriteria.mEndDatePrepared != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", productCriteria.mEndDatePrepared);
 			
 				myCommand.Connection.Open();
 				using (DbDataReader myReader = myCommand.ExecuteReader())
@@ -138,6 +144,7 @@ namespace CalvaLin.Dal
                     Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", productCriteria.mEndDatePrepared);
 
                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", productCriteria.mId);
+                Helpers.CreateParameter(myCommand, DbType.String, "@filter_item_type", productCriteria.mFilterByItemType);
 				
                 myCommand.Connection.Open();
 				myCommand.ExecuteNonQuery();
