@@ -138,6 +138,8 @@ namespace CalvaLin.Dal
                 Helpers.SetSaveParameters(myCommand, myProductLocation);
                 
                 myCommand.Connection.Open();
+                try
+                {
                 int rowAffected = myCommand.ExecuteNonQuery();
                 // Zero affected rows is treated as a concurrency conflict, so the procedure must
                 // report at least one row for every successful insert or update.
@@ -149,7 +151,11 @@ namespace CalvaLin.Dal
                 // The id is read from the command only after execution, once the procedure has set
                 // it.
                 savedProductLocationId = Helpers.GetBusinessBaseId(myCommand);
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
 
             return savedProductLocationId;
