@@ -146,17 +146,22 @@ namespace CalvaLin.Dal
 
                 // Execute the command and get a record, and what is important is the return value.
                 myCommand.Connection.Open();
-                int returnValue = myCommand.ExecuteNonQuery();
-                // Zero affected rows is taken as a lost concurrency check; the id is then never
-                // read and the exception leaves the using block to dispose the command.
-                if (returnValue == 0)
+                try
                 {
-                    throw new DBConcurrencyException("Can't update producttracking as it has been updated by someone else");
+                    int returnValue = myCommand.ExecuteNonQuery();
+                    // Zero affected rows is taken as a lost concurrency check; the id is then never
+                    // read and the exception leaves the using block to dispose the command.
+                    if (returnValue == 0)
+                    {
+                        throw new DBConcurrencyException("Can't update producttracking as it has been updated by someone else");
+                    }
+                    // Set Business Base ID
+                    myId = Helpers.GetBusinessBaseId(myCommand);
                 }
-                // Set Business Base ID
-                myId = Helpers.GetBusinessBaseId(myCommand);
-
-                myCommand.Connection.Close();
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
 
             // Return the producttracking id
