@@ -149,6 +149,7 @@ namespace CalvaLin.Dal
                 // No affected rows is reported as a concurrency conflict and the id is not read.
                 if (returnValue == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update productType as it has been updated by someone else");
                 }
                 // Set Business Base ID
