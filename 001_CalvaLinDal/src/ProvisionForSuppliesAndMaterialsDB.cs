@@ -136,10 +136,9 @@ namespace CalvaLin.Dal
             {
                 dbCommand.CommandType = CommandType.Text;
                 dbCommand.CommandText = "SELECT * FROM syBa_fnGetListProvisionForSuppliesAndMaterialsTransactionCount(@start_date, @end_date)";
-                // A DateTime cast to object is never null, so the fallback to DBNull is never
-                // taken; an unset date is sent as DateTime.MinValue rather than as a null.
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", (object)myProvisionForSuppliesAndMaterialsCriteria.mStartDate ?? DBNull.Value);
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", (object)myProvisionForSuppliesAndMaterialsCriteria.mEndDate ?? DBNull.Value);
+                // An unset date (DateTime.MinValue) is sent as a database null.
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", myProvisionForSuppliesAndMaterialsCriteria.mStartDate != DateTime.MinValue ? (object)myProvisionForSuppliesAndMaterialsCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", myProvisionForSuppliesAndMaterialsCriteria.mEndDate != DateTime.MinValue ? (object)myProvisionForSuppliesAndMaterialsCriteria.mEndDate : DBNull.Value);
                 dbCommand.Connection.Open();
                 using (DbDataReader dbDataReader = dbCommand.ExecuteReader())
                 {
