@@ -166,6 +166,8 @@ namespace CalvaLin.Dal
                 Helpers.SetSaveParameters(myCommand, myPurchaseCharges);
 
                 myCommand.Connection.Open();
+                try
+                {
                 int rowsAffected = myCommand.ExecuteNonQuery();
 
                 // Zero affected rows is treated as a concurrency conflict, so the procedure must
@@ -178,8 +180,11 @@ namespace CalvaLin.Dal
                 // Read after execution because the id only becomes available once the procedure
                 // has run.
                 resultId = Helpers.GetBusinessBaseId(myCommand);
-
+                }
+                finally
+                {
                 myCommand.Connection.Close();
+                }
             }
 
             return resultId;
