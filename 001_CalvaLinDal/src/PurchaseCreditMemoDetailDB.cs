@@ -158,6 +158,8 @@ namespace CalvaLin.Dal
                 Helpers.SetSaveParameters(myCommand, myPurchaseCreditMemoDetail);
 
                 myCommand.Connection.Open();
+                try
+                {
                 int rowsAffected = myCommand.ExecuteNonQuery();
 
                 // Zero affected rows is treated as a concurrency conflict, so the procedure must
@@ -168,8 +170,11 @@ namespace CalvaLin.Dal
                 }
 
                 resultId = Helpers.GetBusinessBaseId(myCommand);
-
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    myCommand.Connection.Close();
+                }
             }
 
             return resultId;
