@@ -145,6 +145,7 @@ namespace CalvaLin.Dal
 				// change rather than ignored.
 				if (result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update quotationdetail as it has been updated by someone else");
 				}
                 // Must be read before disposal. For a new detail this is the generated key.
