@@ -236,11 +236,10 @@ namespace CalvaLin.Dal
             ReceiptsCollection resultCollection = new ReceiptsCollection();
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
-                cmd.CommandType = CommandType.Text;
-                // The command type is Text, not StoredProcedure, so the procedure name runs as a
-                // batch. The @start_date and @end_date parameters are sent with the batch, but
-                // they are not passed on to the procedure call.
-                cmd.CommandText = "syBa_GetListNonInventoryItems;";
+                cmd.CommandType = CommandType.StoredProcedure;
+                // The procedure is called directly, so the @start_date and @end_date parameters
+                // are passed to it.
+                cmd.CommandText = "syBa_GetListNonInventoryItems";
 
                 Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", criteria.mStartDate);
                 Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", criteria.mEndDate);

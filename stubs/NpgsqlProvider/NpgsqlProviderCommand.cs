@@ -90,9 +90,8 @@ namespace CalvaLin.NpgsqlProvider
         /// Hands the caller's text to the NpgsqlCommand with names resolved as SQL Server resolves
         /// them: [name] is name; Database.dbo.Object (another database on the same server) is the
         /// schema named after that database; dbo.Object is the object itself; a procedure name that
-        /// is no plain identifier is quoted (in lower case, as PostgreSQL folds the others); a text
-        /// that is only a procedure's name calls that procedure. A String parameter goes as text, as
-        /// SqlClient converts a value to its parameter's type.
+        /// is no plain identifier is quoted (in lower case, as PostgreSQL folds the others). A String
+        /// parameter goes as text, as SqlClient converts a value to its parameter's type.
         /// </summary>
         private void ResolveNames()
         {
@@ -102,8 +101,6 @@ namespace CalvaLin.NpgsqlProvider
             myText = Regex.Replace(myText, @"(?<![\w.""])dbo\.", "");
             CommandType myType = myCommandType;
             Match myName = Regex.Match(myText, @"^\s*([\w.\-]+)\s*;?\s*$");
-            if (myType == CommandType.Text && myName.Success)
-                myType = CommandType.StoredProcedure;
             if (myType == CommandType.StoredProcedure && myName.Success)
             {
                 myText = myName.Groups[1].Value;
