@@ -186,6 +186,9 @@ namespace CalvaLin.Dal
 
                 Helpers.SetSaveParameters(cmd, myReturnToSupplierDetail);
 
+                try
+                {
+
                 cmd.Connection.Open();
                 
                 // Zero rows means the procedure wrote nothing, and this is reported as a
@@ -193,8 +196,8 @@ namespace CalvaLin.Dal
                 // ON, or every save would throw here.
                 int rowAffected = cmd.ExecuteNonQuery();
 
-				// When this throws, the using block still disposes the command, but the connection
-				// is not closed explicitly.
+				// When this throws, the using block still disposes the command, and the finally
+				// block closes the connection.
 				if (rowAffected == 0)
 				{
 					throw new DBConcurrencyException("Can't update returntosupplierdetail as it has been updated by someone else");
@@ -204,7 +207,11 @@ namespace CalvaLin.Dal
                 // parameter that SetSaveParameters added.
                 id = Helpers.GetBusinessBaseId(cmd);
 
-                cmd.Connection.Close();
+                }
+                finally
+                {
+                    cmd.Connection.Close();
+                }
             }
 
             return id;
