@@ -160,6 +160,7 @@ namespace CalvaLin.Dal
                 // would throw.
                 if (records == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update rsmmonitoringchecking as it has been updated by someone else");
                 }
 
