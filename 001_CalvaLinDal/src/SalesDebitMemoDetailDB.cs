@@ -125,6 +125,7 @@ namespace CalvaLin.Dal
                 // suppressed fails every save.
                 if (myRowsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update salesdebitmemodetail as it has been updated by someone else");
                 }
 
