@@ -146,15 +146,19 @@ namespace CalvaLin.Dal {
             {
                 cmd.CommandType = CommandType.Text;
                 // Plain text query against a table-valued function, so both @start_date and
-                // @end_date appear in the SQL text even when the date checks below leave them
-                // unsent.
+                // @end_date appear in the SQL text and are always sent, as a database null
+                // when no bound is set.
                 cmd.CommandText = "SELECT * FROM syBa_fnGetListSalesInvoiceTransactionCount(@start_date, @end_date)";
 
                 if (mySalesInvoiceCriteria.mStartDate != DateTime.MinValue)
                     Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", mySalesInvoiceCriteria.mStartDate);
+                else
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", DBNull.Value);
 
                 if (mySalesInvoiceCriteria.mEndDate != DateTime.MinValue)
                     Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", mySalesInvoiceCriteria.mEndDate);
+                else
+                    Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", DBNull.Value);
 
                 // Execute the command and process the results
                 cmd.Connection.Open();
