@@ -151,6 +151,7 @@ namespace CalvaLin.Dal {
 				// Execute the command and process the results
 				cmd.Connection.Open();
 		
+				try {
 				int result = cmd.ExecuteNonQuery();
 				
 				// Zero affected rows is treated as the line having been changed by someone else.
@@ -160,7 +161,9 @@ namespace CalvaLin.Dal {
 			
 				recordsAffected = Helpers.GetBusinessBaseId(cmd);
 
+				} finally {
 				cmd.Connection.Close();
+				}
 			}
 						
 			return recordsAffected;				
