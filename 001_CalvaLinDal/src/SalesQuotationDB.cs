@@ -105,8 +105,14 @@ namespace CalvaLin.Dal
 					Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", salesquotationCriteria.mEndDate);
 
 				cmd.Connection.Open();
-				cmd.ExecuteNonQuery();
-				cmd.Connection.Close();
+				try
+				{
+					cmd.ExecuteNonQuery();
+				}
+				finally
+				{
+					cmd.Connection.Close();
+				}
 				
 				// Output parameter values are readable only after execution and are still
 				// available after the connection is closed.
@@ -162,6 +168,8 @@ namespace CalvaLin.Dal
 				Helpers.SetSaveParameters(cmd, mySalesQuotation);
 
 				cmd.Connection.Open();
+				try
+				{
 				int rowsAffected = cmd.ExecuteNonQuery();
 				// No rows affected is reported as a concurrency conflict, so the procedure has to
 				// affect at least one row on a successful save.
@@ -172,7 +180,11 @@ namespace CalvaLin.Dal
 				
 				// Read while the connection is still open; it returns the id of the saved row.
 				ret = Helpers.GetBusinessBaseId(cmd);
-				cmd.Connection.Close();
+				}
+				finally
+				{
+					cmd.Connection.Close();
+				}
 			}
 			return ret;
 		}
