@@ -134,6 +134,7 @@ namespace CalvaLin.Dal
 				int rowsAffected = cmd.ExecuteNonQuery();
 				if(rowsAffected == 0)
 				{
+					cmd.Connection.Close();
 					throw (new DBConcurrencyException("Can't update salesquotationdetail as it has been updated by someone else"));
 				}
 				
