@@ -21,6 +21,7 @@ namespace CalvaLin.Dal {
                 cmd.CommandText = "syBa_spSupplierSelectSingleItem";
                 Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierId);
                 cmd.Connection.Open();
+                try {
                 using (DbDataReader returnReader = cmd.ExecuteReader()) {
                     // Only the first row is used. The method returns null when no supplier matches
                     // the id.
@@ -31,7 +32,9 @@ namespace CalvaLin.Dal {
                     returnReader.Close();
                 }
 
-                cmd.Connection.Close();
+                } finally {
+                    cmd.Connection.Close();
+                }
             }
 
             return tmpSupplier;
@@ -51,6 +54,7 @@ namespace CalvaLin.Dal {
                 if (!string.IsNullOrEmpty(supplierCriteria.mTin)) Helpers.CreateParameter(cmd, DbType.String, "@tin", supplierCriteria.mTin);
                 Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierCriteria.mId);
                 cmd.Connection.Open();
+                try {
                 using (DbDataReader returnReader = cmd.ExecuteReader()) {
                     // tmpList is replaced only when rows exist. An empty result returns the empty
                     // collection from the start of the method, never null.
@@ -66,7 +70,9 @@ namespace CalvaLin.Dal {
                     }
                 }
 
-                cmd.Connection.Close();
+                } finally {
+                    cmd.Connection.Close();
+                }
             }
 
             return tmpList;
@@ -93,9 +99,12 @@ namespace CalvaLin.Dal {
                 if (!string.IsNullOrEmpty(supplierCriteria.mTin)) Helpers.CreateParameter(cmd, DbType.String, "@tin", supplierCriteria.mTin);
                 Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierCriteria.mId);
                 cmd.Connection.Open();
-                // Any rows the procedure returns are discarded. Only the output parameter is used.
-                cmd.ExecuteNonQuery();
-                cmd.Connection.Close();
+                try {
+                    // Any rows the procedure returns are discarded. Only the output parameter is used.
+                    cmd.ExecuteNonQuery();
+                } finally {
+                    cmd.Connection.Close();
+                }
 
                 // The cast throws if the procedure leaves @record_count as NULL.
                 return (int)cmd.Parameters["@record_count"].Value;
@@ -152,6 +161,7 @@ namespace CalvaLin.Dal {
                 Helpers.SetSaveParameters(cmd, mySupplier);
 
                 cmd.Connection.Open();
+                try {
                 int rowsAffected = cmd.ExecuteNonQuery();
                 // A zero row count is treated as a stale update and throws instead of returning an
                 // id. Only exactly zero throws, so any other count, including a negative one,
@@ -161,7 +171,9 @@ namespace CalvaLin.Dal {
                 }
 
                 mySupplierId = Helpers.GetBusinessBaseId(cmd);
-                cmd.Connection.Close();
+                } finally {
+                    cmd.Connection.Close();
+                }
             }
 
             return mySupplierId;
@@ -179,8 +191,11 @@ namespace CalvaLin.Dal {
                 cmd.CommandText = "syBa_spSupplierDeleteSingleItem";
                 Helpers.CreateParameter(cmd, DbType.Int32, "@id", id);
                 cmd.Connection.Open();
-                rowsAffected = cmd.ExecuteNonQuery();
-                cmd.Connection.Close();
+                try {
+                    rowsAffected = cmd.ExecuteNonQuery();
+                } finally {
+                    cmd.Connection.Close();
+                }
             }
 
             // True when at least one row was deleted. False when no supplier had this id.
@@ -201,6 +216,8 @@ namespace CalvaLin.Dal {
                 cmd.CommandText="usp_GetSupplierCountChecker";
                 Helpers.CreateParameter(cmd, DbType.Int32, "@supplier_id", id);
                 cmd.Connection.Open();
+                try
+                {
                 using (DbDataReader returnReader = cmd.ExecuteReader()) 
                 {
                     // The count is the first column of the first row, and it stays 0 when the
@@ -210,7 +227,11 @@ namespace CalvaLin.Dal {
                         rowsAffected = returnReader.GetInt32(0);
                     }
                 }
-                cmd.Connection.Close();
+                }
+                finally
+                {
+                    cmd.Connection.Close();
+                }
             }
             return rowsAffected;
         }
