@@ -65,11 +65,21 @@ namespace CalvaLin.Bll
         /// </summary>
         public static int PrintUpdate(Canvass myCanvass)
         { 
+            Canvass itemBeforePrint = GetItem(myCanvass.mId);
             if (CanvassDB.PrintUpdate(myCanvass.mId))
             {
-                // This audit runs after the DB call, so the stored row it reloads already reflects
-                // the print update.
-                AuditUpdate(myCanvass);
+                // The stored row is read before and after the DB call, so the audit compares the
+                // row as it was with the row that reflects the print update.
+                Canvass itemAfterPrint = GetItem(myCanvass.mId);
+                itemAfterPrint.mUserId = myCanvass.mUserId;
+                AuditCollection myAuditCollection = CanvassAudit.Audit(itemAfterPrint, itemBeforePrint);
+                if (myAuditCollection != null)
+                {
+                    foreach (BusinessEntities.Audit itemAudit in myAuditCollection)
+                    {
+                        AuditManager.Save(itemAudit);
+                    }
+                }
                 return myCanvass.mId;
             }
             return 0;
