@@ -131,7 +131,7 @@
         // message and the notification text.
         LandedCost transaction = LandedCostManager.GetItem(id);
         MessageUtil.TransactSaved(transaction.mNumber);
-        NotificationLogsDB.SaveNotif(myLandedCost.mUserId, myLandedCost.mId,
+        NotificationLogsDB.SaveNotif(myLandedCost.mUserId, id,
                                  string.Format("{0} {1}", transaction.mNumber, NotificationLogsMessages.transaction_posted),
                                  (int)enumAuditableTable.NotificationLogs, NotificationLogsMessages.transaction);
         }
