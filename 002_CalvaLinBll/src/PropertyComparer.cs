@@ -10,7 +10,7 @@ namespace CalvaLin.Bll
     /// </summary>
     public class PropertyComparer<T> : IComparer<T>
     {
-        private readonly System.Collections.IComparer comparer;
+        private System.Collections.IComparer comparer;
         private PropertyDescriptor propertyDescriptor;
         private int reverse;
 
@@ -43,6 +43,12 @@ namespace CalvaLin.Bll
         private void SetPropertyDescriptor(PropertyDescriptor descriptor)
         {
             propertyDescriptor = descriptor;
+            comparer = (System.Collections.IComparer)typeof(Comparer<>)
+                .MakeGenericType(descriptor.PropertyType).InvokeMember(
+                "Default",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public |
+                System.Reflection.BindingFlags.GetProperty,
+                null, null, null);
         }
 
         private void SetListSortDirection(ListSortDirection direction)
