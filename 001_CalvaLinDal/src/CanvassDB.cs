@@ -206,6 +206,7 @@ namespace CalvaLin.Dal
                 // the save is rejected with a concurrency error.
                 if (rowsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update canvass as it has been updated by someone else");
                 }
                 canvassId = Helpers.GetBusinessBaseId(myCommand);

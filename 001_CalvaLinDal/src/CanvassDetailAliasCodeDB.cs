@@ -126,6 +126,7 @@ namespace CalvaLin.Dal
 				// concurrent change instead of being ignored.
 				if(result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update canvassdetailaliascode as it has been updated by someone else");
 				}
 				// Read after execution because the id comes back through an output parameter; for

@@ -173,6 +173,7 @@ namespace CalvaLin.Dal
 				// Zero affected rows is reported as a concurrency conflict, not as success.
 				if(result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update canvassdetail as it has been updated by someone else");
 				}
 				// Taken from the command after execution because the procedure returns the new or

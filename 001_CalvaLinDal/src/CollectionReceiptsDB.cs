@@ -356,6 +356,7 @@ namespace CalvaLin.Dal
                 // inserts and updates. If it runs with NOCOUNT on, every save would throw here.
                 if (rowsAffected == 0) // will only happen if update is attempted and record has not been modified
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update collectionreceipts as it has been updated by someone else");
                 }
 

@@ -147,6 +147,7 @@ namespace CalvaLin.Dal
                 // returns when the procedure runs with NOCOUNT on, passes this check.
                 if (tempResult == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update collectionreceiptsdetail as it has been updated by someone else");
                 }
 

@@ -163,6 +163,7 @@ namespace CalvaLin.Dal
                 // count relies on the procedure reporting affected rows.
                 if (rowAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update customer as it has been updated by someone else");
                 }
                 // The id is read while the command is still open, after the procedure has run.

@@ -146,6 +146,7 @@ namespace CalvaLin.Dal
                 // report at least one row on a successful insert or update.
                 if (recordsaffected == 0)
                 {
+                    myDbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update customerpodetail as it has been updated by someone else");
                 }
 

@@ -384,6 +384,7 @@ namespace CalvaLin.Dal
                 // procedure runs with NOCOUNT on, this returns -1, which passes as success.
                 if (rows == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update erpworkingtable as it has been updated by someone else");
                 }
                 else

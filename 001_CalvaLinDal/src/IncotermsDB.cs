@@ -145,6 +145,7 @@ namespace CalvaLin.Dal
                 // Zero rows affected is reported as a concurrent change by another user.
                 if (rowCount == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update meter as it has been updated by someone else");
                 }
 

@@ -158,6 +158,7 @@ namespace CalvaLin.Dal
                 // loaded; nothing is saved and no id is returned.
                 if (i == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update inventory as it has been updated by someone else");
                 }
                 // The id has to be read while the command is still in scope, because it comes back

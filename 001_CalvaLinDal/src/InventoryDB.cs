@@ -144,6 +144,7 @@ namespace CalvaLin.Dal
                 // is refused.
                 if (rowCount == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update inventory as it has been updated by someone else");
                 }
 

@@ -168,6 +168,7 @@ namespace CalvaLin.Dal
                 // refused.
                 if (i == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update issuance as it has been updated by someone else");
                 }
                 // Returns the id for a new record or the existing id for an update, read from the

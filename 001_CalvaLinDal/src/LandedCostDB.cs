@@ -134,6 +134,7 @@ namespace CalvaLin.Dal
                 // Zero rows affected is treated as a concurrent change by another user.
                 if (rowAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update landedcost as it has been updated by someone else");
                 }
                 id = Helpers.GetBusinessBaseId(myCommand);

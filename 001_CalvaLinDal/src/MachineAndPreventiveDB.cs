@@ -189,8 +189,7 @@ namespace CalvaLin.Dal
         // concurrent edit rather than returned as a normal result.
         if (rowsAffected == 0)
         {
-          // The connection is not closed explicitly on this path; disposing the command at the end
-          // of the using block is left to handle it.
+          cmd.Connection.Close();
           throw new DBConcurrencyException("Can't update meter as it has been updated by someone else");
         }
         else

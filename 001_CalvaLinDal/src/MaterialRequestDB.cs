@@ -158,6 +158,7 @@ namespace CalvaLin.Dal
         // No affected rows is treated as a concurrent edit and thrown as DBConcurrencyException.
         if (rowsAffected == 0)
         {
+          cmd.Connection.Close();
           throw new DBConcurrencyException("Can't update materialrequest as it has been updated by someone else");
         }
         else

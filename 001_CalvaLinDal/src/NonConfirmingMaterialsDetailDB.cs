@@ -183,6 +183,7 @@ namespace CalvaLin.Dal
 				int rowsAffected = myCommand.ExecuteNonQuery();
 				if (rowsAffected == 0)
 				{
+					myCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update nonconfirmingmaterialsdetail as it has been updated by someone else");
 				}
 				result = Helpers.GetBusinessBaseId(myCommand);

@@ -155,7 +155,7 @@ namespace CalvaLin.Dal
 
 				// Zero affected rows is taken as a concurrency conflict, so the procedure must
 				// report a nonzero row count on success or every save fails.
-				if(_intRowAffected ==0) throw(new DBConcurrencyException("Can't update notificationlogs as it has been updated by someone else"));
+				if(_intRowAffected ==0) { dbCommand.Connection.Close(); throw(new DBConcurrencyException("Can't update notificationlogs as it has been updated by someone else")); }
 
 				_rowCount = Helpers.GetBusinessBaseId(dbCommand);
 

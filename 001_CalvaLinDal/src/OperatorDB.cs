@@ -141,8 +141,8 @@ namespace CalvaLin.Dal
 				int _intRowAffected = dbCommand.ExecuteNonQuery();
 
 				// A save that affects no rows is treated as lost to a concurrent update, and the
-				// open connection is then released only when the using block disposes the command.
-				if(_intRowAffected ==0) throw(new DBConcurrencyException("Can't update producttracking as it has been updated by someone else"));
+				// connection is closed before the exception is raised.
+				if(_intRowAffected ==0) { dbCommand.Connection.Close(); throw(new DBConcurrencyException("Can't update producttracking as it has been updated by someone else")); }
 
 				_rowCount = Helpers.GetBusinessBaseId(dbCommand);
 

@@ -264,6 +264,7 @@ namespace CalvaLin.Dal
 				int result = myCommand.ExecuteNonQuery();
 				if (result == 0)
 				{
+					myCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update product as it has been updated by someone else");
 				}
 
@@ -324,6 +325,7 @@ namespace CalvaLin.Dal
 				// affected rows.
 				if (result == 0)
 				{
+					myCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update product as it has been updated by someone else");
 				}
 

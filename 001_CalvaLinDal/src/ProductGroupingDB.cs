@@ -141,7 +141,7 @@ namespace CalvaLin.Dal
 
 				// Zero rows means the update matched nothing, and this is reported as a
 				// concurrency conflict.
-				if(_intRowAffected ==0) throw(new DBConcurrencyException("Can't update productgrouping as it has been updated by someone else"));
+				if(_intRowAffected ==0) { dbCommand.Connection.Close(); throw(new DBConcurrencyException("Can't update productgrouping as it has been updated by someone else")); }
 
 				// The returned value is the id read after execution by Helpers.GetBusinessBaseId,
 				// not a row count.

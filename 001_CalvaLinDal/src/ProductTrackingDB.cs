@@ -150,7 +150,7 @@ namespace CalvaLin.Dal
                 {
                     int returnValue = myCommand.ExecuteNonQuery();
                     // Zero affected rows is taken as a lost concurrency check; the id is then never
-                    // read and the exception leaves the using block to dispose the command.
+                    // read and the finally block closes the connection.
                     if (returnValue == 0)
                     {
                         throw new DBConcurrencyException("Can't update producttracking as it has been updated by someone else");

@@ -243,10 +243,11 @@ namespace CalvaLin.Dal
                 dbCommand.Connection.Open();
                 int rowAffected = dbCommand.ExecuteNonQuery();
                 // Zero rows affected is read as another user having changed the row first, so the
-                // save fails rather than returning a stale id. The connection is then closed by
-                // the using block's disposal, not by the Close call below.
+                // save fails rather than returning a stale id. The connection is closed before the
+                // exception is raised.
                 if (rowAffected == 0)
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update provisionforsuppliesandmaterials as it has been updated by someone else");
                 }
                 // Must follow ExecuteNonQuery, since the id comes back in a parameter the

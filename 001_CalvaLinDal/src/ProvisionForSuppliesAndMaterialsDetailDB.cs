@@ -175,6 +175,7 @@ namespace CalvaLin.Dal
                 int rowAffected = dbCommand.ExecuteNonQuery();
                 if (rowAffected == 0)
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update provisionforsuppliesandmaterialsdetail as it has been updated by someone else");
                 }
                 // Read after execution, since the procedure returns the saved id through a

@@ -232,6 +232,7 @@ namespace CalvaLin.Dal
                 // must affect at least one row.
                 if (rowsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update purchasedebitmemo as it has been updated by someone else");
                 }
 

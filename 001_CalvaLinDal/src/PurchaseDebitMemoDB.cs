@@ -255,6 +255,7 @@ namespace CalvaLin.Dal
                 // the method before the id is read.
                 if (rowsaffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update purchasedebitmemo as it has been updated by someone else");
                 }
 

@@ -180,6 +180,7 @@ namespace CalvaLin.Dal
                 // DBConcurrencyException before any id is read.
                 if (rowsaffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update purchasedebitmemodetail as it has been updated by someone else");
                 }
 

@@ -257,6 +257,7 @@ namespace CalvaLin.Dal
                 // back.
                 if (rowAffected == 0)
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update purchaseOrder as it has been updated by someone else");
                 }
 

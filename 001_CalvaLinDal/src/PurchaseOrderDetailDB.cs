@@ -192,9 +192,10 @@ namespace CalvaLin.Dal
                 int totalRowsAffected = cmd.ExecuteNonQuery();
                 // Zero affected rows is treated as a concurrency conflict, so the stored procedure
                 // must report at least one affected row for every successful insert or update. The
-                // exception skips the explicit Close, and the using block disposes the command.
+                // connection is closed before the exception is raised.
                 if (totalRowsAffected == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update purchaseorderdetail as it has been updated by someone else");
                 }
 

@@ -170,6 +170,7 @@ namespace CalvaLin.Dal
 				// save is refused rather than reported as a success.
 				if(returnValue == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update purchaseorderprintdetail as it has been updated by someone else");
 				}
 

@@ -292,6 +292,7 @@ namespace CalvaLin.Dal
                 // since it was loaded updates nothing and this throws.
                 if (numberOfRecordsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException(
                         "Can't update purchaseRequest as it has been updated by someone else");
                 }

@@ -234,6 +234,7 @@ namespace CalvaLin.Dal
 				// rejected rather than silently lost.
 				if (result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update purchaserequestdetail as it has been updated by someone else");
 				}
                 // The id is read from the command after execution. For an insert it is the new

@@ -159,6 +159,7 @@ namespace CalvaLin.Dal
 				// Zero affected rows is treated as a concurrent change and raised as an exception.
 				if(returnValue == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update purchasing as it has been updated by someone else");
 				}
 

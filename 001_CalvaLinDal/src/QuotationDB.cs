@@ -154,6 +154,7 @@ namespace CalvaLin.Dal
 				// exception leaves the caller's entity unsaved.
 				if (result == 0)
 				{
+					dbCommand.Connection.Close();
 					throw new DBConcurrencyException("Can't update quotation as it has been updated by someone else");
 				}
                 // Taken from the command after execution. On insert this is the key the database

@@ -84,6 +84,7 @@ namespace CalvaLin.Dal
                 int rowAffected = cmd.ExecuteNonQuery();
                 if (rowAffected == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException(
                         "Can't update receiptsmaterialsinspection as it has been updated by someone else");
                 }
@@ -160,6 +161,7 @@ namespace CalvaLin.Dal
                 int rowAffected = cmd.ExecuteNonQuery();
                 if (rowAffected == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException(
                         "Can't update receiptsmaterialsinspection as it has been updated by someone else");
                 }

@@ -235,6 +235,7 @@ namespace CalvaLin.Dal
 				// silent no-op.
 				if (ret == 0)
 				{
+					cmd.Connection.Close();
 					throw new DBConcurrencyException("Can't update receiptsmaterialbarcode as it has been updated by someone else");
 				}
                 // The id must be read while the command and its parameters are still alive, before

@@ -396,11 +396,11 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Open();
             affectedRows = myCommand.ExecuteNonQuery();
             // If no rows are affected, the update is treated as lost to a concurrent change or
-            // deletion. A DBConcurrencyException is raised, the connection is left open, and it
-            // closes only when the command is disposed.
+            // deletion. The connection is closed and a DBConcurrencyException is raised.
             if (affectedRows == 0)
             {
                 // exception: update no rows affected so some else has deleted the reocrd
+                myCommand.Connection.Close();
                 throw new DBConcurrencyException("Can't update receiving as it has been updated by someone else");
             }
             // From here on, affectedRows holds the id returned through the parameters set by

@@ -243,11 +243,11 @@ namespace CalvaLin.Dal
                 int result = myCommand.ExecuteNonQuery();
 
                 // ExecuteNonQuery reports the rows the procedure affected. Zero is read as a lost
-                // concurrent update and raised as DBConcurrencyException. The using block still
-                // disposes the command, so skipping the Close below on this path does not leave
-                // the connection open.
+                // concurrent update and raised as DBConcurrencyException, after the connection is
+                // closed.
                 if (result == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update receiving as it has been updated by someone else");
                 }
                 else

@@ -160,6 +160,7 @@ namespace CalvaLin.Dal
                 // ignored.
                 if (ret == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update reopenedservicerequest as it has been updated by someone else");
                 }
                 // The saved id is read from the command before it is disposed.

@@ -151,6 +151,7 @@ namespace CalvaLin.Dal
                 // so the save is reported as a concurrency conflict instead of a silent no-op.
                 if (result == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update replacementfromsupplier as it has been updated by someone else");
                 }
                 else

@@ -131,6 +131,7 @@ namespace CalvaLin.Dal
                 int result = myCommand.ExecuteNonQuery();
                 if (result == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update replacementfromsupplierdetail as it has been updated by someone else");
                 }
                 else

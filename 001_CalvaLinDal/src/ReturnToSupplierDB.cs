@@ -188,6 +188,7 @@ namespace CalvaLin.Dal
                 // to have changed after it was loaded.
                 if (result == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update returntosupplier as it has been updated by someone else");
                 }
                 else

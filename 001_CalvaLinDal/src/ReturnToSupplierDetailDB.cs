@@ -200,6 +200,7 @@ namespace CalvaLin.Dal
 				// block closes the connection.
 				if (rowAffected == 0)
 				{
+					cmd.Connection.Close();
 					throw new DBConcurrencyException("Can't update returntosupplierdetail as it has been updated by someone else");
 				}
 

@@ -124,6 +124,7 @@ namespace CalvaLin.Dal
 
 				if (rowAffected == 0)
 				{
+					cmd.Connection.Close();
 					throw new DBConcurrencyException("Can't update returntosuppliershippinglabel as it has been updated by someone else");
 				}
 

@@ -143,6 +143,7 @@ namespace CalvaLin.Dal
 
 				if (rowAffected == 0)
 				{
+					cmd.Connection.Close();
 					throw new DBConcurrencyException("Can't update returntowarehouse as it has been updated by someone else");
 				}
 

@@ -192,7 +192,10 @@ namespace CalvaLin.Dal
 
                 //Ensure at the Operation was performed on over one Row
                 if (affected == 0)
+                {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update roleaccess as it has been updated by someone else");
+                }
 
                 //Get the Id of the Record that was updated
                 myint = Helpers.GetBusinessBaseId(cmd);

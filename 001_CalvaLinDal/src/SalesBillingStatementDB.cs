@@ -249,9 +249,10 @@ namespace CalvaLin.Dal
                 int records = myCommand.ExecuteNonQuery();
 
                 // Zero rows affected is treated as a concurrency conflict; the connection is
-                // disposed by the using block when this throws.
+                // closed before this throws.
                 if (records == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update salesbillingstatement as it has been updated by someone else");
                 }
 

@@ -174,6 +174,7 @@ namespace CalvaLin.Dal
                 // or update.
                 if (numberOfRecordAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException(
                         "Can't update salesbillingstatementdetail as it has been updated by someone else");
                 }

@@ -221,6 +221,7 @@ namespace CalvaLin.Dal
                 // statement-line Save.
                 if (numberOfRecordAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException(
                         "Can't update salescreditmemo as it has been updated by someone else");
                 }

@@ -131,6 +131,7 @@ namespace CalvaLin.Dal
                 // NOCOUNT ON in it would make every save throw.
                 if (myRowsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update salescreditmemodetail as it has been updated by someone else");
                 }
 

@@ -188,6 +188,7 @@ namespace CalvaLin.Dal
                 // a nonzero row count whenever it succeeds.
                 if (myRowsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new System.Data.DBConcurrencyException("Can't update salesdebitmemo as it has been updated by someone else");
                 }
 

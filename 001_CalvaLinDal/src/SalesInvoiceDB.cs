@@ -253,6 +253,7 @@ namespace CalvaLin.Dal {
 				// Zero affected rows is taken as a concurrency conflict, so the procedure must
 				// report at least one affected row on every successful insert or update.
 				if(result == 0){
+					cmd.Connection.Close();
 					throw new DBConcurrencyException("Can't update salesinvoice as it has been updated by someone else");
 				}
 			

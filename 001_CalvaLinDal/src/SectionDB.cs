@@ -165,6 +165,7 @@ namespace CalvaLin.Dal
                 // every save throw.
                 if( intResult == 0 )
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException( "Can't update section as it has been updated by someone else" );
                 }
                 else

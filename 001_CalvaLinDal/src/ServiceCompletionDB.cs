@@ -240,6 +240,7 @@ namespace CalvaLin.Dal
                 // procedure returning a row count.
                 if( intResult == 0 )
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException( "Can't update servicecompletion as it has been updated by someone else" );
                 }
                 else

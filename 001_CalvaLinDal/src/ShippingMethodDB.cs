@@ -156,6 +156,7 @@ namespace CalvaLin.Dal
                 // Zero affected rows is taken to mean the record changed underneath the caller.
                 if( intResult == 0 )
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException( "Can't update producttracking as it has been updated by someone else" );
                 }
                 else

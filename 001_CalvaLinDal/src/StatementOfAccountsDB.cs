@@ -174,6 +174,7 @@ namespace CalvaLin.Dal
 				{
 					// if the record can't be updated due to concurrency problems,
 					// throw exception
+					myCommand.Connection.Close();
 					throw new System.Data.DBConcurrencyException("Can't update statementofaccounts as it has been updated by someone else");
 				}
 

@@ -138,6 +138,7 @@ namespace CalvaLin.Dal
                 
                 if (rowCount == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update supplieraccreditation as it has been updated by someone else");
                 }
 

@@ -158,6 +158,7 @@ namespace CalvaLin.Dal
                 
                 if (rowCount == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update supplieraccreditationdetail as it has been updated by someone else");
                 }
 

@@ -129,6 +129,7 @@ namespace CalvaLin.Dal
                 
                 if (rowCount == 0)
                 {
+                    cmd.Connection.Close();
                     throw new DBConcurrencyException("Can't update meter as it has been updated by someone else");
                 }
 

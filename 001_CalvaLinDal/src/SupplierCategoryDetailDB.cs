@@ -195,6 +195,7 @@ namespace CalvaLin.Dal
                 // ExecuteNonQuery returns -1 and this check does not fire.
                 if (recordsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update supplier_categorydetail as it has been updated by someone else");
                 }
 

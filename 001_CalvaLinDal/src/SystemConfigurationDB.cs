@@ -141,6 +141,7 @@ namespace CalvaLin.Dal
                 // the procedure reports row counts, because -1 passes the check.
                 if (recordsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update system configuration as it has been updated by someone else.");
                 }
                 systemconfigurationId = Helpers.GetBusinessBaseId(myCommand);

@@ -159,6 +159,7 @@ namespace CalvaLin.Dal
                 // on the procedure reporting row counts, since -1 would pass.
                 if (recordsAffected == 0)
                 {
+                    myCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update meter as it has been updated by someone else");
                 }
 

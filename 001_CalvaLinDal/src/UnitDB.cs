@@ -165,6 +165,7 @@ namespace CalvaLin.Dal
                 // silent no-op.
                 if (noOfRows == 0)
                 {
+                    dbCommand.Connection.Close();
                     throw new DBConcurrencyException("Can't update unit as it has been updated by someone else");
                 }
 

@@ -162,6 +162,7 @@ namespace CalvaLin.Dal
                 // must report at least one affected row on every successful insert or update.
                 if (rowsAffected == 0)
                 {
+                    cmdWarehouse.Connection.Close();
                     throw new DBConcurrencyException("Can't update warehouse as it has been updated by someone else");
                 }
 

@@ -157,6 +157,7 @@ namespace CalvaLin.Dal
 
                 if (rowsAffected == 0)
                 {
+                    cmdWorkCenter.Connection.Close();
                     throw new DBConcurrencyException("Can't update workcenter as it has been updated by someone else");
                 }
 
