@@ -282,8 +282,8 @@ namespace CalvaLin.Dal
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "SELECT * FROM qCommonSelvinix_db.dbo.syBa_fnGetListRSMMonitoringTransactionCount(@start_date, @end_date)";
 
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", (object)myERPWorkingTableCriteria.mStartDate ?? DBNull.Value);
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", (object)myERPWorkingTableCriteria.mEndDate ?? DBNull.Value);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", myERPWorkingTableCriteria.mStartDate != DateTime.MinValue ? (object)myERPWorkingTableCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", myERPWorkingTableCriteria.mEndDate != DateTime.MinValue ? (object)myERPWorkingTableCriteria.mEndDate : DBNull.Value);
 
                 cmd.Connection.Open();
 

@@ -339,8 +339,8 @@ namespace CalvaLin.Dal
                 dbCommand.CommandType = CommandType.Text;
                 dbCommand.CommandText = "SELECT * FROM syBa_fnGetListPurchaseOrderTransactionCount(@start_date, @end_date, @start_delivery_date, @end_delivery_date)";
 
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", (object)purchaseOrderCriteria.mStartDate ?? DBNull.Value);
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", (object)purchaseOrderCriteria.mEndDate ?? DBNull.Value);
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", purchaseOrderCriteria.mStartDate != DateTime.MinValue ? (object)purchaseOrderCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", purchaseOrderCriteria.mEndDate != DateTime.MinValue ? (object)purchaseOrderCriteria.mEndDate : DBNull.Value);
                 Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_delivery_date", (object)purchaseOrderCriteria.mStartDeliveyDate ?? DBNull.Value);
                 Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_delivery_date", (object)purchaseOrderCriteria.mEndDeliveryDate ?? DBNull.Value);
 
