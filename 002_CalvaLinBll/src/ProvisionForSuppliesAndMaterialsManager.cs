@@ -116,9 +116,21 @@ namespace CalvaLin.Bll
         /// </summary>
         public static int PrintUpdate(ProvisionForSuppliesAndMaterials myProvisionForSuppliesAndMaterials)
         {
+            ProvisionForSuppliesAndMaterials itemBeforePrint = GetItem(myProvisionForSuppliesAndMaterials.mId);
             if (ProvisionForSuppliesAndMaterialsDB.PrintUpdate(myProvisionForSuppliesAndMaterials.mId))
             {
-                AuditUpdate(myProvisionForSuppliesAndMaterials);
+                // The stored row is read before and after the DB call, so the audit compares the
+                // row as it was with the row that reflects the print update.
+                ProvisionForSuppliesAndMaterials itemAfterPrint = GetItem(myProvisionForSuppliesAndMaterials.mId);
+                itemAfterPrint.mUserId = myProvisionForSuppliesAndMaterials.mUserId;
+                AuditCollection myAuditCollection = ProvisionForSuppliesAndMaterialsAudit.Audit(itemAfterPrint, itemBeforePrint);
+                if (myAuditCollection != null)
+                {
+                    foreach (CalvaLin.BusinessEntities.Audit itemAudit in myAuditCollection)
+                    {
+                        AuditManager.Save(itemAudit);
+                    }
+                }
                 return myProvisionForSuppliesAndMaterials.mId;
             }
             else

@@ -256,9 +256,21 @@ namespace CalvaLin.Bll
         /// </summary>
         public static int PrintUpdate(PurchaseOrder myPurchaseOrder)
         {
+            PurchaseOrder itemBeforePrint = GetItem(myPurchaseOrder.mId);
             if (PurchaseOrderDB.PrintUpdate(myPurchaseOrder.mId))
             {
-                AuditUpdate(myPurchaseOrder);
+                // The stored row is read before and after the DB call, so the audit compares the
+                // row as it was with the row that reflects the print update.
+                PurchaseOrder itemAfterPrint = GetItem(myPurchaseOrder.mId);
+                itemAfterPrint.mUserId = myPurchaseOrder.mUserId;
+                AuditCollection myAuditCollection = PurchaseOrderAudit.Audit(itemAfterPrint, itemBeforePrint);
+                if (myAuditCollection != null)
+                {
+                    foreach (Audit itemAudit in myAuditCollection)
+                    {
+                        AuditManager.Save(itemAudit);
+                    }
+                }
                 return myPurchaseOrder.mId;
             }
             else

@@ -99,9 +99,21 @@ namespace CalvaLin.Bll
 		/// </summary>
 		public static int PrintUpdate(PurchaseRequest myPurchaseRequest)
 		{
+            PurchaseRequest itemBeforePrint = GetItem(myPurchaseRequest.mId);
             if (PurchaseRequestDB.PrintUpdate(myPurchaseRequest.mId))
             {
-                AuditUpdate(myPurchaseRequest);
+                // The stored row is read before and after the DB call, so the audit compares the
+                // row as it was with the row that reflects the print update.
+                PurchaseRequest itemAfterPrint = GetItem(myPurchaseRequest.mId);
+                itemAfterPrint.mUserId = myPurchaseRequest.mUserId;
+                AuditCollection myAuditCollection = PurchaseRequestAudit.Audit(itemAfterPrint, itemBeforePrint);
+                if (myAuditCollection != null)
+                {
+                    foreach (Audit itemAudit in myAuditCollection)
+                    {
+                        AuditManager.Save(itemAudit);
+                    }
+                }
                 return myPurchaseRequest.mId;
             }
             else return 0;

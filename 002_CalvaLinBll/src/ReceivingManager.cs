@@ -144,11 +144,21 @@ namespace CalvaLin.Bll
         /// </summary>
         public static int PrintUpdate(Receiving myReceiving)
         {
+            Receiving itemBeforePrint = GetItem(myReceiving.mId);
             if (ReceivingDB.PrintUpdate(myReceiving.mId))
             {
-                // Runs after the print update, so the diff is taken against the row as already
-                // updated.
-                AuditUpdate(myReceiving);
+                // The stored row is read before and after the DB call, so the audit compares the
+                // row as it was with the row that reflects the print update.
+                Receiving itemAfterPrint = GetItem(myReceiving.mId);
+                itemAfterPrint.mUserId = myReceiving.mUserId;
+                AuditCollection myAuditCollection = CalvaLin.Audit.ReceivingAudit.Audit(itemAfterPrint, itemBeforePrint);
+                if (myAuditCollection != null)
+                {
+                    foreach (BusinessEntities.Audit itemAudit in myAuditCollection)
+                    {
+                        AuditManager.Save(itemAudit);
+                    }
+                }
                 return myReceiving.mId;
             }
             else
