@@ -132,6 +132,8 @@ namespace CalvaLin.Tests
 
             Assert.Equal(myId, CanvassManager.PrintUpdate(myCanvass));
             Assert.True(CanvassManager.GetItem(myId).mIsReprinted);
+            Assert.Equal("False>True", Database.Scalar("SELECT old_value || '>' || new_value FROM audit WHERE table_id = @p0 AND row_id = @p1 AND field_name = 'mIsReprinted'",
+                (int)Audit.enumAuditableTable.Canvass, myId));
 
             Assert.Equal(myQuote.mId, CanvassDetailSupplierManager.Delete(myQuote));
             Assert.Equal(myLine.mId, CanvassDetailManager.Delete(myLine));
@@ -178,6 +180,8 @@ namespace CalvaLin.Tests
             CustomerPOCriteria myByDate = new CustomerPOCriteria { mStartDate = myDate, mEndDate = myDate };
             Assert.Equal("rush", Assert.Single(CustomerPOManager.GetList(myByDate)).mRemarks);
             Assert.Equal(1, CustomerPOManager.SelectCountForGetList(myByDate));
+            CustomerPOCriteria myForDrByDate = new CustomerPOCriteria { mForDr = true, mStartDate = myDate, mEndDate = myDate };
+            Assert.Equal(CustomerPOManager.GetList(myForDrByDate).Count, CustomerPOManager.SelectCountForGetList(myForDrByDate));
             CustomerPODetailCriteria myLinesOf = new CustomerPODetailCriteria { mCustomerPOId = myId };
             CustomerPODetail myLine = Assert.Single(CustomerPODetailManager.GetList(myLinesOf));
             Assert.Equal(10m, myLine.mAmount);

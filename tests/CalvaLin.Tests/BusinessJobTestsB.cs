@@ -216,6 +216,7 @@ namespace CalvaLin.Tests
             };
             Assert.Equal(1, Database.ClosingMessages(() => LandedCostManager.Save(myLandedCost)));
             int myId = myLandedCost.mId;
+            Assert.Single(NotificationLogsManager.GetList(), n => n.mTransactionRefId == myId && n.mNotifMsg == myNumber + " has been posted");
 
             LandedCost myStored = LandedCostManager.GetItem(myId);
             Assert.Equal(myNumber, myStored.mNumber);

@@ -157,6 +157,8 @@ namespace CalvaLin.Tests
             Assert.Equal("with items", myListed.mRemarks);
             Assert.Equal(7.5m, myListed.mTotalAmount);
             Assert.Equal(myInvoices.Count, SalesInvoiceManager.SelectCountForGetList(myToday));
+            // With no dates the status counts take every invoice.
+            Assert.True(Assert.Single(CalvaLin.Dal.SalesInvoiceDB.GetTransactionCount(new SalesInvoiceCriteria())).mTotal >= myInvoices.Count);
 
             SalesInvoiceDetailCriteria myItems = new SalesInvoiceDetailCriteria { mSalesinvoiceId = myId };
             SalesInvoiceDetail myItem = Assert.Single(SalesInvoiceDetailManager.GetList(myItems));

@@ -63,6 +63,7 @@ namespace CalvaLin.Tests
             PurchaseOrder myOrdersBefore = Assert.Single(PurchaseOrderDB.GetTransactionCount(myOrdersOfDay));
             PurchaseOrderCriteria myNextDay = new PurchaseOrderCriteria { mStartDate = myDay.AddDays(1), mEndDate = myDay.AddDays(1) };
             int myNextDayBefore = Assert.Single(PurchaseOrderDB.GetTransactionCount(myNextDay)).mTotal;
+            int myFromDayBefore = Assert.Single(PurchaseOrderDB.GetTransactionCount(new PurchaseOrderCriteria { mStartDate = myDay })).mTotal;
 
             PurchaseRequest myOrdered = NewRequest(myDay, 0);
             PurchaseRequest myChecked = NewRequest(myDay, 7);
@@ -84,6 +85,8 @@ namespace CalvaLin.Tests
             Assert.Equal(myOrdersBefore.mTotal + 1, myOrders.mTotal);
             Assert.Equal(PurchaseOrderManager.SelectCountForGetList(myOrdersOfDay), myOrders.mTotal);
             Assert.Equal(myNextDayBefore, Assert.Single(PurchaseOrderDB.GetTransactionCount(myNextDay)).mTotal);
+            // No end date: every order from the day on is counted.
+            Assert.Equal(myFromDayBefore + 1, Assert.Single(PurchaseOrderDB.GetTransactionCount(new PurchaseOrderCriteria { mStartDate = myDay })).mTotal);
 
             PurchaseOrderManager.Delete(myOrder);
             Assert.Equal(myRequestsBefore.mForChecking + 2, Assert.Single(PurchaseRequestDB.GetTransactionCount(myRequestsOfDay)).mForChecking);

@@ -136,7 +136,11 @@ namespace CalvaLin.Tests
             DepartmentManager.Save(myDepartment);
             DepartmentManager.Delete(myDepartment);
 
-            Assert.Throws<System.Data.DBConcurrencyException>(() => DepartmentManager.Save(myDepartment));
+            // Each refused save gives its connection back, so more refusals than the connection
+            // pool holds (100) still leave the list answering.
+            for (int i = 0; i <= 100; i++)
+                Assert.Throws<System.Data.DBConcurrencyException>(() => DepartmentManager.Save(myDepartment));
+            Assert.Equal(0, DepartmentManager.SelectCountForGetList(new DepartmentCriteria { mCode = myDepartment.mCode }));
         }
 
         [Fact]
