@@ -228,9 +228,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
 
             myAudit.mUserId = myCollectionReceipts.mUserId;
-            myAudit.mTableId = 72; // 72 = Collection Receipts
+            myAudit.mTableId = (short)enumAuditableTable.CollectionReceipts; // 72 = Collection Receipts
             myAudit.mRowId = id;
-            myAudit.mActionId = 1; // 1 = Add
+            myAudit.mActionId = (byte)enumAuditAction.Insert; // 1 = Add
 
             AuditDB.Save(myAudit);
         }
@@ -240,9 +240,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
 
             myAudit.mUserId = myCollectionReceipts.mUserId;
-            myAudit.mTableId = 72; // 72 = Collection Receipts
+            myAudit.mTableId = (short)enumAuditableTable.CollectionReceipts; // 72 = Collection Receipts
             myAudit.mRowId = myCollectionReceipts.mId;
-            myAudit.mActionId = 3; // 3 = Delete
+            myAudit.mActionId = (byte)enumAuditAction.Delete; // 3 = Delete
 
             AuditDB.Save(myAudit);
         }

@@ -169,9 +169,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
 
             myAudit.mUserId = myCustomerAddressesDetail.mUserId;
-            myAudit.mTableId = 53; // 53 = Customeraddressesdetail
+            myAudit.mTableId = (short)enumAuditableTable.CustomerAddressesDetail; // 53 = Customeraddressesdetail
             myAudit.mRowId = id;
-            myAudit.mActionId = 1; // 1 = Add
+            myAudit.mActionId = (byte)enumAuditAction.Insert; // 1 = Add
 
             AuditDB.Save(myAudit);
         }
@@ -181,9 +181,9 @@ namespace CalvaLin.Bll
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
 
             myAudit.mUserId = myCustomerAddressesDetail.mUserId;
-            myAudit.mTableId = 53; // 53 = Customeraddressesdetail
+            myAudit.mTableId = (short)enumAuditableTable.CustomerAddressesDetail; // 53 = Customeraddressesdetail
             myAudit.mRowId = myCustomerAddressesDetail.mId;
-            myAudit.mActionId = 3; // 3 = Delete
+            myAudit.mActionId = (byte)enumAuditAction.Delete; // 3 = Delete
 
             AuditDB.Save(myAudit);
         }

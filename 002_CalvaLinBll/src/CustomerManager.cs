@@ -188,18 +188,18 @@ namespace CalvaLin.Bll
             audit.mUserId = myCustomer.mUserId;
             // Insert and delete audits share this table id and differ only in mActionId: 1 on
             // insert, 3 on delete.
-            audit.mTableId = 3;
+            audit.mTableId = (short)Audit.enumAuditableTable.Customer;
             audit.mRowId = id;
-            audit.mActionId = 1;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
         static void AuditDelete(Customer myCustomer)
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myCustomer.mUserId;
-            audit.mTableId = 3;
+            audit.mTableId = (short)Audit.enumAuditableTable.Customer;
             audit.mRowId = myCustomer.mId;
-            audit.mActionId = 3;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
         static void AuditUpdate(Customer myCustomer)

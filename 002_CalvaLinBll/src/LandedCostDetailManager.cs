@@ -151,7 +151,7 @@
        myAudit.mUserId = myLandedCostDetail.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.LandedCostDetail;
        myAudit.mRowId = id; 
-       myAudit.mActionId = 1;//add operation
+       myAudit.mActionId = (byte)enumAuditAction.Insert;//add operation
        AuditDB.Save(myAudit);
     }
     private static void AuditDelete(LandedCostDetail myLandedCostDetail)
@@ -160,7 +160,7 @@
        myAudit.mUserId = myLandedCostDetail.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.LandedCostDetail;
        myAudit.mRowId = myLandedCostDetail.mId; 
-       myAudit.mActionId = 3;//delete operation
+       myAudit.mActionId = (byte)enumAuditAction.Delete;//delete operation
        AuditDB.Save(myAudit);
     
     }

@@ -169,7 +169,7 @@
        myAudit.mUserId = myLandedCost.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.LandedCost;
        myAudit.mRowId = id; 
-       myAudit.mActionId = 1;//add operation
+       myAudit.mActionId = (byte)enumAuditAction.Insert;//add operation
        AuditDB.Save(myAudit);
     }
     private static void AuditDelete(LandedCost myLandedCost)
@@ -178,7 +178,7 @@
        myAudit.mUserId = myLandedCost.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.LandedCost;
        myAudit.mRowId = myLandedCost.mId; 
-       myAudit.mActionId = 3;//delete operation
+       myAudit.mActionId = (byte)enumAuditAction.Delete;//delete operation
        AuditDB.Save(myAudit);
     
     }

@@ -128,7 +128,7 @@
        myAudit.mUserId = myMachineAndPreventive.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.MachineAndPreventive;
        myAudit.mRowId = id; 
-       myAudit.mActionId = 1;//add operation
+       myAudit.mActionId = (byte)enumAuditAction.Insert;//add operation
        AuditDB.Save(myAudit);
     }
     private static void AuditDelete(MachineAndPreventive myMachineAndPreventive)
@@ -137,7 +137,7 @@
        myAudit.mUserId = myMachineAndPreventive.mUserId;
        myAudit.mTableId = (short)enumAuditableTable.MachineAndPreventive;
        myAudit.mRowId = myMachineAndPreventive.mId; 
-       myAudit.mActionId = 3;//delete operation
+       myAudit.mActionId = (byte)enumAuditAction.Delete;//delete operation
        AuditDB.Save(myAudit);
     
     }

@@ -167,7 +167,7 @@ namespace CalvaLin.Bll
             Audit audit = new Audit
             {
                 mUserId = myNonConfirmingMaterialsDetail.mUserId,
-                mTableId = 109,
+                mTableId = (short)enumAuditableTable.NonConfirmingMaterialsDetail,
                 mRowId = id,
                 mActionId = (byte) enumAuditAction.Insert
             };
@@ -178,7 +178,7 @@ namespace CalvaLin.Bll
         {
             // Uses the same table id as the insert audit, so all audit rows for this table share
             // one id.
-            Audit audit = new Audit {mUserId = myNonConfirmingMaterialsDetail.mUserId, mTableId = 109, mRowId = myNonConfirmingMaterialsDetail.mId, mActionId = (byte) enumAuditAction.Delete};
+            Audit audit = new Audit {mUserId = myNonConfirmingMaterialsDetail.mUserId, mTableId = (short)enumAuditableTable.NonConfirmingMaterialsDetail, mRowId = myNonConfirmingMaterialsDetail.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

@@ -212,7 +212,7 @@ namespace CalvaLin.Bll
             Audit audit = new Audit
             {
                 mUserId = myNonConfirmingMaterials.mUserId,
-                mTableId = 108,
+                mTableId = (short)enumAuditableTable.NonConfirmingMaterials,
                 mRowId = id,
                 mActionId = (byte) enumAuditAction.Insert
             };
@@ -222,7 +222,7 @@ namespace CalvaLin.Bll
         private static void AuditDelete(NonConfirmingMaterials myNonConfirmingMaterials)
         {
             // Uses the same table id as the insert audit for this table.
-            Audit audit = new Audit {mUserId = myNonConfirmingMaterials.mUserId, mTableId = 108, mRowId = myNonConfirmingMaterials.mId, mActionId = (byte) enumAuditAction.Delete};
+            Audit audit = new Audit {mUserId = myNonConfirmingMaterials.mUserId, mTableId = (short)enumAuditableTable.NonConfirmingMaterials, mRowId = myNonConfirmingMaterials.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

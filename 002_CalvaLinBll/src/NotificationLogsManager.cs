@@ -153,7 +153,7 @@ namespace CalvaLin.Bll
             Audit audit = new Audit
             {
                 mUserId = myNotificationLogs.mUserId,
-                mTableId = 101,
+                mTableId = (short)enumAuditableTable.NotificationLogs,
                 mRowId = id,
                 mActionId = (byte) enumAuditAction.Insert
             };
@@ -162,7 +162,7 @@ namespace CalvaLin.Bll
 
         private static void AuditDelete(NotificationLogs myNotificationLogs)
         {
-            Audit audit = new Audit {mUserId = myNotificationLogs.mUserId, mTableId = 101, mRowId = myNotificationLogs.mId, mActionId = (byte) enumAuditAction.Delete};
+            Audit audit = new Audit {mUserId = myNotificationLogs.mUserId, mTableId = (short)enumAuditableTable.NotificationLogs, mRowId = myNotificationLogs.mId, mActionId = (byte) enumAuditAction.Delete};
             AuditDB.Save(audit);
         }
 

@@ -151,18 +151,18 @@ namespace CalvaLin.Bll
             audit.mUserId = myReceivingDetail.mUserId;
             // Insert and delete audits share this table id and differ only in mActionId: 1 on
             // insert, 3 on delete.
-            audit.mTableId = 14;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReceivingDetail;
             audit.mRowId = id;
-            audit.mActionId = 1;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
         static void AuditDelete(ReceivingDetail myReceivingDetail)
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myReceivingDetail.mUserId;
-            audit.mTableId = 14;
+            audit.mTableId = (short)Audit.enumAuditableTable.ReceivingDetail;
             audit.mRowId = myReceivingDetail.mId;
-            audit.mActionId = 3;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
         static void AuditUpdate(ReceivingDetail myReceivingDetail)

@@ -253,9 +253,9 @@ namespace CalvaLin.Bll
             //Audit logs for Insert
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReturnToSupplier.mUserId;
-            myAudit.mTableId = 47;
+            myAudit.mTableId = (short)enumAuditableTable.ReturnToSupplier;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -264,9 +264,9 @@ namespace CalvaLin.Bll
             //Audit logs for Delete
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReturnToSupplier.mUserId;
-            myAudit.mTableId = 47;
+            myAudit.mTableId = (short)enumAuditableTable.ReturnToSupplier;
             myAudit.mRowId = myReturnToSupplier.mId;
-            myAudit.mActionId = 3;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -148,9 +148,9 @@ namespace CalvaLin.Bll
             //Audit logs for Insert
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReturnToSupplierShippingLabel.mUserId;
-            myAudit.mTableId = 110;
+            myAudit.mTableId = (short)enumAuditableTable.ReturnToSupplierShippingLabel;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -159,9 +159,9 @@ namespace CalvaLin.Bll
             //Audit logs for Delete
             BusinessEntities.Audit myAudit = new BusinessEntities.Audit();
             myAudit.mUserId = myReturnToSupplierShippingLabel.mUserId;
-            myAudit.mTableId = 110;
+            myAudit.mTableId = (short)enumAuditableTable.ReturnToSupplierShippingLabel;
             myAudit.mRowId = myReturnToSupplierShippingLabel.mId;
-            myAudit.mActionId = 3;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -199,7 +199,7 @@ public static int SelectCountForGetList(ReturnToWarehouseDetailCriteria returnto
 	{
 		BusinessEntities.Audit audit	= new BusinessEntities.Audit();
 		audit.mUserId		= myReturnToWarehouseDetail.mUserId;
-		audit.mTableId		= 68;
+		audit.mTableId		= (short)Audit.enumAuditableTable.ReturnToWarehouseDetail;
 		audit.mRowId		= id;  
 		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
@@ -209,7 +209,7 @@ public static int SelectCountForGetList(ReturnToWarehouseDetailCriteria returnto
 	{
 		BusinessEntities.Audit audit = new BusinessEntities.Audit();
 		audit.mUserId		= myReturnToWarehouseDetail.mUserId;
-		audit.mTableId		= 68;
+		audit.mTableId		= (short)Audit.enumAuditableTable.ReturnToWarehouseDetail;
 		audit.mRowId		= myReturnToWarehouseDetail.mId;
 		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);

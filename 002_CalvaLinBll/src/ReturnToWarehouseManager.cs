@@ -225,7 +225,7 @@ public static int SelectCountForGetList(ReturnToWarehouseCriteria returntowareho
 	{
 		BusinessEntities.Audit audit	= new BusinessEntities.Audit();
 		audit.mUserId		= myReturnToWarehouse.mUserId;
-		audit.mTableId		= 67;
+		audit.mTableId		= (short)Audit.enumAuditableTable.ReturnToWarehouse;
 		audit.mRowId		= id;  
 		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
@@ -235,7 +235,7 @@ public static int SelectCountForGetList(ReturnToWarehouseCriteria returntowareho
 	{
 		BusinessEntities.Audit audit = new BusinessEntities.Audit();
 		audit.mUserId		= myReturnToWarehouse.mUserId;
-		audit.mTableId		= 67;
+		audit.mTableId		= (short)Audit.enumAuditableTable.ReturnToWarehouse;
 		audit.mRowId		= myReturnToWarehouse.mId;
 		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);

@@ -191,7 +191,7 @@ public static int SelectCountForGetList(RoleAccessDetailCriteria roleaccessdetai
 	{
 		BusinessEntities.Audit audit	= new BusinessEntities.Audit();
 		audit.mUserId		= myRoleAccessDetail.mUserId;
-		audit.mTableId		= 113;
+		audit.mTableId		= (short)Audit.enumAuditableTable.RoleAccessDetail;
 		audit.mRowId		= id;  
 		audit.mActionId		= (byte)Audit.enumAuditAction.Insert;		
 		AuditDB.Save(audit);
@@ -201,7 +201,7 @@ public static int SelectCountForGetList(RoleAccessDetailCriteria roleaccessdetai
 	{
 		BusinessEntities.Audit audit = new BusinessEntities.Audit();
 		audit.mUserId		= myRoleAccessDetail.mUserId;
-		audit.mTableId		= 113;
+		audit.mTableId		= (short)Audit.enumAuditableTable.RoleAccessDetail;
 		audit.mRowId		= myRoleAccessDetail.mId;
 		audit.mActionId		= (byte)Audit.enumAuditAction.Delete;
 		AuditDB.Save(audit);

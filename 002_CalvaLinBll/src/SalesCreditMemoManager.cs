@@ -223,9 +223,9 @@ namespace CalvaLin.Bll
             myAudit.mUserId = mySalesCreditMemo.mUserId;
             // Insert and delete audits use the same table id. Keep them in step with the audit
             // rows produced by SalesCreditMemoAudit.
-            myAudit.mTableId = 45;
+            myAudit.mTableId = (short)enumAuditableTable.SalesCreditMemo;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1; // insert
+            myAudit.mActionId = (byte)enumAuditAction.Insert; // insert
             AuditDB.Save(myAudit);
         }
 
@@ -233,9 +233,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySalesCreditMemo.mUserId;
-            myAudit.mTableId = 45;
+            myAudit.mTableId = (short)enumAuditableTable.SalesCreditMemo;
             myAudit.mRowId = mySalesCreditMemo.mId;
-            myAudit.mActionId = 3; // delete
+            myAudit.mActionId = (byte)enumAuditAction.Delete; // delete
             AuditDB.Save(myAudit);
         }
 

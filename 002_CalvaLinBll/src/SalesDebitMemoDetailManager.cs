@@ -168,9 +168,9 @@ namespace CalvaLin.Bll
             myAudit.mUserId = mySalesDebitMemoDetail.mUserId;
             // Insert and delete audits for lines share this table id. Keep it consistent with
             // SalesDebitMemoDetailAudit.
-            myAudit.mTableId = 52;
+            myAudit.mTableId = (short)enumAuditableTable.SalesDebitMemoDetail;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1; // insert
+            myAudit.mActionId = (byte)enumAuditAction.Insert; // insert
             AuditDB.Save(myAudit);
         }
 
@@ -178,9 +178,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySalesDebitMemoDetail.mUserId;
-            myAudit.mTableId = 52;
+            myAudit.mTableId = (short)enumAuditableTable.SalesDebitMemoDetail;
             myAudit.mRowId = mySalesDebitMemoDetail.mId;
-            myAudit.mActionId = 3; // delete
+            myAudit.mActionId = (byte)enumAuditAction.Delete; // delete
             AuditDB.Save(myAudit);
         }
 

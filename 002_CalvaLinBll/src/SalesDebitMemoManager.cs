@@ -217,9 +217,9 @@ namespace CalvaLin.Bll
             myAudit.mUserId = mySalesDebitMemo.mUserId;
             // Insert and delete audits for this memo type share this table id. Keep it aligned
             // with SalesDebitMemoAudit.
-            myAudit.mTableId = 51;
+            myAudit.mTableId = (short)enumAuditableTable.SalesDebitMemo;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1; // insert
+            myAudit.mActionId = (byte)enumAuditAction.Insert; // insert
             AuditDB.Save(myAudit);
         }
 
@@ -227,9 +227,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySalesDebitMemo.mUserId;
-            myAudit.mTableId = 51;
+            myAudit.mTableId = (short)enumAuditableTable.SalesDebitMemo;
             myAudit.mRowId = mySalesDebitMemo.mId;
-            myAudit.mActionId = 3; // delete
+            myAudit.mActionId = (byte)enumAuditAction.Delete; // delete
             AuditDB.Save(myAudit);
         }
 

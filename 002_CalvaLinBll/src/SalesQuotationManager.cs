@@ -281,9 +281,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySalesQuotation.mUserId;
-            myAudit.mTableId = 37;
+            myAudit.mTableId = (short)enumAuditableTable.SalesQuotation;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -291,9 +291,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySalesQuotation.mUserId;
-            myAudit.mTableId = 37;
+            myAudit.mTableId = (short)enumAuditableTable.SalesQuotation;
             myAudit.mRowId = mySalesQuotation.mId;
-            myAudit.mActionId = 3;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -197,9 +197,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySection.mUserId;
-            myAudit.mTableId = 71;
+            myAudit.mTableId = (short)enumAuditableTable.Section;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -207,9 +207,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = mySection.mUserId;
-            myAudit.mTableId = 71;
+            myAudit.mTableId = (short)enumAuditableTable.Section;
             myAudit.mRowId = mySection.mId;
-            myAudit.mActionId = 3;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -199,9 +199,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myServiceCompletion.mUserId;
-            myAudit.mTableId = 106;
+            myAudit.mTableId = (short)enumAuditableTable.ServiceCompletion;
             myAudit.mRowId = id;
-            myAudit.mActionId = 1;
+            myAudit.mActionId = (byte)enumAuditAction.Insert;
             AuditDB.Save(myAudit);
         }
 
@@ -209,9 +209,9 @@ namespace CalvaLin.Bll
         {
             Audit myAudit = new Audit();
             myAudit.mUserId = myServiceCompletion.mUserId;
-            myAudit.mTableId = 106;
+            myAudit.mTableId = (short)enumAuditableTable.ServiceCompletion;
             myAudit.mRowId = myServiceCompletion.mId;
-            myAudit.mActionId = 3;
+            myAudit.mActionId = (byte)enumAuditAction.Delete;
             AuditDB.Save(myAudit);
         }
 

@@ -147,9 +147,9 @@ namespace CalvaLin.Bll
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myWarehouse.mUserId;
-            audit.mTableId = 30;
+            audit.mTableId = (short)Audit.enumAuditableTable.Warehouse;
             audit.mRowId = id;
-            audit.mActionId = 1;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
        
@@ -157,9 +157,9 @@ namespace CalvaLin.Bll
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myWarehouse.mUserId;
-            audit.mTableId = 30;
+            audit.mTableId = (short)Audit.enumAuditableTable.Warehouse;
             audit.mRowId = myWarehouse.mId;
-            audit.mActionId = 3;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
 

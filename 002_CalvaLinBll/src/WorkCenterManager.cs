@@ -142,18 +142,18 @@ namespace CalvaLin.Bll
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myWorkCenter.mUserId;
-            audit.mTableId = 34;
+            audit.mTableId = (short)Audit.enumAuditableTable.WorkCenter;
             audit.mRowId = id;
-            audit.mActionId = 1;
+            audit.mActionId = (byte)Audit.enumAuditAction.Insert;
             AuditDB.Save(audit);
         }
         private static void AuditDelete(WorkCenter myWorkCenter)
         {
             var audit = new BusinessEntities.Audit();
             audit.mUserId = myWorkCenter.mUserId;
-            audit.mTableId = 34;
+            audit.mTableId = (short)Audit.enumAuditableTable.WorkCenter;
             audit.mRowId = myWorkCenter.mId;
-            audit.mActionId = 3;
+            audit.mActionId = (byte)Audit.enumAuditAction.Delete;
             AuditDB.Save(audit);
         }
         private static void AuditUpdate(WorkCenter myWorkCenter)
