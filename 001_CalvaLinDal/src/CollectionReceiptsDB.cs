@@ -195,7 +195,7 @@ namespace CalvaLin.Dal
         /// Returns status counts for the date range, not receipts. Each row is mapped onto a
         /// CollectionReceipts instance that holds only the four count fields.
         /// </summary>
-        public static CollectionReceiptsCollection GetTransactionCount(CollectionReceiptsCriteria purchaseRequestCriteria)
+        public static CollectionReceiptsCollection GetTransactionCount(CollectionReceiptsCriteria collectionreceiptsCriteria)
         {
 
             CollectionReceiptsCollection myCollectionReceiptsCollection = new CollectionReceiptsCollection();
@@ -210,8 +210,8 @@ namespace CalvaLin.Dal
                 dbCommand.CommandText = "SELECT * FROM syBa_fnGetListCollectionReceiptsTransactionCount(@start_date, @end_date)";
 
                 // Step 3. Create parameters
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", (purchaseRequestCriteria.mStartDate != DateTime.MinValue) ? (object)purchaseRequestCriteria.mStartDate : DBNull.Value);
-                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", (purchaseRequestCriteria.mEndDate != DateTime.MinValue) ? (object)purchaseRequestCriteria.mEndDate : DBNull.Value);
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@start_date", (collectionreceiptsCriteria.mStartDate != DateTime.MinValue) ? (object)collectionreceiptsCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_date", (collectionreceiptsCriteria.mEndDate != DateTime.MinValue) ? (object)collectionreceiptsCriteria.mEndDate : DBNull.Value);
 
                 // Step 4. Open a connection
                 dbCommand.Connection.Open();

@@ -157,7 +157,7 @@ namespace CalvaLin.Dal
         /// Each returned item holds only the status counts ForChecking, Checked, Cancelled, Ordered
         /// and Total. The other fields keep their defaults.
         /// </summary>
-        public static CustomerPOCollection GetTransactionCount(CustomerPOCriteria purchaseRequestCriteria)
+        public static CustomerPOCollection GetTransactionCount(CustomerPOCriteria customerpoCriteria)
         {
             var transactionCountCollection = new CustomerPOCollection();
 
@@ -169,8 +169,8 @@ namespace CalvaLin.Dal
                 command.CommandText = "SELECT * FROM syBa_fnGetListCustomerPOTransactionCount(@start_date, @end_date)";
                 // An unset (MinValue) date is sent as DBNull. The function must handle a NULL
                 // bound.
-                Helpers.CreateParameter(command, DbType.DateTime, "@start_date", purchaseRequestCriteria.mStartDate != DateTime.MinValue ? (object)purchaseRequestCriteria.mStartDate : DBNull.Value);
-                Helpers.CreateParameter(command, DbType.DateTime, "@end_date", purchaseRequestCriteria.mEndDate != DateTime.MinValue ? (object)purchaseRequestCriteria.mEndDate : DBNull.Value);
+                Helpers.CreateParameter(command, DbType.DateTime, "@start_date", customerpoCriteria.mStartDate != DateTime.MinValue ? (object)customerpoCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(command, DbType.DateTime, "@end_date", customerpoCriteria.mEndDate != DateTime.MinValue ? (object)customerpoCriteria.mEndDate : DBNull.Value);
 
                 command.Connection.Open();
 

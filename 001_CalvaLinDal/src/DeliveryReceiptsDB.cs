@@ -185,9 +185,9 @@ namespace CalvaLin.Dal
 		/// Returns status counts over the date range, carried in DeliveryReceipts objects whose
 		/// count fields are filled and other fields left at their defaults.
 		/// </summary>
-		public static DeliveryReceiptsCollection GetTransactionCount (DeliveryReceiptsCriteria purchaseRequestCriteria)
+		public static DeliveryReceiptsCollection GetTransactionCount (DeliveryReceiptsCriteria deliveryreceiptsCriteria)
 		{
-			DeliveryReceiptsCollection myPurchaseRequestCollection = new DeliveryReceiptsCollection ();
+			DeliveryReceiptsCollection myDeliveryReceiptsCollection = new DeliveryReceiptsCollection ();
 
 			using (DbCommand cmd = AppConfiguration.CreateCommand ()) {
 				cmd.CommandType = CommandType.Text;
@@ -197,15 +197,15 @@ namespace CalvaLin.Dal
 
 				// Unlike the search procedure, an unset date is sent as DBNull rather than
 				// omitted, because the function call names both arguments.
-				Helpers.CreateParameter (cmd, DbType.DateTime, "@start_date", (purchaseRequestCriteria.mStartDate != DateTime.MinValue) ? (object)purchaseRequestCriteria.mStartDate : DBNull.Value);
-				Helpers.CreateParameter (cmd, DbType.DateTime, "@end_date", (purchaseRequestCriteria.mEndDate != DateTime.MinValue) ? (object)purchaseRequestCriteria.mEndDate : DBNull.Value);
+				Helpers.CreateParameter (cmd, DbType.DateTime, "@start_date", (deliveryreceiptsCriteria.mStartDate != DateTime.MinValue) ? (object)deliveryreceiptsCriteria.mStartDate : DBNull.Value);
+				Helpers.CreateParameter (cmd, DbType.DateTime, "@end_date", (deliveryreceiptsCriteria.mEndDate != DateTime.MinValue) ? (object)deliveryreceiptsCriteria.mEndDate : DBNull.Value);
 
 				cmd.Connection.Open ();
 				using (DbDataReader reader = cmd.ExecuteReader ()) {
 					if (reader.HasRows) {
-						myPurchaseRequestCollection = new DeliveryReceiptsCollection ();
+						myDeliveryReceiptsCollection = new DeliveryReceiptsCollection ();
 						while (reader.Read ()) {
-							myPurchaseRequestCollection.Add (FillDataRecordOfTransactionCount (reader));
+							myDeliveryReceiptsCollection.Add (FillDataRecordOfTransactionCount (reader));
 						}
 						reader.Close ();
 					}
@@ -213,7 +213,7 @@ namespace CalvaLin.Dal
 				cmd.Connection.Close ();
 			}
 
-			return myPurchaseRequestCollection;
+			return myDeliveryReceiptsCollection;
 		}
 
 		/// <summary>
@@ -357,16 +357,16 @@ namespace CalvaLin.Dal
 		/// </summary>
 		private static DeliveryReceipts FillDataRecordOfTransactionCount (IDataRecord myDataRecord)
 		{
-			DeliveryReceipts myPurchaseRequest = new DeliveryReceipts ();
-			myPurchaseRequest.mForChecking = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("ForChecking"));
-			myPurchaseRequest.mForApproval = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("ForApproval"));
-			myPurchaseRequest.mApproved = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Approved"));
-			myPurchaseRequest.mCancelled = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Cancelled"));
-			myPurchaseRequest.mInvoiced = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Invoiced"));
+			DeliveryReceipts myDeliveryReceipts = new DeliveryReceipts ();
+			myDeliveryReceipts.mForChecking = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("ForChecking"));
+			myDeliveryReceipts.mForApproval = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("ForApproval"));
+			myDeliveryReceipts.mApproved = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Approved"));
+			myDeliveryReceipts.mCancelled = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Cancelled"));
+			myDeliveryReceipts.mInvoiced = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Invoiced"));
 			// The "Billed" count is stored in mOrdered.
-			myPurchaseRequest.mOrdered = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Billed"));
-			myPurchaseRequest.mTotal = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Total"));
-			return myPurchaseRequest;
+			myDeliveryReceipts.mOrdered = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Billed"));
+			myDeliveryReceipts.mTotal = myDataRecord.GetInt32 (myDataRecord.GetOrdinal ("Total"));
+			return myDeliveryReceipts;
 		}
 	}
 }

@@ -16,8 +16,8 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Returns Incoterms Entity
         /// </summary>
-        /// <param name="meterId">Incoterms Id</param>
-        public static Incoterms GetItem(int meterId)
+        /// <param name="incotermsId">Incoterms Id</param>
+        public static Incoterms GetItem(int incotermsId)
         {
             // Stays null when nothing matches.
             Incoterms myIncoterms = null;
@@ -27,7 +27,7 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spIncotermsSelectSingleItem";
 
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", incotermsId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myReader = myCommand.ExecuteReader())
@@ -43,7 +43,7 @@ namespace CalvaLin.Dal
             return myIncoterms;
         }
 
-        public static IncotermsCollection GetList(IncotermsCriteria meterCriteria)
+        public static IncotermsCollection GetList(IncotermsCriteria incotermsCriteria)
         {
             // Returned as-is when the procedure yields no rows, so the result is empty rather than
             // null.
@@ -54,11 +54,11 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spIncotermsSearchList";
 
-                if (!string.IsNullOrEmpty(meterCriteria.mCode))
-                    Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-                if (!string.IsNullOrEmpty(meterCriteria.mName))
-                    Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                if (!string.IsNullOrEmpty(incotermsCriteria.mCode))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@code", incotermsCriteria.mCode);
+                if (!string.IsNullOrEmpty(incotermsCriteria.mName))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@name", incotermsCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", incotermsCriteria.mId);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myReader = myCommand.ExecuteReader())
@@ -78,7 +78,7 @@ namespace CalvaLin.Dal
             return myCollection;
         }
 
-        public static int SelectCountForGetList(IncotermsCriteria meterCriteria)
+        public static int SelectCountForGetList(IncotermsCriteria incotermsCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -94,12 +94,12 @@ namespace CalvaLin.Dal
 
                 // Null or empty code or name adds no parameter, leaving that filter to the
                 // procedure's default.
-                if (!string.IsNullOrEmpty(meterCriteria.mCode))
-                    Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-                if (!string.IsNullOrEmpty(meterCriteria.mName))
-                    Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+                if (!string.IsNullOrEmpty(incotermsCriteria.mCode))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@code", incotermsCriteria.mCode);
+                if (!string.IsNullOrEmpty(incotermsCriteria.mName))
+                    Helpers.CreateParameter(myCommand, DbType.String, "@name", incotermsCriteria.mName);
                  // The id is always sent, even when unset, unlike the code and name filters.
-                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                 Helpers.CreateParameter(myCommand, DbType.Int32, "@id", incotermsCriteria.mId);
 
                 myCommand.Connection.Open();
 

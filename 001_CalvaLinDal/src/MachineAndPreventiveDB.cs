@@ -16,9 +16,9 @@ namespace CalvaLin.Dal
     /// <summary>
     /// This method gets a record from the database based on ID.
     /// </summary>
-    /// <param name="meterId">meter ID</param>
+    /// <param name="machineAndPreventiveId">machine and preventive plan ID</param>
     /// <returns>an object of MachineAndPreventive.</returns>
-    public static MachineAndPreventive GetItem(int meterId)
+    public static MachineAndPreventive GetItem(int machineAndPreventiveId)
     {
       // Stays null when the procedure returns no row, so callers must treat null as "no record
       // with this id".
@@ -29,7 +29,7 @@ namespace CalvaLin.Dal
         cmd.CommandType = CommandType.StoredProcedure;
         cmd.CommandText = "syBa_spMachineAndPreventiveSelectSingleItem";
 
-        Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterId);
+        Helpers.CreateParameter(cmd, DbType.Int32, "@id", machineAndPreventiveId);
 
         cmd.Connection.Open();
         using (DbDataReader dr = cmd.ExecuteReader())
@@ -53,9 +53,9 @@ namespace CalvaLin.Dal
     /// <summary>
     /// This method gets a list of records from the database.
     /// </summary>
-    /// <param name="meterCriteria">meter criteria.</param>
+    /// <param name="machineAndPreventiveCriteria">machine and preventive plan criteria.</param>
     /// <returns>collection of MachineAndPreventive.</returns>
-    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria meterCriteria)
+    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria machineAndPreventiveCriteria)
     {
       // Starts as an empty collection, so a search that matches nothing returns an empty
       // collection, never null.
@@ -68,11 +68,11 @@ namespace CalvaLin.Dal
 
         #region Set Params
 
-        if (!string.IsNullOrEmpty(meterCriteria.mCode))
-          Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
-        if (!string.IsNullOrEmpty(meterCriteria.mName))
-          Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
-        Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
+        if (!string.IsNullOrEmpty(machineAndPreventiveCriteria.mCode))
+          Helpers.CreateParameter(cmd, DbType.String, "@code", machineAndPreventiveCriteria.mCode);
+        if (!string.IsNullOrEmpty(machineAndPreventiveCriteria.mName))
+          Helpers.CreateParameter(cmd, DbType.String, "@name", machineAndPreventiveCriteria.mName);
+        Helpers.CreateParameter(cmd, DbType.Int32, "@id", machineAndPreventiveCriteria.mId);
 
         #endregion
         cmd.Connection.Open();
@@ -99,9 +99,9 @@ namespace CalvaLin.Dal
     /// <summary>
     /// This method gets the record count of getList().
     /// </summary>
-    /// <param name="meterCriteria"> meter criteria.</param>
+    /// <param name="machineAndPreventiveCriteria"> machine and preventive plan criteria.</param>
     /// <returns></returns>
-    public static int SelectCountForGetList(MachineAndPreventiveCriteria meterCriteria)
+    public static int SelectCountForGetList(MachineAndPreventiveCriteria machineAndPreventiveCriteria)
     {
       // Runs the same search procedure as GetList but only reads the @record_count output, so both
       // must stay in step.
@@ -123,11 +123,11 @@ namespace CalvaLin.Dal
 
         // Code and name are sent only when non-empty, so the procedure's defaults apply for null
         // or empty filters; the id is always sent.
-        if (!string.IsNullOrEmpty(meterCriteria.mCode))
-          Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
-        if (!string.IsNullOrEmpty(meterCriteria.mName))
-          Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
-        Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
+        if (!string.IsNullOrEmpty(machineAndPreventiveCriteria.mCode))
+          Helpers.CreateParameter(cmd, DbType.String, "@code", machineAndPreventiveCriteria.mCode);
+        if (!string.IsNullOrEmpty(machineAndPreventiveCriteria.mName))
+          Helpers.CreateParameter(cmd, DbType.String, "@name", machineAndPreventiveCriteria.mName);
+        Helpers.CreateParameter(cmd, DbType.Int32, "@id", machineAndPreventiveCriteria.mId);
 
         #endregion
 

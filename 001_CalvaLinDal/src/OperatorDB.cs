@@ -18,9 +18,9 @@ namespace CalvaLin.Dal
 		///<summary>
 		///Returns a single operator from the database
 		///</summary>
-		///<param name="producttrackingId">The identity of the operator</param>
+		///<param name="operatorId">The identity of the operator</param>
 		///<returns>operator object if a record was found, else null if no records were found</returns>
-		public static Operator GetItem(int producttrackingId)
+		public static Operator GetItem(int operatorId)
 		{
 			// The parameter name is carried over from another entity, but the value is the
 			// operator id.
@@ -31,7 +31,7 @@ namespace CalvaLin.Dal
 				dbCommand.CommandType = CommandType.StoredProcedure;
 				dbCommand.CommandText = "syBa_spOperatorSelectSingleItem";
 
-				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", producttrackingId);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", operatorId);
 				dbCommand.Connection.Open();
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
 				{
@@ -49,9 +49,9 @@ namespace CalvaLin.Dal
 		///<summary>
 		///Fill a collection of operator objects.
 		///</summary>
-		///<param name="producttrackingCriteria">criteria to limit the operators returned</param>
+		///<param name="operatorCriteria">criteria to limit the operators returned</param>
 		///<returns>Collection </returns>
-		public static OperatorCollection GetList(OperatorCriteria producttrackingCriteria)
+		public static OperatorCollection GetList(OperatorCriteria operatorCriteria)
 		{
 			OperatorCollection myOperator = new OperatorCollection();
 
@@ -60,9 +60,9 @@ namespace CalvaLin.Dal
 				dbCommand.CommandType = CommandType.StoredProcedure;
 				dbCommand.CommandText = "syBa_spOperatorSearchList";
 
-				if (!string.IsNullOrEmpty(producttrackingCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", producttrackingCriteria.mCode);
-				if (!string.IsNullOrEmpty(producttrackingCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", producttrackingCriteria.mName);
-				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId);
+				if (!string.IsNullOrEmpty(operatorCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", operatorCriteria.mCode);
+				if (!string.IsNullOrEmpty(operatorCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", operatorCriteria.mName);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", operatorCriteria.mId);
 
   				dbCommand.Connection.Open();
 				using(DbDataReader dataReader = dbCommand.ExecuteReader())
@@ -84,7 +84,7 @@ namespace CalvaLin.Dal
 			return myOperator;
 		}
 
-		public static Int32 SelectCountForGetList(OperatorCriteria producttrackingCriteria)
+		public static Int32 SelectCountForGetList(OperatorCriteria operatorCriteria)
 		{
 			using(DbCommand dbCommand = AppConfiguration.CreateCommand())
 			{
@@ -98,9 +98,9 @@ namespace CalvaLin.Dal
 				parameter.Value = 0;
 				dbCommand.Parameters.Add(parameter);
 
-				if (!string.IsNullOrEmpty(producttrackingCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", producttrackingCriteria.mCode);
-				if (!string.IsNullOrEmpty(producttrackingCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", producttrackingCriteria.mName);
-				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId);
+				if (!string.IsNullOrEmpty(operatorCriteria.mCode)) Helpers.CreateParameter(dbCommand, DbType.String, "@code", operatorCriteria.mCode);
+				if (!string.IsNullOrEmpty(operatorCriteria.mName)) Helpers.CreateParameter(dbCommand, DbType.String, "@name", operatorCriteria.mName);
+				Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", operatorCriteria.mId);
 
 				dbCommand.Connection.Open();
 				dbCommand.ExecuteNonQuery();

@@ -20,7 +20,7 @@ namespace CalvaLin.Dal
         /// Returns null when the procedure yields no row, so callers must test for null rather than
         /// expect an empty object.
         /// </summary>
-        public static PurchaseCharges GetItem(int meterId)
+        public static PurchaseCharges GetItem(int purchaseChargesId)
         {
             PurchaseCharges myPurchaseCharges = null;
 
@@ -29,7 +29,7 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spPurchaseChargesSelectSingleItem";
 
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", purchaseChargesId);
                             
                 myCommand.Connection.Open();
 
@@ -58,18 +58,18 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Sends the same filters as SelectCountForGetList.
         /// </summary>
-        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria meterCriteria)
+        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria purchaseChargesCriteria)
         {
-            PurchaseChargesCollection myMeterCollection = new PurchaseChargesCollection();
+            PurchaseChargesCollection myPurchaseChargesCollection = new PurchaseChargesCollection();
 
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spPurchaseChargesSearchList";
               
-                if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-                if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                if (!string.IsNullOrEmpty(purchaseChargesCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", purchaseChargesCriteria.mCode);
+                if (!string.IsNullOrEmpty(purchaseChargesCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", purchaseChargesCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", purchaseChargesCriteria.mId);
                 myCommand.Connection.Open();
 
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())
@@ -78,11 +78,11 @@ namespace CalvaLin.Dal
                     // empty collection, never null.
                     if (myDataReader.HasRows)
                     {
-                        myMeterCollection = new PurchaseChargesCollection();
+                        myPurchaseChargesCollection = new PurchaseChargesCollection();
 
                         while (myDataReader.Read())
                         {
-                            myMeterCollection.Add(FillDataRecord(myDataReader));
+                            myPurchaseChargesCollection.Add(FillDataRecord(myDataReader));
                         }
 
                         myDataReader.Close();
@@ -92,14 +92,14 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Close();
             }
 
-            return myMeterCollection;
+            return myPurchaseChargesCollection;
         }
 
         #endregion
 
         #region SelectCountForGetList()
 
-        public static int SelectCountForGetList(PurchaseChargesCriteria meterCriteria)
+        public static int SelectCountForGetList(PurchaseChargesCriteria purchaseChargesCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -117,14 +117,14 @@ namespace CalvaLin.Dal
 
 				// Empty or null code and name are left out entirely so the procedure falls back to
 				// its default for that filter.
-				if (!string.IsNullOrEmpty(meterCriteria.mCode))
-                Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
+				if (!string.IsNullOrEmpty(purchaseChargesCriteria.mCode))
+                Helpers.CreateParameter(myCommand, DbType.String, "@code", purchaseChargesCriteria.mCode);
 				
-				if (!string.IsNullOrEmpty(meterCriteria.mName))
-                Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+				if (!string.IsNullOrEmpty(purchaseChargesCriteria.mName))
+                Helpers.CreateParameter(myCommand, DbType.String, "@name", purchaseChargesCriteria.mName);
 				
                 // The id is always sent, including 0 for a criteria object whose id was never set.
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", purchaseChargesCriteria.mId);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

@@ -19,7 +19,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Returns null when no memo has the given id.
         /// </summary>
-        public static PurchaseCreditMemo GetItem(int purchasedebitmemoId)
+        public static PurchaseCreditMemo GetItem(int purchasecreditmemoId)
         {
             PurchaseCreditMemo myPurchaseCreditMemo = null;
 
@@ -28,7 +28,7 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spPurchaseCreditMemoSelectSingleItem";
 
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", purchasedebitmemoId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", purchasecreditmemoId);
                             
                 myCommand.Connection.Open();
 
@@ -57,7 +57,7 @@ namespace CalvaLin.Dal
         /// A start or end date left at DateTime.MinValue is not sent, so that side of the range
         /// falls back to the procedure's default.
         /// </summary>
-        public static PurchaseCreditMemoCollection GetList(PurchaseCreditMemoCriteria purchasedebitmemoCriteria)
+        public static PurchaseCreditMemoCollection GetList(PurchaseCreditMemoCriteria purchasecreditmemoCriteria)
         {
             PurchaseCreditMemoCollection myPurchaseCreditMemoCollection = new PurchaseCreditMemoCollection();
 
@@ -66,14 +66,14 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spPurchaseCreditMemoSearchList";
 
-                if (purchasedebitmemoCriteria.mStartDate != DateTime.MinValue)
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasedebitmemoCriteria.mStartDate);
+                if (purchasecreditmemoCriteria.mStartDate != DateTime.MinValue)
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasecreditmemoCriteria.mStartDate);
             
-                if (purchasedebitmemoCriteria.mEndDate != DateTime.MinValue)
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasedebitmemoCriteria.mEndDate);
+                if (purchasecreditmemoCriteria.mEndDate != DateTime.MinValue)
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasecreditmemoCriteria.mEndDate);
 
                 // The current user id is always sent, even when it is 0.
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@current_user", purchasedebitmemoCriteria.mUserId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@current_user", purchasecreditmemoCriteria.mUserId);
 
                 myCommand.Connection.Open();
 
@@ -107,7 +107,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Sends the same date range as GetList, so the count matches the list.
         /// </summary>
-        public static int SelectCountForGetList(PurchaseCreditMemoCriteria purchasedebitmemoCriteria)
+        public static int SelectCountForGetList(PurchaseCreditMemoCriteria purchasecreditmemoCriteria)
         {
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
@@ -123,10 +123,10 @@ namespace CalvaLin.Dal
                 outParam.Value = 0;
                 myCommand.Parameters.Add(outParam);
 
-                if (purchasedebitmemoCriteria.mStartDate != DateTime.MinValue)
-                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasedebitmemoCriteria.mStartDate);
-                if (purchasedebitmemoCriteria.mEndDate != DateTime.MinValue)
-                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasedebitmemoCriteria.mEndDate);
+                if (purchasecreditmemoCriteria.mStartDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchasecreditmemoCriteria.mStartDate);
+                if (purchasecreditmemoCriteria.mEndDate != DateTime.MinValue)
+                    Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchasecreditmemoCriteria.mEndDate);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();
@@ -146,7 +146,7 @@ namespace CalvaLin.Dal
         /// Returns per-status counts rather than memos; each row becomes a PurchaseCreditMemo
         /// holding only the count fields.
         /// </summary>
-        public static PurchaseCreditMemoCollection GetTransactionCount(PurchaseCreditMemoCriteria receivingCriteria)
+        public static PurchaseCreditMemoCollection GetTransactionCount(PurchaseCreditMemoCriteria purchasecreditmemoCriteria)
         {
             PurchaseCreditMemoCollection myPurchaseCreditMemoCollection = new PurchaseCreditMemoCollection();
 
@@ -159,8 +159,8 @@ namespace CalvaLin.Dal
 
                 // Unlike GetList, both dates are always sent, with DBNull standing in for an unset
                 // DateTime.MinValue, because the function call names both arguments.
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", (receivingCriteria.mStartDate != DateTime.MinValue) ? (object)receivingCriteria.mStartDate : DBNull.Value);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", (receivingCriteria.mEndDate != DateTime.MinValue) ? (object)receivingCriteria.mEndDate : DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", (purchasecreditmemoCriteria.mStartDate != DateTime.MinValue) ? (object)purchasecreditmemoCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", (purchasecreditmemoCriteria.mEndDate != DateTime.MinValue) ? (object)purchasecreditmemoCriteria.mEndDate : DBNull.Value);
 
                 myCommand.Connection.Open();
 

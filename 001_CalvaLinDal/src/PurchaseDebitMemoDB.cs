@@ -155,7 +155,7 @@ namespace CalvaLin.Dal
         /// defaults.
         /// </summary>
         public static CalvaLin.BusinessEntities.PurchaseDebitMemoCollection
-            GetTransactionCount(CalvaLin.BusinessEntities.PurchaseDebitMemoCriteria receivingCriteria)
+            GetTransactionCount(CalvaLin.BusinessEntities.PurchaseDebitMemoCriteria purchasedebitmemoCriteria)
         {
             CalvaLin.BusinessEntities.PurchaseDebitMemoCollection myCollection = new CalvaLin.BusinessEntities.PurchaseDebitMemoCollection();
 
@@ -170,8 +170,8 @@ namespace CalvaLin.Dal
 
                 // An unset date (MinValue) is sent as a database null rather than left off,
                 // because the text above names both arguments.
-                Helpers.CreateParameter(myCommand, System.Data.DbType.DateTime, "@start_date", receivingCriteria.mStartDate != DateTime.MinValue ? receivingCriteria.mStartDate : (object)DBNull.Value);
-                Helpers.CreateParameter(myCommand, System.Data.DbType.DateTime, "@end_date", receivingCriteria.mEndDate != DateTime.MinValue ? receivingCriteria.mEndDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, System.Data.DbType.DateTime, "@start_date", purchasedebitmemoCriteria.mStartDate != DateTime.MinValue ? purchasedebitmemoCriteria.mStartDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, System.Data.DbType.DateTime, "@end_date", purchasedebitmemoCriteria.mEndDate != DateTime.MinValue ? purchasedebitmemoCriteria.mEndDate : (object)DBNull.Value);
 
                 // open the connection
                 myCommand.Connection.Open();

@@ -114,7 +114,7 @@ namespace CalvaLin.Dal
         /// Queries a table-valued function with inline text, so both parameters must always be
         /// present; an unset date is sent as DBNull instead of being omitted as in GetList.
         /// </summary>
-        public static ReturnToSupplierCollection GetTransactionCount(ReturnToSupplierCriteria receivingCriteria)
+        public static ReturnToSupplierCollection GetTransactionCount(ReturnToSupplierCriteria returntosupplierCriteria)
         {
             ReturnToSupplierCollection myReturnToSuppliers = new ReturnToSupplierCollection();
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
@@ -123,8 +123,8 @@ namespace CalvaLin.Dal
                 myCommand.CommandText = "SELECT * FROM syBa_fnGetListReturnToSupplierTransactionCount(@start_date, @end_date)";
                 // DateTime.MinValue is mapped to DBNull here, which also keeps it out of the range
                 // the SQL datetime type accepts.
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", receivingCriteria.mStartDate != DateTime.MinValue ? receivingCriteria.mStartDate : (object)DBNull.Value);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", receivingCriteria.mEndDate != DateTime.MinValue ? receivingCriteria.mEndDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", returntosupplierCriteria.mStartDate != DateTime.MinValue ? returntosupplierCriteria.mStartDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", returntosupplierCriteria.mEndDate != DateTime.MinValue ? returntosupplierCriteria.mEndDate : (object)DBNull.Value);
                 myCommand.Connection.Open();
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())
                 {

@@ -17,7 +17,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static ReturnToSupplierDetail GetItem(int returntosupplierdetailId)
         {
-            ReturnToSupplierDetail returncreditmemodetail = null;
+            ReturnToSupplierDetail returntosupplierdetail = null;
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -28,13 +28,13 @@ namespace CalvaLin.Dal
                 {
                     if (dr.Read()) 
                     {
-                        returncreditmemodetail = FillDataRecord(dr);
+                        returntosupplierdetail = FillDataRecord(dr);
                     }
                     dr.Close();
                 }
                 cmd.Connection.Close();
             }
-            return returncreditmemodetail;
+            return returntosupplierdetail;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static ReturnToSupplierDetailCollection GetList(ReturnToSupplierDetailCriteria returntosupplierdetailCriteria)
         {
-            ReturnToSupplierDetailCollection returncreditmemodetailCollection = new ReturnToSupplierDetailCollection();
+            ReturnToSupplierDetailCollection returntosupplierdetailCollection = new ReturnToSupplierDetailCollection();
 
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
@@ -58,11 +58,11 @@ namespace CalvaLin.Dal
                     {
                         // This replaces the collection made above with a new empty one, so callers
                         // see the same result either way.
-                        returncreditmemodetailCollection = new ReturnToSupplierDetailCollection();
+                        returntosupplierdetailCollection = new ReturnToSupplierDetailCollection();
 
                         while (dr.Read())
                         {
-                            returncreditmemodetailCollection.Add(FillDataRecord(dr));
+                            returntosupplierdetailCollection.Add(FillDataRecord(dr));
                         }
 
                         dr.Close();
@@ -72,7 +72,7 @@ namespace CalvaLin.Dal
                 cmd.Connection.Close();
             }
 
-            return returncreditmemodetailCollection;
+            return returntosupplierdetailCollection;
         }
 
         public static int SelectCountForGetList(ReturnToSupplierDetail returntosupplierdetailCriteria)
@@ -109,7 +109,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static ReturnToSupplierDetailCollection GetListBrowseNcm(ReturnToSupplierDetailCriteria rtsdetailCriteria)
         {
-            ReturnToSupplierDetailCollection issuancedetailCollection = new ReturnToSupplierDetailCollection();
+            ReturnToSupplierDetailCollection returntosupplierdetailCollection = new ReturnToSupplierDetailCollection();
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -120,11 +120,11 @@ namespace CalvaLin.Dal
                 {
                     if (dr.HasRows)
                     {
-                        issuancedetailCollection = new ReturnToSupplierDetailCollection();
+                        returntosupplierdetailCollection = new ReturnToSupplierDetailCollection();
 
                         while (dr.Read())
                         {
-                            issuancedetailCollection.Add(FillDataRecordBrowseNcm(dr));
+                            returntosupplierdetailCollection.Add(FillDataRecordBrowseNcm(dr));
                         }
 
                         dr.Close();
@@ -134,7 +134,7 @@ namespace CalvaLin.Dal
                 cmd.Connection.Close();
             }
 
-            return issuancedetailCollection;
+            return returntosupplierdetailCollection;
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static ReturnToSupplierDetail GetItemBrowseNcm(int rtsdetailId)
         {
-            ReturnToSupplierDetail returncreditmemodetail = null;
+            ReturnToSupplierDetail returntosupplierdetail = null;
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -154,13 +154,13 @@ namespace CalvaLin.Dal
                 {
                     if (dr.Read())
                     {
-                        returncreditmemodetail = FillDataRecordBrowseNcm(dr);
+                        returntosupplierdetail = FillDataRecordBrowseNcm(dr);
                     }
                     dr.Close();
                 }
                 cmd.Connection.Close();
             }
-            return returncreditmemodetail;
+            return returntosupplierdetail;
         }
 
         /// <summary>
@@ -247,25 +247,25 @@ namespace CalvaLin.Dal
         /// </summary>
         private static ReturnToSupplierDetail FillDataRecord(IDataRecord myDataRecord)
         {
-            ReturnToSupplierDetail returncreditdetail = new ReturnToSupplierDetail();
+            ReturnToSupplierDetail returntosupplierdetail = new ReturnToSupplierDetail();
 
-            returncreditdetail.mId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id"));
-            returncreditdetail.mReturnToSupplierId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("return_to_supplier_id"));
-            returncreditdetail.mNcmDetailId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_detail_id"));
-            returncreditdetail.mProductId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("product_id"));
-            returncreditdetail.mUsedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("used_quantity"));
-            returncreditdetail.mUnusedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("unused_quantity"));
-            returncreditdetail.mPurchaseUnit = myDataRecord.GetString(myDataRecord.GetOrdinal("purchase_unit"));
-            returncreditdetail.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
-            returncreditdetail.mDisable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
-            returncreditdetail.mProductCode = myDataRecord.GetString(myDataRecord.GetOrdinal("product_code"));
-            returncreditdetail.mProductName = myDataRecord.GetString(myDataRecord.GetOrdinal("product_name"));
+            returntosupplierdetail.mId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("id"));
+            returntosupplierdetail.mReturnToSupplierId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("return_to_supplier_id"));
+            returntosupplierdetail.mNcmDetailId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_detail_id"));
+            returntosupplierdetail.mProductId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("product_id"));
+            returntosupplierdetail.mUsedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("used_quantity"));
+            returntosupplierdetail.mUnusedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("unused_quantity"));
+            returntosupplierdetail.mPurchaseUnit = myDataRecord.GetString(myDataRecord.GetOrdinal("purchase_unit"));
+            returntosupplierdetail.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
+            returntosupplierdetail.mDisable = myDataRecord.GetBoolean(myDataRecord.GetOrdinal("disable"));
+            returntosupplierdetail.mProductCode = myDataRecord.GetString(myDataRecord.GetOrdinal("product_code"));
+            returntosupplierdetail.mProductName = myDataRecord.GetString(myDataRecord.GetOrdinal("product_name"));
 
             // Display text in the form "code - name". For example, code "A1" and name "Bolt" give
             // "A1 - Bolt".
-            returncreditdetail.mProductNameAndCode = string.Format("{0} - {1}", returncreditdetail.mProductCode, returncreditdetail.mProductName);
+            returntosupplierdetail.mProductNameAndCode = string.Format("{0} - {1}", returntosupplierdetail.mProductCode, returntosupplierdetail.mProductName);
 
-            return returncreditdetail;
+            return returntosupplierdetail;
         }
 
         /// <summary>
@@ -274,22 +274,22 @@ namespace CalvaLin.Dal
         /// </summary>
         private static ReturnToSupplierDetail FillDataRecordBrowseNcm(IDataRecord myDataRecord)
         {
-            ReturnToSupplierDetail returncreditdetail = new ReturnToSupplierDetail();
+            ReturnToSupplierDetail returntosupplierdetail = new ReturnToSupplierDetail();
 
-            returncreditdetail.mNcmDetailId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_detail_id"));
-            returncreditdetail.mProductId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("product_id"));
-            returncreditdetail.mNcmIds = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_id"));
-            returncreditdetail.mNcmNo = myDataRecord.GetString(myDataRecord.GetOrdinal("ncm_no"));
-            returncreditdetail.mPurchaseOrderNo = myDataRecord.GetString(myDataRecord.GetOrdinal("purchase_order_no"));
-            returncreditdetail.mSupplierId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("supplier_id"));
-            returncreditdetail.mSupplierName = myDataRecord.GetString(myDataRecord.GetOrdinal("supplier_name"));
-            returncreditdetail.mProductCode = myDataRecord.GetString(myDataRecord.GetOrdinal("item_code"));
-            returncreditdetail.mProductName = myDataRecord.GetString(myDataRecord.GetOrdinal("item_name"));
-            returncreditdetail.mUsedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("used_quantity"));
-            returncreditdetail.mUnusedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("unused_quantity"));
-            returncreditdetail.mInventoryUnit = myDataRecord.GetString(myDataRecord.GetOrdinal("inventory_unit"));
-            returncreditdetail.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
-            return returncreditdetail;
+            returntosupplierdetail.mNcmDetailId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_detail_id"));
+            returntosupplierdetail.mProductId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("product_id"));
+            returntosupplierdetail.mNcmIds = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ncm_id"));
+            returntosupplierdetail.mNcmNo = myDataRecord.GetString(myDataRecord.GetOrdinal("ncm_no"));
+            returntosupplierdetail.mPurchaseOrderNo = myDataRecord.GetString(myDataRecord.GetOrdinal("purchase_order_no"));
+            returntosupplierdetail.mSupplierId = myDataRecord.GetInt32(myDataRecord.GetOrdinal("supplier_id"));
+            returntosupplierdetail.mSupplierName = myDataRecord.GetString(myDataRecord.GetOrdinal("supplier_name"));
+            returntosupplierdetail.mProductCode = myDataRecord.GetString(myDataRecord.GetOrdinal("item_code"));
+            returntosupplierdetail.mProductName = myDataRecord.GetString(myDataRecord.GetOrdinal("item_name"));
+            returntosupplierdetail.mUsedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("used_quantity"));
+            returntosupplierdetail.mUnusedQuantity = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("unused_quantity"));
+            returntosupplierdetail.mInventoryUnit = myDataRecord.GetString(myDataRecord.GetOrdinal("inventory_unit"));
+            returntosupplierdetail.mRemarks = myDataRecord.GetString(myDataRecord.GetOrdinal("remarks"));
+            return returntosupplierdetail;
         }
     }
 }

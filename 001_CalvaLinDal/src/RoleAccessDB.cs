@@ -154,12 +154,12 @@ namespace CalvaLin.Dal
         /// </summary>
         /// <param name="myRoleAccess"> A <see cref="RoleAccess"/> instance</param>
         /// <returns>
-        /// An integer myint
+        /// An integer myId
         /// </returns>
         public static int Save(RoleAccess myRoleAccess)
         {
             // Receives the id reported by the procedure after the save.
-            int myint = 0;
+            int myId = 0;
             
             //Create the Command
             using (DbCommand cmd = AppConfiguration.CreateCommand())
@@ -198,13 +198,13 @@ namespace CalvaLin.Dal
                 }
 
                 //Get the Id of the Record that was updated
-                myint = Helpers.GetBusinessBaseId(cmd);
+                myId = Helpers.GetBusinessBaseId(cmd);
 
                 //Close the Database Connection
                 cmd.Connection.Close();
             }
             //Return the Id of the Row
-            return myint;
+            return myId;
         }
 
         /// <summary>

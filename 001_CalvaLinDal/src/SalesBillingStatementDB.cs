@@ -155,7 +155,7 @@ namespace CalvaLin.Dal
         /// GetList, both parameters are always present, with MinValue sent as NULL, because the
         /// function call text names both.
         /// </summary>
-        public static SalesBillingStatementCollection GetTransactionCount(SalesBillingStatementCriteria purchaseRequestCriteria)
+        public static SalesBillingStatementCollection GetTransactionCount(SalesBillingStatementCriteria salesbillingstatementCriteria)
         {
             SalesBillingStatementCollection myCollection = new SalesBillingStatementCollection();
 
@@ -166,8 +166,8 @@ namespace CalvaLin.Dal
 
                 // The object cast gives both branches of the conditional one type so the DateTime
                 // can be boxed alongside DBNull.Value.
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", purchaseRequestCriteria.mStartDate != DateTime.MinValue ? purchaseRequestCriteria.mStartDate : (object)DBNull.Value);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", purchaseRequestCriteria.mEndDate != DateTime.MinValue ? purchaseRequestCriteria.mEndDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", salesbillingstatementCriteria.mStartDate != DateTime.MinValue ? salesbillingstatementCriteria.mStartDate : (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", salesbillingstatementCriteria.mEndDate != DateTime.MinValue ? salesbillingstatementCriteria.mEndDate : (object)DBNull.Value);
 
                 myCommand.Connection.Open();
 
@@ -350,16 +350,16 @@ namespace CalvaLin.Dal
         /// </summary>
         private static SalesBillingStatement FillDataRecordOfTransactionCount(IDataRecord myDataRecord)
         {
-            SalesBillingStatement myAutoPlottable = new SalesBillingStatement();
+            SalesBillingStatement myTransactionCount = new SalesBillingStatement();
             
-            myAutoPlottable.mForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForChecking"));
-            myAutoPlottable.mForApproval = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForApproval"));
-            myAutoPlottable.mApproved = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Approved"));
-            myAutoPlottable.mCancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Cancelled"));
-            myAutoPlottable.mInvoiced = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Invoiced"));
-            myAutoPlottable.mTotal = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
+            myTransactionCount.mForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForChecking"));
+            myTransactionCount.mForApproval = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForApproval"));
+            myTransactionCount.mApproved = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Approved"));
+            myTransactionCount.mCancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Cancelled"));
+            myTransactionCount.mInvoiced = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Invoiced"));
+            myTransactionCount.mTotal = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
 
-            return myAutoPlottable;
+            return myTransactionCount;
         }
 
         #endregion

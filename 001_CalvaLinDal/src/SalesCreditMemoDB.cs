@@ -119,9 +119,9 @@ namespace CalvaLin.Dal
         /// Returns one entry per row from the table-valued function. Each entry carries only the
         /// status counts, not a full memo.
         /// </summary>
-        public static SalesCreditMemoCollection GetTransactionCount(SalesCreditMemoCriteria receivingCriteria)
+        public static SalesCreditMemoCollection GetTransactionCount(SalesCreditMemoCriteria salescreditmemoCriteria)
         {
-            var receivings = new SalesCreditMemoCollection();
+            var salescreditmemoCollection = new SalesCreditMemoCollection();
 
             using (var myCommand = AppConfiguration.CreateCommand())
             {
@@ -134,11 +134,11 @@ namespace CalvaLin.Dal
                 // the SQL text names them. An unset date is therefore sent as DBNull rather than
                 // left out.
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date",
-                    (receivingCriteria.mStartDate != DateTime.MinValue
-                        ? receivingCriteria.mStartDate
+                    (salescreditmemoCriteria.mStartDate != DateTime.MinValue
+                        ? salescreditmemoCriteria.mStartDate
                         : (object) DBNull.Value));
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", (receivingCriteria.mEndDate != DateTime.MinValue
-                        ? receivingCriteria.mEndDate
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", (salescreditmemoCriteria.mEndDate != DateTime.MinValue
+                        ? salescreditmemoCriteria.mEndDate
                         : (object) DBNull.Value));
 
                 myCommand.Connection.Open();
@@ -146,11 +146,11 @@ namespace CalvaLin.Dal
                 {
                     if (myDataReader.HasRows)
                     {
-                        receivings = new SalesCreditMemoCollection();
+                        salescreditmemoCollection = new SalesCreditMemoCollection();
 
                         while (myDataReader.Read())
                         {
-                            receivings.Add(FillDataRecordOfTransactionCount(myDataReader));
+                            salescreditmemoCollection.Add(FillDataRecordOfTransactionCount(myDataReader));
                         }
                         myDataReader.Close();
                     }
@@ -159,7 +159,7 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Close();
             }
 
-            return receivings;
+            return salescreditmemoCollection;
         }
 
         /// <summary>

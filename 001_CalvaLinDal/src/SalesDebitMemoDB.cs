@@ -106,9 +106,9 @@ namespace CalvaLin.Dal
         /// Unlike GetList, both date parameters are always sent because a table-valued function
         /// needs every argument; an unset date (DateTime.MinValue) becomes SQL NULL instead.
         /// </summary>
-        public static BusinessEntities.SalesDebitMemoCollection GetTransactionCount(BusinessEntities.SalesDebitMemoCriteria receivingCriteria)
+        public static BusinessEntities.SalesDebitMemoCollection GetTransactionCount(BusinessEntities.SalesDebitMemoCriteria salesdebitmemoCriteria)
         {
-            BusinessEntities.SalesDebitMemoCollection myReceivings = new BusinessEntities.SalesDebitMemoCollection();
+            BusinessEntities.SalesDebitMemoCollection mySalesDebitMemoCollection = new BusinessEntities.SalesDebitMemoCollection();
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = CommandType.Text;
@@ -116,18 +116,18 @@ namespace CalvaLin.Dal
                 // here rather than in a procedure.
                 myCommand.CommandText = "SELECT * FROM syBa_fnGetListSalesDebitMemoTransactionCount(@start_date, @end_date)";
 
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", receivingCriteria.mStartDate != DateTime.MinValue ? (object)receivingCriteria.mStartDate : DBNull.Value);
-                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", receivingCriteria.mEndDate != DateTime.MinValue ? (object)receivingCriteria.mEndDate:  DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date", salesdebitmemoCriteria.mStartDate != DateTime.MinValue ? (object)salesdebitmemoCriteria.mStartDate : DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date", salesdebitmemoCriteria.mEndDate != DateTime.MinValue ? (object)salesdebitmemoCriteria.mEndDate:  DBNull.Value);
 
                 myCommand.Connection.Open();
                 using (DbDataReader myDataReader = myCommand.ExecuteReader())
                 {
                     if (myDataReader.HasRows)
                     {
-                        myReceivings = new BusinessEntities.SalesDebitMemoCollection();
+                        mySalesDebitMemoCollection = new BusinessEntities.SalesDebitMemoCollection();
                         while (myDataReader.Read())
                         {
-                            myReceivings.Add(FillDataRecordOfTransactionCount(myDataReader));
+                            mySalesDebitMemoCollection.Add(FillDataRecordOfTransactionCount(myDataReader));
                         }
                         myDataReader.Close();
                     }
@@ -135,7 +135,7 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Close();
             }
 
-            return myReceivings;
+            return mySalesDebitMemoCollection;
         }
 
         public static int Save(BusinessEntities.SalesDebitMemo mySalesDebitMemo)

@@ -193,7 +193,7 @@ namespace CalvaLin.Dal
 		/// Returns status counts by date range in one SalesQuotation object per row, using the
 		/// count fields instead of quotation data.
 		/// </summary>
-		public static SalesQuotationCollection GetTransactionCount(SalesQuotationCriteria receivingCriteria)
+		public static SalesQuotationCollection GetTransactionCount(SalesQuotationCriteria salesquotationCriteria)
 		{
 			SalesQuotationCollection list = new SalesQuotationCollection();
             using (DbCommand cmd = AppConfiguration.CreateCommand())
@@ -203,8 +203,8 @@ namespace CalvaLin.Dal
                 
 				// Unlike GetList, an unset date is sent as DBNull, because a table function's
 				// arguments must all be supplied.
-				Helpers.CreateParameter(cmd,DbType.DateTime,"@start_date",receivingCriteria.mStartDate != DateTime.MinValue ? (object)receivingCriteria.mStartDate : System.DBNull.Value);
-				Helpers.CreateParameter(cmd,DbType.DateTime,"@end_date",receivingCriteria.mEndDate != DateTime.MinValue ? (object)receivingCriteria.mEndDate : System.DBNull.Value);
+				Helpers.CreateParameter(cmd,DbType.DateTime,"@start_date",salesquotationCriteria.mStartDate != DateTime.MinValue ? (object)salesquotationCriteria.mStartDate : System.DBNull.Value);
+				Helpers.CreateParameter(cmd,DbType.DateTime,"@end_date",salesquotationCriteria.mEndDate != DateTime.MinValue ? (object)salesquotationCriteria.mEndDate : System.DBNull.Value);
 			
 				cmd.Connection.Open();
 				using(DbDataReader dataReader = cmd.ExecuteReader())
@@ -288,13 +288,13 @@ namespace CalvaLin.Dal
 		/// </summary>
 		private static SalesQuotation FillDataRecordOfTransactionCount(IDataRecord myDataRecord)
 		{
-			SalesQuotation receiving = new SalesQuotation();
-			receiving.mForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForSent"));
-			receiving.mForApproval = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForAccepted"));
-			receiving.mApproved = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Invoiced"));
-			receiving.mCancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Declined"));
-			receiving.mTotal = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
-			return receiving;
+			SalesQuotation mySalesQuotation = new SalesQuotation();
+			mySalesQuotation.mForChecking = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForSent"));
+			mySalesQuotation.mForApproval = myDataRecord.GetInt32(myDataRecord.GetOrdinal("ForAccepted"));
+			mySalesQuotation.mApproved = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Invoiced"));
+			mySalesQuotation.mCancelled = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Declined"));
+			mySalesQuotation.mTotal = myDataRecord.GetInt32(myDataRecord.GetOrdinal("Total"));
+			return mySalesQuotation;
 		}
 		
 		#endregion

@@ -17,7 +17,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Returns null when no row is found; only the first row is used.
         /// </summary>
-        public static ShippingMethod GetItem( int producttrackingId )
+        public static ShippingMethod GetItem( int shippingMethodId )
         {
             ShippingMethod myShippingMethod = null;
 
@@ -26,7 +26,7 @@ namespace CalvaLin.Dal
                 dbCommand.CommandType = CommandType.StoredProcedure;
                 dbCommand.CommandText = "syBa_spShippingMethodSelectSingleItem";
 
-                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", producttrackingId );
+                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", shippingMethodId );
 
                 dbCommand.Connection.Open();
 
@@ -49,7 +49,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Code and name are sent only when non-empty; the id is always sent.
         /// </summary>
-        public static ShippingMethodCollection GetList( ShippingMethodCriteria producttrackingCriteria )
+        public static ShippingMethodCollection GetList( ShippingMethodCriteria shippingMethodCriteria )
         {
             // Never returns null; with no rows this empty collection is returned.
             ShippingMethodCollection myShippingMethodCollection = new ShippingMethodCollection();
@@ -59,13 +59,13 @@ namespace CalvaLin.Dal
                 dbCommand.CommandType = CommandType.StoredProcedure;
                 dbCommand.CommandText = "syBa_spShippingMethodSearchList";
 
-                if( !string.IsNullOrEmpty( producttrackingCriteria.mCode ) )
-                    Helpers.CreateParameter( dbCommand, DbType.String, "@code", producttrackingCriteria.mCode );
+                if( !string.IsNullOrEmpty( shippingMethodCriteria.mCode ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@code", shippingMethodCriteria.mCode );
 
-                if( !string.IsNullOrEmpty( producttrackingCriteria.mName ) )
-                    Helpers.CreateParameter( dbCommand, DbType.String, "@name", producttrackingCriteria.mName );
+                if( !string.IsNullOrEmpty( shippingMethodCriteria.mName ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@name", shippingMethodCriteria.mName );
 
-                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId );
+                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", shippingMethodCriteria.mId );
 
                 dbCommand.Connection.Open();
 
@@ -93,7 +93,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Sends the same code, name and id filters as GetList.
         /// </summary>
-        public static int SelectCountForGetList( ShippingMethodCriteria producttrackingCriteria )
+        public static int SelectCountForGetList( ShippingMethodCriteria shippingMethodCriteria )
         {
             using( DbCommand dbCommand = AppConfiguration.CreateCommand() )
             {
@@ -109,14 +109,14 @@ namespace CalvaLin.Dal
                 dbCommand.Parameters.Add( recordCount );
 
                 // Code and name are sent only when non-empty.
-                if( !string.IsNullOrEmpty( producttrackingCriteria.mCode ) )
-                    Helpers.CreateParameter( dbCommand, DbType.String, "@code", producttrackingCriteria.mCode );
+                if( !string.IsNullOrEmpty( shippingMethodCriteria.mCode ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@code", shippingMethodCriteria.mCode );
 
-                if( !string.IsNullOrEmpty( producttrackingCriteria.mName ) )
-                    Helpers.CreateParameter( dbCommand, DbType.String, "@name", producttrackingCriteria.mName );
+                if( !string.IsNullOrEmpty( shippingMethodCriteria.mName ) )
+                    Helpers.CreateParameter( dbCommand, DbType.String, "@name", shippingMethodCriteria.mName );
 
                 // The id is always sent, including zero.
-                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", producttrackingCriteria.mId );
+                Helpers.CreateParameter( dbCommand, DbType.Int32, "@id", shippingMethodCriteria.mId );
 
                 dbCommand.Connection.Open();
                 dbCommand.ExecuteNonQuery();

@@ -8,12 +8,11 @@ using CalvaLin.Validation;
 namespace CalvaLin.Dal
 {
 	/// <summary>
-	/// Data access for status records. The parameter names say meter, but each method works on
-	/// Status.
+	/// Data access for status records.
 	/// </summary>
 	public class StatusDB
 	{
-		public static Status GetItem(int meterId)
+		public static Status GetItem(int statusId)
 		{
 			Status retStatus = null;
 
@@ -23,7 +22,7 @@ namespace CalvaLin.Dal
 
 				myCommand.CommandText = "syBa_spStatusSelectSingleItem";
 
-				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterId);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", statusId);
 				myCommand.Connection.Open();
 
 				using(DbDataReader myReader = myCommand.ExecuteReader())
@@ -45,7 +44,7 @@ namespace CalvaLin.Dal
 		/// <summary>
 		/// Sends the same filters as SelectCountForGetList, so the count matches this list.
 		/// </summary>
-		public static StatusCollection GetList(StatusCriteria meterCriteria)
+		public static StatusCollection GetList(StatusCriteria statusCriteria)
 		{
 			StatusCollection retStatusCollection = new StatusCollection();
 
@@ -55,9 +54,9 @@ namespace CalvaLin.Dal
 				
 				myCommand.CommandText = "syBa_spStatusSearchList";
 				
-				if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-				if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
-				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+				if (!string.IsNullOrEmpty(statusCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", statusCriteria.mCode);
+				if (!string.IsNullOrEmpty(statusCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", statusCriteria.mName);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", statusCriteria.mId);
 				
 				myCommand.Connection.Open();
 				
@@ -82,7 +81,7 @@ namespace CalvaLin.Dal
 			return(retStatusCollection);
 		}
 
-		public static int SelectCountForGetList(StatusCriteria meterCriteria)
+		public static int SelectCountForGetList(StatusCriteria statusCriteria)
 		{
 			int retRecordCount = 0;
 
@@ -103,9 +102,9 @@ namespace CalvaLin.Dal
 				myCommand.Parameters.Add(myParameterOutput);
 				//--- extra parameters ---//
 				
-				if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-				if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
-				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+				if (!string.IsNullOrEmpty(statusCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", statusCriteria.mCode);
+				if (!string.IsNullOrEmpty(statusCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", statusCriteria.mName);
+				Helpers.CreateParameter(myCommand, DbType.Int32, "@id", statusCriteria.mId);
 				
 				myCommand.Connection.Open();
 				myCommand.ExecuteNonQuery();

@@ -16,7 +16,7 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Returns null when no category has this id.
         /// </summary>
-        public static SupplierCategory GetItem(int meterId)
+        public static SupplierCategory GetItem(int supplierCategoryId)
         {
             SupplierCategory mySupplierCategory = null;
             using (DbCommand cmd = AppConfiguration.CreateCommand())
@@ -24,7 +24,7 @@ namespace CalvaLin.Dal
               cmd.CommandType = CommandType.StoredProcedure;
               cmd.CommandText = "syBa_spSupplierCategorySelectSingleItem";
             
-              Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterId);
+              Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierCategoryId);
 
               cmd.Connection.Open();
             
@@ -44,16 +44,16 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Lists the categories matching the criteria's code, name and id.
         /// </summary>
-        public static SupplierCategoryCollection GetList(SupplierCategoryCriteria meterCriteria)
+        public static SupplierCategoryCollection GetList(SupplierCategoryCriteria supplierCategoryCriteria)
         {
             SupplierCategoryCollection mySupplierCategorys = new SupplierCategoryCollection();
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
               cmd.CommandType = CommandType.StoredProcedure;
               cmd.CommandText = "syBa_spSupplierCategorySearchList";
-              if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
-              if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
-              Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
+              if (!string.IsNullOrEmpty(supplierCategoryCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", supplierCategoryCriteria.mCode);
+              if (!string.IsNullOrEmpty(supplierCategoryCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", supplierCategoryCriteria.mName);
+              Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierCategoryCriteria.mId);
               cmd.Connection.Open();
               using (DbDataReader dr = cmd.ExecuteReader())
               {
@@ -71,7 +71,7 @@ namespace CalvaLin.Dal
             }
             return mySupplierCategorys;
         }
-        public static int SelectCountForGetList(SupplierCategoryCriteria meterCriteria)
+        public static int SelectCountForGetList(SupplierCategoryCriteria supplierCategoryCriteria)
         {
           using (DbCommand cmd = AppConfiguration.CreateCommand())
           {
@@ -86,10 +86,10 @@ namespace CalvaLin.Dal
             cmd.Parameters.Add(recordCount);
 
             // Empty filters are left off so the procedure falls back to its own defaults for them.
-            if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", meterCriteria.mCode);
-            if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", meterCriteria.mName);
+            if (!string.IsNullOrEmpty(supplierCategoryCriteria.mCode)) Helpers.CreateParameter(cmd, DbType.String, "@code", supplierCategoryCriteria.mCode);
+            if (!string.IsNullOrEmpty(supplierCategoryCriteria.mName)) Helpers.CreateParameter(cmd, DbType.String, "@name", supplierCategoryCriteria.mName);
         
-            Helpers.CreateParameter(cmd, DbType.Int32, "@id", meterCriteria.mId);
+            Helpers.CreateParameter(cmd, DbType.Int32, "@id", supplierCategoryCriteria.mId);
           cmd.Connection.Open();
           cmd.ExecuteNonQuery();
         
@@ -111,7 +111,7 @@ namespace CalvaLin.Dal
                 throw new InvalidSaveOperationException("Can't save a meter in an Invalid state. Make sure that IsValid() returns true before you call Save().");
             }
             
-            int meterId = 0;
+            int supplierCategoryId = 0;
             
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
@@ -134,11 +134,11 @@ namespace CalvaLin.Dal
                 }
 
                 // Read before closing the connection, from the command's parameters.
-                meterId = Helpers.GetBusinessBaseId(cmd);
+                supplierCategoryId = Helpers.GetBusinessBaseId(cmd);
                 
                 cmd.Connection.Close();
             }
-            return meterId;
+            return supplierCategoryId;
         }
         /// <summary>
         /// False when nothing was deleted.

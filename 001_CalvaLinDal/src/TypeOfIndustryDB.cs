@@ -16,16 +16,16 @@ namespace CalvaLin.Dal
         /// <summary>
         /// Returns null when no type of industry has the id. Only the first row is read.
         /// </summary>
-        public static TypeOfIndustry GetItem(int meterId)
+        public static TypeOfIndustry GetItem(int typeOfIndustryId)
         {
-            TypeOfIndustry m_Meter = null;
+            TypeOfIndustry myTypeOfIndustry = null;
 
             //Get a Datareader for type of industry from Database
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spTypeOfIndustrySelectSingleItem";
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", typeOfIndustryId);
 
                 myCommand.Connection.Open();
 
@@ -34,7 +34,7 @@ namespace CalvaLin.Dal
                     //Check if the reader returned any rows
                     if (myDataReader.Read())
                     {
-                        m_Meter = FillDataRecord(myDataReader);
+                        myTypeOfIndustry = FillDataRecord(myDataReader);
                     }
 
                     //Close the reader
@@ -43,16 +43,16 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Close();
             }
 
-            return m_Meter;
+            return myTypeOfIndustry;
         }
 
         /// <summary>
         /// Returns an empty collection, not null, when the procedure yields no rows.
         /// </summary>
-        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria meterCriteria)
+        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria typeOfIndustryCriteria)
         {
             //Create a new collection object of type TypeOfIndustryCollection to fill
-            TypeOfIndustryCollection m_MeterCollection = new TypeOfIndustryCollection();
+            TypeOfIndustryCollection myTypeOfIndustryCollection = new TypeOfIndustryCollection();
 
             //Get a Datareader for type of industry from Database
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
@@ -60,9 +60,9 @@ namespace CalvaLin.Dal
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
                 myCommand.CommandText = "syBa_spTypeOfIndustrySearchList";
 
-                if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-                if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                if (!string.IsNullOrEmpty(typeOfIndustryCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", typeOfIndustryCriteria.mCode);
+                if (!string.IsNullOrEmpty(typeOfIndustryCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", typeOfIndustryCriteria.mName);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", typeOfIndustryCriteria.mId);
 
                 myCommand.Connection.Open();
 
@@ -71,12 +71,12 @@ namespace CalvaLin.Dal
                     //Check if the reader returned any rows
                     if (myDataReader.HasRows)
                     {
-                        m_MeterCollection = new TypeOfIndustryCollection();
+                        myTypeOfIndustryCollection = new TypeOfIndustryCollection();
 
                         //Retrieve all rows and add to the collection object
                         while (myDataReader.Read())
                         {
-                            m_MeterCollection.Add(FillDataRecord(myDataReader));
+                            myTypeOfIndustryCollection.Add(FillDataRecord(myDataReader));
                         }
 
                         //Close the reader
@@ -86,12 +86,12 @@ namespace CalvaLin.Dal
                 myCommand.Connection.Close();
             }
 
-            return m_MeterCollection;
+            return myTypeOfIndustryCollection;
         }
 
-        public static int SelectCountForGetList(TypeOfIndustryCriteria meterCriteria)
+        public static int SelectCountForGetList(TypeOfIndustryCriteria typeOfIndustryCriteria)
         {
-            int meterCount;
+            int recordCount;
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
@@ -108,10 +108,10 @@ namespace CalvaLin.Dal
                 // @code and @name are added only when non-empty, so an omitted filter falls back
                 // to the procedure's own default. For example, mCode "" and mName "steel" send
                 // @record_count, @name and @id, but no @code.
-                if (!string.IsNullOrEmpty(meterCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", meterCriteria.mCode);
-                if (!string.IsNullOrEmpty(meterCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", meterCriteria.mName);
+                if (!string.IsNullOrEmpty(typeOfIndustryCriteria.mCode)) Helpers.CreateParameter(myCommand, DbType.String, "@code", typeOfIndustryCriteria.mCode);
+                if (!string.IsNullOrEmpty(typeOfIndustryCriteria.mName)) Helpers.CreateParameter(myCommand, DbType.String, "@name", typeOfIndustryCriteria.mName);
                 // @id is always sent, including a value of 0.
-                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", meterCriteria.mId);
+                Helpers.CreateParameter(myCommand, DbType.Int32, "@id", typeOfIndustryCriteria.mId);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();
@@ -119,10 +119,10 @@ namespace CalvaLin.Dal
 
                 // The unboxing cast needs the output to come back as an Int32. DBNull would throw
                 // InvalidCastException.
-                meterCount = (int)myCommand.Parameters["@record_count"].Value;
+                recordCount = (int)myCommand.Parameters["@record_count"].Value;
             }
 
-            return meterCount;
+            return recordCount;
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace CalvaLin.Dal
             }
 
             //Save type of industry to Database
-            int meterId = 0;
+            int typeOfIndustryId = 0;
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = System.Data.CommandType.StoredProcedure;
@@ -165,12 +165,12 @@ namespace CalvaLin.Dal
 
                 // Read after ExecuteNonQuery and before the connection closes, once output values
                 // are available.
-                meterId = Helpers.GetBusinessBaseId(myCommand);
+                typeOfIndustryId = Helpers.GetBusinessBaseId(myCommand);
 
                 myCommand.Connection.Close();
 
             }
-            return meterId;
+            return typeOfIndustryId;
         }
 
         /// <summary>

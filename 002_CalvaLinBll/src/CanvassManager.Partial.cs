@@ -28,24 +28,24 @@ namespace CalvaLin.Bll
 
         public static CanvassCollection GetList()
         {
-            CanvassCriteria canvassdetailCriteria = new CanvassCriteria();
-            return GetList(canvassdetailCriteria);
+            CanvassCriteria canvassCriteria = new CanvassCriteria();
+            return GetList(canvassCriteria);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static CanvassCollection GetList
-            (CanvassCriteria canvassdetailCriteria)
+            (CanvassCriteria canvassCriteria)
         {
-            return CanvassDB.GetList(canvassdetailCriteria);
+            return CanvassDB.GetList(canvassCriteria);
 
         }
 
  
         public static int SelectCountForGetList
-            (CanvassCriteria canvassdetailCriteria)
+            (CanvassCriteria canvassCriteria)
         {
             return CanvassDB.SelectCountForGetList
-                (canvassdetailCriteria); 
+                (canvassCriteria); 
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]

@@ -31,29 +31,29 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, true)]
         public static IncotermsCollection GetList()
         {
-            IncotermsCriteria meterCriteria = new IncotermsCriteria();
+            IncotermsCriteria incotermsCriteria = new IncotermsCriteria();
             // Passing -1 for both paging arguments turns paging off in the full overload.
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(incotermsCriteria, string.Empty, -1, -1);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static IncotermsCollection GetList(string sortExpression)
         {
-            IncotermsCriteria meterCriteria = new IncotermsCriteria();
-            return GetList(meterCriteria, sortExpression, -1, -1);
+            IncotermsCriteria incotermsCriteria = new IncotermsCriteria();
+            return GetList(incotermsCriteria, sortExpression, -1, -1);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static IncotermsCollection GetList(int startRowIndex, int maximumRows)
         {
-            IncotermsCriteria meterCriteria = new IncotermsCriteria();
-            return GetList(meterCriteria, string.Empty, startRowIndex, maximumRows);
+            IncotermsCriteria incotermsCriteria = new IncotermsCriteria();
+            return GetList(incotermsCriteria, string.Empty, startRowIndex, maximumRows);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static IncotermsCollection GetList(IncotermsCriteria meterCriteria)
+        public static IncotermsCollection GetList(IncotermsCriteria incotermsCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(incotermsCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -62,9 +62,9 @@ namespace CalvaLin.Bll
         /// rows 10 to 14, and a start past the end returns an empty collection.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static IncotermsCollection GetList(IncotermsCriteria meterCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static IncotermsCollection GetList(IncotermsCriteria incotermsCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            IncotermsCollection resultCollection = IncotermsDB.GetList(meterCriteria);
+            IncotermsCollection resultCollection = IncotermsDB.GetList(incotermsCriteria);
 
             if (!string.IsNullOrEmpty(sortExpression))
             {
@@ -85,9 +85,9 @@ namespace CalvaLin.Bll
         /// Counts in the data layer from the criteria alone. Data-bound paging can use it to get
         /// the total, because the sort and paging arguments have no effect on it.
         /// </summary>
-        public static int SelectCountForGetList(IncotermsCriteria meterCriteria)
+        public static int SelectCountForGetList(IncotermsCriteria incotermsCriteria)
         {
-            return IncotermsDB.SelectCountForGetList(meterCriteria);
+            return IncotermsDB.SelectCountForGetList(incotermsCriteria);
         }
 
 

@@ -20,52 +20,52 @@
     [DataObjectMethod(DataObjectMethodType.Select, true)]
     public static MachineAndPreventiveCollection GetList()
     {
-    MachineAndPreventiveCriteria meterCriteria = new MachineAndPreventiveCriteria();
-    return GetList(meterCriteria, string.Empty, -1, -1);
+    MachineAndPreventiveCriteria machineAndPreventiveCriteria = new MachineAndPreventiveCriteria();
+    return GetList(machineAndPreventiveCriteria, string.Empty, -1, -1);
     }
 
     [DataObjectMethod(DataObjectMethodType.Select)]
     public static MachineAndPreventiveCollection GetList(string sortExpression)
     {
-    MachineAndPreventiveCriteria meterCriteria = new MachineAndPreventiveCriteria();
-    return GetList(meterCriteria, sortExpression, -1, -1);
+    MachineAndPreventiveCriteria machineAndPreventiveCriteria = new MachineAndPreventiveCriteria();
+    return GetList(machineAndPreventiveCriteria, sortExpression, -1, -1);
     }
 
     [DataObjectMethod(DataObjectMethodType.Select)]
     public static MachineAndPreventiveCollection GetList(int startRowIndex, int maximumRows)
     {
-    MachineAndPreventiveCriteria meterCriteria = new MachineAndPreventiveCriteria();
-    return GetList(meterCriteria, string.Empty, startRowIndex, maximumRows);
+    MachineAndPreventiveCriteria machineAndPreventiveCriteria = new MachineAndPreventiveCriteria();
+    return GetList(machineAndPreventiveCriteria, string.Empty, startRowIndex, maximumRows);
     }
 
     [DataObjectMethod(DataObjectMethodType.Select)]
-    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria meterCriteria)
+    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria machineAndPreventiveCriteria)
     {
-    return GetList(meterCriteria, string.Empty, -1, -1);
+    return GetList(machineAndPreventiveCriteria, string.Empty, -1, -1);
     }
 
     /// <summary>
     /// The full filtered list is loaded, sorted in memory if an expression is given, then paged.
     /// </summary>
     [DataObjectMethod(DataObjectMethodType.Select)]
-    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria meterCriteria, string sortExpression, int startRowIndex, int maximumRows)
+    public static MachineAndPreventiveCollection GetList(MachineAndPreventiveCriteria machineAndPreventiveCriteria, string sortExpression, int startRowIndex, int maximumRows)
     {
-    MachineAndPreventiveCollection meterCollection = MachineAndPreventiveDB.GetList(meterCriteria);
+    MachineAndPreventiveCollection machineAndPreventiveCollection = MachineAndPreventiveDB.GetList(machineAndPreventiveCriteria);
 
     if (!string.IsNullOrEmpty(sortExpression))
-    	meterCollection.Sort(new MachineAndPreventiveComparer(sortExpression));
+    	machineAndPreventiveCollection.Sort(new MachineAndPreventiveComparer(sortExpression));
 
     // Both a non-negative start and a positive size are needed to page. For example, 10 and 5
     // return rows 10 to 14.
     if (startRowIndex >= 0 && maximumRows > 0)
-    	return new MachineAndPreventiveCollection(meterCollection.Skip(startRowIndex).Take(maximumRows).ToList());
+    	return new MachineAndPreventiveCollection(machineAndPreventiveCollection.Skip(startRowIndex).Take(maximumRows).ToList());
 
-    return meterCollection;
+    return machineAndPreventiveCollection;
     }
 
-    public static int SelectCountForGetList(MachineAndPreventiveCriteria meterCriteria)
+    public static int SelectCountForGetList(MachineAndPreventiveCriteria machineAndPreventiveCriteria)
     {
-    return MachineAndPreventiveDB.SelectCountForGetList(meterCriteria);
+    return MachineAndPreventiveDB.SelectCountForGetList(machineAndPreventiveCriteria);
     }
 
     [DataObjectMethod(DataObjectMethodType.Select)]

@@ -43,9 +43,9 @@ namespace CalvaLin.Bll
 		}
 
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
-		public static OperatorCollection GetList(OperatorCriteria producttrackingCriteria)
+		public static OperatorCollection GetList(OperatorCriteria operatorCriteria)
 		{
-			return GetList(producttrackingCriteria, string.Empty, -1, -1);
+			return GetList(operatorCriteria, string.Empty, -1, -1);
 		}
 
 		/// <summary>
@@ -54,27 +54,27 @@ namespace CalvaLin.Bll
 		/// Otherwise the full list is returned.
 		/// </summary>
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
-		public static OperatorCollection GetList(OperatorCriteria producttrackingCriteria, string sortExpression, int startRowIndex, int maximumRows)
+		public static OperatorCollection GetList(OperatorCriteria operatorCriteria, string sortExpression, int startRowIndex, int maximumRows)
 		{
-			OperatorCollection producttrackingCollection = OperatorDB.GetList(producttrackingCriteria);
+			OperatorCollection operatorCollection = OperatorDB.GetList(operatorCriteria);
 
 			if (!string.IsNullOrEmpty(sortExpression))
 			{
-				producttrackingCollection.Sort(new OperatorComparer(sortExpression));
+				operatorCollection.Sort(new OperatorComparer(sortExpression));
 			}
 			if (startRowIndex >= 0 && maximumRows > 0)
 			{
-				return new OperatorCollection(producttrackingCollection.Skip(startRowIndex).Take(maximumRows).ToList());
+				return new OperatorCollection(operatorCollection.Skip(startRowIndex).Take(maximumRows).ToList());
 			}
 			else
 			{
-				return producttrackingCollection;
+				return operatorCollection;
 			}
 		}
 
-		public static int SelectCountForGetList(OperatorCriteria producttrackingCriteria)
+		public static int SelectCountForGetList(OperatorCriteria operatorCriteria)
 		{
-			return OperatorDB.SelectCountForGetList(producttrackingCriteria);
+			return OperatorDB.SelectCountForGetList(operatorCriteria);
 		}
 
 

@@ -49,9 +49,9 @@ namespace CalvaLin.Bll
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria meterCriteria)
+        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria purchaseChargesCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(purchaseChargesCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -60,45 +60,44 @@ namespace CalvaLin.Bll
         /// 25 return the first 25 rows.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria meterCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static PurchaseChargesCollection GetList(PurchaseChargesCriteria purchaseChargesCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
             //Get the complete collection from the database
-            PurchaseChargesCollection purchaseAccountsCollection = PurchaseChargesDB.GetList(meterCriteria);
+            PurchaseChargesCollection purchaseChargesCollection = PurchaseChargesDB.GetList(purchaseChargesCriteria);
 
             if (!String.IsNullOrEmpty(sortExpression))
             {
                 //apply sorting
-                purchaseAccountsCollection.Sort(new PurchaseChargesComparer(sortExpression));
+                purchaseChargesCollection.Sort(new PurchaseChargesComparer(sortExpression));
             }
             //Apply the paging
             if ((startRowIndex >= 0) && (maximumRows > 0))
             {
                 //apply paging - startRowIndex is the number of rows to skip
                 return new PurchaseChargesCollection((
-                  from meter in purchaseAccountsCollection.Skip(startRowIndex)
+                  from charge in purchaseChargesCollection.Skip(startRowIndex)
                                                              .Take(maximumRows)
-                                                         select meter).ToList());
+                                                         select charge).ToList());
             }
             else
-                return purchaseAccountsCollection;
+                return purchaseChargesCollection;
         }
 
         /// <summary>
         /// Selects the total count from database for a given set of criteria for a GetList search
         /// </summary>
-        /// <param name="meterCriteria">The criteria to use for the search</param>
+        /// <param name="purchaseChargesCriteria">The criteria to use for the search</param>
         /// <returns>A count of the number of rows that the search would return without paging</returns>
-        public static int SelectCountForGetList(PurchaseChargesCriteria meterCriteria)
+        public static int SelectCountForGetList(PurchaseChargesCriteria purchaseChargesCriteria)
         {
             // Counts without paging, to pair with a paged GetList.
-            return PurchaseChargesDB.SelectCountForGetList(meterCriteria);
+            return PurchaseChargesDB.SelectCountForGetList(purchaseChargesCriteria);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static PurchaseCharges GetItem(int id)
         {
-            PurchaseCharges purchaseAccounts = PurchaseChargesDB.GetItem(id);
-            return purchaseAccounts;
+            return PurchaseChargesDB.GetItem(id);
         }
         #endregion
 

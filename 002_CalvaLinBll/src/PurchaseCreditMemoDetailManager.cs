@@ -28,20 +28,20 @@ namespace CalvaLin.Bll
 		[DataObjectMethod(DataObjectMethodType.Select, true)]
 		public static PurchaseCreditMemoDetailCollection GetList()
 		{
-			PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria 
+			PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria 
 			  = new PurchaseCreditMemoDetailCriteria();
 		
-			return GetList(purchasedebitmemodetailCriteria, string.Empty,
+			return GetList(purchasecreditmemodetailCriteria, string.Empty,
 			  -1, -1);
 		}
 
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
 		public static PurchaseCreditMemoDetailCollection GetList(string sortExpression)
 		{
-			PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria 
+			PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria 
 			  = new PurchaseCreditMemoDetailCriteria();
 		
-			return GetList(purchasedebitmemodetailCriteria, sortExpression,
+			return GetList(purchasecreditmemodetailCriteria, sortExpression,
 			  -1, -1);
 		}
 
@@ -49,18 +49,18 @@ namespace CalvaLin.Bll
 		public static PurchaseCreditMemoDetailCollection GetList(
 		  int startRowIndex, int maximumRows)
 		{
-			PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria 
+			PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria 
 			  = new PurchaseCreditMemoDetailCriteria();
 		
-			return GetList(purchasedebitmemodetailCriteria, string.Empty,
+			return GetList(purchasecreditmemodetailCriteria, string.Empty,
 			  startRowIndex, maximumRows);
 		}
 
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
 		public static PurchaseCreditMemoDetailCollection GetList(
-		  PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria)
+		  PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria)
 		{
-			return GetList(purchasedebitmemodetailCriteria, string.Empty,
+			return GetList(purchasecreditmemodetailCriteria, string.Empty,
 			  -1, -1);
 		}
 
@@ -71,17 +71,17 @@ namespace CalvaLin.Bll
 		/// </summary>
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
 		public static PurchaseCreditMemoDetailCollection GetList(
-		  PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria,
+		  PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria,
 			string sortExpression, int startRowIndex, int maximumRows)
 		{
-            PurchaseCreditMemoDetailCollection purchasedebitmemodetailCollection
-				= PurchaseCreditMemoDetailDB.GetList(purchasedebitmemodetailCriteria);
+            PurchaseCreditMemoDetailCollection purchasecreditmemodetailCollection
+				= PurchaseCreditMemoDetailDB.GetList(purchasecreditmemodetailCriteria);
 
 			// Sorting runs in memory on the whole fetched list before paging, so a page is a slice
 			// of the sorted order.
 			if (!string.IsNullOrEmpty(sortExpression)) 
 			{
-				purchasedebitmemodetailCollection.Sort(
+				purchasecreditmemodetailCollection.Sort(
 					new PurchaseCreditMemoDetailComparer(sortExpression)
 				);
 			}
@@ -91,13 +91,13 @@ namespace CalvaLin.Bll
 			// unchanged.
 			if (startRowIndex >= 0 && maximumRows > 0) 
 			{	
-				var rtn = purchasedebitmemodetailCollection.Skip(startRowIndex).
+				var rtn = purchasecreditmemodetailCollection.Skip(startRowIndex).
 						  Take(maximumRows).ToList();
 
 				return new PurchaseCreditMemoDetailCollection(rtn);
 			}
 			else
-				return purchasedebitmemodetailCollection;
+				return purchasecreditmemodetailCollection;
 		}
 
 		/// <summary>
@@ -105,10 +105,10 @@ namespace CalvaLin.Bll
 		/// paging.
 		/// </summary>
 		public static int SelectCountForGetList(
-		  PurchaseCreditMemoDetailCriteria purchasedebitmemodetailCriteria)
+		  PurchaseCreditMemoDetailCriteria purchasecreditmemodetailCriteria)
 		{
 			return PurchaseCreditMemoDetailDB.SelectCountForGetList(
-			  purchasedebitmemodetailCriteria
+			  purchasecreditmemodetailCriteria
 			);
 		}
 
@@ -184,9 +184,7 @@ namespace CalvaLin.Bll
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
 		public static PurchaseCreditMemoDetail GetItem(int id)
 		{
-			PurchaseCreditMemoDetail detailcollection=PurchaseCreditMemoDetailDB.GetItem(id);
-		
-				return detailcollection;
+			return PurchaseCreditMemoDetailDB.GetItem(id);
 		}
 
 		#endregion
@@ -282,13 +280,13 @@ namespace CalvaLin.Bll
 		private static void AuditUpdate(
                 PurchaseCreditMemoDetail myPurchaseCreditMemoDetail)
 		{
-            PurchaseCreditMemoDetail originalPurchaseDebitMemoDetailObj = GetItem(
+            PurchaseCreditMemoDetail originalPurchaseCreditMemoDetailObj = GetItem(
                 myPurchaseCreditMemoDetail.mId
             );
 			
 			AuditCollection auditCollection = PurchaseCreditMemoDetailAudit.Audit(
                 myPurchaseCreditMemoDetail, 
-				originalPurchaseDebitMemoDetailObj);
+				originalPurchaseCreditMemoDetailObj);
 			
 			if (auditCollection != null)
 			{

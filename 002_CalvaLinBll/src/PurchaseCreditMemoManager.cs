@@ -317,13 +317,13 @@ namespace CalvaLin.Bll
 		private static void AuditUpdate(
                 PurchaseCreditMemo myPurchaseCreditMemo)
 		{
-            PurchaseCreditMemo originalPurchaseDebitMemoObj = GetItem(
+            PurchaseCreditMemo originalPurchaseCreditMemoObj = GetItem(
                 myPurchaseCreditMemo.mId
             );
 
             AuditCollection auditCollection = PurchaseCreditMemoAudit.Audit(
                 myPurchaseCreditMemo,
-                originalPurchaseDebitMemoObj);
+                originalPurchaseCreditMemoObj);
 
 			if (auditCollection != null)
 			{

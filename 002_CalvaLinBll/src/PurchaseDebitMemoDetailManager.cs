@@ -176,9 +176,7 @@ namespace CalvaLin.Bll
 		[DataObjectMethod(DataObjectMethodType.Select, false)]
 		public static PurchaseDebitMemoDetail GetItem(int id)
 		{
-			PurchaseDebitMemoDetail detailcollection=PurchaseDebitMemoDetailDB.GetItem(id);
-		
-				return detailcollection;
+			return PurchaseDebitMemoDetailDB.GetItem(id);
 		}
 
 		#endregion

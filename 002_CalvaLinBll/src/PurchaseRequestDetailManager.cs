@@ -21,9 +21,9 @@ namespace CalvaLin.Bll
         /// Passes straight to the data layer with no sorting or paging here.
         /// </summary>
         [DataObjectMethodAttribute(DataObjectMethodType.Select, false)]
-        public static PurchaseRequestDetailCollection GetPurchaseRequestDetailRSMData(PurchaseRequestDetailCriteria canvassdetailCriteria)
+        public static PurchaseRequestDetailCollection GetPurchaseRequestDetailRSMData(PurchaseRequestDetailCriteria purchaserequestdetailCriteria)
         {
-            return PurchaseRequestDetailDB.GetPurchaseRequestDetailRSMData(canvassdetailCriteria);
+            return PurchaseRequestDetailDB.GetPurchaseRequestDetailRSMData(purchaserequestdetailCriteria);
         }
 
 

@@ -83,15 +83,13 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static ReceiptsMaterialBarcode GetItem(int id)
         {
-            var receiptsmaterialbarcodeCollection = CalvaLin.Dal.ReceiptsMaterialBarcodeDB.GetItem(id);
-            return receiptsmaterialbarcodeCollection;
+            return CalvaLin.Dal.ReceiptsMaterialBarcodeDB.GetItem(id);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static ReceiptsMaterialBarcode GetItemDetail(int id)
         {
-            var receiptsmaterialbarcodeCollection = CalvaLin.Dal.ReceiptsMaterialBarcodeDB.GetItemDetail(id);
-            return receiptsmaterialbarcodeCollection;
+            return CalvaLin.Dal.ReceiptsMaterialBarcodeDB.GetItemDetail(id);
         }
         
         /// <summary>

@@ -18,29 +18,29 @@ namespace CalvaLin.Bll
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, true)]
         public static ReceivingDetailCollection GetList()
         {
-            ReceivingDetailCriteria purchaseorderdetailCriteria = new ReceivingDetailCriteria();
+            ReceivingDetailCriteria receivingdetailCriteria = new ReceivingDetailCriteria();
             // Passing -1 for both paging arguments turns paging off, so the whole list comes back.
-            return GetList(purchaseorderdetailCriteria, string.Empty, -1, -1);
+            return GetList(receivingdetailCriteria, string.Empty, -1, -1);
         }
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
         public static ReceivingDetailCollection GetList(string sortExpression)
         {
-            ReceivingDetailCriteria purchaseorderdetailCriteria = new ReceivingDetailCriteria();
-            return GetList(purchaseorderdetailCriteria, sortExpression, -1, -1);
+            ReceivingDetailCriteria receivingdetailCriteria = new ReceivingDetailCriteria();
+            return GetList(receivingdetailCriteria, sortExpression, -1, -1);
         }
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
         public static ReceivingDetailCollection GetList(int startRowIndex, int maximumRows)
         {
-            ReceivingDetailCriteria purchaseorderdetailCriteria = new ReceivingDetailCriteria();
-            return GetList(purchaseorderdetailCriteria, string.Empty, startRowIndex, maximumRows);
+            ReceivingDetailCriteria receivingdetailCriteria = new ReceivingDetailCriteria();
+            return GetList(receivingdetailCriteria, string.Empty, startRowIndex, maximumRows);
         }
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
-        public static ReceivingDetailCollection GetList(ReceivingDetailCriteria purchaseorderdetailCriteria)
+        public static ReceivingDetailCollection GetList(ReceivingDetailCriteria receivingdetailCriteria)
         {
-            return GetList(purchaseorderdetailCriteria, string.Empty, -1, -1);
+            return GetList(receivingdetailCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -49,10 +49,10 @@ namespace CalvaLin.Bll
         /// the first 25 items.
         /// </summary>
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
-        public static ReceivingDetailCollection GetList(ReceivingDetailCriteria purchaseorderdetailCriteria, string sortExpression,
+        public static ReceivingDetailCollection GetList(ReceivingDetailCriteria receivingdetailCriteria, string sortExpression,
                                                  int startRowIndex, int maximumRows)
         {
-            var list = ReceivingDetailDB.GetList(purchaseorderdetailCriteria);
+            var list = ReceivingDetailDB.GetList(receivingdetailCriteria);
 
             if (!string.IsNullOrEmpty(sortExpression))
             {
@@ -75,12 +75,12 @@ namespace CalvaLin.Bll
 
         // This method would be used in conjunction with the two overloads
         // of GetList that support paging.
-        public static int SelectCountForGetList(ReceivingDetailCriteria purchaseorderdetailCriteria)
+        public static int SelectCountForGetList(ReceivingDetailCriteria receivingdetailCriteria)
         {
             // Use the same criteria as GetList so the pager's total matches the rows that were
             // paged.
             return ReceivingDetailDB.SelectCountForGetList(
-                purchaseorderdetailCriteria);
+                receivingdetailCriteria);
         }
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]

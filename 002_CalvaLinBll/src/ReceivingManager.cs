@@ -21,8 +21,8 @@ namespace CalvaLin.Bll
         [DataObjectMethodAttribute(DataObjectMethodType.Select, true)]
         public static ReceivingCollection GetList()
         {
-            ReceivingCriteria purchaseOrderCriteria = new ReceivingCriteria();
-            return GetList(purchaseOrderCriteria, String.Empty, -1, -1);
+            ReceivingCriteria receivingCriteria = new ReceivingCriteria();
+            return GetList(receivingCriteria, String.Empty, -1, -1);
         }
 
 
@@ -30,8 +30,8 @@ namespace CalvaLin.Bll
         [DataObjectMethodAttribute(DataObjectMethodType.Select, false)]
         public static ReceivingCollection GetList(string sortExpression)
         {
-            ReceivingCriteria purchaseOrderCriteria = new ReceivingCriteria();
-            return GetList(purchaseOrderCriteria, sortExpression, -1, -1);
+            ReceivingCriteria receivingCriteria = new ReceivingCriteria();
+            return GetList(receivingCriteria, sortExpression, -1, -1);
         }
 
 
@@ -39,16 +39,16 @@ namespace CalvaLin.Bll
         [DataObjectMethodAttribute(DataObjectMethodType.Select, false)]
         public static ReceivingCollection GetList(int startRowIndex, int maximumRows)
         {
-            ReceivingCriteria purchaseOrderCriteria = new ReceivingCriteria();
-            return GetList(purchaseOrderCriteria, String.Empty, startRowIndex, maximumRows);
+            ReceivingCriteria receivingCriteria = new ReceivingCriteria();
+            return GetList(receivingCriteria, String.Empty, startRowIndex, maximumRows);
         }
 
 
 
         [DataObjectMethodAttribute(DataObjectMethodType.Select, false)]
-        public static ReceivingCollection GetList(ReceivingCriteria purchaseOrderCriteria)
+        public static ReceivingCollection GetList(ReceivingCriteria receivingCriteria)
         {
-            return GetList(purchaseOrderCriteria, String.Empty, -1, -1);
+            return GetList(receivingCriteria, String.Empty, -1, -1);
         }
 
 
@@ -58,30 +58,30 @@ namespace CalvaLin.Bll
         /// and maximumRows &gt; 0; e.g. 20 and 10 return rows 20 to 29.
         /// </summary>
         [DataObjectMethodAttribute(DataObjectMethodType.Select, false)]
-        public static ReceivingCollection GetList(ReceivingCriteria purchaseOrderCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static ReceivingCollection GetList(ReceivingCriteria receivingCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            ReceivingCollection purchaseOrderCollection = ReceivingDB.GetList(purchaseOrderCriteria);
+            ReceivingCollection receivingCollection = ReceivingDB.GetList(receivingCriteria);
 
             if (!String.IsNullOrEmpty(sortExpression))
             {
-                purchaseOrderCollection.Sort(new ReceivingComparer(sortExpression));
+                receivingCollection.Sort(new ReceivingComparer(sortExpression));
             }
 
             if (startRowIndex >= 0 && maximumRows > 0)
             {
-                return new ReceivingCollection(purchaseOrderCollection.Skip(startRowIndex).Take(maximumRows).ToList());
+                return new ReceivingCollection(receivingCollection.Skip(startRowIndex).Take(maximumRows).ToList());
             }
             else
             {
-                return purchaseOrderCollection;
+                return receivingCollection;
             }
         }
 
 
 
-        public static int SelectCountForGetList(ReceivingCriteria purchaseOrderCriteria)
+        public static int SelectCountForGetList(ReceivingCriteria receivingCriteria)
         {
-            return ReceivingDB.SelectCountForGetList(purchaseOrderCriteria);
+            return ReceivingDB.SelectCountForGetList(receivingCriteria);
         }
 
 
@@ -133,9 +133,7 @@ namespace CalvaLin.Bll
         public static Receiving GetItem(int id)
         {
 
-            Receiving purchaseOrder = ReceivingDB.GetItem(id);
-
-            return purchaseOrder;
+            return ReceivingDB.GetItem(id);
         }
 
         /// <summary>

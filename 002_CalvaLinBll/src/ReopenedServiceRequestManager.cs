@@ -81,8 +81,7 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static ReopenedServiceRequest GetItem(int id)
         {
-            var reopenedservicerequestCollection = CalvaLin.Dal.ReopenedServiceRequestDB.GetItem(id);
-            return reopenedservicerequestCollection;
+            return CalvaLin.Dal.ReopenedServiceRequestDB.GetItem(id);
         }
         
         [DataObjectMethod(DataObjectMethodType.Update, true)]

@@ -78,8 +78,7 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static ReplacementFromSupplierDetail GetItem(int id)
         {
-            var replacementfromsupplierdetailCollection = CalvaLin.Dal.ReplacementFromSupplierDetailDB.GetItem(id);
-            return replacementfromsupplierdetailCollection;
+            return CalvaLin.Dal.ReplacementFromSupplierDetailDB.GetItem(id);
         }
         
         [DataObjectMethod(DataObjectMethodType.Update, true)]

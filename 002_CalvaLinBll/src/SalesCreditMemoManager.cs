@@ -28,9 +28,9 @@ namespace CalvaLin.Bll
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, true)]
         public static SalesCreditMemoCollection GetList()
         {
-            SalesCreditMemoCriteria salesdebitmemoCriteria = new SalesCreditMemoCriteria();
+            SalesCreditMemoCriteria salescreditmemoCriteria = new SalesCreditMemoCriteria();
             
-            return GetList(salesdebitmemoCriteria, string.Empty, -1, -1);
+            return GetList(salescreditmemoCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -39,9 +39,9 @@ namespace CalvaLin.Bll
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
         public static SalesCreditMemoCollection GetList(string sortExpression)
         {
-            SalesCreditMemoCriteria salesdebitmemoCriteria = new SalesCreditMemoCriteria();
+            SalesCreditMemoCriteria salescreditmemoCriteria = new SalesCreditMemoCriteria();
             
-            return GetList(salesdebitmemoCriteria, sortExpression, -1, -1);
+            return GetList(salescreditmemoCriteria, sortExpression, -1, -1);
         }
 
         /// <summary>
@@ -50,18 +50,18 @@ namespace CalvaLin.Bll
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
         public static SalesCreditMemoCollection GetList(int startRowIndex, int maximumRows)
         {
-            SalesCreditMemoCriteria salesdebitmemoCriteria = new SalesCreditMemoCriteria();
+            SalesCreditMemoCriteria salescreditmemoCriteria = new SalesCreditMemoCriteria();
             
-            return GetList(salesdebitmemoCriteria, string.Empty, startRowIndex, maximumRows);
+            return GetList(salescreditmemoCriteria, string.Empty, startRowIndex, maximumRows);
         }
 
         /// <summary>
         /// Gets a list of SalesCreditMemoCollection based on critiera. used in searching scenarios
         /// </summary>
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
-        public static SalesCreditMemoCollection GetList(SalesCreditMemoCriteria salesdebitmemoCriteria)
+        public static SalesCreditMemoCollection GetList(SalesCreditMemoCriteria salescreditmemoCriteria)
         {
-            return GetList(salesdebitmemoCriteria, string.Empty, -1, -1);
+            return GetList(salescreditmemoCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace CalvaLin.Bll
         /// blown approach. other methods just call this method in with default values.
         /// </summary>
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
-        public static SalesCreditMemoCollection GetList(SalesCreditMemoCriteria salesdebitmemoCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static SalesCreditMemoCollection GetList(SalesCreditMemoCriteria salescreditmemoCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            SalesCreditMemoCollection mySalesCreditMemoCollection = SalesCreditMemoDB.GetList(salesdebitmemoCriteria);
+            SalesCreditMemoCollection mySalesCreditMemoCollection = SalesCreditMemoDB.GetList(salescreditmemoCriteria);
             
             //Sort
             if (!string.IsNullOrEmpty(sortExpression))
@@ -95,14 +95,14 @@ namespace CalvaLin.Bll
         /// <summary>
         /// gets an int for total records of GetList in paging scenarios
         /// </summary>
-        public static int SelectCountForGetList(SalesCreditMemoCriteria salesdebitmemoCriteria)
+        public static int SelectCountForGetList(SalesCreditMemoCriteria salescreditmemoCriteria)
         {
             // The count is taken from the database with the same criteria, so it ignores paging.
-            return SalesCreditMemoDB.SelectCountForGetList(salesdebitmemoCriteria);
+            return SalesCreditMemoDB.SelectCountForGetList(salescreditmemoCriteria);
         }
 
         /// <summary>
-        /// Gets a single SalesCreditMemo object based on salesdebitmemoID
+        /// Gets a single SalesCreditMemo object based on salescreditmemoID
         /// </summary>
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Select, false)]
         public static SalesCreditMemo GetItem(int id)
@@ -138,7 +138,7 @@ namespace CalvaLin.Bll
 
                 // For a new memo this returns the generated id. The attached files, the insert
                 // audit and the notification below all depend on that id.
-                int salesdebitmemoID = SalesCreditMemoDB.Save(mySalesCreditMemo);
+                int salescreditmemoID = SalesCreditMemoDB.Save(mySalesCreditMemo);
 
 
                 #region Attached Files
@@ -149,7 +149,7 @@ namespace CalvaLin.Bll
                     {
                         // Each attached file is tied to this memo's row through mRowId. A new memo
                         // only has its id after the save above, so this has to come after it.
-                        myAttachedFiles.mRowId = salesdebitmemoID;
+                        myAttachedFiles.mRowId = salescreditmemoID;
                         AttachedFilesManager.Save(myAttachedFiles);
                     }
                 }
@@ -176,23 +176,23 @@ namespace CalvaLin.Bll
                 // after this block.
                 if (mySalesCreditMemo.mId == 0)
                 {
-                    AuditInsert(mySalesCreditMemo, salesdebitmemoID);
+                    AuditInsert(mySalesCreditMemo, salescreditmemoID);
 
                     // The memo is read back because the number shown in the message and
                     // notification comes from the stored row. The in-memory object may not carry
                     // it yet.
-                    SalesCreditMemo myCreatedSalesCreditMemo = GetItem(salesdebitmemoID);
+                    SalesCreditMemo myCreatedSalesCreditMemo = GetItem(salescreditmemoID);
                     MessageUtil.TransactSaved(myCreatedSalesCreditMemo.mNumber);
 
                     //notif
-                    NotificationLogsDB.SaveNotif(mySalesCreditMemo.mUserId, salesdebitmemoID, string.Format("{0} {1}", myCreatedSalesCreditMemo.mNumber, NotificationLogsMessages.transaction_posted), 10039, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(mySalesCreditMemo.mUserId, salescreditmemoID, string.Format("{0} {1}", myCreatedSalesCreditMemo.mNumber, NotificationLogsMessages.transaction_posted), 10039, NotificationLogsMessages.transaction);
                 }
 
                 // The caller's object gets the new id, so calling Save again on it takes the
                 // update path.
-                mySalesCreditMemo.mId = salesdebitmemoID;
+                mySalesCreditMemo.mId = salescreditmemoID;
                 transaction.Complete(); //to complete operation call complete method explicitly
-                return salesdebitmemoID;
+                return salescreditmemoID;
             }
         }
 

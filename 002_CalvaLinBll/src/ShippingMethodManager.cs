@@ -107,9 +107,9 @@ namespace CalvaLin.Bll
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static ShippingMethodCollection GetList(ShippingMethodCriteria producttrackingCriteria)
+        public static ShippingMethodCollection GetList(ShippingMethodCriteria shippingMethodCriteria)
         {
-            return GetList(producttrackingCriteria, string.Empty, -1, -1);
+            return GetList(shippingMethodCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -117,9 +117,9 @@ namespace CalvaLin.Bll
         /// loaded before paging.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static ShippingMethodCollection GetList(ShippingMethodCriteria producttrackingCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static ShippingMethodCollection GetList(ShippingMethodCriteria shippingMethodCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            var result = ShippingMethodDB.GetList(producttrackingCriteria);
+            var result = ShippingMethodDB.GetList(shippingMethodCriteria);
 
             if (!string.IsNullOrEmpty(sortExpression))
             {
@@ -140,9 +140,9 @@ namespace CalvaLin.Bll
         /// Counts rows in the data layer, not the in-memory list, so paged controls can work out
         /// the page count.
         /// </summary>
-        public static int SelectCountForGetList(ShippingMethodCriteria producttrackingCriteria)
+        public static int SelectCountForGetList(ShippingMethodCriteria shippingMethodCriteria)
         {
-            return ShippingMethodDB.SelectCountForGetList(producttrackingCriteria);
+            return ShippingMethodDB.SelectCountForGetList(shippingMethodCriteria);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]

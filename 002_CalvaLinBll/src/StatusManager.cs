@@ -44,9 +44,9 @@ namespace CalvaLin.Bll
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static StatusCollection GetList(StatusCriteria meterCriteria)
+        public static StatusCollection GetList(StatusCriteria statusCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(statusCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -55,9 +55,9 @@ namespace CalvaLin.Bll
         /// returns everything. Example: start 20, max 10 returns items 20 to 29.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static StatusCollection GetList(StatusCriteria meterCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static StatusCollection GetList(StatusCriteria statusCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            StatusCollection myStatus = StatusDB.GetList(meterCriteria);
+            StatusCollection myStatus = StatusDB.GetList(statusCriteria);
             if (string.IsNullOrEmpty(sortExpression) == false)
             {
                 myStatus.Sort(new StatusComparer(sortExpression));
@@ -76,9 +76,9 @@ namespace CalvaLin.Bll
         /// Counts through the database rather than the loaded list, so paged grids get the total
         /// row count.
         /// </summary>
-        public static int SelectCountForGetList(StatusCriteria meterCriteria)
+        public static int SelectCountForGetList(StatusCriteria statusCriteria)
         {
-            return StatusDB.SelectCountForGetList(meterCriteria);
+            return StatusDB.SelectCountForGetList(statusCriteria);
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]

@@ -67,9 +67,9 @@ namespace CalvaLin.Bll
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static SupplierCategoryDetailCollection GetList(
-            SupplierCategoryDetailCriteria meterCriteria)
+            SupplierCategoryDetailCriteria supplierCategoryDetailCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(supplierCategoryDetailCriteria, string.Empty, -1, -1);
 
         }
 
@@ -81,12 +81,12 @@ namespace CalvaLin.Bll
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static SupplierCategoryDetailCollection GetList(
-            SupplierCategoryDetailCriteria meterCriteria, string sortExpression, int
+            SupplierCategoryDetailCriteria supplierCategoryDetailCriteria, string sortExpression, int
             startRowIndex, int maximumRows)
         {
             // The full result set is loaded first, then sorted and paged in memory.
             SupplierCategoryDetailCollection myCollection =
-                SupplierCategoryDetailDB.GetList(meterCriteria);
+                SupplierCategoryDetailDB.GetList(supplierCategoryDetailCriteria);
             if (!string.IsNullOrEmpty(sortExpression))
             {
                 myCollection.Sort(new SupplierCategoryDetailComparer(sortExpression));
@@ -107,10 +107,10 @@ namespace CalvaLin.Bll
         /// Selects count from database.
         /// </summary>
         public static int SelectCountForGetList(
-            SupplierCategoryDetailCriteria meterCriteria)
+            SupplierCategoryDetailCriteria supplierCategoryDetailCriteria)
         {
             // This count uses only the criteria and is not affected by sorting or paging.
-            return SupplierCategoryDetailDB.SelectCountForGetList(meterCriteria);
+            return SupplierCategoryDetailDB.SelectCountForGetList(supplierCategoryDetailCriteria);
         }
 
 
@@ -121,8 +121,7 @@ namespace CalvaLin.Bll
         public static SupplierCategoryDetail GetItem(
             int id)
         {
-            SupplierCategoryDetail SupplierCategoryDetail = SupplierCategoryDetailDB.GetItem(id);
-            return SupplierCategoryDetail;
+            return SupplierCategoryDetailDB.GetItem(id);
         }
 
 

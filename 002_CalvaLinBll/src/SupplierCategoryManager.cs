@@ -66,9 +66,9 @@ namespace CalvaLin.Bll
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static SupplierCategoryCollection GetList(
-            SupplierCategoryCriteria meterCriteria)
+            SupplierCategoryCriteria supplierCategoryCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(supplierCategoryCriteria, string.Empty, -1, -1);
 
         }
 
@@ -80,12 +80,12 @@ namespace CalvaLin.Bll
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static SupplierCategoryCollection GetList(
-            SupplierCategoryCriteria meterCriteria, string sortExpression, int
+            SupplierCategoryCriteria supplierCategoryCriteria, string sortExpression, int
             startRowIndex, int maximumRows)
         {
             // All matching categories are loaded, then sorted and paged in memory.
             SupplierCategoryCollection myCollection =
-                SupplierCategoryDB.GetList(meterCriteria);
+                SupplierCategoryDB.GetList(supplierCategoryCriteria);
             if (!string.IsNullOrEmpty(sortExpression))
             {
                 myCollection.Sort(new SupplierCategoryComparer(sortExpression));
@@ -106,9 +106,9 @@ namespace CalvaLin.Bll
         /// Selects count from database.
         /// </summary>
         public static int SelectCountForGetList(
-            SupplierCategoryCriteria meterCriteria)
+            SupplierCategoryCriteria supplierCategoryCriteria)
         {
-            return SupplierCategoryDB.SelectCountForGetList(meterCriteria);
+            return SupplierCategoryDB.SelectCountForGetList(supplierCategoryCriteria);
         }
 
 
@@ -119,8 +119,7 @@ namespace CalvaLin.Bll
         public static SupplierCategory GetItem(
             int id)
         {
-            SupplierCategory SupplierCategory = SupplierCategoryDB.GetItem(id);
-            return SupplierCategory;
+            return SupplierCategoryDB.GetItem(id);
         }
 
 

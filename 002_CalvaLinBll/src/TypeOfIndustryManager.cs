@@ -27,8 +27,8 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, true)]
         public static TypeOfIndustryCollection GetList()
         {
-            TypeOfIndustryCriteria meterCriteria = new TypeOfIndustryCriteria();
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            TypeOfIndustryCriteria typeOfIndustryCriteria = new TypeOfIndustryCriteria();
+            return GetList(typeOfIndustryCriteria, string.Empty, -1, -1);
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static TypeOfIndustryCollection GetList(string sortExpression)
         {
-            TypeOfIndustryCriteria meterCriteria = new TypeOfIndustryCriteria();
-            return GetList(meterCriteria, sortExpression, -1, -1);
+            TypeOfIndustryCriteria typeOfIndustryCriteria = new TypeOfIndustryCriteria();
+            return GetList(typeOfIndustryCriteria, sortExpression, -1, -1);
         }
 
         /// <summary>
@@ -49,30 +49,30 @@ namespace CalvaLin.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static TypeOfIndustryCollection GetList(int startRowIndex, int maximumRows)
         {
-            TypeOfIndustryCriteria meterCriteria = new TypeOfIndustryCriteria();
-            return GetList(meterCriteria, string.Empty, startRowIndex, maximumRows);
+            TypeOfIndustryCriteria typeOfIndustryCriteria = new TypeOfIndustryCriteria();
+            return GetList(typeOfIndustryCriteria, string.Empty, startRowIndex, maximumRows);
         }
 
         /// <summary>
         /// typeofindustry filtered by the specified criteria object
         /// </summary>
-        /// <param name="meterCriteria">selected criteria</param>
+        /// <param name="typeOfIndustryCriteria">selected criteria</param>
         /// <returns>TypeOfIndustryCollection</returns>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria meterCriteria)
+        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria typeOfIndustryCriteria)
         {
-            return GetList(meterCriteria, string.Empty, -1, -1);
+            return GetList(typeOfIndustryCriteria, string.Empty, -1, -1);
         }
         
         /// <summary>
         /// typeofindustry filtered by the specified criteria object
         /// </summary>
-        /// <param name="meterCriteria">selected criteria</param>
+        /// <param name="typeOfIndustryCriteria">selected criteria</param>
         /// <returns>TypeOfIndustryCollection</returns>
         [DataObjectMethod(DataObjectMethodType.Select, false)]
-        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria meterCriteria, string sortExpression, int startRowIndex, int maximumRows)
+        public static TypeOfIndustryCollection GetList(TypeOfIndustryCriteria typeOfIndustryCriteria, string sortExpression, int startRowIndex, int maximumRows)
         {
-            TypeOfIndustryCollection myCollection = TypeOfIndustryDB.GetList(meterCriteria);
+            TypeOfIndustryCollection myCollection = TypeOfIndustryDB.GetList(typeOfIndustryCriteria);
 
             if (!string.IsNullOrEmpty(sortExpression))
             {
@@ -89,11 +89,11 @@ namespace CalvaLin.Bll
         /// <summary>
         /// Helper function for the object datasource control
         /// </summary>
-        /// <param name="meterCriteria"></param>
+        /// <param name="typeOfIndustryCriteria"></param>
         /// <returns></returns>
-        public static int SelectCountForGetList(TypeOfIndustryCriteria meterCriteria)
+        public static int SelectCountForGetList(TypeOfIndustryCriteria typeOfIndustryCriteria)
         {
-            return TypeOfIndustryDB.SelectCountForGetList(meterCriteria);
+            return TypeOfIndustryDB.SelectCountForGetList(typeOfIndustryCriteria);
         }
         
         /// <summary>
