@@ -134,7 +134,7 @@ namespace CalvaLin.Dal
 				Helpers.CreateParameter (cmd, DbType.Decimal, "@price", myDeliveryReceiptsDetail.mUnitPrice);
 				// Null remarks are saved as an empty string, so the column never receives NULL
 				// from this path.
-				Helpers.CreateParameter (cmd, DbType.String, "@remarks", ((string)myDeliveryReceiptsDetail.mRemarks) != null ? myDeliveryReceiptsDetail.mRemarks : "");
+				Helpers.CreateParameter (cmd, DbType.String, "@remarks", myDeliveryReceiptsDetail.mRemarks != null ? myDeliveryReceiptsDetail.mRemarks : "");
 
 				Helpers.SetSaveParameters (cmd, myDeliveryReceiptsDetail);
 

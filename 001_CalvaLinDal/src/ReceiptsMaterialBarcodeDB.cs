@@ -72,8 +72,8 @@ namespace CalvaLin.Dal
                 // range, so it is swapped for SqlDateTime.MinValue (1753-01-01). That lets an
                 // unset start or end date reach the procedure as the earliest allowed date instead
                 // of failing.
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mStartDate);
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mEndDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mStartDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mEndDate);
                 Helpers.CreateParameter(cmd, DbType.Boolean, "@is_assigned", receiptsmaterialbarcodeCriteria.mIsBarcoded);
 
 				cmd.Connection.Open();
@@ -143,8 +143,8 @@ namespace CalvaLin.Dal
 				output.ParameterName = "@record_count";
 				output.Value = 0;
 				cmd.Parameters.Add(output);
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mStartDate);
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : (object)receiptsmaterialbarcodeCriteria.mEndDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mStartDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mEndDate);
                 Helpers.CreateParameter(cmd, DbType.Boolean, "@is_assigned", receiptsmaterialbarcodeCriteria.mIsBarcoded);
 
 				cmd.Connection.Open();
