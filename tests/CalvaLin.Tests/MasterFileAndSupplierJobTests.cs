@@ -13,7 +13,7 @@ namespace CalvaLin.Tests
     /// accreditations and addresses, statements of account, service completions and sales
     /// reports, through the managers as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsF
+    public class MasterFileAndSupplierJobTests
     {
         [Fact]
         public void SectionIsAddedFoundChangedAndDeleted()

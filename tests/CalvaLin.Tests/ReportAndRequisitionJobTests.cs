@@ -11,7 +11,7 @@ namespace CalvaLin.Tests
     /// ERPWorkingTableManager, through the managers as a screen calls them, against the PostgreSQL
     /// database. Documents are dated on a day of their own, so a report of that day shows only them.
     /// </summary>
-    public class BusinessJobTestsI
+    public class ReportAndRequisitionJobTests
     {
         private static readonly Random myRandom = new Random();
 

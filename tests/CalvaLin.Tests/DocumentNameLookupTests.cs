@@ -12,7 +12,7 @@ namespace CalvaLin.Tests
     /// currencies, suppliers, customers and documents they point at, through the managers as a
     /// screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsQ
+    public class DocumentNameLookupTests
     {
         [Fact]
         public void SalesAndCanvassDocumentsShowTheirNames()

@@ -12,7 +12,7 @@ namespace CalvaLin.Tests
     /// from the requisitions, through the managers (or the DAL where no manager wraps a call)
     /// against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsK
+    public class OtherDatabaseJobTests
     {
         private static readonly Random myRandom = new Random();
 

@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// The business layer's calls for role access, returns to supplier and warehouse, replacements
     /// and the sales documents, through their managers, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsE
+    public class ReturnAndSalesDocumentJobTests
     {
         [Fact]
         public void RoleAccessIsSavedWithItsRightsChangedListedAndDeleted()

@@ -12,7 +12,7 @@ namespace CalvaLin.Tests
     /// the quotation's customer rule, one-day searches and the names documents show, through the
     /// managers as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsP
+    public class SearchAndCountRuleTests
     {
         private static readonly DateTime myOldDay = new DateTime(2001, 2, 3);
 

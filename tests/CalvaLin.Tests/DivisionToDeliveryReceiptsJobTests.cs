@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// The business layer's public calls of the first group of managers (Division to
     /// DeliveryReceipts), as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsA
+    public class DivisionToDeliveryReceiptsJobTests
     {
         /// <summary>
         /// A date no other test uses, to find the rows a test saved by their date

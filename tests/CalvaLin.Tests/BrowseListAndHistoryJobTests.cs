@@ -14,7 +14,7 @@ namespace CalvaLin.Tests
     /// journal and ledger, called as a screen calls them, on documents saved through the managers.
     /// Documents are dated on a day of their own, so a list of that day shows only them.
     /// </summary>
-    public class BusinessJobTestsN
+    public class BrowseListAndHistoryJobTests
     {
         private static readonly Random myRandom = new Random();
 

@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// The purchasing and receiving managers' jobs, called as their screens call them, against the
     /// PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsD
+    public class PurchasingAndReceivingJobTests
     {
         [Fact]
         public void PurchasingIsAddedFoundChangedAndDeleted()

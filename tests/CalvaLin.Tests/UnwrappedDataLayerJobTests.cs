@@ -13,7 +13,7 @@ namespace CalvaLin.Tests
     /// histories, and the remaining quantity of a barcoded item; called as their screens call
     /// them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsM
+    public class UnwrappedDataLayerJobTests
     {
         /// <summary>
         /// A product of a new unit (beginning 10 at 2.00, reorder level 20) in a category that is

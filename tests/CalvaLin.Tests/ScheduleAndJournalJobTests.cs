@@ -13,7 +13,7 @@ namespace CalvaLin.Tests
     /// SalesJournalManager, PurchaseAndSalesBookManager) and ProductDB.NewSuffixCodeNo, whose DAL
     /// code opened a SqlConnection of its own, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsL
+    public class ScheduleAndJournalJobTests
     {
         private static readonly Random myRandom = new Random();
 

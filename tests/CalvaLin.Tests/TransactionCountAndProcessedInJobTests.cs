@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// The data layer's transaction counts and processed-in ids, which no manager wraps: a caller
     /// reads them through the DAL classes, on documents saved through the managers.
     /// </summary>
-    public class BusinessJobTestsO
+    public class TransactionCountAndProcessedInJobTests
     {
         /// <summary>
         /// A day no other test uses, to count the documents a test saved by their date

@@ -11,7 +11,7 @@ namespace CalvaLin.Tests
     /// lines of purchase credit and debit memos and a product's goods in transit, through the
     /// managers as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsG
+    public class ProvisionAndMemoLineJobTests
     {
         /// <summary>
         /// A new product with its own unit; returns the product's id.

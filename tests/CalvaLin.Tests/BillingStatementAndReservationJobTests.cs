@@ -9,7 +9,7 @@ namespace CalvaLin.Tests
     /// The business layer's calls of sales billing statements and their lines and of issuance
     /// reservations, through the managers as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsH
+    public class BillingStatementAndReservationJobTests
     {
         [Fact]
         public void SalesBillingStatementIsChangedWithItsLinesListedAndDeleted()

@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// orders' signatories, through the managers as a screen calls them, against the PostgreSQL
     /// database.
     /// </summary>
-    public class BusinessJobTestsJ
+    public class MemoHeaderAndSignatoryJobTests
     {
         /// <summary>
         /// A supplier, a person and a purchase order of that supplier with one receiving report;

@@ -10,7 +10,7 @@ namespace CalvaLin.Tests
     /// The business layer's calls of the product masters and purchasing documents, through the
     /// managers as a screen calls them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsC
+    public class ProductAndPurchasingDocumentJobTests
     {
         [Fact]
         public void ProductGroupingIsAddedFoundChangedAndDeleted()

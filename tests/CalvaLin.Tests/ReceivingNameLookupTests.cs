@@ -13,7 +13,7 @@ namespace CalvaLin.Tests
     /// purchase requests and statement of account lines read from the documents they name, saved
     /// through the managers and read back as a screen reads them.
     /// </summary>
-    public class BusinessJobTestsR
+    public class ReceivingNameLookupTests
     {
         [Fact]
         public void ReceivingBarcodeAndRequestListsShowTheirNames()

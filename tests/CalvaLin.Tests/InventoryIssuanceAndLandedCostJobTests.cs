@@ -11,7 +11,7 @@ namespace CalvaLin.Tests
     /// operators, personnel, material requests, issuances and landed costs, through the managers
     /// as the screens call them, against the PostgreSQL database.
     /// </summary>
-    public class BusinessJobTestsB
+    public class InventoryIssuanceAndLandedCostJobTests
     {
         [Fact]
         public void IncotermsAreAddedFoundChangedAndDeleted()
