@@ -120,10 +120,10 @@ namespace CalvaLin.Tests
             DepartmentManager.Save(myDepartment);
             DepartmentManager.Delete(myDepartment);
 
-            const string myCount = "SELECT count(*)::int FROM audit WHERE table_id = @p0 AND row_id = @p1 AND action_id = @p2 AND user_id = 11";
+            const string myCountSql = "SELECT count(*)::int FROM audit WHERE table_id = @p0 AND row_id = @p1 AND action_id = @p2 AND user_id = 11";
             int myTable = (int)Audit.enumAuditableTable.Department;
-            Assert.Equal(1, Database.Scalar(myCount, myTable, myId, 1));
-            Assert.Equal(1, Database.Scalar(myCount, myTable, myId, 3));
+            Assert.Equal(1, Database.Scalar(myCountSql, myTable, myId, (int)Audit.enumAuditAction.Insert));
+            Assert.Equal(1, Database.Scalar(myCountSql, myTable, myId, (int)Audit.enumAuditAction.Delete));
             Assert.Equal("mName:Before>After", Database.Scalar(
                 "SELECT field_name || ':' || old_value || '>' || new_value FROM audit WHERE table_id = @p0 AND row_id = @p1 AND action_id = 2",
                 myTable, myId));
