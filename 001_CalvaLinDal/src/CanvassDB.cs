@@ -41,7 +41,7 @@ namespace CalvaLin.Dal
         
         public static CanvassCollection GetList(CanvassCriteria canvassCriteria)
         {
-            CanvassCollection myCanvasss = new CanvassCollection();
+            CanvassCollection myCanvassCollection = new CanvassCollection();
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
@@ -58,17 +58,17 @@ namespace CalvaLin.Dal
                 {
                     if (myDataReader.HasRows)
                     {
-                        myCanvasss = new CanvassCollection();
+                        myCanvassCollection = new CanvassCollection();
                         while (myDataReader.Read())
                         {
-                            myCanvasss.Add(FillDataRecord(myDataReader));
+                            myCanvassCollection.Add(FillDataRecord(myDataReader));
                         }
                         myDataReader.Close();
                     }
                 }
                 myCommand.Connection.Close();
             }
-            return myCanvasss;
+            return myCanvassCollection;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static CanvassCollection GetListCanvassSignatories()
         {
-            CanvassCollection myCanvasss = new CanvassCollection();
+            CanvassCollection myCanvassCollection = new CanvassCollection();
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = CommandType.StoredProcedure;
@@ -87,17 +87,17 @@ namespace CalvaLin.Dal
                 {
                     if (myDataReader.HasRows)
                     {
-                        myCanvasss = new CanvassCollection();
+                        myCanvassCollection = new CanvassCollection();
                         while (myDataReader.Read())
                         {
-                            myCanvasss.Add(FillDataRecordSignatories(myDataReader));
+                            myCanvassCollection.Add(FillDataRecordSignatories(myDataReader));
                         }
                         myDataReader.Close();
                     }
                 }
                 myCommand.Connection.Close();
             }
-            return myCanvasss;
+            return myCanvassCollection;
         }
 
         public static int SelectCountForGetList(CanvassCriteria canvassCriteria)
@@ -221,7 +221,7 @@ namespace CalvaLin.Dal
         /// </summary>
         public static CanvassCollection GetTransactionCount(CanvassCriteria myCanvassCriteria)
         {
-            CanvassCollection myCanvassDahsboardCounts = new CanvassCollection();
+            CanvassCollection myCanvassDashboardCounts = new CanvassCollection();
             using (DbCommand myCommand = AppConfiguration.CreateCommand())
             {
                 myCommand.CommandType = CommandType.Text;
@@ -237,17 +237,17 @@ namespace CalvaLin.Dal
                 {
                     if (myDataReader.HasRows)
                     {
-                        myCanvassDahsboardCounts = new CanvassCollection();
+                        myCanvassDashboardCounts = new CanvassCollection();
                         while (myDataReader.Read())
                         {
-                            myCanvassDahsboardCounts.Add(FillDataRecordOfTransactionCount(myDataReader));
+                            myCanvassDashboardCounts.Add(FillDataRecordOfTransactionCount(myDataReader));
                         }
                         myDataReader.Close();
                     }
                 }
                 myCommand.Connection.Close();
             }
-            return myCanvassDahsboardCounts;
+            return myCanvassDashboardCounts;
         }
         
         public static bool Delete(int id)

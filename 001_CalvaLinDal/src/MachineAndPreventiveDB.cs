@@ -22,7 +22,7 @@ namespace CalvaLin.Dal
     {
       // Stays null when the procedure returns no row, so callers must treat null as "no record
       // with this id".
-      MachineAndPreventive Machineprev = null;
+      MachineAndPreventive myMachineAndPreventive = null;
 
       using (DbCommand cmd = AppConfiguration.CreateCommand())
       {
@@ -37,7 +37,7 @@ namespace CalvaLin.Dal
           // Only the first row is read; any further rows returned by the procedure are ignored.
           if (dr.Read())
           {
-            Machineprev = FillDataRecord(dr);
+            myMachineAndPreventive = FillDataRecord(dr);
 
 
           }
@@ -47,7 +47,7 @@ namespace CalvaLin.Dal
         cmd.Connection.Close();
 
       }
-      return Machineprev;
+      return myMachineAndPreventive;
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ namespace CalvaLin.Dal
     {
       // Starts as an empty collection, so a search that matches nothing returns an empty
       // collection, never null.
-      MachineAndPreventiveCollection myMachineprevSCollection = new MachineAndPreventiveCollection();
+      MachineAndPreventiveCollection myMachineAndPreventiveCollection = new MachineAndPreventiveCollection();
 
       using (DbCommand cmd = AppConfiguration.CreateCommand())
       {
@@ -81,10 +81,10 @@ namespace CalvaLin.Dal
           // When there are no rows the reader is left for the using block to dispose.
           if (dr.HasRows)
           {
-            myMachineprevSCollection = new MachineAndPreventiveCollection();
+            myMachineAndPreventiveCollection = new MachineAndPreventiveCollection();
             while (dr.Read())
             {
-              myMachineprevSCollection.Add(FillDataRecord(dr));
+              myMachineAndPreventiveCollection.Add(FillDataRecord(dr));
 
             }
             dr.Close();
@@ -93,7 +93,7 @@ namespace CalvaLin.Dal
         }
         cmd.Connection.Close();
       }
-      return myMachineprevSCollection;
+      return myMachineAndPreventiveCollection;
     }
 
     /// <summary>

@@ -158,7 +158,7 @@ namespace CalvaLin.Dal
 
         public static int GetRemainingQuantity(string code)
         {
-            int inventoryCount = 0;
+            int issuedQuantity = 0;
 
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
@@ -189,10 +189,10 @@ namespace CalvaLin.Dal
                 // With no matching row ExecuteScalar returns null, and Convert.ToInt32(null) gives
                 // 0. The GROUP BY splits rows by unit name, so only the first group's sum is
                 // returned when there is more than one.
-                inventoryCount = Convert.ToInt32(cmd.ExecuteScalar());
+                issuedQuantity = Convert.ToInt32(cmd.ExecuteScalar());
                 cmd.Connection.Close();
             }
-            return inventoryCount;
+            return issuedQuantity;
         }
 
 		public static int Save(ReceiptsMaterialBarcode myReceiptsMaterialBarcode)

@@ -176,10 +176,10 @@ namespace CalvaLin.Bll
                     AuditInsert(myCollectionReceipts, id);
                     // The receipt is read back so the saved message and notification use mNumber
                     // as stored rather than the in-memory value.
-                    CollectionReceipts myCollectionReceiptsTemp = GetItem(id);
-                    MessageUtil.TransactSaved(myCollectionReceiptsTemp.mNumber);
+                    CollectionReceipts mySavedCollectionReceipts = GetItem(id);
+                    MessageUtil.TransactSaved(mySavedCollectionReceipts.mNumber);
                     // Notif for Saved
-                    NotificationLogsDB.SaveNotif(myCollectionReceipts.mUserId, id, String.Format("{0} {1}", myCollectionReceiptsTemp.mNumber, NotificationLogsMessages.transaction_posted), 10059, NotificationLogsMessages.transaction);
+                    NotificationLogsDB.SaveNotif(myCollectionReceipts.mUserId, id, String.Format("{0} {1}", mySavedCollectionReceipts.mNumber, NotificationLogsMessages.transaction_posted), 10059, NotificationLogsMessages.transaction);
                 }
 
                 // Update the id of the BusinessObject instance so it is correct

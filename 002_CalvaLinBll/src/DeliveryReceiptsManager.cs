@@ -125,14 +125,14 @@ namespace CalvaLin.Bll
 
                 if (myDeliveryReceipts.mDeliveryReceiptsDetailCollection != null)
                 {
-                    foreach (DeliveryReceiptsDetail devrecdetail in myDeliveryReceipts.mDeliveryReceiptsDetailCollection)
+                    foreach (DeliveryReceiptsDetail deliveryReceiptsDetail in myDeliveryReceipts.mDeliveryReceiptsDetailCollection)
                     {
                         // Each detail line is tied to the parent id returned by the save, so new
                         // lines on a new receipt point at the right row. Each line also takes the
                         // user of the receipt.
-                        devrecdetail.mDeliveryreceiptsId = newObjectId;
-                        devrecdetail.mUserId = myDeliveryReceipts.mUserId;
-                        DeliveryReceiptsDetailManager.Save(devrecdetail);
+                        deliveryReceiptsDetail.mDeliveryreceiptsId = newObjectId;
+                        deliveryReceiptsDetail.mUserId = myDeliveryReceipts.mUserId;
+                        DeliveryReceiptsDetailManager.Save(deliveryReceiptsDetail);
                     }
                 }
 
@@ -140,10 +140,10 @@ namespace CalvaLin.Bll
                 if (myDeliveryReceipts.mDeletedDeliveryReceiptsDetailCollection != null)
                 {
                     //Delete the deleted delivery receipts detail
-                    foreach (DeliveryReceiptsDetail delrecdelete in myDeliveryReceipts.mDeletedDeliveryReceiptsDetailCollection)
+                    foreach (DeliveryReceiptsDetail deletedDeliveryReceiptsDetail in myDeliveryReceipts.mDeletedDeliveryReceiptsDetailCollection)
                     {
-                        delrecdelete.mUserId = myDeliveryReceipts.mUserId;
-                        DeliveryReceiptsDetailManager.Delete(delrecdelete);
+                        deletedDeliveryReceiptsDetail.mUserId = myDeliveryReceipts.mUserId;
+                        DeliveryReceiptsDetailManager.Delete(deletedDeliveryReceiptsDetail);
                     }
                 }
 

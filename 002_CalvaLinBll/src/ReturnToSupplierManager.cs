@@ -214,9 +214,9 @@ namespace CalvaLin.Bll
                     AuditInsert(myReturnToSupplier, id);
 
                     //SaveNotification
-                    var myReturnToSupplier1 = GetItem(id);
-                    Vellaza.Qasa.Utilities.MessageUtil.TransactSaved(myReturnToSupplier1.mNumber);
-                    NotificationLogsDB.SaveNotif(myReturnToSupplier.mUserId, id, string.Format("{0} {1}", myReturnToSupplier1.mNumber, NotificationLogsMessages.transaction_posted), 10040, NotificationLogsMessages.transaction);
+                    var mySavedReturnToSupplier = GetItem(id);
+                    Vellaza.Qasa.Utilities.MessageUtil.TransactSaved(mySavedReturnToSupplier.mNumber);
+                    NotificationLogsDB.SaveNotif(myReturnToSupplier.mUserId, id, string.Format("{0} {1}", mySavedReturnToSupplier.mNumber, NotificationLogsMessages.transaction_posted), 10040, NotificationLogsMessages.transaction);
 
                 }
 
