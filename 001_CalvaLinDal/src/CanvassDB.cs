@@ -119,6 +119,8 @@ namespace CalvaLin.Dal
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date_prepared", canvassCriteria.mEndDatePrepared ?? (object)DBNull.Value);
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@start_date_needed", canvassCriteria.mStartDateNeeded ?? (object)DBNull.Value);
                 Helpers.CreateParameter(myCommand, DbType.DateTime, "@end_date_needed", canvassCriteria.mEndDateNeeded ?? (object)DBNull.Value);
+                Helpers.CreateParameter(myCommand, DbType.Boolean, "@for_pr", canvassCriteria.mForPr);
+                Helpers.CreateParameter(myCommand, DbType.Boolean, "@for_po", canvassCriteria.mForPo);
 
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();

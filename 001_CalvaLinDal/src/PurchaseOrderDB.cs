@@ -141,8 +141,8 @@ namespace CalvaLin.Dal
                 dbCommand.CommandText = "syBa_spPurchaseOrderSearchList";
 
                 // The same search procedure is called as in GetList, but with @record_count added.
-                // Only the four date filters are passed here; @for_rr, @for_cm and @current_user
-                // are left to the procedure's own handling.
+                // The four date filters and the @for_rr and @for_cm flags are passed as GetList
+                // passes them.
                 DbParameter dbParameter = dbCommand.CreateParameter();
                 dbParameter.DbType = DbType.Int32;
                 dbParameter.Direction = ParameterDirection.InputOutput;
@@ -163,6 +163,9 @@ namespace CalvaLin.Dal
 
                 if (purchaseOrderCriteria.mEndDeliveryDate != DateTime.MinValue)
                     Helpers.CreateParameter(dbCommand, DbType.DateTime, "@end_delivery_date", purchaseOrderCriteria.mEndDeliveryDate);
+
+                Helpers.CreateParameter(dbCommand, DbType.Boolean, "@for_rr", purchaseOrderCriteria.mForRr);
+                Helpers.CreateParameter(dbCommand, DbType.Boolean, "@for_cm", purchaseOrderCriteria.mForCm);
 
                 dbCommand.Connection.Open();
                 dbCommand.ExecuteNonQuery();

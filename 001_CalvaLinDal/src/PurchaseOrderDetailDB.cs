@@ -109,8 +109,8 @@ namespace CalvaLin.Dal
             using (DbCommand cmd = AppConfiguration.CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
-                // This uses the same procedure as GetList, but only the purchase order id is
-                // passed. The request line id plays no part in this count.
+                // This uses the same procedure as GetList, with the same purchase order id and
+                // request line id.
                 cmd.CommandText = "syBa_spPurchaseOrderDetailSearchList";
                 //output variable
                 DbParameter output = cmd.CreateParameter();
@@ -124,6 +124,7 @@ namespace CalvaLin.Dal
 
                 //input variable
                 Helpers.CreateParameter(cmd, DbType.Int32, "@purchase_order_id", purchaseorderdetailCriteria.mPurchaseOrderId);
+                Helpers.CreateParameter(cmd, DbType.Int32, "@purchase_request_detail_id", purchaseorderdetailCriteria.mPurchaseRequestDetailId);
 
                 cmd.Connection.Open();
                 cmd.ExecuteNonQuery();

@@ -193,6 +193,12 @@ namespace CalvaLin.Dal
                         "@end_date_needed", purchaseRequestCriteria.mEndDateNeeded);
                 }
 
+                Helpers.CreateParameter(myCommand, DbType.Boolean,
+                    "@for_po", purchaseRequestCriteria.mForPo);
+
+                Helpers.CreateParameter(myCommand, DbType.Boolean,
+                    "@for_canvass", purchaseRequestCriteria.mForCanvass);
+
                 myCommand.Connection.Open();
                 myCommand.ExecuteNonQuery();
                 myCommand.Connection.Close();

@@ -104,6 +104,7 @@ namespace CalvaLin.Dal
                 dbCommand.Parameters.Add(dbParam_count);
                 Helpers.CreateParameter(dbCommand, DbType.Int32, "@purchase_request_id", purchaserequestdetailCriteria.mPurchaseRequestId);
                 Helpers.CreateParameter(dbCommand, DbType.Int32, "@canvass_detail_id", purchaserequestdetailCriteria.mCanvassDetailId);
+                Helpers.CreateParameter(dbCommand, DbType.Int32, "@id", purchaserequestdetailCriteria.mId);
 
                 dbCommand.Connection.Open();
                 dbCommand.ExecuteNonQuery();
