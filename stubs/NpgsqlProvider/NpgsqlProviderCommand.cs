@@ -99,15 +99,14 @@ namespace CalvaLin.NpgsqlProvider
                 m => Regex.IsMatch(m.Groups[1].Value, @"^\w+$") ? m.Groups[1].Value : "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"");
             myText = Regex.Replace(myText, @"\b(\w+)\.dbo\.", "$1.");
             myText = Regex.Replace(myText, @"(?<![\w.""])dbo\.", "");
-            CommandType myType = myCommandType;
             Match myName = Regex.Match(myText, @"^\s*([\w.\-]+)\s*;?\s*$");
-            if (myType == CommandType.StoredProcedure && myName.Success)
+            if (myCommandType == CommandType.StoredProcedure && myName.Success)
             {
                 myText = myName.Groups[1].Value;
                 if (!Regex.IsMatch(myText, @"^[\w.]+$"))
                     myText = "\"" + myText.ToLowerInvariant() + "\"";
             }
-            myCommand.CommandType = myType;
+            myCommand.CommandType = myCommandType;
             myCommand.CommandText = myText;
             foreach (NpgsqlParameter myParameter in myCommand.Parameters)
             {
