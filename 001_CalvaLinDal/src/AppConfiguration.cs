@@ -27,7 +27,8 @@ namespace CalvaLin.Dal
         #region Methods
 
         /// <summary>
-        /// Returns a command whose connection is set but not opened; the caller opens and closes it.
+        /// Returns a command whose connection is set but not opened; the caller opens and closes it,
+        /// and disposing the command closes it too, so an exception between the two leaks nothing.
         /// </summary>
         public static DbCommand CreateCommand()
         {
@@ -36,6 +37,7 @@ namespace CalvaLin.Dal
             connection.ConnectionString = ConnectionString;
             DbCommand command = factory.CreateCommand();
             command.Connection = connection;
+            command.Disposed += delegate { connection.Dispose(); };
             return command;
         }
 
