@@ -9,6 +9,6 @@ namespace CalvaLin.BusinessEntities
         CurrencyModuleId = 2,
         DepartmentModuleId = 3,
         MachineAndPreventiveMaintenancePlan = 4,
-        BankAccount = 5
+        ModuleModuleId = 5
     }
 }

@@ -110,7 +110,7 @@ namespace CalvaLin.Maintenance.Module
         }
 
         //Module idof this plugin
-        private int myModuleId = Convert.ToInt32(BusinessEntities.Modules.BankAccount);
+        private int myModuleId = Convert.ToInt32(BusinessEntities.Modules.ModuleModuleId);
 
         /// <summary>
         /// The enum member is converted to its underlying integer, so the number tracks that
