@@ -183,13 +183,16 @@ BEGIN
 END
 $$;
 
--- The columns ReturnToWarehouseDetailDB.FillDataRecord reads.
+-- The columns ReturnToWarehouseDetailDB.FillDataRecord reads; issued_quantity is the quantity of
+-- the issuance line (220_issuance.sql) the item returns.
 DROP VIEW IF EXISTS return_to_warehouse_detail_list CASCADE;
 CREATE VIEW return_to_warehouse_detail_list AS
 SELECT d.id, d.return_to_warehouse_id, d.issuance_detail_id, d.product_id, d.quantity,
        coalesce(d.remarks, '') AS remarks, d.disable,
        ''::text AS product_code, ''::text AS product_name, ''::text AS unit_name,
-       ''::text AS issuance_no, ''::text AS po_no, ''::text AS rr_no
+       ''::text AS issuance_no, ''::text AS po_no, ''::text AS rr_no,
+       coalesce((SELECT i.quantity FROM issuance_detail i WHERE i.id = d.issuance_detail_id), 0)
+           AS issued_quantity
 FROM return_to_warehouse_detail d;
 
 -- syBa_spReturnToWarehouseDetailSelectSingleItem: the item with the given id.
@@ -207,7 +210,8 @@ CREATE FUNCTION syba_spreturntowarehousedetailselectsingleitem(
     OUT unit_name               text,
     OUT issuance_no             text,
     OUT po_no                   text,
-    OUT rr_no                   text)
+    OUT rr_no                   text,
+    OUT issued_quantity         numeric)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
@@ -235,7 +239,8 @@ CREATE FUNCTION syba_spreturntowarehousedetailsearchlist(
     OUT unit_name                 text,
     OUT issuance_no               text,
     OUT po_no                     text,
-    OUT rr_no                     text)
+    OUT rr_no                     text,
+    OUT issued_quantity           numeric)
 RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
@@ -247,7 +252,7 @@ BEGIN
         RETURN QUERY
         SELECT count(*)::integer, NULL::integer, NULL::integer, NULL::integer, NULL::integer,
                NULL::numeric, NULL::text, NULL::boolean, NULL::text, NULL::text, NULL::text,
-               NULL::text, NULL::text, NULL::text
+               NULL::text, NULL::text, NULL::text, NULL::numeric
         FROM return_to_warehouse_detail_list v
         WHERE (p_rtw_id = 0 OR v.return_to_warehouse_id = p_rtw_id)
           AND (p_product_id = 0 OR v.product_id = p_product_id)
@@ -256,7 +261,7 @@ BEGIN
         RETURN QUERY
         SELECT NULL::integer, v.return_to_warehouse_id, v.product_id, v.id,
                v.issuance_detail_id, v.quantity, v.remarks, v.disable, v.product_code,
-               v.product_name, v.unit_name, v.issuance_no, v.po_no, v.rr_no
+               v.product_name, v.unit_name, v.issuance_no, v.po_no, v.rr_no, v.issued_quantity
         FROM return_to_warehouse_detail_list v
         WHERE (p_rtw_id = 0 OR v.return_to_warehouse_id = p_rtw_id)
           AND (p_product_id = 0 OR v.product_id = p_product_id)

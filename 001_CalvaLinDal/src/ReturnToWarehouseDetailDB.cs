@@ -280,9 +280,8 @@ namespace CalvaLin.Dal
             myReturnToWarehouseDetail.mProductCode = myDataRecord.GetString(myDataRecord.GetOrdinal("product_code"));
             myReturnToWarehouseDetail.mProductName = myDataRecord.GetString(myDataRecord.GetOrdinal("product_name"));
             myReturnToWarehouseDetail.mUnitName = myDataRecord.GetString(myDataRecord.GetOrdinal("unit_name"));
-            // QuantityIssued is read from the same "quantity" column as Quantity, so both fields
-            // hold the same value after a load.
-            myReturnToWarehouseDetail.mQuantityIssued = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("quantity"));
+            // QuantityIssued is the issuance line's quantity, which the returned Quantity is part of.
+            myReturnToWarehouseDetail.mQuantityIssued = myDataRecord.GetDecimal(myDataRecord.GetOrdinal("issued_quantity"));
             myReturnToWarehouseDetail.mIssuanceNo = myDataRecord.GetString(myDataRecord.GetOrdinal("issuance_no"));
             myReturnToWarehouseDetail.mPoNo = myDataRecord.GetString(myDataRecord.GetOrdinal("po_no"));
             myReturnToWarehouseDetail.mRrNo = myDataRecord.GetString(myDataRecord.GetOrdinal("rr_no"));

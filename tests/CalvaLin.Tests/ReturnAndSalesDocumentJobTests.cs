@@ -46,12 +46,19 @@ namespace CalvaLin.Tests
         [Fact]
         public void ReturnToWarehouseIsSavedWithItsItemsChangedListedAndDeleted()
         {
+            Issuance myIssuance = new Issuance
+            {
+                mIssuanceType = "Production",
+                mIssuanceDetailCollection = new IssuanceDetailCollection { new IssuanceDetail { mProductId = 9, mQuantity = 4m } }
+            };
+            int myIssuanceId = IssuanceManager.Save(myIssuance);
+            IssuanceDetail myIssued = Assert.Single(IssuanceDetailManager.GetList(new IssuanceDetailCriteria { mIssuanceId = myIssuanceId }));
             ReturnToWarehouse myReturn = new ReturnToWarehouse
             {
-                mIssuanceId = 5, mRemarks = "Unused",
+                mIssuanceId = myIssuanceId, mRemarks = "Unused",
                 mReturnToWarehouseDetailCollection = new ReturnToWarehouseDetailCollection
                 {
-                    new ReturnToWarehouseDetail { mProductId = 9, mQuantity = 2.5m }
+                    new ReturnToWarehouseDetail { mIssuanceDetailId = myIssued.mId, mProductId = 9, mQuantity = 2.5m }
                 }
             };
 
@@ -60,6 +67,7 @@ namespace CalvaLin.Tests
             ReturnToWarehouseDetailCriteria myItems = new ReturnToWarehouseDetailCriteria { mReturnToWarehouseId = myId };
             ReturnToWarehouseDetail myItem = Assert.Single(ReturnToWarehouseDetailManager.GetList(myItems));
             Assert.Equal(2.5m, myItem.mQuantity);
+            Assert.Equal(4m, myItem.mQuantityIssued);
             Assert.Equal(1, ReturnToWarehouseDetailManager.SelectCountForGetList(myItems));
 
             myReturn.mRemarks = "Damaged";
