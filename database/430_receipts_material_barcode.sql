@@ -116,9 +116,8 @@ LANGUAGE sql AS $$
 $$;
 
 -- syBa_spReceiptsMaterialBarcodeSearchList: barcodes made within start_date..end_date (days,
--- both ends included; either left out, 1753-01-01 (SQL Server's smallest date, which GetList and
--- the count send for a date not set) or 0001-01-01 (DateTime.MinValue, which
--- GetListDetailBarcodeReport sends) = open); is_assigned keeps only those with a generated code.
+-- both ends included; either left out or 1753-01-01 (SQL Server's smallest date, which the DAL
+-- sends for a date not set) = open); is_assigned keeps only those with a generated code.
 -- With record_count given, one row whose record_count is the number of matches.
 DROP FUNCTION IF EXISTS syba_spreceiptsmaterialbarcodesearchlist CASCADE;
 CREATE FUNCTION syba_spreceiptsmaterialbarcodesearchlist(
@@ -150,8 +149,8 @@ RETURNS SETOF record
 LANGUAGE plpgsql AS $$
 DECLARE
     p_count_only boolean := record_count IS NOT NULL;
-    p_start date := nullif(nullif(start_date, TIMESTAMP '1753-01-01'), TIMESTAMP '0001-01-01')::date;
-    p_end date := nullif(nullif(end_date, TIMESTAMP '1753-01-01'), TIMESTAMP '0001-01-01')::date;
+    p_start date := nullif(start_date, TIMESTAMP '1753-01-01')::date;
+    p_end date := nullif(end_date, TIMESTAMP '1753-01-01')::date;
     p_assigned boolean := coalesce(is_assigned, false);
 BEGIN
     IF p_count_only THEN

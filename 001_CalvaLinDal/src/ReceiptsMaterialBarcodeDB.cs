@@ -105,10 +105,9 @@ namespace CalvaLin.Dal
 				cmd.CommandType = CommandType.StoredProcedure;
 				cmd.CommandText = "syBa_spReceiptsMaterialBarcodeSearchList";
 
-                // Unlike GetList, these dates are passed through unchanged. An unset
-                // DateTime.MinValue here is outside the SQL datetime range.
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate);
-                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate);
+                // As in GetList, an unset date is sent as SqlDateTime.MinValue.
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@start_date", receiptsmaterialbarcodeCriteria.mStartDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mStartDate);
+                Helpers.CreateParameter(cmd, DbType.DateTime, "@end_date", receiptsmaterialbarcodeCriteria.mEndDate == DateTime.MinValue ? SqlDateTime.MinValue.Value : receiptsmaterialbarcodeCriteria.mEndDate);
                 Helpers.CreateParameter(cmd, DbType.Boolean, "@is_assigned", receiptsmaterialbarcodeCriteria.mIsBarcoded);
 
 				cmd.Connection.Open();
